@@ -1,0 +1,13 @@
+public class CarSettingsApplier : ControlSettingsApplier
+{
+    /// <summary>
+    /// Loads settings from scratch on every call, then applies the car layout and the mute flag.
+    /// </summary>
+    public override void ApplySettings()
+    {
+        _settingsLoader = new SettingsLoader();
+        ModeControlSettingsContainer modeControlSettingsContainer = _settingsLoader.LoadSettings();
+        UpdateButtonPosition(modeControlSettingsContainer.CarControlSettings);
+        UpdateSoundSetting(modeControlSettingsContainer.isMutted);
+    }
+}

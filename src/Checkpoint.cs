@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component; it carries no data or behavior.
+/// </summary>
+public class Checkpoint : MonoBehaviour
+{
+}

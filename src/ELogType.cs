@@ -1,0 +1,13 @@
+/// <summary>
+/// Log categories, numbered 0 to 6 in the order listed.
+/// </summary>
+public enum ELogType
+{
+    common,
+    gameplay,
+    server,
+    userInterface,
+    ai,
+    analytics,
+    error
+}

@@ -1,0 +1,9 @@
+public class PathPlanner{
+    public PathPlanner()
+    {
+    }
+
+    public void Decide(System.Collections.Generic.List<FunRaceCommons.FunRacePriority> decisions)
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using FunRaceSounds;
+using UnityEngine;
+
+/// <summary>
+/// Applies the rocket effect straight to the owner; the reaction time is not used.
+/// </summary>
+public class RocketPower : PowerUp
+{
+    public override void Execute(int ownerID, int powerupID, float reactionTime)
+    {
+        // to execute when no other powerup is in effect
+        BasePlayer player = FunRaceGameController.Instance.GetPlayerWithID(ownerID);
+        player.ApplyPowerUpUsage(PowerUpType.RunRocket);
+    }
+
+    public override void Init()
+    {
+        SetPowerUp(GetComponent<PowerUp>());
+    }
+}

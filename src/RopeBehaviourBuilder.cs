@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class RopeBehaviourBuilder : BehaviourBuilder
+{
+    private RopePlayer player;
+
+    public RopeBehaviourBuilder(RopePlayer player)
+    {
+        this.player = player;
+    }
+
+    public override void SetupBehaviour(int level)
+    {
+        // Only levels -1 to 5 are handled; any other value sets up no behaviour.
+        switch (level)
+        {
+            // 教学关卡
+            case -1:
+                RopeTutorialAIBehaviour tutorialAIBehaviour = new RopeTutorialAIBehaviour(player);
+                // Same tuning as level 0; only the behaviour type differs.
+                InitBehaviour(tutorialAIBehaviour, new RopeAILevel(0.25f, 0.8f, 0.25f, 170f, 1f));
+                break;
+            case 0:
+                // Levels 0 to 4 lower the first value from 0.25 to 0; the second, third and last
+                // values stay fixed.
+                RopeDefaultBehaviour level0 = new RopeDefaultBehaviour(player);
+                InitBehaviour(level0, new RopeAILevel(0.25f, 0.8f, 0.25f, 170f, 1f));
+                break;
+            case 1:
+                RopeDefaultBehaviour level1 = new RopeDefaultBehaviour(player);
+                InitBehaviour(level1, new RopeAILevel(0.2f, 0.8f, 0.25f, 170f, 1f));
+                break;
+            case 2:
+                RopeDefaultBehaviour level2 = new RopeDefaultBehaviour(player);
+                InitBehaviour(level2, new RopeAILevel(0.15f, 0.8f, 0.25f, 165f, 1f));
+                break;
+            case 3:
+                RopeDefaultBehaviour level3 = new RopeDefaultBehaviour(player);
+                InitBehaviour(level3, new RopeAILevel(0.1f, 0.8f, 0.25f, 161f, 1f));
+                break;
+            case 4:
+                RopeDefaultBehaviour level4 = new RopeDefaultBehaviour(player);
+                InitBehaviour(level4, new RopeAILevel(0f, 0.8f, 0.25f, 162f, 1f));
+                break;
+            case 5:
+                RopeGodBotBehaviour level4GodBot = new RopeGodBotBehaviour(player);
+                // Same tuning as level 4 apart from the last value, 1.3 instead of 1.
+                InitBehaviour(level4GodBot, new RopeAILevel(0f, 0.8f, 0.25f, 162f, 1.3f));
+                break;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour; Unity still calls the empty Start and Update.
+/// </summary>
+public class RopeVisualEffectController : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

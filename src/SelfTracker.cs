@@ -1,0 +1,9 @@
+public class SelfTracker{
+    public SelfTracker()
+    {
+    }
+
+    public void Decide(System.Collections.Generic.List<FunRaceCommons.FunRacePriority> decisions)
+    {
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+
+public class UIScaler : MonoBehaviour
+{
+	public UIObject[] ScaleableUIObjects;
+
+	public void Init()
+	{
+		ChangeScaleThroughRatio();
+	}
+
+	/// <summary>
+	/// Only screens narrower than about 16:9 get the 4:3 layout; the ratio is rounded to three
+	/// decimals first, so 1.6995 counts as 1.7.
+	/// </summary>
+	private void ChangeScaleThroughRatio()
+	{
+		float num = CameraManager.Instance.GetAspectRatio();
+		double num2 = Math.Round(num, 3);
+		if (num2 < 1.7)
+		{
+			for (int i = 0; i < ScaleableUIObjects.Length; i++)
+			{
+				ScaleableUIObjects[i].ChangeRatioTo43();
+			}
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Vehicle-mode subclass of PowerUpItem with nothing added.
+/// </summary>
+public class VehiclePowerUpItem : PowerUpItem
+{          
+}
