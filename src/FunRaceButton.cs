@@ -1,4 +1,4 @@
-using FunRaceCommons.ButtonCommons;
+using static FunRaceCommons.ButtonCommons;
 using UnityEngine;
 
 public class FunRaceButton : MonoBehaviour

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using AI;
 
 public class Map : MonoBehaviour
 {

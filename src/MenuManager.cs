@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using FunRaceTypes;
-using ResponseInfoTypes;
 using DG.Tweening;
-using FunRaceDataRequester;
 using FunRaceSounds;
 
 /// <summary>

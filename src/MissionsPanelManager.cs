@@ -4,8 +4,6 @@ using UnityEngine.UI;
 using TMPro;
 using System.Collections.Generic;
 using System;
-using CharacterAvatarProperties;
-using FunRaceDataRequester;
 using FunRaceSounds;
 
 /// <summary>

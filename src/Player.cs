@@ -1,11 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using FunRaceCommons.ButtonCommons;
+using static FunRaceCommons.ButtonCommons;
 using FunRaceSounds;
 using LinearAlgebraHelper;
 using Newtonsoft.Json;
-using protobuf;
 using Spine.Unity;
 using UnityEngine;
 

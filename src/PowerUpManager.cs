@@ -1,6 +1,5 @@
 using DG.Tweening;
 using FunRaceSounds;
-using Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using FunRaceGame;
 using UnityEngine;
 
 /// <summary>

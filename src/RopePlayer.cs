@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using FunRaceCommons;
-using FunRaceCommons.ButtonCommons;
+using static FunRaceCommons.ButtonCommons;
 using FunRaceSounds;
 using Spine.Unity.Modules;
 using UnityEngine;

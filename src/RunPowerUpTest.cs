@@ -1,5 +1,4 @@
 using UnityEngine;
-using FunRaceGame;
 
 /// <summary>
 /// Debug buttons, each firing one Run power-up on all players at once.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using FunRaceCommons;
+using CharacterCommons = FunRaceCommons.CharacterCommons;
 
 namespace FunRaceHelpers
 {
