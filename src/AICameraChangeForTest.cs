@@ -16,7 +16,7 @@ public class AICameraChangeForTest : MonoBehaviour,
         // position in the players list, so the first switch moves to the racer after it.
         if (currentIndex == -1)
         {
-            if (Singleton<SocketTCP>.Instance.gameType == GameType.Manball)
+            if (Singleton<SocketTCP>.Instance.gameType == GameType.Run)
             {
                 currentIndex = FunRaceGameController.Instance.GetControllingPlayer().Id;
             }
@@ -49,7 +49,7 @@ public class AICameraChangeForTest : MonoBehaviour,
                 // Cleared so one hold switches only once. The next switch needs a new press.
                 isDown = false;
                 currentIndex++;
-                if (Singleton<SocketTCP>.Instance.gameType == GameType.Manball)
+                if (Singleton<SocketTCP>.Instance.gameType == GameType.Run)
                 {
                     // Wraps around the list. With 4 players, index 3 becomes 4 % 4 = 0. An empty
                     // list would throw here.

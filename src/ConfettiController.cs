@@ -135,7 +135,7 @@ public enum RunAIState
 
 public enum ServerType
 {
-   dev,
+   debug,
    testFlight,
    release
 }

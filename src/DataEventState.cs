@@ -52,13 +52,13 @@ public class RaceTypeDataContainer : DataEventDataContainer
 		string playModeName = string.Empty;
 		switch((GameType)gameType)
 		{
-			case GameType.RUN:
+			case GameType.Run:
 				playModeName = "run";
 				break;
-			case GameType.ROPE:
+			case GameType.Rope:
 				playModeName = "rope";
 				break;
-			case GameType.CAR:
+			case GameType.Car:
 				playModeName = "car";
 				break;
 		}

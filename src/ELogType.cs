@@ -1,5 +1,5 @@
 /// <summary>
-/// Log categories, numbered 0 to 6 in the order listed.
+/// Log categories, numbered 0 to 7 in the order listed.
 /// </summary>
 public enum ELogType
 {
@@ -9,5 +9,6 @@ public enum ELogType
     userInterface,
     ai,
     analytics,
-    error
+    error,
+    warning
 }

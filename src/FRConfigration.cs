@@ -1,5 +1,6 @@
 using UnityEngine;
 
+#if FRCONFIGRATION_SERVER_TYPE // second copy of ServerType, left out of the build: the one in ConfettiController.cs builds
 /// <summary>
 /// Which backend to use; selected per scene through FRConfigration.
 /// </summary>
@@ -10,6 +11,7 @@ public enum ServerType
     QA,
     AWSDEMO
 }
+#endif
 
 /// <summary>
 /// Holds the server choice set in the inspector.

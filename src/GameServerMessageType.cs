@@ -16,5 +16,7 @@ public enum GameServerMessageType
     PowerUpToTake,
     DoubleJump,
     TripleJump,
-    Climbing
+    Climbing,
+    ActualPosition,
+    None
 }

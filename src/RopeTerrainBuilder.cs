@@ -78,14 +78,14 @@ using UnityEngine;
                 gameObj.gameObject.isStatic = true;
                 
                 // Collider thickness and offset depend on the tile's level; a level other than
-                // high, low or mid keeps the prefab settings.
+                // upper, low or mid keeps the prefab settings.
                 ETileLevel tileLevel = gameObj.GetComponent<Tile>().TileLevel;
                 EdgeCollider2D edge =   gameObj.gameObject.GetComponent<EdgeCollider2D>();
-                if(tileLevel == ETileLevel.high)
+                if(tileLevel == ETileLevel.upper)
                 {
                     terrain.physicsMaterial2D = UpperPipePhysicsMaterial;
                     edge.sharedMaterial = UpperPipePhysicsMaterial;
-                    // High tiles also take the upper-pipe physics material on both the terrain and
+                    // Upper tiles also take the upper-pipe physics material on both the terrain and
                     // its edge collider.
                     edge.edgeRadius =   0.7f;
                 }

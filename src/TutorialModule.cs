@@ -57,12 +57,12 @@ public abstract class TutorialModule
 
         Singleton<SocketTCP>.Instance.SendJson(153, jsonMessage);
 
-        DataEventManager.Instance.SetDataEvent(DataEventType.INAPP_TUTORIAL_STATUS, new DataEventArgs() { StringValue = tutorialModuleType.ToString() });
+        DataEventManager.Instance.SetDataEvent(DataEventType.TUTORIAL_MODULE_COMPLATE, new DataEventArgs() { StringValue = tutorialModuleType.ToString() });
 
         // The "complete" event fires on the module completion that finishes the whole required
         // set.
         if (ComplateTutorial())
-            DataEventManager.Instance.SetDataEvent(DataEventType.INAPP_TUTORIAL_STATUS, new DataEventArgs() { StringValue = "complete" });
+            DataEventManager.Instance.SetDataEvent(DataEventType.TUTORIAL_MODULE_COMPLATE, new DataEventArgs() { StringValue = "complete" });
 
         UserDataManager.Instance.SaveUserData();
     }

@@ -374,7 +374,7 @@ public class VehiclePlayer : BasePlayer
         }
 
 
-        if (gameServerMessage.type == GameServerMessageType.NONE)
+        if (gameServerMessage.type == GameServerMessageType.None)
         {
             return;
         }

@@ -59,7 +59,7 @@ public class VehicleServerComponent : FunRaceServerComponent, FR_IGameServerMess
     {
         if (e.UserId == owner.playerID)
         {
-            if (e.EventType == FR_GameMessageEvent.FR_GAME_MESSAGE_EVENT.UPDATE_PLAYER_POSITION_INFORMATION)
+            if (e.EventType == FR_GameMessageEvent.FR_GAME_MESSAGE_EVENT.SEND_POSITION_INFO)
             {
                 prepareTheBufferWithBasics();
                 serverMessenger.SendMessage(FunRaceServerMessenger<VehicleServerMessageBuffer>.MESSAGE_TYPE.POSITION_INFO, serverBuffer, (int)GameAction.CLIENT_HERE_IS_PLAYER_POSITIONS);
