@@ -229,9 +229,9 @@ public abstract class BasePlayer : MobilePhysicsObject2D
 	//// This function sets wether ghost effect is active for controlled character. Compereson of characters is made with playerID in powerupManager, 
 	//// because even other artificial intelligence characters has their own ghost effect when get power up.
 	////</summary>	
-	public virtual void SetIsGhostEffectActive(bool val)
+	public virtual void SetIsGhostEffectActive(bool value)
 	{
-		_isGhostEffectActive = val;
+		_isGhostEffectActive = value;
 	}
 	
 	////<summary>
@@ -589,7 +589,7 @@ public abstract class BasePlayer : MobilePhysicsObject2D
 		return currentPowerUp != PowerUpType.none;
 	}
 
-	public void SetNewRandomPowerUp(bool isCoolDown)
+	public void SetNewRandomPowerUp(bool isCoolDown = false)
 	{
 		// When called from the cooldown, a power-up the player already holds is kept rather than
 		// replaced.

@@ -94,7 +94,7 @@ public class BasePowerupManager : MonoBehaviour {
         return null;
     }
 
-    public virtual void UsePowerUp(PowerUpType powerupEnum, int playerId, int powerupID)
+    public virtual void UsePowerUp(PowerUpType powerupEnum, int playerId, int powerupID = 0)
     {
         return;
     }
@@ -193,7 +193,7 @@ public class BasePowerupManager : MonoBehaviour {
     }
 
     //overridden from children
-    public virtual PowerUpType GetRandomPowerup(bool isBot, int playerID, bool ignoreNewPowerup)
+    public virtual PowerUpType GetRandomPowerup(bool isBot, int playerID, bool ignoreNewPowerup = false)
     {
         return PowerUpType.none;
     }

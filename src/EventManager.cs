@@ -145,8 +145,8 @@ public class EventManager
     /// In this delegate we are setting ; callback function , message and close button visibility
     /// and related buttons visibility
     /// </summary>
-    public void SetDefaultPopupMessage(System.Action<int> callback, string message, bool hasCloseButton,
-        bool hasButton1, bool hasButton2)
+    public void SetDefaultPopupMessage(System.Action<int> callback, string message, bool hasCloseButton = true,
+        bool hasButton1 = true, bool hasButton2 = false)
     {
         // Only the callback is passed on here; what int it receives, and when, is up to the
         // subscriber that shows the popup.

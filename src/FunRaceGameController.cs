@@ -665,9 +665,9 @@ public class FunRaceGameController : MonoBehaviour
             }
         },
             kickMessage,
-            isOkNeed: true,
-            isYesNoNeed: false,
-            isTimeNeed: false
+            hasCloseButton: true,
+            hasButton1: false,
+            hasButton2: false
             );
     }
 

@@ -211,7 +211,7 @@ public class JumpAbility : PlayerAbility
         jumpCount = 0;
     }
 
-    public override void SetProperty(AbilityType ability, object[] parameters = null)
+    public override void SetProperty(AbilityType ability, params object[] parameters)
     {
         if (ability == abilityType)
         {

@@ -43,5 +43,5 @@ public class PlayerAbility : MonoBehaviour
 
     public virtual void OnGround(bool isOnGround = true) { }
 
-    public virtual void SetProperty(AbilityType ability, object[] parameters = null) { }
+    public virtual void SetProperty(AbilityType ability, params object[] parameters) { }
 }

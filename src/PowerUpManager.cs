@@ -162,7 +162,7 @@ public class PowerUpManager : BasePowerupManager
 	/// The local player's uses are executed and broadcast; other players' uses are executed and,
 	/// for online bots only, broadcast too.
 	/// </summary>
-	public override void UsePowerUp(PowerUpType powerupEnum, int playerId, int powerupID)
+	public override void UsePowerUp(PowerUpType powerupEnum, int playerId, int powerupID = 0)
     {
         int controlledPlayerID = FunRaceGameController.Instance.ControllingPlayerId;
 
@@ -249,7 +249,7 @@ public class PowerUpManager : BasePowerupManager
 	/// Rank-weighted pick: maxRank = round(4 / playerCount * rank), capped at 4; with 8 players and
 	/// rank 6 that is round(3) = 3.
 	/// </summary>
-	public override PowerUpType GetRandomPowerup(bool isBot, int playerID, bool ignoreNewPowerup)
+	public override PowerUpType GetRandomPowerup(bool isBot, int playerID, bool ignoreNewPowerup = false)
 	{
         var racer = FunRaceGameController.Instance.GetPlayerWithID(playerID);
 

@@ -65,7 +65,7 @@ public class PowerupUIController : MonoBehaviour
     /// <summary>
     /// Should be Overridden by child.
     /// </summary>
-    public virtual void SetPowerupSprite<TEnum>(TEnum powerUp, bool isBot, bool isNewPowerup, bool ignoreNewAnim)
+    public virtual void SetPowerupSprite<TEnum>(TEnum powerUp, bool isBot, bool isNewPowerup = false, bool ignoreNewAnim = false)
     {
         
     }

@@ -162,7 +162,7 @@ public class RopePowerUpManager : BasePowerupManager
     /// <summary>
     /// Handles a use by the local player or, on the else branch, by any other player.
     /// </summary>
-    public override void UsePowerUp(PowerUpType powerupEnum, int playerId, int powerupID)
+    public override void UsePowerUp(PowerUpType powerupEnum, int playerId, int powerupID = 0)
     {
         int current = FunRaceGameController.Instance.ControllingPlayerId;
         if (current == playerId) {
@@ -225,7 +225,7 @@ public class RopePowerUpManager : BasePowerupManager
         }
     }
 
-    public override PowerUpType GetRandomPowerup(bool isBot, int playerID, bool ignoreNewPowerup)
+    public override PowerUpType GetRandomPowerup(bool isBot, int playerID, bool ignoreNewPowerup = false)
     {
 
         BasePlayer player = FunRaceGameController.Instance.GetPlayerWithID(playerID);

@@ -34,7 +34,7 @@ public class RopeSpecialPowerUpUIController : PowerupUIController{
         powerUpUIController._powerUpButtonSprites = powerUpButtonDictionary;
     }
 
-    public override void SetPowerupSprite<TEnum>(TEnum powerUp,bool isBot, bool isNewPowerup, bool ignoreNewPowerup)
+    public override void SetPowerupSprite<TEnum>(TEnum powerUp,bool isBot, bool isNewPowerup = false, bool ignoreNewPowerup = false)
     {
         // Boxing through object is needed to cast a generic enum to PowerUpType.
         PowerUpType powerUpType = (PowerUpType)(object)powerUp;

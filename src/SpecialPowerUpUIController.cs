@@ -36,7 +36,7 @@ public class SpecialPowerUpUIController : PowerupUIController
     /// The ignoreNewPowerup argument is always overwritten below, so callers cannot control it;
     /// only the tutorial state decides.
     /// </summary>
-    public override void SetPowerupSprite<TEnum>(TEnum powerUp, bool isBot, bool isNewPowerup, bool ignoreNewPowerup)
+    public override void SetPowerupSprite<TEnum>(TEnum powerUp, bool isBot, bool isNewPowerup = false, bool ignoreNewPowerup = false)
     {
         PowerUpType powerType = (PowerUpType)(object)powerUp;
         // New-power-up effects are suppressed until the runInGame tutorial id is recorded for the

@@ -144,7 +144,7 @@ public class VehiclePowerUpManager : BasePowerupManager
         return powerup;
     }
 
-    public override void UsePowerUp(PowerUpType powerupEnum, int playerId, int powerupID)
+    public override void UsePowerUp(PowerUpType powerupEnum, int playerId, int powerupID = 0)
     {
         // The local player's use and another racer's use take different paths. Only the local path
         // starts the cooldown UI.
@@ -241,7 +241,7 @@ public class VehiclePowerUpManager : BasePowerupManager
         }
     }
 
-    public override PowerUpType GetRandomPowerup(bool isBot, int playerID, bool ignoreNewPowerup)
+    public override PowerUpType GetRandomPowerup(bool isBot, int playerID, bool ignoreNewPowerup = false)
     {
         BasePlayer p = FunRaceGameController.Instance.GetPlayerWithID(playerID);
 

@@ -26,7 +26,7 @@ public class VehicleSpecialPowerUpUIController : PowerupUIController
         };
     }
 
-    public override void SetPowerupSprite<TEnum>(TEnum powerUp, bool isBot , bool isNewPowerup, bool ignoreNewPowerup)
+    public override void SetPowerupSprite<TEnum>(TEnum powerUp, bool isBot , bool isNewPowerup = false, bool ignoreNewPowerup = false)
     {
         PowerUpType _powerUp = (PowerUpType)(object)powerUp;
         // Until the in-game car tutorial is recorded, the caller's ignoreNewPowerup is

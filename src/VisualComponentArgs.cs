@@ -1,9 +1,9 @@
 public class VisualComponentArgs
 {
     /// <summary>
-    /// extraInfo is null when omitted; its layout depends on type.
+    /// extraInfo is empty when omitted; its layout depends on type.
     /// </summary>
-    public VisualComponentArgs(VisualEffectType type, object[] parameters = null)
+    public VisualComponentArgs(VisualEffectType type, params object[] parameters)
 	{
         this.type = type;
         extraInfo = parameters;

@@ -478,7 +478,7 @@ namespace FunRaceSounds
             PlayFromPool(GetAudioClip(soundType), soundPos, volume);
         }
 
-        public void PlaySoundAtCamPos(SoundTypes soundType, float volume)
+        public void PlaySoundAtCamPos(SoundTypes soundType, float volume = 1f)
         {
             PlayFromPool(GetAudioClip(soundType), GetCamPosition(), volume);
         }
