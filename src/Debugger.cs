@@ -16,7 +16,6 @@ public class Debugger : MonoBehaviour
     public void PlaceDebugPoint(Vector2 position, Color color, int ownerId)
     {
         DebugPoint point = Instantiate(DebugPointPrefab, position, Quaternion.identity);
-        point.transform.SetParent(transform);
         point.SetColor(color);
         point.SetOwnerID(ownerId);
     }
