@@ -79,18 +79,22 @@ namespace UnityEngine
         internal static void Register(Collider2D c)
         {
             if (colliderSet.Add(c))
+            {
                 colliders.Add(c);
-            Hook();
+                Hook();
+            }
         }
 
         internal static void Register(Rigidbody2D body)
         {
             if (bodySet.Add(body))
+            {
                 bodies.Add(body);
-            Hook();
+                Hook();
+            }
         }
 
-        // Resubscribed on every registration, so a loop reset that drops its listeners does not leave physics off.
+        // Resubscribed on each new registration, so a loop reset that drops its listeners does not leave physics off.
         private static void Hook()
         {
             EngineLoop.FixedStep -= Step;
