@@ -17,6 +17,9 @@ namespace UnityEngine
 
         public Rigidbody2D() => Physics2D.Register(this);
 
+        // Also on enable, for copies made without running the constructor.
+        private void OnEnable() => Physics2D.Register(this);
+
         public Vector2 velocity { get; set; }
         /// <summary>Degrees per second, counter-clockwise positive.</summary>
         public float angularVelocity { get; set; }
@@ -106,13 +109,20 @@ namespace UnityEngine
     /// <summary>A collider's shape in its transform (position, rotation, scale) and offset; bodies meet it and queries hit it.</summary>
     public abstract partial class Collider2D : Behaviour
     {
+        private Vector2 offsetValue;
+        // The world shape, kept until the shape or the transform's pose changes.
+        private int shapeVersion, cachedVersion = -1;
+        private List<ShapePiece> cachedPieces;
+        private Vector2 origin, axisX, axisY;
+        internal Vector2 worldMin, worldMax;
+
         protected Collider2D() => Physics2D.Register(this);
 
         // Also on enable, for copies made without running the constructor.
-        protected void OnEnable() => Physics2D.Register(this);
+        private void OnEnable() => Physics2D.Register(this);
 
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
+        public Vector2 offset { get => offsetValue; set => Changed(ref offsetValue, value); }
         public PhysicsMaterial2D sharedMaterial { get; set; }
         public float bounciness => sharedMaterial is null ? 0f : sharedMaterial.bounciness;
         public float friction => sharedMaterial is null ? 0.4f : sharedMaterial.friction;
@@ -124,43 +134,65 @@ namespace UnityEngine
         {
             get
             {
-                var pieces = new List<ShapePiece>();
-                AddWorldPieces(pieces);
-                if (pieces.Count == 0)
-                    return new Bounds(transform.position, Vector3.zero);
-                Vector2 min = pieces[0].min, max = pieces[0].max;
-                foreach (ShapePiece piece in pieces)
-                {
-                    min = new Vector2(Math.Min(min.x, piece.min.x), Math.Min(min.y, piece.min.y));
-                    max = new Vector2(Math.Max(max.x, piece.max.x), Math.Max(max.y, piece.max.y));
-                }
-                Vector2 center = (min + max) * 0.5f;
-                return new Bounds(new Vector3(center.x, center.y, transform.position.z), max - min);
+                WorldPieces();
+                Vector2 center = (worldMin + worldMax) * 0.5f;
+                return new Bounds(new Vector3(center.x, center.y, transform.position.z), worldMax - worldMin);
             }
+        }
+
+        private protected void Changed<T>(ref T field, T value)
+        {
+            field = value;
+            shapeVersion++;
+        }
+
+        /// <summary>The shape in world space as convex pieces (with worldMin/worldMax around them); do not change the list.</summary>
+        internal List<ShapePiece> WorldPieces()
+        {
+            // The transform is affine: its origin and axes place every local point.
+            Transform t = transform;
+            Vector2 o = t.TransformPoint(Vector3.zero), x = (Vector2)t.TransformPoint(Vector3.right) - o, y = (Vector2)t.TransformPoint(Vector3.up) - o;
+            if (cachedPieces != null && cachedVersion == shapeVersion && o.Equals(origin) && x.Equals(axisX) && y.Equals(axisY))
+                return cachedPieces;
+            origin = o;
+            axisX = x;
+            axisY = y;
+            var pieces = new List<ShapePiece>();
+            AddWorldPieces(pieces);
+            worldMin = worldMax = o;
+            for (int i = 0; i < pieces.Count; i++)
+            {
+                worldMin = i == 0 ? pieces[i].min : new Vector2(Math.Min(worldMin.x, pieces[i].min.x), Math.Min(worldMin.y, pieces[i].min.y));
+                worldMax = i == 0 ? pieces[i].max : new Vector2(Math.Max(worldMax.x, pieces[i].max.x), Math.Max(worldMax.y, pieces[i].max.y));
+            }
+            cachedVersion = shapeVersion;
+            cachedPieces = pieces;
+            return pieces;
         }
 
         /// <summary>Adds the shape in world space, as convex pieces.</summary>
-        internal abstract void AddWorldPieces(List<ShapePiece> into);
+        private protected abstract void AddWorldPieces(List<ShapePiece> into);
 
-        internal Vector2 WorldPoint(Vector2 local) => transform.TransformPoint(local + offset);
-
-        internal Vector2 AbsoluteScale
+        internal Vector2 WorldPoint(Vector2 local)
         {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                return new Vector2(Math.Abs(s.x), Math.Abs(s.y));
-            }
+            Vector2 p = local + offsetValue;
+            return origin + axisX * p.x + axisY * p.y;
         }
+
+        /// <summary>How much the transform stretches each local axis.</summary>
+        internal Vector2 AbsoluteScale => new Vector2(axisX.magnitude, axisY.magnitude);
     }
 
     public partial class BoxCollider2D : Collider2D
     {
-        public Vector2 size { get; set; } = Vector2.one;
-        /// <summary>Rounds the box: its outline grows by this much.</summary>
-        public float edgeRadius { get; set; }
+        private Vector2 sizeValue = Vector2.one;
+        private float edgeRadiusValue;
 
-        internal override void AddWorldPieces(List<ShapePiece> into)
+        public Vector2 size { get => sizeValue; set => Changed(ref sizeValue, value); }
+        /// <summary>Rounds the box: its outline grows by this much.</summary>
+        public float edgeRadius { get => edgeRadiusValue; set => Changed(ref edgeRadiusValue, value); }
+
+        private protected override void AddWorldPieces(List<ShapePiece> into)
         {
             float hx = size.x / 2f, hy = size.y / 2f;
             Physics2DShapes.AddPolygon(into, new[] { WorldPoint(new Vector2(-hx, -hy)), WorldPoint(new Vector2(hx, -hy)),
@@ -170,9 +202,11 @@ namespace UnityEngine
 
     public partial class CircleCollider2D : Collider2D
     {
-        public float radius { get; set; } = 0.5f;
+        private float radiusValue = 0.5f;
 
-        internal override void AddWorldPieces(List<ShapePiece> into)
+        public float radius { get => radiusValue; set => Changed(ref radiusValue, value); }
+
+        private protected override void AddWorldPieces(List<ShapePiece> into)
         {
             Vector2 scale = AbsoluteScale;
             into.Add(new ShapePiece(new[] { WorldPoint(Vector2.zero) }, radius * Math.Max(scale.x, scale.y)));
@@ -181,10 +215,13 @@ namespace UnityEngine
 
     public partial class CapsuleCollider2D : Collider2D
     {
-        public Vector2 size { get; set; } = new Vector2(0.5f, 1f);
-        public CapsuleDirection2D direction { get; set; }
+        private Vector2 sizeValue = new Vector2(0.5f, 1f);
+        private CapsuleDirection2D directionValue;
 
-        internal override void AddWorldPieces(List<ShapePiece> into)
+        public Vector2 size { get => sizeValue; set => Changed(ref sizeValue, value); }
+        public CapsuleDirection2D direction { get => directionValue; set => Changed(ref directionValue, value); }
+
+        private protected override void AddWorldPieces(List<ShapePiece> into)
         {
             // A segment along the long axis with round ends; the radius is half the scaled short side.
             Vector2 scale = AbsoluteScale;
@@ -202,12 +239,14 @@ namespace UnityEngine
 
     public partial class PolygonCollider2D : Collider2D
     {
-        /// <summary>The outline; it may be concave.</summary>
-        public Vector2[] points { get; set; } = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
+        private Vector2[] pointsValue = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
 
-        internal override void AddWorldPieces(List<ShapePiece> into)
+        /// <summary>The outline (a copy, as in Unity); it may be concave.</summary>
+        public Vector2[] points { get => (Vector2[])pointsValue.Clone(); set => Changed(ref pointsValue, value == null ? new Vector2[0] : (Vector2[])value.Clone()); }
+
+        private protected override void AddWorldPieces(List<ShapePiece> into)
         {
-            Vector2[] local = points ?? new Vector2[0];
+            Vector2[] local = pointsValue;
             var world = new Vector2[local.Length];
             for (int i = 0; i < local.Length; i++)
                 world[i] = WorldPoint(local[i]);
@@ -218,12 +257,16 @@ namespace UnityEngine
     /// <summary>An open chain of segments, thickened by edgeRadius.</summary>
     public partial class EdgeCollider2D : Collider2D
     {
-        public Vector2[] points { get; set; } = { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
-        public float edgeRadius { get; set; }
+        private Vector2[] pointsValue = { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
+        private float edgeRadiusValue;
 
-        internal override void AddWorldPieces(List<ShapePiece> into)
+        /// <summary>The chain's points (a copy, as in Unity).</summary>
+        public Vector2[] points { get => (Vector2[])pointsValue.Clone(); set => Changed(ref pointsValue, value == null ? new Vector2[0] : (Vector2[])value.Clone()); }
+        public float edgeRadius { get => edgeRadiusValue; set => Changed(ref edgeRadiusValue, value); }
+
+        private protected override void AddWorldPieces(List<ShapePiece> into)
         {
-            Vector2[] local = points ?? new Vector2[0];
+            Vector2[] local = pointsValue;
             if (local.Length == 1)
                 into.Add(new ShapePiece(new[] { WorldPoint(local[0]) }, edgeRadius));
             for (int i = 0; i + 1 < local.Length; i++)

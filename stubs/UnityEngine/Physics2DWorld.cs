@@ -45,7 +45,10 @@ namespace UnityEngine
         {
             var result = new RaycastHit2D();
             float nearest = length;
-            var pieces = new List<ShapePiece>();
+            // The box around the ray, to pass over far pieces quickly.
+            Vector2 end = origin + direction * Math.Min(length, 1e6f);
+            Vector2 low = new Vector2(Math.Min(origin.x, end.x), Math.Min(origin.y, end.y));
+            Vector2 high = new Vector2(Math.Max(origin.x, end.x), Math.Max(origin.y, end.y));
             foreach (Collider2D c in LiveColliders())
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !queriesHitTriggers))
@@ -53,11 +56,13 @@ namespace UnityEngine
                 float z = c.transform.position.z;
                 if (z < minDepth || z > maxDepth)
                     continue;
-                pieces.Clear();
-                c.AddWorldPieces(pieces);
+                List<ShapePiece> pieces = c.WorldPieces();
+                if (c.worldMax.x < low.x || c.worldMin.x > high.x || c.worldMax.y < low.y || c.worldMin.y > high.y)
+                    continue;
                 bool inside = false;
                 foreach (ShapePiece piece in pieces)
-                    inside |= Physics2DShapes.Contains(piece, origin);
+                    inside = inside || (origin.x >= piece.min.x && origin.x <= piece.max.x && origin.y >= piece.min.y && origin.y <= piece.max.y
+                        && Physics2DShapes.Contains(piece, origin));
                 if (inside)
                 {
                     if (!queriesStartInColliders)
@@ -67,7 +72,8 @@ namespace UnityEngine
                 Vector2 normal = Vector2.zero;
                 bool hit = false;
                 foreach (ShapePiece piece in pieces)
-                    hit |= Physics2DShapes.Raycast(piece, origin, direction, ref nearest, ref normal);
+                    if (piece.max.x >= low.x && piece.min.x <= high.x && piece.max.y >= low.y && piece.min.y <= high.y)
+                        hit |= Physics2DShapes.Raycast(piece, origin, direction, ref nearest, ref normal);
                 if (hit)
                     result = new RaycastHit2D { collider = c, point = origin + direction * nearest, normal = normal, distance = nearest };
             }
@@ -99,6 +105,20 @@ namespace UnityEngine
         {
             EngineLoop.FixedStep -= Step;
             EngineLoop.FixedStep += Step;
+            EngineLoop.Resetting -= Clear;
+            EngineLoop.Resetting += Clear;
+        }
+
+        // After a loop reset (between tests): no objects, default settings.
+        private static void Clear()
+        {
+            colliders.Clear();
+            colliderSet.Clear();
+            bodies.Clear();
+            bodySet.Clear();
+            touching.Clear();
+            gravity = new Vector2(0f, -9.81f);
+            queriesHitTriggers = queriesStartInColliders = true;
         }
 
         private static Rigidbody2D LiveBody(Collider2D c)
@@ -127,10 +147,6 @@ namespace UnityEngine
         /// <summary>One fixed step of dt seconds: move the bodies, then push overlaps apart and send the messages.</summary>
         internal static void Step(float dt)
         {
-            foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
-                Register(c);
-            foreach (Rigidbody2D b in Object.FindObjectsOfType<Rigidbody2D>())
-                Register(b);
             if (bodies.RemoveAll(b => b == null) > 0)
                 bodySet.RemoveWhere(b => b == null);
             MoveBodies(dt);
@@ -202,7 +218,6 @@ namespace UnityEngine
             foreach (Joint2D joint in Object.FindObjectsOfType<Joint2D>())
                 if (joint.enabled && !joint.enableCollision && joint.attachedRigidbody != null && joint.connectedBody != null)
                     unjoined.Add(new Pair<Rigidbody2D>(joint.attachedRigidbody, joint.connectedBody));
-            var shapes = new Dictionary<Collider2D, List<ShapePiece>>();
             var now = new Dictionary<Pair<Collider2D>, bool>();
             for (int i = 0; i < live.Count; i++)
             {
@@ -214,7 +229,10 @@ namespace UnityEngine
                     if (j == i || bj == bi || (bj != null && j < i) || unjoined.Contains(new Pair<Rigidbody2D>(bi, bj)))
                         continue;
                     Collider2D a = live[i], b = live[j];
-                    List<ShapePiece> pa = Shape(shapes, a), pb = Shape(shapes, b);
+                    List<ShapePiece> pa = a.WorldPieces(), pb = b.WorldPieces();
+                    float margin = defaultContactOffset;
+                    if (a.worldMax.x + margin < b.worldMin.x || b.worldMax.x + margin < a.worldMin.x || a.worldMax.y + margin < b.worldMin.y || b.worldMax.y + margin < a.worldMin.y)
+                        continue;
                     float depth = Deepest(pa, pb, out Vector2 normal, out Vector2 point);
                     var key = new Pair<Collider2D>(a, b);
                     bool trigger = a.isTrigger || b.isTrigger;
@@ -238,26 +256,10 @@ namespace UnityEngine
                         events.Add(() => Send(b, "OnCollisionEnter2D", MakeCollision(b, a, va - vb, otherContact)));
                     }
                     if (depth > 0f)
-                    {
                         Resolve(a, b, bi, bj, depth, normal);
-                        for (int k = 0; k < live.Count; k++)
-                            if (owners[k] == bi || (bj != null && owners[k] == bj))
-                                shapes.Remove(live[k]);
-                    }
                 }
             }
             return now;
-        }
-
-        private static List<ShapePiece> Shape(Dictionary<Collider2D, List<ShapePiece>> shapes, Collider2D c)
-        {
-            if (!shapes.TryGetValue(c, out List<ShapePiece> pieces))
-            {
-                pieces = new List<ShapePiece>();
-                c.AddWorldPieces(pieces);
-                shapes[c] = pieces;
-            }
-            return pieces;
         }
 
         // The deepest contact between two collider shapes; normal points from the first toward the second.
