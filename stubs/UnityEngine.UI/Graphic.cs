@@ -32,5 +32,5 @@ namespace UnityEngine.UI
 
     public partial class Text : MaskableGraphic { public virtual string text { get; set; } = ""; }
 
-    public abstract partial class BaseMeshEffect : EventSystems.UIBehaviour { public virtual void ModifyMesh(VertexHelper vh) { } }
+    public abstract partial class BaseMeshEffect : EventSystems.UIBehaviour { }
 }
