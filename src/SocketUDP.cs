@@ -8,31 +8,17 @@ using UnityEngine;
 /// Singleton UDP link to the match server, with its own connect and receive threads; every packet
 /// carries a 17-byte header before the payload.
 /// </summary>
-public class NewSocketUDP
+public partial class SocketUDP : Singleton<SocketUDP>
 {
     #region PRIVATE
-
-    private NewSocketUDP()
-    {
-
-    }
-
-    private static readonly NewSocketUDP instance = new NewSocketUDP();
-
-    public static NewSocketUDP Instance
-    {
-        get
-        {
-            return instance;
-        }
-    }
 
     private Thread connectionThread;
     private Thread receiveThread;
     private UdpClient client;
     private string server;
 
-    private int port = 1434;
+    public int port = 1434;
+    public int localPort = 1434;
 
     public bool started = false;
     public bool connected = false;
@@ -54,8 +40,8 @@ public class NewSocketUDP
         this.server = server;
 
 
-        // Binds the local socket to the same port number that Connect later targets on the server.
-        client = new UdpClient(port);
+        // Binds the local socket to localPort, by default the same number that Connect later targets on the server.
+        client = new UdpClient(localPort);
 
         connectionThread = new Thread(Connect);
         connectionThread.IsBackground = true;

@@ -8,11 +8,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Networking;
 
-public class NewSocketTCP
+public partial class SocketTCP : Singleton<SocketTCP>
 {
-
-    private static readonly NewSocketTCP instance = new NewSocketTCP();
-    
     private Thread receiveThread = null;    
     private Thread connectionThread = null;
     
@@ -20,7 +17,7 @@ public class NewSocketTCP
     public SocketUDP udpSocket = null;
     private NetworkStream stream = null;
 
-    private int port = 1934;
+    public int port = 1934;
 
     public string server;
 
@@ -53,23 +50,17 @@ public class NewSocketTCP
     private int dividedSize;
     private bool isDivided;
 
-    private NewSocketTCP(){
-    }
-
-    public static NewSocketTCP Instance{
-        get { return instance; }
-    }
-
     public void Init(){
         sendGameRequest = false;
         tryReconnecting = false; 
         connected = false;
         connecting = true;
-        server = "203.0.113.10";
+        if (string.IsNullOrEmpty(server)) server = "203.0.113.10";
         removeAction = new List<int>();
         Listen(0, (action, data, length) => {
             connected = true;
             connecting = false;
+            loginManager.Login();
             if(udpSocket != null){
                 udpSocket.SendByte(6);
                 if(!udpSocket.connected){
