@@ -163,7 +163,8 @@ public partial class SocketUDP : Singleton<SocketUDP>
                 {
                     if (receiveThread != null)
                     {
-                        receiveThread.Abort();
+                        // Ends this thread (Thread.Abort is not supported on .NET).
+                        return;
                     }
                 }
             }
