@@ -152,7 +152,7 @@ namespace GameServer
                 bool bots = (bool)request["roomBot"];
                 room = new Room
                 {
-                    Iid = iid, GameType = (int)request["gType"], Size = bots ? 1 : (int)request["size"], RoomType = bots ? 3 : 1,
+                    Iid = iid, GameType = (int)request["gType"], Size = (int)request["size"], RoomType = bots ? 3 : 1,
                     Map = (string)request["mapIID"], Test = !bots
                 };
                 rooms.Add(room);
@@ -178,7 +178,7 @@ namespace GameServer
             {
                 BroadcastOnlineCounts();
             }
-            if (room.LoggedIn.Count == (room.Test ? room.Size : room.Humans.Count))
+            if (room.RoomType == 3 || room.LoggedIn.Count == (room.Test ? room.Size : room.Humans.Count))
             {
                 GameReady(room);
             }
