@@ -130,12 +130,23 @@ public partial class SocketTCP : Singleton<SocketTCP>
     //The main receiveData func
     private void ReceiveData()
     {
+        // This connection's stream: after a reconnect the field holds the next one, which this thread must not read.
+        NetworkStream stream = this.stream;
         while (true)
         {
             try
             {
                 byte[] data = new byte[512000];
                 int bytesRead = stream.Read(data, 0, data.Length);
+                if (bytesRead == 0)
+                {
+                    // Closed, by the server or by CloseConnection; a later connection keeps its own flag.
+                    if (stream == this.stream)
+                    {
+                        connected = false;
+                    }
+                    break;
+                }
                 if(isDivided){
                     if(dividedLength <= dividedSize + bytesRead){
                         for(int i = 0;i < bytesRead;i++){
