@@ -11,6 +11,7 @@ namespace UnityEngine.UI
     /// <summary>Mesh data a graphic would fill; nothing is kept.</summary>
     public partial class VertexHelper { public void Clear() { } }
 
+    [RequireComponent(typeof(RectTransform))]
     public partial class Graphic : EventSystems.UIBehaviour
     {
         public virtual Color color { get; set; } = new Color(1f, 1f, 1f, 1f);

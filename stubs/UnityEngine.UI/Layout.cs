@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine's canvas and UI layout (Canvas, CanvasScaler, layout groups, RectOffset): values only, nothing is laid out. Not Unity's code.
 namespace UnityEngine
 {
+    [RequireComponent(typeof(RectTransform))]
     public sealed partial class Canvas : Behaviour { public int sortingOrder { get; set; } }
 
     public partial class RectOffset
@@ -16,6 +17,7 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
+    [RequireComponent(typeof(Canvas))]
     public partial class CanvasScaler : EventSystems.UIBehaviour
     {
         public enum ScreenMatchMode { MatchWidthOrHeight = 0 }
@@ -24,6 +26,7 @@ namespace UnityEngine.UI
         public float matchWidthOrHeight { get; set; }
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public abstract partial class LayoutGroup : EventSystems.UIBehaviour { public RectOffset padding { get; set; } = new RectOffset(); }
     public abstract partial class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing { get; set; } }
     public partial class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }

@@ -4,6 +4,8 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
+    /// <summary>UI controls get a RectTransform in place of the Transform.</summary>
+    [RequireComponent(typeof(RectTransform))]
     public partial class Selectable : EventSystems.UIBehaviour { public bool interactable { get; set; } = true; }
 
     public partial class Button : Selectable

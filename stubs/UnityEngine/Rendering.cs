@@ -29,6 +29,15 @@ namespace UnityEngine
         public Vector2 size { get; set; } = new Vector2(1f, 1f);
         public bool flipX { get; set; }
         public bool flipY { get; set; }
+        /// <summary>World box of the drawn size: centred on the object, size times the world scale.</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                Vector3 scale = transform.lossyScale;
+                return new Bounds(transform.position, new Vector3(Mathf.Abs(size.x * scale.x), Mathf.Abs(size.y * scale.y), 0f));
+            }
+        }
     }
 
     public partial class LineRenderer : Renderer

@@ -96,6 +96,16 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>No request is made: the download ends at once with a no-network error.</summary>
+    public partial class WWW : CustomYieldInstruction
+    {
+        private readonly string url;
+        public WWW(string url) { this.url = url; }
+        public string text => "";
+        public string error => "No network in the engine stand-in: " + url + " was not requested";
+        public override bool keepWaiting => false;
+    }
+
     public static partial class Social
     {
         public static void ShowAchievementsUI() { }
