@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -173,25 +172,9 @@ namespace UnityEngine
         /// <summary>Parent rect size * anchor span + sizeDelta; without a RectTransform parent the screen is the parent.</summary>
         internal Vector2 Size()
         {
-            Vector2 parentSize = parentTransform is RectTransform p ? p.Size() : ScreenSize();
+            Vector2 parentSize = parentTransform is RectTransform p ? p.Size() : new Vector2(Screen.width, Screen.height);
             return new Vector2(parentSize.x * (anchorMaxValue.x - anchorMinValue.x) + sizeDeltaValue.x,
                 parentSize.y * (anchorMaxValue.y - anchorMinValue.y) + sizeDeltaValue.y);
-        }
-
-        static readonly Type screenType = typeof(RectTransform).Assembly.GetType("UnityEngine.Screen");
-
-        /// <summary>Screen.width/height when the Screen stand-in has them, else 1920x1080.</summary>
-        static Vector2 ScreenSize()
-        {
-            float width = ScreenValue("width"), height = ScreenValue("height");
-            return width > 0f && height > 0f ? new Vector2(width, height) : new Vector2(1920f, 1080f);
-        }
-
-        static float ScreenValue(string member)
-        {
-            const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
-            object value = screenType?.GetProperty(member, flags)?.GetValue(null) ?? screenType?.GetField(member, flags)?.GetValue(null);
-            return value == null ? 0f : Convert.ToSingle(value);
         }
 
         public Rect rect
@@ -199,8 +182,7 @@ namespace UnityEngine
             get
             {
                 Vector2 size = Size();
-                // Rect(x, y, width, height), made by reflection until the value types are filled in.
-                return (Rect)Activator.CreateInstance(typeof(Rect), -pivotValue.x * size.x, -pivotValue.y * size.y, size.x, size.y);
+                return new Rect(-pivotValue.x * size.x, -pivotValue.y * size.y, size.x, size.y);
             }
         }
 
