@@ -1,4 +1,4 @@
-using UnityEngine;
+using System;
 
 namespace FloatComparisonHelper
 {
@@ -12,12 +12,12 @@ namespace FloatComparisonHelper
 
         public static bool definitelyGreaterThan(float a, float b)
         {
-            return (a - b) > Mathf.Max(Mathf.Abs(a), Mathf.Abs(b)) * EPSILON;
+            return (a - b) > Math.Max(Math.Abs(a), Math.Abs(b)) * EPSILON;
         }
 
         public static bool definitelyLessThan(float a, float b)
         {
-            return (b - a) > Mathf.Max(Mathf.Abs(a), Mathf.Abs(b)) * EPSILON;
+            return (b - a) > Math.Max(Math.Abs(a), Math.Abs(b)) * EPSILON;
         }
     }
 }
