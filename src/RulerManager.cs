@@ -1,13 +1,33 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class RulerViewModel : MonoBehaviour
+public class RulerManager : MonoBehaviour
 {
+    public static RulerManager Instance;
+
     public GameObject RulerObjectPrefab;
     public GameObject RulerObjectContainer;
     public CharacterSkinDataMenu HeadIcons;
     public List<RulerItem> items;
 
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    /// <summary>
+    /// Creates one ruler marker per player between the map's start and finish x.
+    /// </summary>
+    public void SetStartEndPoint(float startX, float finishX, List<BasePlayer> players)
+    {
+        // Every other user of a CharacterSkinDataMenu inits it before the first lookup.
+        HeadIcons.Init();
+        Init(players.Count);
+        foreach (BasePlayer player in players)
+        {
+            addPlayer(startX, finishX, player);
+        }
+    }
    
     /// <summary>
     /// The first argument must be the player count boxed as int; it only sets list capacity.
