@@ -1,0 +1,53 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    /// <summary>
+    /// The start. It does the engine's part for the first scene and no more: builds scene 0, points the socket at
+    /// the server (command line: [server [port [udpPort]]], or GAME_SERVER, GAME_SERVER_PORT, GAME_SERVER_UDP_PORT,
+    /// GAME_CLIENT_UDP_PORT; default 127.0.0.1, 1934, 1435, 1434), runs the frame loop in real time and prints
+    /// what the game logs. It ends with 0 once scene 1 is activated, or 1 if that takes more than 60 seconds.
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string server = Setting(args, 0, "GAME_SERVER", "127.0.0.1");
+            int port = int.Parse(Setting(args, 1, "GAME_SERVER_PORT", "1934"));
+            int udpPort = int.Parse(Setting(args, 2, "GAME_SERVER_UDP_PORT", "1435"));
+            int localUdpPort = int.Parse(Setting(args, 3, "GAME_CLIENT_UDP_PORT", "1434"));
+            Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "persistent");
+
+            SceneManager.Register(0, () => LoadingScene.Build(server, port, udpPort, localUdpPort));
+            SceneManager.Register(1, () => { });
+            SceneManager.LoadScene(0);
+            Console.WriteLine("Host: scene 0, server " + server + ":" + port);
+
+            var clock = Stopwatch.StartNew();
+            while (SceneManager.GetActiveScene().buildIndex != 1)
+            {
+                if (clock.Elapsed.TotalSeconds > 60)
+                {
+                    Console.WriteLine("Host: scene 1 was not reached in 60 seconds");
+                    return 1;
+                }
+                EngineLoop.Frame();
+                Thread.Sleep((int)(EngineLoop.FrameTime * 1000));
+            }
+            Console.WriteLine("Host: scene 1 activated after " + clock.Elapsed.TotalSeconds.ToString("0.0") + " s");
+            EngineLoop.Quit();
+            return 0;
+        }
+
+        static string Setting(string[] args, int index, string variable, string fallback)
+        {
+            string value = args.Length > index ? args[index] : Environment.GetEnvironmentVariable(variable);
+            return string.IsNullOrEmpty(value) ? fallback : value;
+        }
+    }
+}
