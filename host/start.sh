@@ -8,4 +8,4 @@ dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 sleep 1
-dotnet host/bin/Debug/net10.0/Host.dll "$@"
+dotnet host/bin/Debug/net10.0/Host.dll
