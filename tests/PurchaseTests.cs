@@ -1,10 +1,20 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class PurchaseTests : GameTest
 {
+    public PurchaseTests()
+    {
+        // Purchaser keeps the store in statics, set once per run of the app: each test is a new run.
+        foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+        {
+            typeof(Purchaser).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+    }
+
     [Fact]
     public void AStorePurchaseLeftUnpaidGrantsNothing()
     {
