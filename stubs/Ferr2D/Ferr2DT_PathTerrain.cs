@@ -42,7 +42,7 @@ public class Ferr2DT_PathTerrain : MonoBehaviour
 
     /// <summary>
     /// Sizes vertScales to the path (existing values kept, new ones 1) and, with createCollider and useEdgeCollider,
-    /// puts the path's points on the object's EdgeCollider2D (added if absent). The path is used as it is, not smoothed.
+    /// puts the path's points and the terrain's material on the object's EdgeCollider2D (added if absent). The path is used as it is, not smoothed.
     /// </summary>
     public void Build(bool Gizmo = false)
     {
@@ -63,6 +63,10 @@ public class Ferr2DT_PathTerrain : MonoBehaviour
                 edge = gameObject.AddComponent<EdgeCollider2D>();
             }
             edge.points = GetColliderVerts()[0].ToArray();
+            if (physicsMaterial2D != null)
+            {
+                edge.sharedMaterial = physicsMaterial2D;
+            }
         }
     }
 
