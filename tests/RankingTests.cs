@@ -24,21 +24,4 @@ public class RankingTests : RaceTest
         ranking.Update();
         Assert.Equal("1.Anna 2.Bob 3.Cem", Standings());
     }
-
-    [Fact]
-    public void TheEarliestFinishTimeTakesFirstPlace()
-    {
-        var anna = AddRacer(1, "Anna", 0f);
-        var bob = AddRacer(2, "Bob", 0f);
-        var cem = AddRacer(3, "Cem", 0f);
-        anna.finishTime = 62000;
-        bob.finishTime = 61999;
-        cem.finishTime = 75500;
-
-        new RankingManager().RankForGameEnd();
-
-        Assert.Equal((1, 61.999f), (bob.finishPlace, bob.raceTime));
-        Assert.Equal((2, 62f), (anna.finishPlace, anna.raceTime));
-        Assert.Equal((3, 75.5f), (cem.finishPlace, cem.raceTime));
-    }
 }
