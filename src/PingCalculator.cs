@@ -57,7 +57,8 @@ public  class PingCalculator : UnityEngine.MonoBehaviour
     {
         int counter = 0;
 
-        while (true)
+        // Runs until sendThread no longer names this thread (.NET has no Thread.Abort).
+        while (sendThread == Thread.CurrentThread)
         {
             Thread.Sleep(250);
             // Wraps at 256 so the counter fits in one byte.
@@ -134,10 +135,7 @@ public  class PingCalculator : UnityEngine.MonoBehaviour
     void OnDisable()
     {
 
-        if (sendThread != null)
-        {
-            sendThread.Abort();
-        }
+        sendThread = null;
     }
 
     void OnApplicationPause(bool pause)
@@ -153,11 +151,7 @@ public  class PingCalculator : UnityEngine.MonoBehaviour
 
         if (pause)
         {
-            if (sendThread != null)
-            {
-                sendThread.Abort();
-                sendThread = null;
-            }
+            sendThread = null;
         }
         else
         {
