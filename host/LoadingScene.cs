@@ -1,3 +1,5 @@
+using System.Reflection;
+using FunRaceSounds;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,20 +8,26 @@ namespace Host
 {
     /// <summary>
     /// The objects the game's first scene (build index 0) holds, made as the scene would make them: the splash
-    /// with its DataLoader and loading bar, the main-thread dispatcher, the user data, Firebase, and the socket
-    /// with the server address set in its inspector field.
+    /// with its DataLoader and loading bar, the main-thread dispatcher, the tutorial switch, the user data,
+    /// Firebase, the socket with the server address set in its inspector field, and the objects that outlive the
+    /// scene for the menu: the language manager, the audio controller and the popup host.
     /// </summary>
     public static class LoadingScene
     {
-        public static void Build(string server, int port, int udpPort, int localUdpPort)
+        /// <param name="skipTutorial">The TutorialState's switch: the tutorials count as done.</param>
+        public static void Build(string server, int port, int udpPort, int localUdpPort, bool skipTutorial)
         {
             var camera = new GameObject("Main Camera");
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
 
             new GameObject("MainThreadDispatcher").AddComponent<UnityMainThreadDispatcher>();
+            new GameObject("TutorialState").AddComponent<TutorialState>().DeleteTutorial = skipTutorial;
             new GameObject("UserDataManager").AddComponent<UserDataManager>();
             new GameObject("FirebaseManager").AddComponent<FirebaseManager>();
+            new GameObject("LanguageManager").AddComponent<LanguageManager>();
+            Audio();
+            Popups();
 
             SocketTCP socket = SocketTCP.Instance;
             socket.server = server;
@@ -48,6 +56,64 @@ namespace Host
             splash.ObbetecLogo = logo;
             splash.SceneObjects = new GameObject[] { barObject };
             splashObject.GetComponent<DataLoader>()._loadingBar = bar;
+        }
+
+        /// <summary>The audio controller with its pool of sources; every clip is a blank placeholder.</summary>
+        static void Audio()
+        {
+            var audioObject = new GameObject("AudioController");
+            audioObject.SetActive(false);
+            var pool = audioObject.AddComponent<AudioPool>();
+            pool.AudioSourceObject = new GameObject("AudioSource");
+            pool.AudioSourceObject.AddComponent<AudioSource>();
+            EngineLoop.MakePrefab(pool.AudioSourceObject);
+            var audio = audioObject.AddComponent<AudioController>();
+            audio.AudioPool = pool;
+            foreach (FieldInfo field in typeof(AudioController).GetFields())
+            {
+                if (field.FieldType == typeof(AudioClip))
+                {
+                    field.SetValue(audio, new AudioClip { name = field.Name, length = 0.2f });
+                }
+            }
+            audioObject.SetActive(true);
+        }
+
+        /// <summary>The popup host with a prefab for each popup type.</summary>
+        static void Popups()
+        {
+            var factory = ScriptableObject.CreateInstance<PopupFactoryData>();
+            factory.PopupDefault = Popup<PopupBase>("PopupDefault");
+            factory.PopupInsufficientFundsGold = Popup<PopupBase>("PopupInsufficientFundsGold");
+            factory.PopupInsufficientFundsDiamond = Popup<PopupBase>("PopupInsufficientFundsDiamond");
+            factory.PopupConnectionLost = Popup<PopupBase>("PopupConnectionLost");
+            factory.PopupOpenChestWithDiamond = Popup<ChestPopup>("PopupOpenChestWithDiamond");
+            var chest = factory.PopupOpenChestWithDiamond.GetComponent<ChestPopup>();
+            chest.TitleText = Child<TextMeshProUGUI>(chest.gameObject, "Title");
+            chest.RewardsText = Child<TextMeshProUGUI>(chest.gameObject, "Rewards");
+            chest.TimeText = Child<TextMeshProUGUI>(chest.gameObject, "Time");
+            factory.PopupMarketConfirmation = Popup<MarketPopup>("PopupMarketConfirmation");
+            var popupsObject = new GameObject("MessagePanelManager");
+            popupsObject.SetActive(false);
+            popupsObject.AddComponent<MessagePanelManager>().popupFactory = factory;
+            popupsObject.SetActive(true);
+        }
+
+        static GameObject Popup<T>(string name) where T : PopupBase
+        {
+            var prefab = new GameObject(name, typeof(RectTransform));
+            prefab.AddComponent<Canvas>().enabled = false;
+            var popup = prefab.AddComponent<T>();
+            popup.Button1 = Child<Button>(prefab, "Button1");
+            Child<TextMeshProUGUI>(popup.Button1.gameObject, "Label");
+            popup.Button2 = Child<Button>(prefab, "Button2");
+            Child<TextMeshProUGUI>(popup.Button2.gameObject, "Label");
+            popup.ButtonBg = Child<Button>(prefab, "Background");
+            popup.CloseButton = Child<Button>(prefab, "Close");
+            popup.MessageText = Child<TextMeshProUGUI>(prefab, "Message");
+            popup.DecorImage = Child<Image>(prefab, "Decor");
+            EngineLoop.MakePrefab(prefab);
+            return prefab;
         }
 
         static T Child<T>(GameObject parent, string name) where T : Component

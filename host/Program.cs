@@ -10,8 +10,10 @@ namespace Host
     /// <summary>
     /// The start. It does the engine's part for the first scene and no more: builds scene 0, points the socket at
     /// the server (command line: [server [port [udpPort]]], or GAME_SERVER, GAME_SERVER_PORT, GAME_SERVER_UDP_PORT,
-    /// GAME_CLIENT_UDP_PORT; default 127.0.0.1, 1934, 1435, 1434), runs the frame loop in real time and prints
-    /// what the game logs. It ends with 0 once scene 1 is activated, or 1 if that takes more than 60 seconds.
+    /// GAME_CLIENT_UDP_PORT; default 127.0.0.1, 1934, 1435, 1434; GAME_SKIP_TUTORIAL=1 counts the tutorials as
+    /// done), builds the menu scene (1) when the game loads it, runs the frame loop in real time and prints
+    /// what the game logs. Once scene 1 is activated it runs the commands on standard input (see Commands), one a
+    /// line, and ends with 0 at the end of the input; it ends with 1 if scene 1 takes more than 60 seconds.
     /// </summary>
     public static class Program
     {
@@ -23,8 +25,9 @@ namespace Host
             int localUdpPort = int.Parse(Setting(args, 3, "GAME_CLIENT_UDP_PORT", "1434"));
             Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "persistent");
 
-            SceneManager.Register(0, () => LoadingScene.Build(server, port, udpPort, localUdpPort));
-            SceneManager.Register(1, () => { });
+            bool skipTutorial = Environment.GetEnvironmentVariable("GAME_SKIP_TUTORIAL") == "1";
+            SceneManager.Register(0, () => LoadingScene.Build(server, port, udpPort, localUdpPort, skipTutorial));
+            SceneManager.Register(1, MenuScene.Build);
             SceneManager.LoadScene(0);
             Console.WriteLine("Host: scene 0, server " + server + ":" + port);
 
@@ -40,6 +43,7 @@ namespace Host
                 Thread.Sleep((int)(EngineLoop.FrameTime * 1000));
             }
             Console.WriteLine("Host: scene 1 activated after " + clock.Elapsed.TotalSeconds.ToString("0.0") + " s");
+            Commands.Run(Console.In);
             EngineLoop.Quit();
             return 0;
         }

@@ -10,6 +10,11 @@ public class NicknamePanel : PanelManager
     private string initialUserName;
     public Button DoneButton;
 
+    private void Start()
+    {
+        Init();
+    }
+
     public override void Init()
     {
         base.Init();

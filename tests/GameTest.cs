@@ -27,7 +27,7 @@ public abstract class GameTest : EngineTest
     /// <summary>Builds scene 0 as the host does; later scenes get the builders given.</summary>
     protected void StartGame(params Action[] laterScenes)
     {
-        SceneManager.Register(0, () => Host.LoadingScene.Build("127.0.0.1", Ports.Tcp, Ports.Udp, 0));
+        SceneManager.Register(0, () => Host.LoadingScene.Build("127.0.0.1", Ports.Tcp, Ports.Udp, 0, false));
         for (int i = 0; i < laterScenes.Length; i++)
         {
             SceneManager.Register(i + 1, laterScenes[i]);

@@ -89,7 +89,7 @@ namespace DG.Tweening
                 }
                 catch (TargetDestroyedException)
                 {
-                    // Safe mode: a tween whose target is gone is killed without its callbacks.
+                    // Safe mode: a tween whose target is gone or null, or whose getter or setter threw, is killed without its callbacks.
                     tween.Stop();
                 }
             }

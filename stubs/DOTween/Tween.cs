@@ -121,10 +121,23 @@ namespace DG.Tweening
 
         internal override void Apply(float position, int loop)
         {
-            if (target is not null && target == null)
+            if (target == null)
             {
                 throw new TargetDestroyedException();
             }
+            try
+            {
+                Set(position, loop);
+            }
+            catch (Exception)
+            {
+                // The getter or setter failed on its target.
+                throw new TargetDestroyedException();
+            }
+        }
+
+        void Set(float position, int loop)
+        {
             if (!started)
             {
                 started = true;
@@ -314,6 +327,6 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>Thrown when a tween's target was destroyed; the manager then kills the tween quietly.</summary>
+    /// <summary>Thrown when a tween's target is destroyed or null, or its getter or setter threw; the manager then kills the tween quietly.</summary>
     internal sealed class TargetDestroyedException : Exception { }
 }

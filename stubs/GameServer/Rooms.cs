@@ -11,7 +11,7 @@ namespace GameServer
     {
         readonly List<Room> rooms = new List<Room>();
         int roomCounter;
-        int gameCounter;
+        int gameCounter = 1000;
 
         void HandleRoom(Client c, Protocol action, byte[] data, JsonNode request)
         {
@@ -240,7 +240,7 @@ namespace GameServer
         void GameReady(Room room)
         {
             room.Started = true;
-            room.GameId = "G" + ++gameCounter;
+            room.GameId = (room.Name != null ? "sc_" : "G") + ++gameCounter;
             int botLevel = Math.Clamp(room.Humans[0].User.Rating / 500, 1, 5);
             for (int playerNo = 1; playerNo <= room.Humans.Count; playerNo++)
             {

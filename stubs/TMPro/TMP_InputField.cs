@@ -30,5 +30,23 @@ namespace TMPro
         }
     }
 
-    public partial class TMP_Dropdown : Selectable { public int value { get; set; } }
+    public partial class TMP_Dropdown : Selectable
+    {
+        [Serializable] public class DropdownEvent : UnityEvent<int> { }
+
+        private int _value;
+        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
+
+        /// <summary>Setting a different value raises onValueChanged, as picking an option does.</summary>
+        public int value
+        {
+            get => _value;
+            set
+            {
+                if (value == _value) return;
+                _value = value;
+                onValueChanged?.Invoke(value);
+            }
+        }
+    }
 }

@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine's UI controls (Selectable, Button, Toggle, Slider, InputField): values and real click events; nothing reads input. Not Unity's code.
+// Stand-in of the Unity engine's UI controls (Selectable, Button, Toggle, Slider, InputField): values and real click and value-changed events; nothing reads input. Not Unity's code.
 using System;
 using UnityEngine.Events;
 
@@ -18,7 +18,25 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick { get => _onClick; set => _onClick = value; }
     }
 
-    public partial class Toggle : Selectable { public bool isOn { get; set; } }
+    public partial class Toggle : Selectable
+    {
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool> { }
+
+        private bool _isOn;
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        /// <summary>Setting a different value raises onValueChanged, as a click does.</summary>
+        public bool isOn
+        {
+            get => _isOn;
+            set
+            {
+                if (value == _isOn) return;
+                _isOn = value;
+                onValueChanged?.Invoke(value);
+            }
+        }
+    }
 
     public partial class Slider : Selectable
     {
