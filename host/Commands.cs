@@ -21,6 +21,8 @@ namespace Host
         /// <summary>Runs the commands of <paramref name="input"/> until its end, printing each ("> tap X") before it runs.</summary>
         public static void Run(TextReader input)
         {
+            // The scene's first frame (its Starts) runs before the player can touch anything.
+            Step();
             for (string line; (line = input.ReadLine()) != null;)
             {
                 line = line.Trim();
@@ -208,7 +210,7 @@ namespace Host
         }
 
         /// <summary>Active in the hierarchy, and no Canvas on it or its parents is disabled (the game hides panels so).</summary>
-        static bool Visible(GameObject go)
+        public static bool Visible(GameObject go)
         {
             if (!go.activeInHierarchy) return false;
             for (Transform t = go.transform; t != null; t = t.parent)

@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Xunit;
 
 /// <summary>
 /// A test against the game server stand-in, in-process on free ports, with the game started as the host starts
@@ -13,8 +17,15 @@ public abstract class GameTest : EngineTest
     protected readonly GameServer.Server Server = new GameServer.Server();
     protected readonly (int Tcp, int Udp) Ports;
 
+    /// <summary>What the server stand-in was asked, a line a request ("tcp 12 -> 151 {...}").</summary>
+    protected readonly ConcurrentQueue<string> Requests = new ConcurrentQueue<string>();
+
     protected GameTest()
     {
+        // Each game start is a new run of the app: the flags that keep a persistent object single start clear.
+        typeof(LanguageManager).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        typeof(TutorialState).GetField("create", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Server.Log = Requests.Enqueue;
         Ports = Server.Start(0, 0);
     }
 
@@ -24,10 +35,12 @@ public abstract class GameTest : EngineTest
         Server.Stop();
     }
 
+    protected void StartGame(params Action[] laterScenes) => StartGame(false, laterScenes);
+
     /// <summary>Builds scene 0 as the host does; later scenes get the builders given.</summary>
-    protected void StartGame(params Action[] laterScenes)
+    protected void StartGame(bool skipTutorial, params Action[] laterScenes)
     {
-        SceneManager.Register(0, () => Host.LoadingScene.Build("127.0.0.1", Ports.Tcp, Ports.Udp, 0, false));
+        SceneManager.Register(0, () => Host.LoadingScene.Build("127.0.0.1", Ports.Tcp, Ports.Udp, 0, skipTutorial));
         for (int i = 0; i < laterScenes.Length; i++)
         {
             SceneManager.Register(i + 1, laterScenes[i]);
@@ -35,6 +48,26 @@ public abstract class GameTest : EngineTest
         SceneManager.LoadScene(0);
         EngineLoop.Frame();
     }
+
+    /// <summary>
+    /// Starts the game up to the menu as the host builds it (the race scenes 2–4 empty) and waits for its first
+    /// panel; with <paramref name="skipTutorial"/> the user has done the tutorials.
+    /// </summary>
+    protected void StartMenu(bool skipTutorial)
+    {
+        StartGame(skipTutorial, Host.MenuScene.Build, () => { }, () => { }, () => { });
+        Assert.True(RunUntil(() => RoomManager.instance != null));
+        EngineLoop.Run(0.5f);
+    }
+
+    /// <summary>A command of the host's (tap, type, key...), then a frame.</summary>
+    protected static void Do(string command)
+    {
+        Host.Commands.Execute(command);
+        EngineLoop.Frame();
+    }
+
+    protected bool Asked(string request) => RunUntil(() => Requests.Any(line => line.Contains(request)), 10);
 
     /// <summary>Runs frames, a little real time each so the server's replies arrive, until the condition holds.</summary>
     protected static bool RunUntil(Func<bool> condition, double seconds = 20)
