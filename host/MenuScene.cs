@@ -118,8 +118,33 @@ namespace Host
             missions.DescriptionText = Label("MissionsDescription", missions);
             missions.MissionPrefab = MissionPrefab(chestIcons, rewardIcons);
 
+            // Settings: the popup with the mute button, the mode layout buttons and the layout window with its buttons.
             var settings = Panel<SettingsPanelManager>(Root("SettingsPanel"), false);
-            settings.CloseButton = Button("SettingsClose", settings);
+            var settingsPopUp = Add<SettingsPopUp>("SettingsPopUp", settings);
+            settingsPopUp.gameObject.AddComponent<Canvas>();
+            settings.SettingsPopUpPanel = settingsPopUp;
+            settings.CloseButton = Button("SettingsClose", settingsPopUp);
+            Button soundButton = Button("SoundButton", settingsPopUp);
+            soundButton.onClick.AddListener(settings.ChangeSoundSetting);
+            settings.SoundButton = soundButton.gameObject.AddComponent<UISoundButton>();
+            settings.SoundButton.CaseImage = soundButton.gameObject.AddComponent<Image>();
+            settings.SoundButton.MuteImage = new Sprite { name = "Muted" };
+            settings.SoundButton.UnMuteImage = new Sprite { name = "Sound" };
+            foreach (string mode in new[] { "Run", "Rope", "Car" })
+            {
+                Button(mode + "Controls", settingsPopUp).onClick.AddListener(() => settings.OpenConfigWindow(mode));
+            }
+            var configObject = Child("ConfigWindow", settingsPopUp);
+            configObject.AddComponent<Canvas>().enabled = false;
+            var config = configObject.AddComponent<ConfigWindow>();
+            config.UpButton = Add<UIUpButton>("UpButton", config);
+            config.UpButton.InteractionArea = Rect("InteractionArea", config.UpButton);
+            config.DownButton = Add<UIDownButton>("DownButton", config);
+            config.DownButton.InteractionArea = Rect("InteractionArea", config.DownButton);
+            config.PowerupButton = Add<UIPowerUpButton>("PowerupButton", config);
+            Button("ShortRevert", config).onClick.AddListener(settings.ShortRevert);
+            Button("LongRevert", config).onClick.AddListener(settings.LongRevert);
+            settings.ConfigWindow = config;
             menu.SettingsPanel = settings;
             main.SettingsPanel = settings;
 
