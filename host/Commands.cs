@@ -149,8 +149,8 @@ namespace Host
         }
 
         /// <summary>
-        /// Each visible button (with the non-empty texts under it), toggle, input field and other non-empty text, one
-        /// a line.
+        /// Each visible button (with the non-empty texts under it, else its image's sprite), toggle, input field and
+        /// other non-empty text, one a line.
         /// </summary>
         static void ShowScreen()
         {
@@ -166,6 +166,7 @@ namespace Host
                         string labelText = (label as TMP_Text)?.text ?? (label as Text)?.text;
                         if (!string.IsNullOrEmpty(labelText) && Visible(label.gameObject)) labels.Add(labelText);
                     }
+                    if (labels.Count == 0 && go.GetComponent<Image>()?.sprite is Sprite sprite) labels.Add(sprite.name);
                     Show("button", go, labels.Count == 0 ? "" : Quote(string.Join(" | ", labels)), state);
                 }
                 else if (go.GetComponent<Toggle>() is Toggle toggle) Show("toggle", go, toggle.isOn ? "on" : "off", state);
