@@ -1,0 +1,37 @@
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Job 10: the settings popup's control layout and mute, saved when it closes and read back on the next start.</summary>
+public class SettingsTests : GameTest
+{
+    [Fact]
+    public void AControlLayoutAndMuteAreSavedOnCloseAndReadBackAfterARestart()
+    {
+        StartMenu(true);
+        Do("tap CommonButton");
+        Do("tap SoundButton");
+        Do("tap RopeControls");
+        Do("tap LongRevert");
+        Do("tap SettingsClose");
+        Assert.Equal(0, AudioListener.volume);
+
+        // A restart: the app quits and starts again on the same saved data, its sound on as in any new run.
+        EngineLoop.Quit();
+        EngineLoop.Reset();
+        AudioListener.volume = 1;
+        typeof(LanguageManager).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        typeof(TutorialState).GetField("create", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        StartMenu(true);
+
+        Assert.Equal(0, AudioListener.volume);
+        Do("tap CommonButton");
+        Assert.Equal("Muted", GameObject.Find("SoundButton").GetComponent<Image>().sprite.name);
+        Do("tap RopeControls");
+        ConfigWindow window = Object.FindObjectOfType<ConfigWindow>();
+        Assert.True(window.UpButton._isLongReverted && window.DownButton._isLongReverted && window.PowerupButton._isLongReverted);
+        Do("tap RunControls");
+        Assert.False(window.UpButton._isLongReverted);
+    }
+}
