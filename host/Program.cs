@@ -9,11 +9,12 @@ namespace Host
 {
     /// <summary>
     /// The start. It does the engine's part for the first scene and no more: builds scene 0, points the socket at
-    /// the server (command line: [server [port [udpPort]]], or GAME_SERVER, GAME_SERVER_PORT, GAME_SERVER_UDP_PORT,
-    /// GAME_CLIENT_UDP_PORT; default 127.0.0.1, 1934, 1435, 1434; GAME_SKIP_TUTORIAL=1 counts the tutorials as
-    /// done), builds the menu scene (1) when the game loads it, runs the frame loop in real time and prints
-    /// what the game logs. Once scene 1 is activated it runs the commands on standard input (see Commands), one a
-    /// line, and ends with 0 at the end of the input; it ends with 1 if scene 1 takes more than 60 seconds.
+    /// the server (command line: [server [port [udpPort [localUdpPort [savedData]]]]], or GAME_SERVER,
+    /// GAME_SERVER_PORT, GAME_SERVER_UDP_PORT, GAME_CLIENT_UDP_PORT, GAME_SAVED_DATA; default 127.0.0.1, 1934, 1435,
+    /// 1434, persistent/ beside the host; GAME_SKIP_TUTORIAL=1 counts the tutorials as done), builds the menu scene
+    /// (1) when the game loads it, runs the frame loop in real time and prints what the game logs. Once scene 1 is
+    /// activated it runs the commands on standard input (see Commands), one a line, and ends with 0 at the end of
+    /// the input; it ends with 1 if scene 1 takes more than 60 seconds.
     /// </summary>
     public static class Program
     {
@@ -23,7 +24,7 @@ namespace Host
             int port = int.Parse(Setting(args, 1, "GAME_SERVER_PORT", "1934"));
             int udpPort = int.Parse(Setting(args, 2, "GAME_SERVER_UDP_PORT", "1435"));
             int localUdpPort = int.Parse(Setting(args, 3, "GAME_CLIENT_UDP_PORT", "1434"));
-            Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "persistent");
+            Application.persistentDataPath = Setting(args, 4, "GAME_SAVED_DATA", Path.Combine(AppContext.BaseDirectory, "persistent"));
 
             bool skipTutorial = Environment.GetEnvironmentVariable("GAME_SKIP_TUTORIAL") == "1";
             SceneManager.Register(0, () => LoadingScene.Build(server, port, udpPort, localUdpPort, skipTutorial));
