@@ -58,7 +58,7 @@ public class MissionsPanelManager : PanelManager {
 
 
         MissionsPopupButton.onClick.AddListener(() => {
-            BaseUIManager.Instance.ActivatePanel(EMenu.missions);
+            Activate();
         });
         this.AddCloseButtonAction();
 
