@@ -164,6 +164,11 @@ namespace Host
             characters.SelectButton = Button("SelectButton", characters);
             characters.CharacterSkeleton = playerSkeleton;
             characters.UIObjects = new UIObject[] { characters.PowerUpIcons };
+            characters.CurrencyTooltipButtons = Add<CurrencyTooltipButtonContainer>("Tokens", characters);
+            characters.CurrencyTooltipButtons.GoldButton = Button("Gold", characters.CurrencyTooltipButtons);
+            characters.CurrencyTooltipButtons.ShoeButton = Button("Shoe", characters.CurrencyTooltipButtons);
+            characters.CurrencyTooltipButtons.HookButton = Button("Hook", characters.CurrencyTooltipButtons);
+            characters.CurrencyTooltipButtons.WheelButton = Button("Wheel", characters.CurrencyTooltipButtons);
 
             // Play: the three mode buttons (the inspector wires each to SelectMode) and the quick match's waiting panel.
             var play = Panel<PlayPanelManager>(Root("PlayPanel"), false);

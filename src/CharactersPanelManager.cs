@@ -18,6 +18,7 @@ public class CharactersPanelManager : PanelManager
     public CharacterUpgradeRequirementPanel UpgradeRequirementPanel;
     public CharacterUpgradePopUp UpgradePopUp;
     public Button SelectButton;
+    public CurrencyTooltipButtonContainer CurrencyTooltipButtons;
 
     /// <summary>
     /// The menu character (SelectedPlayerOnMainMenu), which stands in this panel too.
@@ -34,6 +35,7 @@ public class CharactersPanelManager : PanelManager
         CharactersScrollView.Init();
         PowerUpIcons.Init();
         UpgradePopUp.Init();
+        CurrencyTooltipButtons.Init();
 
         UpgradeRequirementPanel.UpgradeButtonObject.Button.onClick.RemoveAllListeners();
         UpgradeRequirementPanel.UpgradeButtonObject.Button.onClick.AddListener(OpenUpgradePopUp);
