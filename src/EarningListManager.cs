@@ -16,7 +16,7 @@ public class EarningListManager : MonoBehaviour
     public float NextRewardTime = 0.6f;
 
     /// <summary>
-    /// The diamonds paid for the reward; 0 when it was free.
+    /// The diamonds paid for the reward, taken from the player's count as the earnings start; 0 when it was free.
     /// </summary>
     [HideInInspector]
     public float DiamondCost;
@@ -35,6 +35,7 @@ public class EarningListManager : MonoBehaviour
 
     public void CreateEarnings()
     {
+        UserManager.Instance.DecreaseDiamondCount((int)DiamondCost);
         StartCoroutine(ShowEarnings(AnimationPanel.GetRewardData()));
     }
 
