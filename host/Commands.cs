@@ -13,8 +13,9 @@ namespace Host
     /// <summary>
     /// What a player does once the menu scene is up, as commands one a line: tap NAME, hold NAME, release NAME,
     /// type NAME TEXT, key K, open URL, wait SECONDS, screen. NAME is an object's name or a path suffix like
-    /// "Panel/Close"; it means the first such object a player can see (active, under no disabled Canvas) and, to
-    /// touch it, whose Selectable is interactable. The frame loop runs in real time: one frame after each command.
+    /// "Panel/Close", with "#N" after it for the N-th of that name (in the order screen lists them); it means the first
+    /// such object a player can see (active, under no disabled Canvas) and, to touch it, whose Selectable is
+    /// interactable. The frame loop runs in real time: one frame after each command.
     /// </summary>
     public static class Commands
     {
@@ -183,16 +184,18 @@ namespace Host
         static string Quote(string text) => "\"" + text.Replace("\r", "").Replace('\n', ' ') + "\"";
 
         /// <summary>
-        /// The first object named so (or by a path suffix "a/b") that a player can see and, if <paramref name="touch"/>,
-        /// touch; null, with the reason printed, if there is none.
+        /// The first object named so (or by a path suffix "a/b"; "#N" after it: from the N-th one on) that a player can
+        /// see and, if <paramref name="touch"/>, touch; null, with the reason printed, if there is none.
         /// </summary>
         static GameObject Find(string name, bool touch)
         {
-            string[] path = name.Split('/');
+            string[] nameAndNumber = name.Split('#');
+            int number = nameAndNumber.Length > 1 ? int.Parse(nameAndNumber[1]) : 1;
+            string[] path = nameAndNumber[0].Split('/');
             GameObject visible = null;
             foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
             {
-                if (!Named(go.transform, path) || !Visible(go)) continue;
+                if (!Named(go.transform, path) || !Visible(go) || --number > 0) continue;
                 if (!touch || Touchable(go)) return go;
                 visible ??= go;
             }
