@@ -110,11 +110,11 @@ namespace Host
             missions.BgButton = Button("MissionsBackground", missions);
             missions.MissionParentTransform = Child("Missions", missions).transform;
             missions._viewPortRect = Rect("Viewport", missions);
-            missions.MissionsPanelButtonCountText = Label("MissionsCount", missions);
-            missions.MissionsPanelButtonBackground = Add<Image>("MissionsCountBackground", missions);
+            missions.MissionsPanelButtonCountText = Label("MissionsCount", main.MissionsPanelButton);
+            missions.MissionsPanelButtonBackground = Add<Image>("MissionsCountBackground", main.MissionsPanelButton);
             missions.MissionsPanelButtonBackground.gameObject.AddComponent<NotificationAnimation>();
-            missions.MissionTimeCountText = Label("MissionsTime", missions);
-            missions.MissionTimeCountBackground = Add<Image>("MissionsTimeBackground", missions);
+            missions.MissionTimeCountText = Label("MissionsTime", main.MissionsPanelButton);
+            missions.MissionTimeCountBackground = Add<Image>("MissionsTimeBackground", main.MissionsPanelButton);
             missions.DescriptionText = Label("MissionsDescription", missions);
             missions.MissionPrefab = MissionPrefab(chestIcons, rewardIcons);
 

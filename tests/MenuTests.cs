@@ -89,7 +89,7 @@ public class MenuTests : GameTest
     }
 
     /// <summary>The text of the object named so (or by a path suffix), if a player can see it.</summary>
-    static string Shown(string name)
+    internal static string Shown(string name)
     {
         GameObject go = Object.FindObjectsOfType<TMP_Text>().Select(text => text.gameObject)
             .FirstOrDefault(candidate => (candidate.name == name || candidate.transform.parent?.name + "/" + candidate.name == name) && Host.Commands.Visible(candidate));

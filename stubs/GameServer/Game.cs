@@ -151,6 +151,10 @@ namespace GameServer
                     user.Cards[id] = new Card { Level = id == user.CharacterId ? 1 : 0 };
                 }
                 user.Slots[0] = new Slot { ChestId = 2, ActivatedTime = DateTime.UtcNow };
+                for (int i = 0; i < RacesWon; i++)
+                {
+                    CountMissions(user, true);
+                }
                 users.Add(user);
             }
             user.ServiceId = (string)request["serviceid"] ?? user.ServiceId;

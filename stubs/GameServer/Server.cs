@@ -22,6 +22,8 @@ namespace GameServer
         public string DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
         public double MatchWaitSeconds = 3;
         public double GoDelaySeconds = 3.5;
+        /// <summary>The races a new account has won today, counted for its daily missions (nothing else).</summary>
+        public int RacesWon;
         public Action<string> Log = text => { };
 
         readonly object gate = new object();
