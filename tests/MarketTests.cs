@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+/// <summary>The market (job 9), from the start of the game, with the host's commands as a player's taps.</summary>
+public class MarketTests : GameTest
+{
+    public MarketTests()
+    {
+        // Purchaser keeps the store in statics, set once per run of the app: each test is a new run.
+        foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+        {
+            typeof(Purchaser).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+    }
+
+    /// <summary>The cards, in the market config's order: 500 gold for 10 diamonds, a silver chest for 30, 100 diamonds in the store.</summary>
+    [Fact]
+    public void AStorePurchaseIsLeftUnpaidBundlesAreBoughtWithDiamondsAndOneIsRefusedForTooFew()
+    {
+        var events = new List<DataEventType>();
+        DataEventManager.DataEventDelegate record = (type, args) => events.Add(type);
+        DataEventManager.OnDataEventSetted += record;
+        StartMenu(true);
+        Do("tap MarketButton");
+        Assert.True(RunUntil(() => Purchaser.Instance.IsInitialized() && MenuTests.Shown("Price/PriceText") == "10<sprite=1>"));
+
+        Do("tap Bundle(Clone)#3");
+        RunUntil(() => events.Contains(DataEventType.IAP_CANCELLED), 5);
+        DataEventManager.OnDataEventSetted -= record;
+        Assert.Contains(DataEventType.IAP_CHECKOUT, events);
+        Assert.Empty(UnityEngine.Purchasing.StandInStore.ConfirmedProductIds);
+
+        for (int bought = 1; bought <= 3; bought++)
+        {
+            Do("tap Bundle(Clone)");
+            Assert.Equal("Buy <color=#FBC710>500<sprite=0></color> for <color=#2ADCFF>10</color><sprite=1>?", MenuTests.Shown("Message"));
+            Do("tap Button1");
+            Assert.True(RunUntil(() => MenuTests.Shown("GoldValue") == (500 + 500 * bought).ToString()));
+        }
+        Assert.Equal("20", MenuTests.Shown("DiamondValue"));
+        Do("tap Bundle(Clone)#2");
+        Do("tap Button1");
+
+        Assert.True(RunUntil(() => MenuTests.Shown("Message") == "You need <color=#1BEFFF>10<sprite=1>Diamonds</color>!"));
+        Assert.Equal(4, Requests.Count(line => line.Contains("-> 175")));
+        Assert.Equal("2000", MenuTests.Shown("GoldValue"));
+    }
+}
