@@ -110,11 +110,11 @@ namespace Host
             missions.BgButton = Button("MissionsBackground", missions);
             missions.MissionParentTransform = Child("Missions", missions).transform;
             missions._viewPortRect = Rect("Viewport", missions);
-            missions.MissionsPanelButtonCountText = Label("MissionsCount", missions);
-            missions.MissionsPanelButtonBackground = Add<Image>("MissionsCountBackground", missions);
+            missions.MissionsPanelButtonCountText = Label("MissionsCount", main.MissionsPanelButton);
+            missions.MissionsPanelButtonBackground = Add<Image>("MissionsCountBackground", main.MissionsPanelButton);
             missions.MissionsPanelButtonBackground.gameObject.AddComponent<NotificationAnimation>();
-            missions.MissionTimeCountText = Label("MissionsTime", missions);
-            missions.MissionTimeCountBackground = Add<Image>("MissionsTimeBackground", missions);
+            missions.MissionTimeCountText = Label("MissionsTime", main.MissionsPanelButton);
+            missions.MissionTimeCountBackground = Add<Image>("MissionsTimeBackground", main.MissionsPanelButton);
             missions.DescriptionText = Label("MissionsDescription", missions);
             missions.MissionPrefab = MissionPrefab(chestIcons, rewardIcons);
 
@@ -189,6 +189,11 @@ namespace Host
             characters.SelectButton = Button("SelectButton", characters);
             characters.CharacterSkeleton = playerSkeleton;
             characters.UIObjects = new UIObject[] { characters.PowerUpIcons };
+            characters.CurrencyTooltipButtons = Add<CurrencyTooltipButtonContainer>("Tokens", characters);
+            characters.CurrencyTooltipButtons.GoldButton = Button("Gold", characters.CurrencyTooltipButtons);
+            characters.CurrencyTooltipButtons.ShoeButton = Button("Shoe", characters.CurrencyTooltipButtons);
+            characters.CurrencyTooltipButtons.HookButton = Button("Hook", characters.CurrencyTooltipButtons);
+            characters.CurrencyTooltipButtons.WheelButton = Button("Wheel", characters.CurrencyTooltipButtons);
 
             // Play: the three mode buttons (the inspector wires each to SelectMode) and the quick match's waiting panel.
             var play = Panel<PlayPanelManager>(Root("PlayPanel"), false);
