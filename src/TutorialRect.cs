@@ -38,8 +38,10 @@ public class TutorialRect : UIObject
     public void ApplySettings(TutorialStep tutorialStep)
     {
         // Stops any change already running, so a quick step change cannot apply two layouts on top
-        // of each other.
+        // of each other. A step that hid the rect left it inactive, so it is shown again to run the
+        // change, which then sets the visibility of the new step.
         StopCoroutine("SettingsAplier");
+        gameObject.SetActive(true);
         StartCoroutine("SettingsAplier", tutorialStep);
     }
 
@@ -52,7 +54,7 @@ public class TutorialRect : UIObject
         yield return new WaitForSeconds(_animationTime);
 
         // A step with a hidden rect still gets its pointer updated, but the whole object is
-        // inactive, which hides the pointer child with it.
+        // inactive, which hides the pointer child with it, until the next step shows it again.
         gameObject.SetActive(tutorialStep.GetTutorialRectVisibility());
 
         TextContainer.text = tutorialStep.GetTutorialText();
