@@ -28,6 +28,8 @@ public class TutorialClickDetectorPool : MonoBehaviour
         }
 
         TutorialClickDetector tutorialClickDetector = pool.Pop();
+        // A detector put back in the pool was deactivated there, so it is shown again.
+        tutorialClickDetector.gameObject.SetActive(true);
         // The caller also calls Init, so Init runs twice per use and must tolerate repeats.
         tutorialClickDetector.Init();
         return tutorialClickDetector;
@@ -35,7 +37,7 @@ public class TutorialClickDetectorPool : MonoBehaviour
 
     public void AddClickDetectorToPool(TutorialClickDetector clickDetector)
     {
-        // Deactivated here, but not reactivated when taken out again.
+        // Deactivated here, and activated again when taken out.
         clickDetector.gameObject.SetActive(false);
         pool.Push(clickDetector);
     }
