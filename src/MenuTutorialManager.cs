@@ -153,7 +153,7 @@ public class MenuTutorialManager : TutorialManager
         }
         else if(openChestClickCount == 2)
         {
-            SlotsPanelReference.OpenChestWithDiamond(chest._chestInfo.slotID, Convert.ToInt32((bool)chest.DiamondPriceText));            
+            SlotsPanelReference.OpenChestWithDiamond(chest._chestInfo.slotID, Convert.ToInt32(chest.DiamondPriceText.text));            
             ContinueTutorial();
             // Makes the play button shine once the chest is opened, to point the player to the
             // next action.
