@@ -301,11 +301,13 @@ namespace Host
             tutorial.NextStepButton = Button("NextStep", tutorial);
             tutorial.NextStepButton.onClick.AddListener(tutorial.ContinueTutorial);
             tutorial.CommonButtonObject = commonObject;
-            tutorial.ModeSelectionHands = new List<RectTransform> { Rect("RunHand", tutorial), Rect("RopeHand", tutorial), Rect("CarHand", tutorial) };
-            tutorial.MainMenuHands = new List<RectTransform> { Rect("MainHand", tutorial) };
+            // A hand for each click area of a step, in its order: the play step's Run, Car and Rope, the chest step's chest.
+            tutorial.ModeSelectionHands = new List<RectTransform> { Rect("RunHand", tutorial), Rect("CarHand", tutorial), Rect("RopeHand", tutorial) };
+            tutorial.MainMenuHands = new List<RectTransform> { Rect("ChestHand", tutorial) };
             var detector = Prefab("ClickDetector");
             detector.AddComponent<Button>();
             detector.AddComponent<TutorialClickDetector>();
+            detector.AddComponent<ClickDetectorName>();
             tutorial.GetComponent<TutorialClickDetectorPool>().ClickDetectorPrefab = detector;
             tutorial.PlayPanelReference = play;
             tutorial.SlotsPanelReference = slots;
