@@ -15,7 +15,9 @@ namespace Host
     public static class LoadingScene
     {
         /// <param name="skipTutorial">The TutorialState's switch: the tutorials count as done.</param>
-        public static void Build(string server, int port, int udpPort, int localUdpPort, bool skipTutorial)
+        /// <param name="serverType">The socket's server type: debug plays the tutorials again at each start, testFlight and
+        /// release keep them done.</param>
+        public static void Build(string server, int port, int udpPort, int localUdpPort, bool skipTutorial, ServerType serverType = ServerType.debug)
         {
             var camera = new GameObject("Main Camera");
             camera.tag = "MainCamera";
@@ -23,6 +25,7 @@ namespace Host
 
             new GameObject("MainThreadDispatcher").AddComponent<UnityMainThreadDispatcher>();
             new GameObject("TutorialState").AddComponent<TutorialState>().DeleteTutorial = skipTutorial;
+            SocketTCP.Instance.serverType = serverType; // read as the user data loads
             new GameObject("UserDataManager").AddComponent<UserDataManager>();
             new GameObject("FirebaseManager").AddComponent<FirebaseManager>();
             new GameObject("LanguageManager").AddComponent<LanguageManager>();

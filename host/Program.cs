@@ -14,6 +14,7 @@ namespace Host
     /// done), builds the menu scene (1) when the game loads it, runs the frame loop in real time and prints
     /// what the game logs. Once scene 1 is activated it runs the commands on standard input (see Commands), one a
     /// line, and ends with 0 at the end of the input; it ends with 1 if scene 1 takes more than 60 seconds.
+    /// GAME_SERVER_TYPE (debug, testFlight, release; debug by default) is the socket's server type.
     /// </summary>
     public static class Program
     {
@@ -26,7 +27,8 @@ namespace Host
             Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "persistent");
 
             bool skipTutorial = Environment.GetEnvironmentVariable("GAME_SKIP_TUTORIAL") == "1";
-            SceneManager.Register(0, () => LoadingScene.Build(server, port, udpPort, localUdpPort, skipTutorial));
+            Enum.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_TYPE"), out ServerType serverType);
+            SceneManager.Register(0, () => LoadingScene.Build(server, port, udpPort, localUdpPort, skipTutorial, serverType));
             SceneManager.Register(1, MenuScene.Build);
             SceneManager.LoadScene(0);
             Console.WriteLine("Host: scene 0, server " + server + ":" + port);
