@@ -22,11 +22,20 @@ public abstract class GameTest : EngineTest
 
     protected GameTest()
     {
-        // Each game start is a new run of the app: the flags that keep a persistent object single start clear.
-        typeof(LanguageManager).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        typeof(TutorialState).GetField("create", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        NewRun();
         Server.Log = Requests.Enqueue;
         Ports = Server.Start(0, 0);
+    }
+
+    /// <summary>
+    /// Each game start is a new run of the app: the flags that keep a persistent object single start clear, and no
+    /// data collector of an earlier run, kept by a static delegate, counts a chest's cards again.
+    /// </summary>
+    protected static void NewRun()
+    {
+        typeof(LanguageManager).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        typeof(TutorialState).GetField("create", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        DataEventManager.OnDataEventSetted = null;
     }
 
     public override void Dispose()

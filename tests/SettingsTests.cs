@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -21,8 +20,7 @@ public class SettingsTests : GameTest
         EngineLoop.Quit();
         EngineLoop.Reset();
         AudioListener.volume = 1;
-        typeof(LanguageManager).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        typeof(TutorialState).GetField("create", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        NewRun();
         StartMenu(true);
 
         Assert.Equal(0, AudioListener.volume);
