@@ -151,6 +151,7 @@ namespace GameServer
                     user.Cards[id] = new Card { Level = id == user.CharacterId ? 1 : 0 };
                 }
                 user.Slots[0] = new Slot { ChestId = 2, ActivatedTime = DateTime.UtcNow };
+                user.Slots[2] = new Slot { ChestId = 2, ActivatedTime = DateTime.UtcNow };
                 users.Add(user);
             }
             user.ServiceId = (string)request["serviceid"] ?? user.ServiceId;
@@ -365,8 +366,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Adds one earning: type 1 is a character's cards (value = character id), 2-6 gold, diamond and the
-        /// shoe, hook and wheel tokens (amount = value * count).
+        /// Adds one earning: type 1 is a character's cards (value = character id; a character not owned yet is
+        /// unlocked, at level 1, once its cards reach level 1's cardSize, which they pay), 2-6 gold, diamond and
+        /// the shoe, hook and wheel tokens (amount = value * count).
         /// </summary>
         void Earn(User user, int type, int value, int count, JsonArray earn)
         {
@@ -377,6 +379,12 @@ namespace GameServer
                     if (user.Cards.TryGetValue(value, out Card card))
                     {
                         card.Count += count;
+                        int unlock = LevelValue(characters.First(ch => (int)ch["id"] == value), 1, "cardSize");
+                        if (card.Level == 0 && card.Count >= unlock)
+                        {
+                            card.Level = 1;
+                            card.Count -= unlock;
+                        }
                     }
                     break;
                 case 2: user.Gold += amount; break;
