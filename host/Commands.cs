@@ -14,7 +14,7 @@ namespace Host
     /// What a player does once the menu scene is up, as commands one a line: tap NAME, hold NAME, release NAME,
     /// type NAME TEXT, key K, open URL, wait SECONDS, screen. NAME is an object's name or a path suffix like
     /// "Panel/Close"; it means the first such object a player can see (active, under no disabled Canvas) and, to
-    /// touch it, whose Selectable is interactable. The frame loop runs in real time: one frame after each command.
+    /// touch it, whose Selectable is interactable; NAME#N the N-th. The frame loop runs in real time: one frame after each command.
     /// </summary>
     public static class Commands
     {
@@ -184,15 +184,19 @@ namespace Host
 
         /// <summary>
         /// The first object named so (or by a path suffix "a/b") that a player can see and, if <paramref name="touch"/>,
-        /// touch; null, with the reason printed, if there is none.
+        /// touch; null, with the reason printed, if there is none. "NAME#N" skips the first N-1 such objects a player
+        /// can see (in the order they were made), e.g. the second of a list's cards.
         /// </summary>
         static GameObject Find(string name, bool touch)
         {
+            int mark = name.LastIndexOf('#'), skip = 0;
+            if (mark > 0 && int.TryParse(name.Substring(mark + 1), out skip)) name = name.Substring(0, mark);
+            skip = Math.Max(0, skip - 1);
             string[] path = name.Split('/');
             GameObject visible = null;
             foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
             {
-                if (!Named(go.transform, path) || !Visible(go)) continue;
+                if (!Named(go.transform, path) || !Visible(go) || skip-- > 0) continue;
                 if (!touch || Touchable(go)) return go;
                 visible ??= go;
             }

@@ -405,6 +405,7 @@ namespace Host
             slot.LockedText = Label("Locked", slot);
             slot.WaitingForOpeningText = Label("WaitingForOpening", slot);
             slot.OpenText = Label("Open", slot);
+            slot.OpenText.text = "Open";
             slot.ChestSlotText = Label("SlotText", slot);
             slot.ChestBackgroundImage = Add<Image>("ChestBackground", slot);
             slot.ChestImage = Add<Image>("Chest", slot);
