@@ -16,7 +16,8 @@ public class EarningListManager : MonoBehaviour
     public float NextRewardTime = 0.6f;
 
     /// <summary>
-    /// The diamonds paid for the reward; 0 when it was free.
+    /// The diamonds paid for the reward; 0 when it was free. They go off the diamond count as the
+    /// earnings show.
     /// </summary>
     [HideInInspector]
     public float DiamondCost;
@@ -35,6 +36,7 @@ public class EarningListManager : MonoBehaviour
 
     public void CreateEarnings()
     {
+        UserManager.Instance.DecreaseDiamondCount((int)DiamondCost);
         StartCoroutine(ShowEarnings(AnimationPanel.GetRewardData()));
     }
 
