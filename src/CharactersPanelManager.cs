@@ -133,11 +133,12 @@ public class CharactersPanelManager : PanelManager
     }
 
     /// <summary>
-    /// Card counts and levels come with the inventory, e.g. after an upgrade or a chest.
+    /// Card counts and levels come with the inventory, e.g. after an upgrade or a chest. A closed
+    /// panel keeps the selected character's skin on the menu character; it redraws when opened.
     /// </summary>
     private void CharacterManager_OnInventoryGetted()
     {
-        if (_shownCard != null)
+        if (_shownCard != null && _canvas.enabled)
         {
             ShowCharacter(_shownCard, true);
         }

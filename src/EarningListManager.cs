@@ -41,12 +41,14 @@ public class EarningListManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Reports the characters found new by the last CreateEarnings, once.
+    /// Reports the characters found new by the last CreateEarnings, once, and fetches the inventory,
+    /// where the server has unlocked them.
     /// </summary>
     public void DoNewCharacterCheck()
     {
         if (_newCharacters.Count > 0)
         {
+            CharacterManager.Instance.GetInventoryFromServer();
             EventManager.Instance.SetUnlockedCharacters(new List<int>(_newCharacters));
             _newCharacters.Clear();
         }
