@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -68,6 +69,14 @@ public abstract class GameTest : EngineTest
     }
 
     protected bool Asked(string request) => RunUntil(() => Requests.Any(line => line.Contains(request)), 10);
+
+    /// <summary>The text of the object named so (or by a path suffix), if a player can see it.</summary>
+    protected static string Shown(string name)
+    {
+        GameObject go = UnityEngine.Object.FindObjectsOfType<TMP_Text>().Select(text => text.gameObject)
+            .FirstOrDefault(candidate => (candidate.name == name || candidate.transform.parent?.name + "/" + candidate.name == name) && Host.Commands.Visible(candidate));
+        return go?.GetComponent<TMP_Text>().text;
+    }
 
     /// <summary>Runs frames, a little real time each so the server's replies arrive, until the condition holds.</summary>
     protected static bool RunUntil(Func<bool> condition, double seconds = 20)

@@ -1,5 +1,4 @@
 using System.Linq;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -86,13 +85,5 @@ public class MenuTests : GameTest
         Assert.True(Asked("-> 203 {\"iid\":\"223\",\"size\":2,\"gType\":2,\"mapIID\":\"3\""));
         Assert.Contains(Requests, line => line.Contains("-> 203") && line.EndsWith("\"roomBot\":true}"));
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 4));
-    }
-
-    /// <summary>The text of the object named so (or by a path suffix), if a player can see it.</summary>
-    static string Shown(string name)
-    {
-        GameObject go = Object.FindObjectsOfType<TMP_Text>().Select(text => text.gameObject)
-            .FirstOrDefault(candidate => (candidate.name == name || candidate.transform.parent?.name + "/" + candidate.name == name) && Host.Commands.Visible(candidate));
-        return go?.GetComponent<TMP_Text>().text;
     }
 }

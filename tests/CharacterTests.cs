@@ -1,0 +1,52 @@
+using Spine.Unity;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The characters job, from the start of the game, with the host's commands as a player's taps.</summary>
+public class CharacterTests : GameTest
+{
+    [Fact]
+    public void ChestCardsUnlockACharacterThatIsSelectedAndUpgradedAndAnUpgradeWithTooLittleGoldIsRefused()
+    {
+        StartMenu(true);
+        Do("tap CharactersButton");
+        Do("tap CharacterCard(Clone)#2");
+        Assert.Equal("Card 0/3", Shown("UpgradeButton/Label"));
+        Do("tap CommonButton");
+        EngineLoop.Run(1f);
+
+        // Thunder needs 3 cards; the starter chest, opened now, holds 9.
+        Do("tap Slot1");
+        Assert.True(RunUntil(() => Shown("Slot1/WaitingForOpening") != null));
+        Do("tap Slot1");
+        Do("tap Button1");
+        // The gold shows first, then the cards, then the collect button.
+        Assert.True(RunUntil(() => Shown("GoldValue") == "600"));
+        EngineLoop.Run(1.5f);
+        Do("tap Collect");
+        Assert.True(RunUntil(() => Shown("NewCharacterTitle") == "<color=#FFB02D>New Character </color>Thunder"));
+        // The inventory comes with Thunder owned; the menu character keeps the selected character's skin, though
+        // the characters panel showed Thunder last.
+        Assert.True(RunUntil(() => CharacterManager.Instance.GetUserHaveCharacterCardList().Contains(2)));
+        Assert.Equal("WoodenMask_Level1", GameObject.Find("SelectedPlayer").GetComponent<SkeletonAnimation>().skeleton.Skin.Name);
+        Do("tap ShowNext");
+        EngineLoop.Run(1.5f);
+
+        Do("tap CharactersButton");
+        Do("tap CharacterCard(Clone)#2");
+        Do("tap SelectButton");
+        Assert.True(Asked("-> 182 {\"characterid\":2}"));
+        Assert.True(RunUntil(() => UserManager.Instance.GetCharacterID() == 2));
+        Do("tap UpgradeButton");
+        Do("tap UpgradeConfirm");
+        Assert.True(RunUntil(() => Shown("NewCharacterDescription") == "Thunder is upgraded to level 2!"));
+        Assert.Equal("350", Shown("GoldValue"));
+
+        Do("tap ShowNext");
+        EngineLoop.Run(1.5f);
+        Do("tap UpgradeButton");
+        Do("tap UpgradeConfirm");
+        Assert.True(RunUntil(() => Shown("Message") == "You need <color=#FBC710>50<sprite=0>Gold</color> more to upgrade!"));
+        Assert.Single(Requests, line => line.Contains("-> 181"));
+    }
+}
