@@ -24,7 +24,7 @@ public class MarketTests : GameTest
         DataEventManager.OnDataEventSetted += record;
         StartMenu(true);
         Do("tap MarketButton");
-        Assert.True(RunUntil(() => Purchaser.Instance.IsInitialized() && MenuTests.Shown("Price/PriceText") == "10<sprite=1>"));
+        Assert.True(RunUntil(() => Purchaser.Instance.IsInitialized() && Shown("Price/PriceText") == "10<sprite=1>"));
 
         Do("tap Bundle(Clone)#3");
         RunUntil(() => events.Contains(DataEventType.IAP_CANCELLED), 5);
@@ -35,16 +35,16 @@ public class MarketTests : GameTest
         for (int bought = 1; bought <= 3; bought++)
         {
             Do("tap Bundle(Clone)");
-            Assert.Equal("Buy <color=#FBC710>500<sprite=0></color> for <color=#2ADCFF>10</color><sprite=1>?", MenuTests.Shown("Message"));
+            Assert.Equal("Buy <color=#FBC710>500<sprite=0></color> for <color=#2ADCFF>10</color><sprite=1>?", Shown("Message"));
             Do("tap Button1");
-            Assert.True(RunUntil(() => MenuTests.Shown("GoldValue") == (500 + 500 * bought).ToString()));
+            Assert.True(RunUntil(() => Shown("GoldValue") == (500 + 500 * bought).ToString()));
         }
-        Assert.Equal("20", MenuTests.Shown("DiamondValue"));
+        Assert.Equal("20", Shown("DiamondValue"));
         Do("tap Bundle(Clone)#2");
         Do("tap Button1");
 
-        Assert.True(RunUntil(() => MenuTests.Shown("Message") == "You need <color=#1BEFFF>10<sprite=1>Diamonds</color>!"));
+        Assert.True(RunUntil(() => Shown("Message") == "You need <color=#1BEFFF>10<sprite=1>Diamonds</color>!"));
         Assert.Equal(4, Requests.Count(line => line.Contains("-> 175")));
-        Assert.Equal("2000", MenuTests.Shown("GoldValue"));
+        Assert.Equal("2000", Shown("GoldValue"));
     }
 }

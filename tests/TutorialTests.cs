@@ -24,10 +24,13 @@ public class TutorialTests : GameTest
         Do("tap NextStep");
         OpenTheStarterChest();
         Assert.True(Asked("-> 153 {\"name\": \"main\"}"));
-        Assert.True(RunUntil(() => Shown("Collect")));
+        Assert.True(RunUntil(() => Seen("Collect")));
         EngineLoop.Run(3);
         Do("tap Collect");
-        EngineLoop.Run(3);
+        // The chest's cards unlock a character, shown before the main menu comes back.
+        Assert.True(RunUntil(() => Seen("ShowNext")));
+        Do("tap ShowNext");
+        EngineLoop.Run(2);
 
         Do("tap CharactersButton");
         Assert.True(RunUntil(() => TutorialText().Contains("your characters")));
@@ -42,13 +45,13 @@ public class TutorialTests : GameTest
     [Fact]
     public void ATutorialAfterThePlayStepInTheSameSceneShowsItsStepsAndReportsTheChestsPrice()
     {
-        // A diamond opens 20 s of a chest's time, so the starter chest's 60 s cost 3.
+        // A diamond opens 20 s of a chest's time, and the starter chest's lock is 60 s: it costs 3.
         Server.Stop();
         string data = Server.DataFolder;
         Server.DataFolder = Directory.CreateTempSubdirectory("game-data").FullName;
         foreach (string file in Directory.GetFiles(data))
         {
-            File.WriteAllText(Path.Combine(Server.DataFolder, Path.GetFileName(file)), File.ReadAllText(file).Replace("\"second\": 60", "\"second\": 20"));
+            File.WriteAllText(Path.Combine(Server.DataFolder, Path.GetFileName(file)), File.ReadAllText(file).Replace("\"second\": 60", "\"second\": 20").Replace("\"locksecond\": 10,", "\"locksecond\": 60,"));
         }
         Server.Start(Ports.Tcp, Ports.Udp);
         // No race scene, as in the host: the menu stays once the play step is done.
@@ -70,15 +73,15 @@ public class TutorialTests : GameTest
     /// <summary>The main menu tutorial's chest steps: a tap starts the chest unlocking, the next opens it with diamonds.</summary>
     void OpenTheStarterChest()
     {
-        Assert.True(RunUntil(() => Shown("ClickDetector(Clone)")));
+        Assert.True(RunUntil(() => Seen("ClickDetector(Clone)")));
         Do("tap ClickDetector(Clone)");
-        Assert.True(RunUntil(() => Shown("DiamondPrice")));
+        Assert.True(RunUntil(() => Seen("DiamondPrice")));
         Do("tap ClickDetector(Clone)");
         Assert.True(Asked("-> 174 {\"slotid\":1}"));
     }
 
-    static bool Shown(string name) => GameObject.Find(name) is GameObject go && Host.Commands.Visible(go);
+    static bool Seen(string name) => GameObject.Find(name) is GameObject go && Host.Commands.Visible(go);
 
     /// <summary>The tutorial rectangle's text, empty if a player can't see it.</summary>
-    static string TutorialText() => Shown("TutorialText") ? GameObject.Find("TutorialText").GetComponent<TMP_Text>().text ?? "" : "";
+    static string TutorialText() => Shown("TutorialText") ?? "";
 }
