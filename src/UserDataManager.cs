@@ -134,8 +134,9 @@ public class UserDataManager : MonoBehaviour
 
 	public void SendDataEventToRemote(UserDataEvent dataEvent)
 	{
-        // Hash covers the JSON with Hash still unset; the record is then serialized again with the
-        // hash filled in.
+        // Hash covers the JSON with Hash unset (the collector sends one shared record, which still
+        // holds the last hash); the record is then serialized again with the hash filled in.
+        dataEvent.Hash = null;
         byte[] bytes = Encoding.UTF8.GetBytes(dataEvent.GetJsonString());
         uint unsignedHashValue = xxHash.CalculateHash(bytes, bytes.Length);
 		dataEvent.Hash = unsignedHashValue.ToString();

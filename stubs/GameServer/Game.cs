@@ -1,8 +1,9 @@
 // Stand-in of the game's server: the handshake, the login, the configs (read from Data/*.json) and the
-// player's state (currencies, characters, chest slots, missions), changed by the player's actions.
+// player's state (currencies, characters, chest slots, missions), changed by the player's actions; analytics records have their hash checked.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Hashing;
 using System.Linq;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -66,7 +67,9 @@ namespace GameServer
             {
                 case Protocol.AnalyticsRecord:
                     user.Records++;
-                    c.Send(Protocol.AnalyticsRecord, Ok());
+                    bool right = HashRight(data, (string)request["Hash"]);
+                    Log("analytics " + request["Group"] + "/" + request["SubGroup"] + ": hash " + (right ? "right" : "wrong"));
+                    c.Send(Protocol.AnalyticsRecord, right ? Ok() : Error(0));
                     break;
                 case Protocol.ChangeName:
                     ChangeName(c, (string)request["newusername"]);
@@ -119,6 +122,13 @@ namespace GameServer
                     HandleRoom(c, (Protocol)action, data, request);
                     break;
             }
+        }
+
+        /// <summary>Whether an analytics record's Hash is the XXH32 of the record as sent but with Hash unset (null), as the client hashes it.</summary>
+        static bool HashRight(byte[] record, string hash)
+        {
+            string unset = Encoding.ASCII.GetString(record).Replace("\"Hash\":\"" + hash + "\"", "\"Hash\":null");
+            return XxHash32.HashToUInt32(Encoding.ASCII.GetBytes(unset)).ToString() == hash;
         }
 
         static JsonObject Ok() => new JsonObject { ["status"] = "ok" };
