@@ -1,3 +1,6 @@
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Platform services (job 17), from the start of the game, with the host's commands as a player's taps.</summary>
@@ -13,5 +16,26 @@ public class PlatformTests : GameTest
         // The server stand-in hashes each record as sent, its Hash set back to null: the records after the first too.
         Assert.True(Asked("analytics click/Market: hash right"));
         Assert.DoesNotContain(Requests, line => line.EndsWith("hash wrong"));
+    }
+
+    [Theory]
+    [InlineData(true, "-> 200 {\"id\":\"1\",\"gametype\":0}")]
+    [InlineData(false, "-> 202 {\"gametype\":0}")]
+    public void TheSearchAsksForAMatchWhenThePingsComeBackFastAndForARobotGameWhenNoneComeBack(bool replies, string search)
+    {
+        // Without replies the game's UDP link goes to a port that reads nothing.
+        using var silent = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+        if (!replies)
+        {
+            SceneManager.sceneLoaded += (scene, mode) => SocketUDP.Instance.port = ((IPEndPoint)silent.Client.LocalEndPoint).Port;
+        }
+        StartMenu(true);
+        PingCalculator ping = SocketTCP.Instance.GetComponent<PingCalculator>();
+
+        Assert.Equal(replies, RunUntil(() => ping.average > 0 && ping.average < 200, 3));
+        Do("tap PlayButton");
+        Do("tap RunMode");
+
+        Assert.True(Asked(search));
     }
 }
