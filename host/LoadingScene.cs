@@ -10,7 +10,7 @@ namespace Host
     /// The objects the game's first scene (build index 0) holds, made as the scene would make them: the splash
     /// with its DataLoader and loading bar, the main-thread dispatcher, the tutorial switch, the user data,
     /// Firebase, the socket with the server address set in its inspector field, and the objects that outlive the
-    /// scene for the menu: the language manager, the audio controller and the popup host.
+    /// scene for the menu: the language manager, the audio controller, the popup host and the local notification manager.
     /// </summary>
     public static class LoadingScene
     {
@@ -59,6 +59,8 @@ namespace Host
             splash.ObbetecLogo = logo;
             splash.SceneObjects = new GameObject[] { barObject };
             splashObject.GetComponent<DataLoader>()._loadingBar = bar;
+
+            new GameObject("LocalNotificationManager").AddComponent<LocalNotificationManager>();
         }
 
         /// <summary>The audio controller with its pool of sources; every clip is a blank placeholder.</summary>

@@ -36,6 +36,7 @@ public abstract class GameTest : EngineTest
     {
         typeof(LanguageManager).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         typeof(TutorialState).GetField("create", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        typeof(LocalNotificationManager).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         DataEventManager.OnDataEventSetted = null;
     }
 

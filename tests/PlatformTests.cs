@@ -1,5 +1,6 @@
 using System.Net;
 using System.Net.Sockets;
+using Assets.SimpleAndroidNotifications;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -37,5 +38,21 @@ public class PlatformTests : GameTest
         Do("tap RunMode");
 
         Assert.True(Asked(search));
+    }
+
+    [Fact]
+    public void ThePausedAppSchedulesTheChestNotificationsFromTheSlotTimersAndTheResumedAppCancelsThem()
+    {
+        StartMenu(true);
+        Do("tap Slot1");
+        Assert.True(Asked("-> 172 {\"slotid\":1}"));
+        Assert.True(RunUntil(() => ChestManager.Instance.GetChestsOnSlots()[0].active));
+
+        Do("pause");
+        Assert.Contains("Your reward chest is ready, come and get your rewards!", NotificationManager.Scheduled.Values);
+        Assert.DoesNotContain("You have a reward chest waiting, come and activate it!", NotificationManager.Scheduled.Values);
+        Do("resume");
+
+        Assert.Empty(NotificationManager.Scheduled);
     }
 }

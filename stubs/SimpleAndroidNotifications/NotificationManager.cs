@@ -1,5 +1,5 @@
 // Stand-in of Simple Android Notifications (Assets.SimpleAndroidNotifications): nothing is shown; the manager
-// keeps the scheduled notifications by id until they are cancelled.
+// keeps the scheduled notifications by id until they are cancelled, and writes what it schedules and cancels to the log.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,11 +22,20 @@ namespace Assets.SimpleAndroidNotifications
         {
             int id = ++lastId;
             scheduled[id] = message;
+            Debug.Log("NotificationManager: #" + id + " scheduled in " + delay + ": " + message);
             return id;
         }
 
-        public static void Cancel(int id) => scheduled.Remove(id);
+        public static void Cancel(int id)
+        {
+            scheduled.Remove(id);
+            Debug.Log("NotificationManager: #" + id + " cancelled");
+        }
 
-        public static void CancelAll() => scheduled.Clear();
+        public static void CancelAll()
+        {
+            scheduled.Clear();
+            Debug.Log("NotificationManager: all cancelled");
+        }
     }
 }
