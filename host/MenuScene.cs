@@ -86,6 +86,8 @@ namespace Host
                 names.languageElements[i].translationID = i;
             }
             Button("TestLobbyButton", main).onClick.AddListener(menu.OpenTestUI);
+            var achievements = Button("AchievementsButton", main).gameObject.AddComponent<AchivementsButton>();
+            achievements.GetComponent<Button>().onClick.AddListener(achievements.ShowAchievents);
             var slots = Add<SlotsUIObject>("Slots", main);
             slots.IconData = chestIcons;
             slots.Chests = new SlotChest[4];

@@ -1,6 +1,7 @@
 using System.Net;
 using System.Net.Sockets;
 using Assets.SimpleAndroidNotifications;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -54,5 +55,16 @@ public class PlatformTests : GameTest
         Do("resume");
 
         Assert.Empty(NotificationManager.Scheduled);
+    }
+
+    [Fact]
+    public void TheAchievementsButtonOpensThePlatformsAchievementsScreen()
+    {
+        StartMenu(true);
+        int shown = Social.AchievementsUIShown;
+
+        Do("tap AchievementsButton");
+
+        Assert.Equal(shown + 1, Social.AchievementsUIShown);
     }
 }

@@ -106,8 +106,15 @@ namespace UnityEngine
         public override bool keepWaiting => false;
     }
 
+    /// <summary>The platform's games service: no screen opens; ShowAchievementsUI says so in the log and counts the requests.</summary>
     public static partial class Social
     {
-        public static void ShowAchievementsUI() { }
+        public static int AchievementsUIShown { get; private set; }
+
+        public static void ShowAchievementsUI()
+        {
+            AchievementsUIShown++;
+            Debug.Log("Social: the platform's achievements screen is shown");
+        }
     }
 }
