@@ -12,8 +12,8 @@ namespace Host
 {
     /// <summary>
     /// What a player does once the menu scene is up, as commands one a line: tap NAME, hold NAME, release NAME,
-    /// type NAME TEXT, key K, open URL, pause, resume (the app sent to the background and back: OnApplicationPause
-    /// true/false, as the operating system delivers it), wait SECONDS, screen. NAME is an object's name or a path suffix like
+    /// type NAME TEXT, key K, touches N, open URL, pause, resume (the app sent to the background and back:
+    /// OnApplicationPause true/false, as the operating system delivers it), wait SECONDS, screen. NAME is an object's name or a path suffix like
     /// "Panel/Close", with "#N" after it for the N-th of that name (in the order screen lists them); it means the first
     /// such object a player can see (active, under no disabled Canvas) and, to touch it, whose Selectable is
     /// interactable. The frame loop runs in real time: one frame after each command.
@@ -49,6 +49,7 @@ namespace Host
                     case "release": Press(Find(argument, true), false); break;
                     case "type": TypeText(argument.Split(' ', 2)); break;
                     case "key": Key(argument); break;
+                    case "touches": Touches(argument); break;
                     case "open": Open(argument); break;
                     case "pause": EngineLoop.SetApplicationPause(true); break;
                     case "resume": EngineLoop.SetApplicationPause(false); break;
@@ -70,9 +71,17 @@ namespace Host
             Thread.Sleep((int)(EngineLoop.FrameTime * 1000));
         }
 
-        /// <summary>Pointer down (which selects it), pointer up, then the click: the Button's onClick or the Toggle flipped.</summary>
+        /// <summary>
+        /// Pointer down (which selects it), pointer up, then the click: the Button's onClick or the Toggle flipped. A
+        /// button an OnGUI drew in the last frame is tapped by its label: it is pressed in the next frame's OnGUI.
+        /// </summary>
         static void Tap(string name)
         {
+            if (GUI.Drawn.Contains(("button", name)))
+            {
+                GUI.Taps.Add(name);
+                return;
+            }
             GameObject go = Find(name, true);
             if (go == null) return;
             Press(go, true);
@@ -134,6 +143,19 @@ namespace Host
             Input.KeysDown.Remove(key);
         }
 
+        /// <summary>N fingers are on the screen (Input.touchCount) for exactly one frame.</summary>
+        static void Touches(string count)
+        {
+            if (!int.TryParse(count, out int touches) || touches < 0)
+            {
+                Console.WriteLine("  not a number of touches: " + count);
+                return;
+            }
+            Input.touchCount = touches;
+            Step();
+            Input.touchCount = 0;
+        }
+
         /// <summary>As the operating system's plugin passes a link the app was opened with: ScRoomURLOpened(url) sent to InviteLink.</summary>
         static void Open(string url)
         {
@@ -154,7 +176,7 @@ namespace Host
 
         /// <summary>
         /// Each visible button (with the non-empty texts under it, else its image's sprite), toggle, input field and
-        /// other non-empty text, one a line.
+        /// other non-empty text, one a line; then the labels and buttons the last frame's OnGUI drew.
         /// </summary>
         static void ShowScreen()
         {
@@ -180,6 +202,7 @@ namespace Host
                 string text = go.GetComponent<TMP_Text>()?.text ?? go.GetComponent<Text>()?.text;
                 if (!string.IsNullOrEmpty(text)) Show("text", go, Quote(text), "");
             }
+            foreach (var (kind, text) in GUI.Drawn) Console.WriteLine("  [gui " + kind + "] " + Quote(text));
         }
 
         static void Show(string kind, GameObject go, string value, string state) =>

@@ -10,7 +10,8 @@ namespace Host
     /// The objects the game's first scene (build index 0) holds, made as the scene would make them: the splash
     /// with its DataLoader and loading bar, the main-thread dispatcher, the tutorial switch, the user data,
     /// Firebase, the socket with the server address set in its inspector field, and the objects that outlive the
-    /// scene for the menu: the language manager, the audio controller, the popup host and the local notification manager.
+    /// scene for the menu: the language manager, the audio controller, the popup host, the local notification manager
+    /// and the debug overlays (LogMonitor, FPSDisplay).
     /// </summary>
     public static class LoadingScene
     {
@@ -61,6 +62,23 @@ namespace Host
             splashObject.GetComponent<DataLoader>()._loadingBar = bar;
 
             new GameObject("LocalNotificationManager").AddComponent<LocalNotificationManager>();
+            DebugOverlays();
+        }
+
+        /// <summary>
+        /// The developers' overlays, kept over every scene: the log monitor, its canvas hidden until five fingers touch
+        /// the screen, and the FPS display, switched by three.
+        /// </summary>
+        static void DebugOverlays()
+        {
+            var monitorObject = new GameObject("LogMonitor", typeof(RectTransform));
+            monitorObject.SetActive(false);
+            monitorObject.AddComponent<Canvas>().enabled = false;
+            var monitor = monitorObject.AddComponent<LogMonitor>();
+            monitor.CloseButton = Child<Button>(monitorObject, "CloseButton");
+            monitor.LogContainer = Child<TextMeshProUGUI>(monitorObject, "LogContainer");
+            monitorObject.SetActive(true);
+            new GameObject("FPSDisplay").AddComponent<FPSDisplay>();
         }
 
         /// <summary>The audio controller with its pool of sources; every clip is a blank placeholder.</summary>

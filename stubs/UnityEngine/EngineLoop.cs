@@ -38,7 +38,7 @@ namespace UnityEngine
 
     /// <summary>
     /// What the engine does each frame, for the host and tests: Start for new behaviours, fixed steps
-    /// (FixedUpdate, then the physics step), Update, coroutines, LateUpdate, end of frame (deferred
+    /// (FixedUpdate, then the physics step), Update, coroutines, LateUpdate, OnGUI, end of frame (deferred
     /// destroys, scene loads).
     /// </summary>
     public static partial class EngineLoop
@@ -89,6 +89,9 @@ namespace UnityEngine
                 Resume(Wait.Frame);
                 RunInvokes();
                 Broadcast("LateUpdate");
+                GUI.Drawn.Clear();
+                Broadcast("OnGUI");
+                GUI.Taps.Clear();
                 Resume(Wait.EndOfFrame);
                 FlushDestroys();
                 SceneManager.EndOfFrame();

@@ -1,4 +1,6 @@
-// Stand-in of the Unity engine's immediate-mode GUI and gizmos (GUI, GUILayout, GUIStyle, GUISkin, Gizmos): values only, nothing is drawn and no button is ever pressed. Not Unity's code.
+// Stand-in of the Unity engine's immediate-mode GUI and gizmos (GUI, GUILayout, GUIStyle, GUISkin, Gizmos): nothing is drawn. The engine loop calls OnGUI once a frame; the labels and buttons it draws are kept for the host's screen, and a button tapped by its label is pressed in the next OnGUI. Not Unity's code.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft = 0 }
@@ -26,13 +28,24 @@ namespace UnityEngine
     {
         private static GUISkin _skin;
         public static GUISkin skin { get => _skin ??= new GUISkin(); set => _skin = value; }
-        public static void Label(Rect position, string text, GUIStyle style) { }
+        public static void Label(Rect position, string text, GUIStyle style) => Drawn.Add(("label", text));
+
+        /// <summary>What the last frame's OnGUI calls drew, in order: ("label", text) or ("button", text).</summary>
+        public static readonly List<(string Kind, string Text)> Drawn = new List<(string, string)>();
+
+        /// <summary>The labels of OnGUI buttons tapped: GUILayout.Button with such a label is pressed in the next frame's OnGUI.</summary>
+        public static readonly HashSet<string> Taps = new HashSet<string>();
     }
 
     public static partial class GUILayout
     {
-        public static bool Button(string text) => false;
-        public static void Label(string text, GUIStyle style) { }
+        public static bool Button(string text)
+        {
+            GUI.Drawn.Add(("button", text));
+            return GUI.Taps.Remove(text);
+        }
+
+        public static void Label(string text, GUIStyle style) => GUI.Drawn.Add(("label", text));
         public static void Space(float pixels) { }
         public static void BeginHorizontal() { }
         public static void EndHorizontal() { }
