@@ -9,13 +9,15 @@ namespace Host
 {
     /// <summary>
     /// The start. It does the engine's part for the first scene and no more: builds scene 0, points the socket at
-    /// the server (command line: [server [port [udpPort [localUdpPort [savedData]]]]], or GAME_SERVER,
-    /// GAME_SERVER_PORT, GAME_SERVER_UDP_PORT, GAME_CLIENT_UDP_PORT, GAME_SAVED_DATA; default 127.0.0.1, 1934, 1435,
-    /// 1434, persistent/ beside the host; GAME_SKIP_TUTORIAL=1 counts the tutorials as done), builds the menu scene
+    /// the server (command line: [server [port [udpPort [localUdpPort [savedData [httpPort]]]]]], or GAME_SERVER,
+    /// GAME_SERVER_PORT, GAME_SERVER_UDP_PORT, GAME_CLIENT_UDP_PORT, GAME_SAVED_DATA, GAME_SERVER_HTTP_PORT; default
+    /// 127.0.0.1, 1934, 1435, 1434, persistent/ beside the host, 1936: the engine's WWW requests go to the server at
+    /// httpPort; GAME_SKIP_TUTORIAL=1 counts the tutorials as done), builds the menu scene
     /// (1) when the game loads it, runs the frame loop in real time and prints what the game logs. Once scene 1 is
     /// activated it runs the commands on standard input (see Commands), one a line, and ends with 0 at the end of
     /// the input; it ends with 1 if scene 1 takes more than 60 seconds. GAME_SERVER_TYPE (debug, testFlight, release;
-    /// debug by default) is the socket's server type.
+    /// debug by default) is the socket's server type. GAME_PROTOTYPES=1 opens the network prototypes' scene instead
+    /// and runs the commands there at once.
     /// </summary>
     public static class Program
     {
@@ -26,6 +28,16 @@ namespace Host
             int udpPort = int.Parse(Setting(args, 2, "GAME_SERVER_UDP_PORT", "1435"));
             int localUdpPort = int.Parse(Setting(args, 3, "GAME_CLIENT_UDP_PORT", "1434"));
             Application.persistentDataPath = Setting(args, 4, "GAME_SAVED_DATA", Path.Combine(AppContext.BaseDirectory, "persistent"));
+            WWW.Host = server + ":" + Setting(args, 5, "GAME_SERVER_HTTP_PORT", "1936");
+            if (Environment.GetEnvironmentVariable("GAME_PROTOTYPES") == "1")
+            {
+                // A developer's scene holding the network prototypes, which no scene of the game's build has.
+                new GameObject("SocketDeneme").AddComponent<SocketDeneme>();
+                new GameObject("GServer").AddComponent<GServer>();
+                Commands.Run(Console.In);
+                EngineLoop.Quit();
+                return 0;
+            }
 
             bool skipTutorial = Environment.GetEnvironmentVariable("GAME_SKIP_TUTORIAL") == "1";
             Enum.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_TYPE"), out ServerType serverType);

@@ -95,10 +95,10 @@ public class SocketDeneme : MonoBehaviour {
     void ReceiveData()
     {
 
-        // Listens on UDP port 1433 and loops forever; receive errors are swallowed so the loop
-        // keeps going.
+        // Listens on UDP port 1433 until receiveThread no longer names this thread (.NET has no
+        // Thread.Abort); receive errors are swallowed so the loop keeps going.
         udpClient = new UdpClient(1433);
-        while (true)
+        while (receiveThread == Thread.CurrentThread)
         {
             try
             {
@@ -120,7 +120,6 @@ public class SocketDeneme : MonoBehaviour {
     /// </summary>
     private void OnApplicationQuit()
     {
-        if (receiveThread != null)
-            receiveThread.Abort();
+        receiveThread = null;
     }
 }

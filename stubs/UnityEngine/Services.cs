@@ -1,8 +1,10 @@
-// Stand-in of the Unity engine's services (Application, Screen, Input, Resources, TextAsset, Social): settable values and a scriptable input fake. Not Unity's code.
+// Stand-in of the Unity engine's services (Application, Screen, Input, Resources, TextAsset, WWW, Social): settable values, a scriptable input fake and a real HTTP GET to this machine. Not Unity's code.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -96,14 +98,29 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>No request is made: the download ends at once with a no-network error.</summary>
+    /// <summary>
+    /// A real HTTP GET, sent to <see cref="Host"/> in place of the URL's own scheme and host; with no Host set no
+    /// request is made, and the download ends at once with a no-network error.
+    /// </summary>
     public partial class WWW : CustomYieldInstruction
     {
+        private static readonly HttpClient client = new HttpClient();
         private readonly string url;
-        public WWW(string url) { this.url = url; }
-        public string text => "";
-        public string error => "No network in the engine stand-in: " + url + " was not requested";
-        public override bool keepWaiting => false;
+        private readonly Task<string> request;
+
+        /// <summary>host:port that every request goes to (this machine, set by the host); null: none is made.</summary>
+        public static string Host { get; set; }
+
+        public WWW(string url)
+        {
+            this.url = url;
+            if (Host != null) request = client.GetStringAsync("http://" + Host + new Uri(url).PathAndQuery);
+        }
+
+        public string text => request != null && request.IsCompletedSuccessfully ? request.Result : "";
+        public string error => request == null ? "No network in the engine stand-in: " + url + " was not requested"
+            : request.IsFaulted ? request.Exception.GetBaseException().Message : null;
+        public override bool keepWaiting => request != null && !request.IsCompleted;
     }
 
     /// <summary>The platform's games service: no screen opens; ShowAchievementsUI says so in the log and counts the requests.</summary>
