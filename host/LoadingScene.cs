@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using FunRaceSounds;
 using TMPro;
@@ -31,6 +32,7 @@ namespace Host
             new GameObject("LanguageManager").AddComponent<LanguageManager>();
             Audio();
             Popups();
+            Logger();
 
             SocketTCP socket = SocketTCP.Instance;
             socket.server = server;
@@ -61,7 +63,7 @@ namespace Host
             splashObject.GetComponent<DataLoader>()._loadingBar = bar;
         }
 
-        /// <summary>The audio controller with its pool of sources; every clip is a blank placeholder.</summary>
+        /// <summary>The audio controller with its pool of sources; every clip, and each list of clips, is a blank placeholder.</summary>
         static void Audio()
         {
             var audioObject = new GameObject("AudioController");
@@ -78,8 +80,21 @@ namespace Host
                 {
                     field.SetValue(audio, new AudioClip { name = field.Name, length = 0.2f });
                 }
+                else if (field.FieldType == typeof(AudioClip[]))
+                {
+                    field.SetValue(audio, new[] { new AudioClip { name = field.Name, length = 0.2f } });
+                }
             }
             audioObject.SetActive(true);
+        }
+
+        /// <summary>The race log's filter (none chosen), which the run bots read.</summary>
+        static void Logger()
+        {
+            var loggerObject = new GameObject("FunRaceLogger");
+            loggerObject.SetActive(false);
+            loggerObject.AddComponent<FunRaceLogger>().CurrentLogFilterList = new List<ELogType>();
+            loggerObject.SetActive(true);
         }
 
         /// <summary>The popup host with a prefab for each popup type.</summary>
