@@ -347,6 +347,11 @@ public partial class SocketTCP : Singleton<SocketTCP>
 
     public void RestartConnection()
     {
+        // The reply ok brings the menu back, whose RoomManager opens the panel of the last decision.
+        Listen(205, (action, response) => UnityMainThreadDispatcher.Instance().Enqueue(() =>
+        {
+            if (response.Contains("ok")) UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+        }), true);
         SendByte(205);
     }
 
