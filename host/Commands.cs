@@ -150,8 +150,8 @@ namespace Host
         }
 
         /// <summary>
-        /// Each visible button (with the non-empty texts under it, else its image's sprite), toggle, input field and
-        /// other non-empty text, one a line.
+        /// Each visible button (with the non-empty texts under it, else its image's sprite), toggle, input field, other
+        /// image with a sprite (its name) and other non-empty text, one a line.
         /// </summary>
         static void ShowScreen()
         {
@@ -174,6 +174,7 @@ namespace Host
                 else if (go.GetComponent<TMP_InputField>() is TMP_InputField tmpField) Show("input", go, Quote(tmpField.text), state);
                 else if (go.GetComponent<InputField>() is InputField field) Show("input", go, Quote(field.text), state);
                 else if (go.GetComponentInParent<Button>() != null) continue;
+                else if (go.GetComponent<Image>()?.sprite is Sprite picture) Show("image", go, Quote(picture.name), "");
                 string text = go.GetComponent<TMP_Text>()?.text ?? go.GetComponent<Text>()?.text;
                 if (!string.IsNullOrEmpty(text)) Show("text", go, Quote(text), "");
             }
