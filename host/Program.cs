@@ -12,10 +12,10 @@ namespace Host
     /// the server (command line: [server [port [udpPort [localUdpPort [savedData]]]]], or GAME_SERVER,
     /// GAME_SERVER_PORT, GAME_SERVER_UDP_PORT, GAME_CLIENT_UDP_PORT, GAME_SAVED_DATA; default 127.0.0.1, 1934, 1435,
     /// 1434, persistent/ beside the host; GAME_SKIP_TUTORIAL=1 counts the tutorials as done), builds the menu scene
-    /// (1) when the game loads it, runs the frame loop in real time and prints what the game logs. Once scene 1 is
-    /// activated it runs the commands on standard input (see Commands), one a line, and ends with 0 at the end of
-    /// the input; it ends with 1 if scene 1 takes more than 60 seconds. GAME_SERVER_TYPE (debug, testFlight, release;
-    /// debug by default) is the socket's server type.
+    /// (1) and the race scenes (2 run, 3 rope, 4 vehicle) when the game loads them, runs the frame loop in real time
+    /// and prints what the game logs. Once scene 1 is activated it runs the commands on standard input (see
+    /// Commands), one a line, and ends with 0 at the end of the input; it ends with 1 if scene 1 takes more than 60
+    /// seconds. GAME_SERVER_TYPE (debug, testFlight, release; debug by default) is the socket's server type.
     /// </summary>
     public static class Program
     {
@@ -31,6 +31,9 @@ namespace Host
             Enum.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_TYPE"), out ServerType serverType);
             SceneManager.Register(0, () => LoadingScene.Build(server, port, udpPort, localUdpPort, skipTutorial, serverType));
             SceneManager.Register(1, MenuScene.Build);
+            SceneManager.Register(2, () => RaceScene.Build(GameType.Run));
+            SceneManager.Register(3, () => RaceScene.Build(GameType.Rope));
+            SceneManager.Register(4, () => RaceScene.Build(GameType.Car));
             SceneManager.LoadScene(0);
             Console.WriteLine("Host: scene 0, server " + server + ":" + port);
 

@@ -60,12 +60,13 @@ public abstract class GameTest : EngineTest
     }
 
     /// <summary>
-    /// Starts the game up to the menu as the host builds it (the race scenes 2–4 empty) and waits for its first
+    /// Starts the game up to the menu as the host builds it (and the race scenes 2–4) and waits for its first
     /// panel; with <paramref name="skipTutorial"/> the user has done the tutorials.
     /// </summary>
     protected void StartMenu(bool skipTutorial)
     {
-        StartGame(skipTutorial, Host.MenuScene.Build, () => { }, () => { }, () => { });
+        StartGame(skipTutorial, Host.MenuScene.Build, () => Host.RaceScene.Build(GameType.Run),
+            () => Host.RaceScene.Build(GameType.Rope), () => Host.RaceScene.Build(GameType.Car));
         Assert.True(RunUntil(() => RoomManager.instance != null));
         EngineLoop.Run(0.5f);
     }

@@ -1,0 +1,599 @@
+using System.Collections.Generic;
+using Coffee.UIExtensions;
+using Spine.Unity;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using static FunRaceCommons.ButtonCommons;
+
+namespace Host
+{
+    /// <summary>
+    /// The objects a race scene (build index 2 run, 3 rope, 4 vehicle) holds, made as the scene would make them: the
+    /// camera, the level builder and map of the mode, the race controller with the mode's character builder and its
+    /// racer prefab, the power-up, effect and box managers with the power-up prefabs, the race UI (countdown, in-game
+    /// and end panels with their reward and ranking rows, the leave and continue buttons), the notices, the ruler,
+    /// the input manager with its three control buttons and the in-game tutorial. Every object is built inactive and
+    /// activated at the end, the race controller last, since its Start builds the race.
+    /// </summary>
+    public static class RaceScene
+    {
+        static readonly List<GameObject> roots = new List<GameObject>();
+
+        public static void Build(GameType mode)
+        {
+            roots.Clear();
+            var cameraObject = World("Main Camera");
+            cameraObject.tag = "MainCamera";
+            cameraObject.AddComponent<CameraManager>();
+            var cameraMovement = cameraObject.AddComponent<CameraMovementManager>();
+            // Followed until the local racer is made; it stays where it is.
+            cameraMovement.follower = World("CameraTarget").AddComponent<Rigidbody2D>();
+            cameraMovement.follower.simulated = false;
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+
+            // The mode's part: its level builder, racer, power-ups, screen effects and control layout.
+            var data = ScriptableObject.CreateInstance<BuilderData>();
+            data.StartPointPrefab = WorldPrefab("StartPoint");
+            data.EndPointPrefab = WorldPrefab("FinishPoint");
+            var levelObject = World("Level");
+            var powerUpObject = World("PowerUps");
+            var inputObject = Root("InputManager");
+            switch (mode)
+            {
+                case GameType.Run: Run(data, levelObject, powerUpObject, inputObject); break;
+                case GameType.Rope: Rope(data, levelObject, powerUpObject, inputObject); break;
+                case GameType.Car: Car(data, levelObject, powerUpObject, inputObject); break;
+            }
+            var builder = levelObject.GetComponent<Builder>();
+            builder.Data = data;
+            var map = levelObject.AddComponent<Map>();
+            map.RenderChecker = levelObject.AddComponent<CameraRenderChecker>();
+            map._environmentElementPool = levelObject.AddComponent<EnvironmentElementPool>();
+            powerUpObject.AddComponent<PowerUpBoxManager>();
+            powerUpObject.AddComponent<PowerUpEventManager>();
+
+            // The race UI: the leave and continue buttons over the countdown, in-game and end panels.
+            var uiObject = Root("GameUI");
+            uiObject.AddComponent<Canvas>();
+            GameUIManager ui = mode == GameType.Run ? uiObject.AddComponent<GameUIManager>()
+                : mode == GameType.Rope ? uiObject.AddComponent<RopeUIManager>() : uiObject.AddComponent<VehicleUIManager>();
+            ui.CloseButton = Button("Leave", ui);
+            ui.ContinueButton = Button("Continue", ui);
+            Label("Label", ui.CloseButton).text = "Leave";
+            Label("Label", ui.ContinueButton).text = "Continue";
+
+            var countdown = Panel<CountDownPanelManager>(Child("CountDownPanel", ui), false);
+            countdown.counterSprite = Add<Image>("Counter", countdown);
+            countdown.counterThree = new Sprite { name = "3" };
+            countdown.counterTwo = new Sprite { name = "2" };
+            countdown.counterOne = new Sprite { name = "1" };
+            ui.CountDownPanel = countdown;
+
+            var inGame = Panel<InGamePanelManager>(Child("InGamePanel", ui), true);
+            inGame.WaitingForOthersText = Label("WaitingForOthers", inGame).gameObject;
+            inGame.WaitingForOthersText.GetComponent<TextMeshProUGUI>().text = "Waiting for others";
+            inGame.WaitingForOthersText.SetActive(false);
+            var jump = ControlButton<UIUpButton>("JumpButton", inGame, ButtonType.Control3Button);
+            var slide = ControlButton<UIDownButton>("SlideButton", inGame, ButtonType.Control2Button);
+            var special = ControlButton<UIPowerUpButton>("PowerUpButton", inGame, ButtonType.Control1Button);
+            inGame.IngameButtons = new List<GameObject> { jump.gameObject, slide.gameObject, special.gameObject };
+            ui.InGamePanel = inGame;
+
+            // The power-up button's picture of the power-up held.
+            var powerUpUI = inputObject.GetComponent<PowerupUIController>();
+            powerUpUI.RandomPowerupButton = special.gameObject.AddComponent<Button>();
+            powerUpUI.RandomPowerupImage = Add<Image>("PowerUpImage", special);
+            powerUpUI.RandomPowerupImage.gameObject.AddComponent<Animation>();
+            powerUpUI.PowerupNewEffect = Child("NewPowerUp", special);
+
+            var end = Panel<EndGamePanelManager>(Child("EndGamePanel", ui), false);
+            end.RewardsPanel = RewardsPanel(end, ui);
+            ui.EndGamePanel = end;
+
+            // The notices of hits, finishes and leavers.
+            var feedObject = Root("GameFlowInfo");
+            var feed = feedObject.AddComponent<GameFlowInfo>();
+            feed.IconData = ScriptableObject.CreateInstance<PowerupIconData>();
+            feed.panel = Child("Notices", feed);
+            feed.justText = Notice<JustTextUI>();
+            feed.oneText = Notice<OneTextUI>();
+            feed.twoText = Notice<TwoTextUI>();
+
+            // The ruler: a head marker for each racer between the start and finish marks.
+            var rulerObject = Root("Ruler");
+            var rulerUI = rulerObject.AddComponent<RulerUI>();
+            rulerUI.RulerBGImage = Add<Image>("RulerBackground", rulerUI).transform;
+            rulerUI.UIStartPosition = Rect("RulerStart", rulerUI);
+            rulerUI.UIEndPosition = Rect("RulerEnd", rulerUI);
+            var ruler = rulerObject.AddComponent<RulerManager>();
+            ruler.RulerObjectContainer = rulerObject;
+            ruler.HeadIcons = ScriptableObject.CreateInstance<CharacterSkinDataMenu>();
+            ruler.RulerObjectPrefab = Prefab("RulerMarker");
+            ruler.RulerObjectPrefab.AddComponent<Image>();
+            Label("Order", ruler.RulerObjectPrefab.transform);
+
+            // The control buttons' layout from the saved settings, and the keys.
+            var applier = inputObject.GetComponent<ControlSettingsApplier>();
+            applier.UpButton = jump;
+            applier.DownButton = slide;
+            applier.PowerupButton = special;
+            inputObject.AddComponent<FunRaceInputManager>().SettingsApplier = applier;
+
+            // The in-game tutorial of a mode's first race: it pulses the control buttons.
+            var tutorial = Panel<RunInGameTutorialManager>(Root("TutorialPanel"), false);
+            var rectangle = Add<TutorialRect>("TutorialRect", tutorial);
+            rectangle.Pointer = Add<TutorialRectPointer>("Pointer", rectangle);
+            tutorial.TutorialRectangle = rectangle;
+            tutorial.UIObjects = new UIObject[] { rectangle };
+            tutorial.UpButton = jump.gameObject;
+            tutorial.DownButton = slide.gameObject;
+            tutorial.SpecialButton = special.gameObject;
+            tutorial.PlayAgainShine = ui.ContinueButton.gameObject.AddComponent<UIShiny>();
+
+            var controllerObject = World("FunRaceGameController");
+            var race = controllerObject.AddComponent<FunRaceGameController>();
+            race.LevelBuilder = builder;
+            race.ParallaxController = controllerObject.AddComponent<ParallaxController>();
+            race.ParallaxController.Backgrounds = new List<Background>();
+            race.InGameTutorialManager = tutorial;
+            race.CharacterBuilder = levelObject.GetComponent<FunRaceCharacterBuilder>();
+
+            foreach (GameObject root in roots)
+            {
+                if (root != controllerObject)
+                {
+                    root.SetActive(true);
+                }
+            }
+            controllerObject.SetActive(true);
+        }
+
+        /// <summary>The end panel's rewards: the reward cards, the ranking rows with the title, the background.</summary>
+        static EndGameRewardsPanel RewardsPanel(EndGamePanelManager end, GameUIManager ui)
+        {
+            var rewards = Panel<EndGameRewardsPanel>(Child("RewardsPanel", end), false);
+            rewards.gameUIManager = ui;
+            rewards.CanvasScaler = rewards.GetComponent<CanvasScaler>();
+            rewards.ContentTransform = Child("Rewards", rewards).transform;
+            rewards.horizontalLayoutGroup = rewards.ContentTransform.gameObject.AddComponent<HorizontalLayoutGroup>();
+            rewards.NoRewardsText = Label("NoRewards", rewards);
+            var chestIcons = ScriptableObject.CreateInstance<ChestIconData>();
+            var rewardIcons = ScriptableObject.CreateInstance<RewardIconData>();
+            var factory = rewards.gameObject.AddComponent<EndGameRewardUIFactory>();
+            factory.IconData = rewardIcons;
+            factory.ChestIconData = chestIcons;
+            factory.EndGameRewardUIPrefab = RewardCard();
+            rewards.endGameRewardUIFactory = factory;
+
+            var ranking = Add<EndGameRankingPanel>("Ranking", rewards);
+            ranking.ContentTransform = Child("Rows", ranking).transform;
+            ranking.InGameMusicSource = ranking.gameObject.AddComponent<AudioSource>();
+            var title = Add<EndGameRankTitle>("RankTitle", ranking);
+            title.titleImage = Add<Image>("Title", title);
+            title.titleBg = Add<Image>("TitleBackground", title);
+            title.crown = Add<Image>("Crown", title);
+            title.rankTitles = new[] { new Sprite { name = "1st" }, new Sprite { name = "2nd" }, new Sprite { name = "3rd" }, new Sprite { name = "4th" } };
+            ranking.EndGameRankingTitle = title;
+            var rows = ranking.gameObject.AddComponent<EndGameRankingUIFactory>();
+            rows.RankingUIPrefab = RankingRow();
+            ranking.rankingUIFactory = rows;
+            rewards.endGameRankingPanel = ranking;
+            rewards.endGamePanelBackground = Add<EndGamePanelBackgroundObject>("Background", rewards);
+            rewards.UIObjects = new UIObject[] { ranking, rewards.endGamePanelBackground };
+            return rewards;
+        }
+
+        /// <summary>
+        /// The run part: the terrain builder with a ground piece and the box, the runner, the run power-ups and
+        /// their effects, the run layout of the buttons.
+        /// </summary>
+        static void Run(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
+        {
+            levelObject.AddComponent<TerrainBuilder>();
+            data.MossyTerrainPrefab = TerrainPrefab("MossyTerrain");
+            data.RunnerPowerBox = PowerBox("PowerBox");
+            levelObject.AddComponent<RunCharacterBuilder>().PlayerPrefab = Runner();
+            RunPowerUps(powerUpObject.AddComponent<PowerUpManager>());
+            var effects = powerUpObject.AddComponent<RunEnvironmentEffectManager>();
+            effects.Data = ScriptableObject.CreateInstance<EnvironmentEffectData>();
+            effects.Data.RunSnowCloudsEnvironmentEffect = Effect<WeatherEnvironmentEffect>("SnowClouds");
+            effects.Data.ThunderCloudsEnvironmentEffect = Effect<WeatherEnvironmentEffect>("ThunderClouds");
+            effects.Data.MagnetEnvironmentEffect = Effect<MagnetEnvironmentEffect>("MagnetEffect");
+            inputObject.AddComponent<SpecialPowerUpUIController>();
+            inputObject.AddComponent<RunSettingsApplier>();
+        }
+
+        /// <summary>
+        /// The rope part: the rope builder with a ground piece, a ceiling the rope hooks on and the box, the rope
+        /// racer, the rope power-ups and their effects, the rope layout of the buttons.
+        /// </summary>
+        static void Rope(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
+        {
+            levelObject.AddComponent<RopeTerrainBuilder>();
+            data.PipeGroundMaterialTerrainPrefab = TerrainPrefab("PipeGround");
+            data.PipeGroundMaterialTerrainPrefab.AddComponent<Tile>().TileLevel = ETileLevel.low;
+            data.PipeTerrainPrefab = TerrainPrefab("PipeCeiling");
+            data.PipeTerrainPrefab.AddComponent<Tile>().TileLevel = ETileLevel.upper;
+            data.RunnerPowerBox = PowerBox("PowerBox");
+            levelObject.AddComponent<RopeCharacterBuilder>().PlayerPrefab = RopeRacer();
+            var powerUps = powerUpObject.AddComponent<RopePowerUpManager>();
+            powerUps.SpeederPrefab = PowerUpPrefab<RopeSpeederPower>("RopeSpeederPower");
+            powerUps.MinePrefab = PowerUpPrefab<RopeMinePowerUp>("RopeMinePower");
+            powerUps.MinePrefab.GetComponent<RopeMinePowerUp>().MinePrefab = Item<RopeMineView>("RopeMine");
+            powerUps.FreezePrefab = PowerUpPrefab<RopeFreezingPowerUp>("RopeFreezePower");
+            powerUps.ShieldPrefab = PowerUpPrefab<RopeShieldPowerUp>("RopeShieldPower");
+            powerUps.TeleportPrefab = PowerUpPrefab<RopeTeleportPowerUp>("RopeTeleportPower");
+            powerUps.IncreaseSizePrefab = PowerUpPrefab<RopeMagnificationPowerUp>("RopeIncreaseSizePower");
+            powerUps.PropellerPrefab = PowerUpPrefab<PropellerPowerUp>("PropellerPower");
+            powerUps.RocketPrefab = PowerUpPrefab<RopeRocketPowerUp>("RopeRocketPower");
+            powerUps.FogPrefab = PowerUpPrefab<RopeFogPowerUp>("RopeFogPower");
+            powerUps.FogPrefab.GetComponent<RopeFogPowerUp>().FogPrefab = Item<RopeFog>("RopeFog");
+            powerUps.MissilePrefab = PowerUpPrefab<BazookaPowerUp>("MissilePower");
+            powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab = Item<Bazooka>("Missile");
+            var effects = powerUpObject.AddComponent<RopeEnvironmentEffectManager>();
+            effects.Data = ScriptableObject.CreateInstance<EnvironmentEffectData>();
+            effects.Data.RunSnowCloudsEnvironmentEffect = Effect<WeatherEnvironmentEffect>("SnowClouds");
+            effects.Data.PropellerEnvironmentEffect = Effect<PropellerEnvironmentEffect>("PropellerEffect");
+            inputObject.AddComponent<RopeSpecialPowerUpUIController>();
+            inputObject.AddComponent<RopeSettingsAppylier>();
+        }
+
+        /// <summary>
+        /// The vehicle part: the vehicle builder with a ground piece and the vehicle box, the car with its rider, the
+        /// vehicle power-ups and their effect, the car layout of the buttons.
+        /// </summary>
+        static void Car(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
+        {
+            levelObject.AddComponent<VehicleTerrainBuilder>();
+            data.MossyTerrainPrefab = TerrainPrefab("MossyTerrain");
+            data.VehiclePowerupBox = PowerBox("VehiclePowerBox");
+            levelObject.AddComponent<CarCharacterBuilder>().PlayerPrefab = Vehicle();
+            var powerUps = powerUpObject.AddComponent<VehiclePowerUpManager>();
+            powerUps.SpeederPrefab = PowerUpPrefab<VehicleSpeederPowerUp>("VehicleSpeederPower");
+            powerUps.MinePrefab = PowerUpPrefab<VehicleMinePowerUp>("VehicleMinePower");
+            powerUps.MinePrefab.GetComponent<VehicleMinePowerUp>().MinePrefab = Item<VehicleMine>("VehicleMine");
+            powerUps.FreezePrefab = PowerUpPrefab<VehicleFreezePowerUp>("VehicleFreezePower");
+            powerUps.ShieldPrefab = PowerUpPrefab<VehicleShieldPowerUp>("VehicleShieldPower");
+            powerUps.TeleportPrefab = PowerUpPrefab<VehicleTeleportPowerUp>("VehicleTeleportPower");
+            powerUps.MissilePrefab = PowerUpPrefab<VehicleMissilePowerUp>("VehicleMissilePower");
+            powerUps.MissilePrefab.GetComponent<VehicleMissilePowerUp>().MissilePrefab = Item<VehicleMissile>("VehicleMissile");
+            powerUps.UnBalancerPrefab = PowerUpPrefab<VehicleUnBalancerPowerUp>("VehicleUnBalancerPower");
+            powerUps.UnBalancerPrefab.GetComponent<VehicleUnBalancerPowerUp>().UnBalancerPrefab = Item<VehicleUnBalancer>("VehicleUnBalancer");
+            powerUps.MinimilisationPrefab = PowerUpPrefab<VehicleMinimilisationPowerUp>("VehicleMinimilisationPower");
+            powerUps.NitroPowerUpPrefab = PowerUpPrefab<NitroPowerUp>("NitroPower");
+            var effects = powerUpObject.AddComponent<CarEnvironmentEffectManager>();
+            effects.Data = ScriptableObject.CreateInstance<EnvironmentEffectData>();
+            effects.Data.CarSnowCloudsEnvironmentEffect = Effect<WeatherEnvironmentEffect>("CarSnowClouds");
+            inputObject.AddComponent<VehicleSpecialPowerUpUIController>();
+            inputObject.AddComponent<CarSettingsApplier>();
+        }
+
+        /// <summary>The run power-ups, each on its own prefab; the mine, saw and missile with the item each keeps ready.</summary>
+        static void RunPowerUps(PowerUpManager powerUps)
+        {
+            powerUps.SpeederPrefab = PowerUpPrefab<SpeederPower>("SpeederPower");
+            powerUps.MinePrefab = PowerUpPrefab<MinePower>("MinePower");
+            powerUps.MinePrefab.GetComponent<MinePower>().MinePrefab = Item<Mine>("Mine");
+            powerUps.FreezePrefab = PowerUpPrefab<FreezePower>("FreezePower");
+            powerUps.ShieldPrefab = PowerUpPrefab<ShieldPower>("ShieldPower");
+            powerUps.TeleportPrefab = PowerUpPrefab<TeleportPower>("TeleportPower");
+            powerUps.LightningPrefab = PowerUpPrefab<LightningPower>("LightningPower");
+            powerUps.MagnetPrefab = PowerUpPrefab<MagnetPower>("MagnetPower");
+            powerUps.RocketPrefab = PowerUpPrefab<RocketPower>("RocketPower");
+            powerUps.SawPrefab = PowerUpPrefab<SawPower>("SawPower");
+            powerUps.SawPrefab.GetComponent<SawPower>().SawPrefab = Item<Saw>("Saw");
+            powerUps.MissilePrefab = PowerUpPrefab<BazookaPowerUp>("MissilePower");
+            powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab = Item<Bazooka>("Missile");
+        }
+
+        /// <summary>
+        /// The runner: body, capsule, abilities and power-up effects on the root; the skeleton, the nickname, the
+        /// shadow and, last, the arrow over the local racer as children.
+        /// </summary>
+        static GameObject Runner()
+        {
+            var prefab = WorldPrefab("Player");
+            prefab.layer = LayerMask.NameToLayer("Player");
+            prefab.AddComponent<Rigidbody2D>();
+            prefab.AddComponent<CapsuleCollider2D>().size = new Vector2(0.6f, 1.2f);
+            var runner = prefab.AddComponent<Player>();
+            runner.lm = LayerMask.GetMask("Terrain");
+            runner.PlayerFootStepsAudioSource = prefab.AddComponent<AudioSource>();
+            runner.SlidingSoundSource = prefab.AddComponent<AudioSource>();
+            runner.PowerUpComponents = new BasePowerUpComponent[]
+            {
+                prefab.AddComponent<RunSpeederPowerUpComponent>(), prefab.AddComponent<RunShieldPowerUpComponent>(),
+                prefab.AddComponent<RunFreezePowerUpComponent>(), prefab.AddComponent<RunLightningPowerUpComponent>()
+            };
+            runner.abilities = new List<PlayerAbility>
+            {
+                prefab.AddComponent<RunAbility>(), prefab.AddComponent<JumpAbility>(), prefab.AddComponent<SlideAbility>()
+            };
+            ((SlideAbility)runner.abilities[2]).slideTime = 1f;
+
+            var spine = WorldChild("Skeleton", prefab);
+            spine.AddComponent<MeshRenderer>();
+            runner.CharacterSprite = spine.AddComponent<SkeletonAnimation>();
+            runner.AnimController = spine.AddComponent<SpineAnimController>();
+            runner.AnimController.skins = new[] { "Wooden", "Thunder" };
+            var reborn = prefab.AddComponent<SpineRebornProtectionVisualComponent>();
+            reborn.CharacterSkeletonAnimation = runner.CharacterSprite;
+            prefab.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[] { prefab.AddComponent<PlayerDeathVisualComponent>(), reborn };
+            runner.NicknameContainer = WorldChild("Nickname", prefab).AddComponent<TextMeshPro>();
+            runner.shadow = WorldChild("Shadow", prefab).transform;
+            WorldChild("Arrow", prefab);
+            return prefab;
+        }
+
+        /// <summary>
+        /// The rope racer: as the runner, with the rope's joint, line and swing (its anchor, rope sprite and rope
+        /// effect).
+        /// </summary>
+        static GameObject RopeRacer()
+        {
+            var prefab = WorldPrefab("RopePlayer");
+            prefab.layer = LayerMask.NameToLayer("Player");
+            prefab.AddComponent<Rigidbody2D>();
+            prefab.AddComponent<CapsuleCollider2D>().size = new Vector2(0.6f, 1.2f);
+            prefab.AddComponent<DistanceJoint2D>();
+            prefab.AddComponent<LineRenderer>();
+            var racer = prefab.AddComponent<RopePlayer>();
+            racer.lm = LayerMask.GetMask("Terrain");
+            racer.PlayerFootStepAudioSource = prefab.AddComponent<AudioSource>();
+            racer.PowerUpComponents = new BasePowerUpComponent[]
+            {
+                prefab.AddComponent<RopeSpeederPowerUpComponent>(), prefab.AddComponent<RopeShieldPowerUpComponent>()
+            };
+            var swing = prefab.AddComponent<SwingAbility>();
+            swing.AnchorPrefab = WorldPrefab("Anchor");
+            swing.AnchorPrefab.AddComponent<Rigidbody2D>().gravityScale = 0;
+            swing.AnchorPrefab.AddComponent<Anchor>();
+            swing.ropeNew = WorldChild("Rope", prefab).AddComponent<SpriteRenderer>();
+            swing.RopeEffect = WorldPrefab("RopeEffect");
+            swing.RopeEffect.AddComponent<ParticleSystem>();
+            racer.RopePlayerAbilities = new List<RopeAbility> { prefab.AddComponent<RopeRunAbility>(), prefab.AddComponent<RopeJumpAbility>(), swing };
+
+            var spine = WorldChild("Skeleton", prefab);
+            spine.AddComponent<MeshRenderer>();
+            var skeleton = spine.AddComponent<SkeletonAnimation>();
+            racer.AnimController = spine.AddComponent<RopeSpineAnimController>();
+            racer.AnimController.skins = new[] { "Wooden", "Thunder" };
+            var reborn = prefab.AddComponent<RopeSpineRebornProtection>();
+            reborn.CharacterSkeletonAnimation = skeleton;
+            prefab.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[] { prefab.AddComponent<PlayerDeathVisualComponent>(), reborn };
+            racer.NicknameContainer = WorldChild("Nickname", prefab).AddComponent<TextMeshPro>();
+            racer.shadow = WorldChild("Shadow", prefab).transform;
+            WorldChild("Arrow", prefab);
+            return prefab;
+        }
+
+        /// <summary>
+        /// The car: its child 0 is the car body (body, collider, sprite, ghosts, engine sound, power-up effects, drive
+        /// and rotate abilities) with the two wheels, the rider, the nickname, the shadow and, last, the arrow over
+        /// the local racer as children.
+        /// </summary>
+        static GameObject Vehicle()
+        {
+            var prefab = WorldPrefab("Car");
+            var body = WorldChild("CarBody", prefab);
+            body.layer = LayerMask.NameToLayer("Player");
+            body.AddComponent<Rigidbody2D>();
+            body.AddComponent<BoxCollider2D>().size = new Vector2(4, 1);
+            var sprite = body.AddComponent<SpriteRenderer>();
+            var car = body.AddComponent<VehiclePlayer>();
+            car.lm = LayerMask.GetMask("Terrain");
+            car.carSprites = new List<Sprite> { new Sprite { name = "Car1" }, new Sprite { name = "Car2" }, new Sprite { name = "Car3" }, new Sprite { name = "Car4" } };
+            car.GhostSpriteController = body.AddComponent<GhostSprites>();
+            car.GhostSpriteController.SourceRenderer = sprite;
+            car.EngineAudioSource = body.AddComponent<AudioSource>();
+            car.Body = body.transform;
+            car.PowerUpComponents = new BasePowerUpComponent[]
+            {
+                body.AddComponent<CarSpeederPowerUpComponent>(), body.AddComponent<CarShieldPowerUpComponent>()
+            };
+            car.VehiclePlayerAbilities = new List<VehicleAbility>
+            {
+                body.AddComponent<VehiclePlayerDriveAbilityArcade>(), body.AddComponent<VehiclePlayerRotateAbility>()
+            };
+            car.FrontWheelData = CarWheel("FrontWheel", body, 1.5f, true);
+            car.frontWheelRigidbody = car.FrontWheelData.GetComponent<Rigidbody2D>();
+            car.RearWheelData = CarWheel("RearWheel", body, -1.5f, false);
+            car.rearWheelRigidbody = car.RearWheelData.GetComponent<Rigidbody2D>();
+
+            var rider = WorldChild("Rider", body);
+            rider.AddComponent<MeshRenderer>();
+            rider.AddComponent<SkeletonAnimation>();
+            car.animController = rider.AddComponent<VehicleSpineAnimController>();
+            car.animController.SkinData = ScriptableObject.CreateInstance<CharacterSkinDataGame>();
+            car.animController.CharacterSprite = rider.AddComponent<SpriteRenderer>();
+            var reborn = body.AddComponent<SpriteRebornProtectionVisualComponent>();
+            reborn.CharacterSprite = sprite;
+            body.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[] { body.AddComponent<VehiclePlayerDeathComponent>(), reborn };
+            car.NicknameContainer = WorldChild("Nickname", body).AddComponent<TextMeshPro>();
+            car.shadow = WorldChild("Shadow", body).transform;
+            WorldChild("Arrow", body);
+            return prefab;
+        }
+
+        static Wheel CarWheel(string name, GameObject body, float x, bool front)
+        {
+            var wheelObject = WorldChild(name, body);
+            wheelObject.transform.localPosition = new Vector3(x, -0.8f, 0);
+            wheelObject.AddComponent<Rigidbody2D>();
+            wheelObject.AddComponent<CircleCollider2D>().radius = 0.5f;
+            var wheel = wheelObject.AddComponent<Wheel>();
+            wheelObject.AddComponent<SpriteRenderer>();
+            wheel.AllowedLayer = LayerMask.GetMask("Terrain");
+            wheel.isFrontWheel = front;
+            return wheel;
+        }
+
+        // ---- repeated pieces ----
+
+        /// <summary>A control button: the inspector's pointer down and up to its FunRaceButton, and its layout.</summary>
+        static T ControlButton<T>(string name, Component parent, ButtonType type) where T : UIButton
+        {
+            var buttonObject = Child(name, parent);
+            var button = buttonObject.AddComponent<FunRaceButton>();
+            button.ButtonType = type;
+            var trigger = buttonObject.AddComponent<EventTrigger>();
+            var down = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
+            down.callback.AddListener(_ => button.ButtonDown());
+            var up = new EventTrigger.Entry { eventID = EventTriggerType.PointerUp };
+            up.callback.AddListener(_ => button.ButtonUp());
+            trigger.triggers.Add(down);
+            trigger.triggers.Add(up);
+            buttonObject.AddComponent<Animator>();
+            buttonObject.AddComponent<UIShiny>();
+            var layout = buttonObject.AddComponent<T>();
+            layout.InteractionArea = Rect("InteractionArea", layout);
+            return layout;
+        }
+
+        /// <summary>A terrain piece: the Ferr2D path with its colliders.</summary>
+        static GameObject TerrainPrefab(string name)
+        {
+            var prefab = WorldPrefab(name);
+            prefab.AddComponent<Ferr2DT_PathTerrain>();
+            prefab.AddComponent<PolygonCollider2D>();
+            return prefab;
+        }
+
+        /// <summary>A power-up box: a trigger tagged PowerUp with its visual as child 0.</summary>
+        static GameObject PowerBox(string name)
+        {
+            var prefab = WorldPrefab(name);
+            prefab.tag = "PowerUp";
+            prefab.AddComponent<MapObject>();
+            prefab.AddComponent<PowerupBox>();
+            prefab.AddComponent<BoxCollider2D>().isTrigger = true;
+            WorldChild("Box", prefab);
+            return prefab;
+        }
+
+        static GameObject PowerUpPrefab<T>(string name) where T : PowerUp
+        {
+            var prefab = WorldPrefab(name);
+            prefab.AddComponent<T>();
+            return prefab;
+        }
+
+        static GameObject Item<T>(string name) where T : PowerUpItem
+        {
+            var prefab = WorldPrefab(name);
+            prefab.AddComponent<T>();
+            return prefab;
+        }
+
+        static GameObject Effect<T>(string name) where T : EnvironmentEffect
+        {
+            var prefab = WorldPrefab(name);
+            prefab.AddComponent<ParticleSystem>();
+            prefab.AddComponent<T>();
+            return prefab;
+        }
+
+        static GameObject Notice<T>() where T : JustTextUI
+        {
+            var prefab = Prefab(typeof(T).Name);
+            var notice = prefab.AddComponent<T>();
+            notice.LeftTextContainer = Label("Left", notice);
+            if (notice is OneTextUI one) one.IconContainer = Add<Image>("Icon", one);
+            if (notice is TwoTextUI two) two.RightTextContainer = Label("Right", two);
+            return prefab;
+        }
+
+        static GameObject RewardCard()
+        {
+            var prefab = Prefab("Reward");
+            var card = prefab.AddComponent<EndGameRewardUI>();
+            card.Icon = Add<Image>("Icon", card);
+            card.RewardTextContainer = Label("RewardText", card);
+            card.Shine = prefab.AddComponent<UIShiny>();
+            card.IconButton = card.Icon.gameObject.AddComponent<Button>();
+            return prefab;
+        }
+
+        static GameObject RankingRow()
+        {
+            var prefab = Prefab("RankingRow");
+            var row = prefab.AddComponent<EndGameRankingUI>();
+            row.RankTextContainer = Label("Rank", row);
+            row.NameTextContainer = Label("Name", row);
+            row.FinishTimeTextContainer = Label("Time", row);
+            row.RewardsTextContainer = Label("RowRewards", row);
+            row.NewRecordIcon = Add<Image>("NewRecord", row);
+            return prefab;
+        }
+
+        // ---- helpers ----
+
+        static GameObject Root(string name)
+        {
+            var root = new GameObject(name, typeof(RectTransform));
+            root.SetActive(false);
+            roots.Add(root);
+            return root;
+        }
+
+        /// <summary>A root object of the world (no RectTransform).</summary>
+        static GameObject World(string name)
+        {
+            var root = new GameObject(name);
+            root.SetActive(false);
+            roots.Add(root);
+            return root;
+        }
+
+        static T Panel<T>(GameObject panelObject, bool shown) where T : PanelManager
+        {
+            panelObject.AddComponent<Canvas>().enabled = shown;
+            panelObject.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1920, 1080);
+            var panel = panelObject.AddComponent<T>();
+            panel.UIObjects = new UIObject[0];
+            return panel;
+        }
+
+        static GameObject Prefab(string name)
+        {
+            var prefab = new GameObject(name, typeof(RectTransform));
+            EngineLoop.MakePrefab(prefab);
+            return prefab;
+        }
+
+        static GameObject WorldPrefab(string name)
+        {
+            var prefab = new GameObject(name);
+            EngineLoop.MakePrefab(prefab);
+            return prefab;
+        }
+
+        static GameObject WorldChild(string name, GameObject parent)
+        {
+            var child = new GameObject(name);
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }
+
+        static GameObject Child(string name, Component parent) => Child(name, parent.transform);
+
+        static GameObject Child(string name, Transform parent)
+        {
+            var child = new GameObject(name, typeof(RectTransform));
+            child.transform.SetParent(parent, false);
+            return child;
+        }
+
+        static T Add<T>(string name, Component parent) where T : Component => Child(name, parent).AddComponent<T>();
+
+        static TextMeshProUGUI Label(string name, Component parent) => Add<TextMeshProUGUI>(name, parent);
+
+        static TextMeshProUGUI Label(string name, Transform parent) => Child(name, parent).AddComponent<TextMeshProUGUI>();
+
+        static Button Button(string name, Component parent) => Add<Button>(name, parent);
+
+        static RectTransform Rect(string name, Component parent) => Child(name, parent).GetComponent<RectTransform>();
+    }
+}
