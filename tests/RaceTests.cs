@@ -1,0 +1,111 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The race jobs: a bot game from the menu's play panel, raced in the host's race scene.</summary>
+public class RaceTests : GameTest
+{
+    static FunRaceGameController Race => FunRaceGameController.Instance;
+
+    static Player Me => (Player)Race.GetControllingPlayer();
+
+    /// <summary>A returning user's bot game of the run mode, from the play panel up to the race scene's countdown.</summary>
+    void StartRace()
+    {
+        Server.MatchWaitSeconds = 0.1;
+        StartMenu(true);
+        Do("tap PlayButton");
+        Do("tap RunMode");
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2));
+        Assert.True(RunUntil(() => Host.Commands.Visible(GameObject.Find("CountDownPanel"))));
+    }
+
+    /// <summary>The notices shown of one racer's power-up hitting another, as "owner>hurt".</summary>
+    static string[] Hits() => Object.FindObjectsOfType<TwoTextUI>().Where(notice => Host.Commands.Visible(notice.gameObject))
+        .Select(notice => notice.LeftTextContainer.text + ">" + notice.RightTextContainer.text).ToArray();
+
+    [Fact]
+    public void ABotRaceCountsDownGrantsABoxRanksTheRacersFinishesWithRewardsAndContinuesToThePlayPanel()
+    {
+        StartRace();
+        Assert.True(RunUntil(() => Race.FunRaceGameState == GameState.InGame));
+        Assert.False(Host.Commands.Visible(GameObject.Find("CountDownPanel")));
+        PowerUpType held = Me.lastPowerupType;
+        Assert.NotEqual(PowerUpType.none, held);
+
+        // The box at x 15 grants another power-up than the one held; the nicknames carry the live ranking.
+        Assert.True(RunUntil(() => Me.transform.position.x > 16));
+        Assert.NotEqual(held, Me.lastPowerupType);
+        Assert.Equal(Me.Rank + "." + Me.Nickname.Substring(0, 5), Me.NicknameContainer.text);
+        Assert.True(RunUntil(() => Hits().Length > 0));
+
+        Assert.True(Asked("-> 1010 {\"gametype\":1,\"gamemap\":\"1\""));
+        Assert.True(RunUntil(() => Me.finishPlace > 0 && Shown("RewardText") == "<color=#f2c43a>" + new[] { 30, 20, 10, 5 }[Me.finishPlace - 1] + "</color> Gold"));
+        Assert.Equal(4, Object.FindObjectsOfType<EndGameRankingUI>().Count(row => row.RankTextContainer.text.EndsWith(".")));
+        Do("tap Continue");
+        Assert.True(Asked("-> 205"));
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1 && RoomManager.instance != null));
+        EngineLoop.Run(0.5f);
+        Assert.Equal(EMenu.play, BaseUIManager.Instance.CurrentMenu);
+    }
+
+    [Fact]
+    public void LeavingBeforeTheFinishAsksFirstAndOnlyYesLeavesForTheMenu()
+    {
+        StartRace();
+        Assert.True(RunUntil(() => Race.FunRaceGameState == GameState.InGame));
+
+        Do("tap Leave");
+        Assert.True(RunUntil(() => Shown("Message") == "The race is not finished yet.\nAre you sure you want to leave ?"));
+        Do("tap Button2");
+        EngineLoop.Run(0.5f);
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+        Assert.DoesNotContain(Requests, line => line.EndsWith("-> 205"));
+
+        Do("tap Leave");
+        Do("tap Button1");
+        Assert.True(Asked("-> 205"));
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1 && RoomManager.instance != null));
+    }
+
+    [Fact]
+    public void TheRunnerStrikesTheOthersWithItsPowerUpRunsJumpsAndSlides()
+    {
+        StartRace();
+        Assert.True(RunUntil(() => Race.FunRaceGameState == GameState.InGame));
+        // Used at the start, the power-up strikes the bots before their own (used 0.2 s in) strike anyone.
+        Assert.Contains(Me.lastPowerupType, new[] { PowerUpType.RunFreeze, PowerUpType.RunLightning });
+        Do("tap PowerUpButton");
+        Assert.False(Me.HasPowerup());
+        string me = Me.Nickname.Substring(0, 6) + ".>";
+        Assert.True(RunUntil(() => Hits().Length == 3));
+        Assert.Equal(new[] { me + "Bot2", me + "Bot3", me + "Bot4" }, Hits().OrderBy(hit => hit));
+
+        float x = Me.transform.position.x;
+        Assert.True(RunUntil(() => Me.transform.position.x > x + 1 && Me.GetIsAlive() && Me.GetOnGround()));
+        float ground = Me.transform.position.y;
+        Do("hold JumpButton");
+        Do("release JumpButton");
+        Assert.True(RunUntil(() => Me.transform.position.y > ground + 0.5f));
+        Assert.True(RunUntil(() => Me.GetOnGround() && Me.GetIsAlive()));
+        Do("hold SlideButton");
+        Assert.True(Me.IsSliding());
+        Do("release SlideButton");
+    }
+
+    [Fact]
+    public void TheBotsRaceToTheFinishFromTheBehaviourOfTheirLevel()
+    {
+        StartRace();
+        BasePlayer[] bots = Race.players.Where(racer => racer.isAIPlayer).ToArray();
+        // The server stand-in's bot level for a rating of 1000.
+        Assert.Equal(new[] { 2, 2, 2 }, bots.Select(bot => (int)bot.BotLevel));
+        Assert.All(bots, bot => Assert.Equal(2, bot.GetControllerAI().GetCurrentAILevel()));
+
+        Assert.True(RunUntil(() => bots.All(bot => bot.isFinished)));
+        Assert.All(bots, bot => Assert.True(bot.transform.position.x >= Map.Instance.GetFinishPoint().x && bot.finishTime > 0));
+        Assert.True(Asked("-> 1010 "));
+        Assert.Equal(4, Requests.First(line => line.Contains("-> 1010 ")).Split("\"iskicked\":false").Length - 1);
+    }
+}
