@@ -294,12 +294,8 @@ namespace Host
         /// </summary>
         static GameObject Runner()
         {
-            var prefab = WorldPrefab("Player");
-            prefab.layer = LayerMask.NameToLayer("Player");
-            prefab.AddComponent<Rigidbody2D>();
-            prefab.AddComponent<CapsuleCollider2D>().size = new Vector2(0.6f, 1.2f);
+            var prefab = RacerPrefab("Player");
             var runner = prefab.AddComponent<Player>();
-            runner.lm = LayerMask.GetMask("Terrain");
             runner.PlayerFootStepsAudioSource = prefab.AddComponent<AudioSource>();
             runner.SlidingSoundSource = prefab.AddComponent<AudioSource>();
             runner.PowerUpComponents = new BasePowerUpComponent[]
@@ -312,18 +308,7 @@ namespace Host
                 prefab.AddComponent<RunAbility>(), prefab.AddComponent<JumpAbility>(), prefab.AddComponent<SlideAbility>()
             };
             ((SlideAbility)runner.abilities[2]).slideTime = 1f;
-
-            var spine = WorldChild("Skeleton", prefab);
-            spine.AddComponent<MeshRenderer>();
-            runner.CharacterSprite = spine.AddComponent<SkeletonAnimation>();
-            runner.AnimController = spine.AddComponent<SpineAnimController>();
-            runner.AnimController.skins = new[] { "Wooden", "Thunder" };
-            var reborn = prefab.AddComponent<SpineRebornProtectionVisualComponent>();
-            reborn.CharacterSkeletonAnimation = runner.CharacterSprite;
-            prefab.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[] { prefab.AddComponent<PlayerDeathVisualComponent>(), reborn };
-            runner.NicknameContainer = WorldChild("Nickname", prefab).AddComponent<TextMeshPro>();
-            runner.shadow = WorldChild("Shadow", prefab).transform;
-            WorldChild("Arrow", prefab);
+            runner.CharacterSprite = RacerParts<SpineAnimController, SpineRebornProtectionVisualComponent>(runner);
             return prefab;
         }
 
@@ -333,14 +318,10 @@ namespace Host
         /// </summary>
         static GameObject RopeRacer()
         {
-            var prefab = WorldPrefab("RopePlayer");
-            prefab.layer = LayerMask.NameToLayer("Player");
-            prefab.AddComponent<Rigidbody2D>();
-            prefab.AddComponent<CapsuleCollider2D>().size = new Vector2(0.6f, 1.2f);
+            var prefab = RacerPrefab("RopePlayer");
             prefab.AddComponent<DistanceJoint2D>();
             prefab.AddComponent<LineRenderer>();
             var racer = prefab.AddComponent<RopePlayer>();
-            racer.lm = LayerMask.GetMask("Terrain");
             racer.PlayerFootStepAudioSource = prefab.AddComponent<AudioSource>();
             racer.PowerUpComponents = new BasePowerUpComponent[]
             {
@@ -354,18 +335,7 @@ namespace Host
             swing.RopeEffect = WorldPrefab("RopeEffect");
             swing.RopeEffect.AddComponent<ParticleSystem>();
             racer.RopePlayerAbilities = new List<RopeAbility> { prefab.AddComponent<RopeRunAbility>(), prefab.AddComponent<RopeJumpAbility>(), swing };
-
-            var spine = WorldChild("Skeleton", prefab);
-            spine.AddComponent<MeshRenderer>();
-            var skeleton = spine.AddComponent<SkeletonAnimation>();
-            racer.AnimController = spine.AddComponent<RopeSpineAnimController>();
-            racer.AnimController.skins = new[] { "Wooden", "Thunder" };
-            var reborn = prefab.AddComponent<RopeSpineRebornProtection>();
-            reborn.CharacterSkeletonAnimation = skeleton;
-            prefab.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[] { prefab.AddComponent<PlayerDeathVisualComponent>(), reborn };
-            racer.NicknameContainer = WorldChild("Nickname", prefab).AddComponent<TextMeshPro>();
-            racer.shadow = WorldChild("Shadow", prefab).transform;
-            WorldChild("Arrow", prefab);
+            RacerParts<RopeSpineAnimController, RopeSpineRebornProtection>(racer);
             return prefab;
         }
 
@@ -411,9 +381,7 @@ namespace Host
             var reborn = body.AddComponent<SpriteRebornProtectionVisualComponent>();
             reborn.CharacterSprite = sprite;
             body.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[] { body.AddComponent<VehiclePlayerDeathComponent>(), reborn };
-            car.NicknameContainer = WorldChild("Nickname", body).AddComponent<TextMeshPro>();
-            car.shadow = WorldChild("Shadow", body).transform;
-            WorldChild("Arrow", body);
+            Labels(car);
             return prefab;
         }
 
@@ -431,6 +399,44 @@ namespace Host
         }
 
         // ---- repeated pieces ----
+
+        /// <summary>A racer's root on the Player layer: its body and capsule.</summary>
+        static GameObject RacerPrefab(string name)
+        {
+            var prefab = WorldPrefab(name);
+            prefab.layer = LayerMask.NameToLayer("Player");
+            prefab.AddComponent<Rigidbody2D>();
+            prefab.AddComponent<CapsuleCollider2D>().size = new Vector2(0.6f, 1.2f);
+            return prefab;
+        }
+
+        /// <summary>
+        /// A runner's or rope racer's skeleton with the mode's animation controller, its death and reborn effects, the
+        /// ground it checks, and the labels; the skeleton.
+        /// </summary>
+        static SkeletonAnimation RacerParts<TAnimation, TReborn>(BasePlayer racer)
+            where TAnimation : BaseSpineAnimController where TReborn : SpineRebornProtectionVisualComponent
+        {
+            racer.lm = LayerMask.GetMask("Terrain");
+            var spine = WorldChild("Skeleton", racer.gameObject);
+            spine.AddComponent<MeshRenderer>();
+            var skeleton = spine.AddComponent<SkeletonAnimation>();
+            racer.AnimController = spine.AddComponent<TAnimation>();
+            racer.AnimController.skins = new[] { "Wooden", "Thunder" };
+            var reborn = racer.gameObject.AddComponent<TReborn>();
+            reborn.CharacterSkeletonAnimation = skeleton;
+            racer.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[] { racer.gameObject.AddComponent<PlayerDeathVisualComponent>(), reborn };
+            Labels(racer);
+            return skeleton;
+        }
+
+        /// <summary>The racer's nickname, its shadow and, as its last child, the arrow over the local racer.</summary>
+        static void Labels(BasePlayer racer)
+        {
+            racer.NicknameContainer = WorldChild("Nickname", racer.gameObject).AddComponent<TextMeshPro>();
+            racer.shadow = WorldChild("Shadow", racer.gameObject).transform;
+            WorldChild("Arrow", racer.gameObject);
+        }
 
         /// <summary>A control button: the inspector's pointer down and up to its FunRaceButton, and its layout.</summary>
         static T ControlButton<T>(string name, Component parent, ButtonType type) where T : UIButton
