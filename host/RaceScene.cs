@@ -81,11 +81,11 @@ namespace Host
             inGame.IngameButtons = new List<GameObject> { jump.gameObject, slide.gameObject, special.gameObject };
             ui.InGamePanel = inGame;
 
-            // The power-up button's picture of the power-up held.
+            // The power-up button shows the power-up held.
             var powerUpUI = inputObject.GetComponent<PowerupUIController>();
             powerUpUI.RandomPowerupButton = special.gameObject.AddComponent<Button>();
-            powerUpUI.RandomPowerupImage = Add<Image>("PowerUpImage", special);
-            powerUpUI.RandomPowerupImage.gameObject.AddComponent<Animation>();
+            powerUpUI.RandomPowerupImage = special.gameObject.AddComponent<Image>();
+            special.gameObject.AddComponent<Animation>();
             powerUpUI.PowerupNewEffect = Child("NewPowerUp", special);
 
             var end = Panel<EndGamePanelManager>(Child("EndGamePanel", ui), false);
@@ -187,7 +187,7 @@ namespace Host
 
         /// <summary>
         /// The run part: the terrain builder with a ground piece and the box, the runner, the run power-ups and
-        /// their effects, the run layout of the buttons.
+        /// their effects, the pictures of those a racer is given, the run layout of the buttons.
         /// </summary>
         static void Run(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
         {
@@ -201,13 +201,17 @@ namespace Host
             effects.Data.RunSnowCloudsEnvironmentEffect = Effect<WeatherEnvironmentEffect>("SnowClouds");
             effects.Data.ThunderCloudsEnvironmentEffect = Effect<WeatherEnvironmentEffect>("ThunderClouds");
             effects.Data.MagnetEnvironmentEffect = Effect<MagnetEnvironmentEffect>("MagnetEffect");
-            inputObject.AddComponent<SpecialPowerUpUIController>();
+            var powerUpUI = inputObject.AddComponent<SpecialPowerUpUIController>();
+            powerUpUI.SpeederButtonSprite = new Sprite { name = "Speeder" };
+            powerUpUI.FreezeButtonSprite = new Sprite { name = "Freeze" };
+            powerUpUI.LightningButtonSprite = new Sprite { name = "Lightning" };
             inputObject.AddComponent<RunSettingsApplier>();
         }
 
         /// <summary>
         /// The rope part: the rope builder with a ground piece, a ceiling the rope hooks on and the box, the rope
-        /// racer, the rope power-ups and their effects, the rope layout of the buttons.
+        /// racer, the rope power-ups and their effects, the pictures of those a racer is given, the rope layout of the
+        /// buttons.
         /// </summary>
         static void Rope(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
         {
@@ -236,13 +240,15 @@ namespace Host
             effects.Data = ScriptableObject.CreateInstance<EnvironmentEffectData>();
             effects.Data.RunSnowCloudsEnvironmentEffect = Effect<WeatherEnvironmentEffect>("SnowClouds");
             effects.Data.PropellerEnvironmentEffect = Effect<PropellerEnvironmentEffect>("PropellerEffect");
-            inputObject.AddComponent<RopeSpecialPowerUpUIController>();
+            var powerUpUI = inputObject.AddComponent<RopeSpecialPowerUpUIController>();
+            powerUpUI.SpeederButtonSprite = new Sprite { name = "Speeder" };
+            powerUpUI.ShieldButtonSprite = new Sprite { name = "Shield" };
             inputObject.AddComponent<RopeSettingsAppylier>();
         }
 
         /// <summary>
         /// The vehicle part: the vehicle builder with a ground piece and the vehicle box, the car with its rider, the
-        /// vehicle power-ups and their effect, the car layout of the buttons.
+        /// vehicle power-ups and their effect, the pictures of those a racer is given, the car layout of the buttons.
         /// </summary>
         static void Car(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
         {
@@ -266,7 +272,9 @@ namespace Host
             var effects = powerUpObject.AddComponent<CarEnvironmentEffectManager>();
             effects.Data = ScriptableObject.CreateInstance<EnvironmentEffectData>();
             effects.Data.CarSnowCloudsEnvironmentEffect = Effect<WeatherEnvironmentEffect>("CarSnowClouds");
-            inputObject.AddComponent<VehicleSpecialPowerUpUIController>();
+            var powerUpUI = inputObject.AddComponent<VehicleSpecialPowerUpUIController>();
+            powerUpUI.SpeederButtonSprite = new Sprite { name = "Speeder" };
+            powerUpUI.ShieldButtonSprite = new Sprite { name = "Shield" };
             inputObject.AddComponent<CarSettingsApplier>();
         }
 
