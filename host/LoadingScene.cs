@@ -11,7 +11,7 @@ namespace Host
     /// The objects the game's first scene (build index 0) holds, made as the scene would make them: the splash
     /// with its DataLoader and loading bar, the main-thread dispatcher, the tutorial switch, the user data,
     /// Firebase, the socket with the server address set in its inspector field, and the objects that outlive the
-    /// scene for the menu: the language manager, the audio controller and the popup host.
+    /// scene for the menu and the races: the language manager, the audio controller, the popup host and the race log.
     /// </summary>
     public static class LoadingScene
     {
