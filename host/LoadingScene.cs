@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using FunRaceSounds;
 using TMPro;
@@ -10,8 +11,8 @@ namespace Host
     /// The objects the game's first scene (build index 0) holds, made as the scene would make them: the splash
     /// with its DataLoader and loading bar, the main-thread dispatcher, the tutorial switch, the user data,
     /// Firebase, the socket with the server address set in its inspector field, and the objects that outlive the
-    /// scene for the menu: the language manager, the audio controller, the popup host, the local notification manager
-    /// and the debug overlays (LogMonitor, FPSDisplay).
+    /// scene for the menu and the races: the language manager, the audio controller, the popup host, the race log,
+    /// the local notification manager and the debug overlays (LogMonitor, FPSDisplay).
     /// </summary>
     public static class LoadingScene
     {
@@ -32,6 +33,7 @@ namespace Host
             new GameObject("LanguageManager").AddComponent<LanguageManager>();
             Audio();
             Popups();
+            Logger();
 
             SocketTCP socket = SocketTCP.Instance;
             socket.server = server;
@@ -81,7 +83,7 @@ namespace Host
             new GameObject("FPSDisplay").AddComponent<FPSDisplay>();
         }
 
-        /// <summary>The audio controller with its pool of sources; every clip is a blank placeholder.</summary>
+        /// <summary>The audio controller with its pool of sources; every clip, and each list of clips, is a blank placeholder.</summary>
         static void Audio()
         {
             var audioObject = new GameObject("AudioController");
@@ -98,8 +100,21 @@ namespace Host
                 {
                     field.SetValue(audio, new AudioClip { name = field.Name, length = 0.2f });
                 }
+                else if (field.FieldType == typeof(AudioClip[]))
+                {
+                    field.SetValue(audio, new[] { new AudioClip { name = field.Name, length = 0.2f } });
+                }
             }
             audioObject.SetActive(true);
+        }
+
+        /// <summary>The race log's filter (none chosen), which the run bots read.</summary>
+        static void Logger()
+        {
+            var loggerObject = new GameObject("FunRaceLogger");
+            loggerObject.SetActive(false);
+            loggerObject.AddComponent<FunRaceLogger>().CurrentLogFilterList = new List<ELogType>();
+            loggerObject.SetActive(true);
         }
 
         /// <summary>The popup host with a prefab for each popup type.</summary>

@@ -12,12 +12,12 @@ namespace Host
     /// the server (command line: [server [port [udpPort [localUdpPort [savedData [httpPort]]]]]], or GAME_SERVER,
     /// GAME_SERVER_PORT, GAME_SERVER_UDP_PORT, GAME_CLIENT_UDP_PORT, GAME_SAVED_DATA, GAME_SERVER_HTTP_PORT; default
     /// 127.0.0.1, 1934, 1435, 1434, persistent/ beside the host, 1936: the engine's WWW requests go to the server at
-    /// httpPort; GAME_SKIP_TUTORIAL=1 counts the tutorials as done), builds the menu scene
-    /// (1) when the game loads it, runs the frame loop in real time and prints what the game logs. Once scene 1 is
-    /// activated it runs the commands on standard input (see Commands), one a line, and ends with 0 at the end of
-    /// the input; it ends with 1 if scene 1 takes more than 60 seconds. GAME_SERVER_TYPE (debug, testFlight, release;
-    /// debug by default) is the socket's server type. GAME_PROTOTYPES=1 opens the network prototypes' scene instead
-    /// and runs the commands there at once.
+    /// httpPort; GAME_SKIP_TUTORIAL=1 counts the tutorials as done), builds the menu scene (1) and the race scenes
+    /// (2 run, 3 rope, 4 vehicle) when the game loads them, runs the frame loop in real time and prints what the game
+    /// logs. Once scene 1 is activated it runs the commands on standard input (see Commands), one a line, and ends
+    /// with 0 at the end of the input; it ends with 1 if scene 1 takes more than 60 seconds. GAME_SERVER_TYPE (debug,
+    /// testFlight, release; debug by default) is the socket's server type. GAME_PROTOTYPES=1 opens the network
+    /// prototypes' scene instead and runs the commands there at once.
     /// </summary>
     public static class Program
     {
@@ -43,6 +43,9 @@ namespace Host
             Enum.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_TYPE"), out ServerType serverType);
             SceneManager.Register(0, () => LoadingScene.Build(server, port, udpPort, localUdpPort, skipTutorial, serverType));
             SceneManager.Register(1, MenuScene.Build);
+            SceneManager.Register(2, () => RaceScene.Build(GameType.Run));
+            SceneManager.Register(3, () => RaceScene.Build(GameType.Rope));
+            SceneManager.Register(4, () => RaceScene.Build(GameType.Car));
             SceneManager.LoadScene(0);
             Console.WriteLine("Host: scene 0, server " + server + ":" + port);
 
