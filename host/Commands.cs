@@ -241,12 +241,16 @@ namespace Host
             return true;
         }
 
-        /// <summary>Active in the hierarchy, and no Canvas on it or its parents is disabled (the game hides panels so).</summary>
+        /// <summary>
+        /// Active in the hierarchy, and neither it nor a parent is scaled to nothing or has a disabled Canvas (the game hides
+        /// panels and buttons so).
+        /// </summary>
         public static bool Visible(GameObject go)
         {
             if (!go.activeInHierarchy) return false;
             for (Transform t = go.transform; t != null; t = t.parent)
             {
+                if (t.localScale.x == 0 || t.localScale.y == 0) return false;
                 foreach (Canvas canvas in t.GetComponents<Canvas>())
                 {
                     if (!canvas.enabled) return false;

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The race jobs: a bot game from the menu's play panel, raced in the host's race scene.</summary>
@@ -43,6 +44,7 @@ public class RaceTests : GameTest
         Assert.True(Asked("-> 1010 {\"gametype\":1,\"gamemap\":\"1\""));
         Assert.True(RunUntil(() => Me.finishPlace > 0 && Shown("RewardText") == "<color=#f2c43a>" + new[] { 30, 20, 10, 5 }[Me.finishPlace - 1] + "</color> Gold"));
         Assert.Equal(4, Object.FindObjectsOfType<EndGameRankingUI>().Count(row => row.RankTextContainer.text.EndsWith(".")));
+        Assert.True(RunUntil(() => Host.Commands.Visible(GameObject.Find("Continue"))));
         Do("tap Continue");
         Assert.True(Asked("-> 205"));
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1 && RoomManager.instance != null));
@@ -56,14 +58,18 @@ public class RaceTests : GameTest
         StartRace();
         Assert.True(RunUntil(() => Race.FunRaceGameState == GameState.InGame));
 
-        Do("tap Leave");
+        // The game shows Leave only with the results (scale 0 before), so no tap reaches it during the race; the
+        // listener the code joins to it still asks first.
+        Button leave = GameObject.Find("Leave").GetComponent<Button>();
+        Assert.False(Host.Commands.Visible(leave.gameObject));
+        leave.onClick.Invoke();
         Assert.True(RunUntil(() => Shown("Message") == "The race is not finished yet.\nAre you sure you want to leave ?"));
         Do("tap Button2");
         EngineLoop.Run(0.5f);
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.DoesNotContain(Requests, line => line.EndsWith("-> 205"));
 
-        Do("tap Leave");
+        leave.onClick.Invoke();
         Do("tap Button1");
         Assert.True(Asked("-> 205"));
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1 && RoomManager.instance != null));
