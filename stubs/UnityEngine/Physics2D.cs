@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine's 2D physics components (bodies, colliders, joints, materials) and result types:
-// plain, no solver (see Physics2DWorld.cs for the step and the queries). Not Unity's code.
+// plain, no solver but the distance joint's (see Physics2DWorld.cs for the step and the queries). Not Unity's code.
 using System;
 using System.Collections.Generic;
 
@@ -274,7 +274,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Joints keep their values; nothing solves them. Bodies joined without enableCollision do not meet.</summary>
+    /// <summary>Joints keep their values; only a DistanceJoint2D holds (Physics2DDistanceJoint.cs). Bodies joined without enableCollision do not meet.</summary>
     public partial class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody { get; set; }

@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine's Physics2D: the queries (Raycast, Linecast) and a plain fixed step without a solver
-// (bodies move by gravity, forces and velocity; overlaps are pushed apart; collision and trigger messages). Not Unity's code.
+// (bodies move by gravity, forces and velocity; distance joints hold; overlaps are pushed apart; collision and trigger
+// messages). Not Unity's code.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -144,12 +145,13 @@ namespace UnityEngine
             return live;
         }
 
-        /// <summary>One fixed step of dt seconds: move the bodies, then push overlaps apart and send the messages.</summary>
+        /// <summary>One fixed step of dt seconds: move the bodies, hold the distance joints, then push overlaps apart and send the messages.</summary>
         internal static void Step(float dt)
         {
             if (bodies.RemoveAll(b => b == null) > 0)
                 bodySet.RemoveWhere(b => b == null);
             MoveBodies(dt);
+            HoldDistanceJoints();
             var events = new List<Action>();
             Dictionary<Pair<Collider2D>, bool> now = FindContacts(events);
             foreach (KeyValuePair<Pair<Collider2D>, bool> old in touching)
