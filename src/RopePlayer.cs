@@ -739,7 +739,7 @@ public class RopePlayer : BasePlayer {
             // BitConverter.
             byte[] data = new byte[19];
 
-            data[0] = (byte)GameServerMessageType.ControlButton3Down;
+            data[0] = 0x01;
             // The sequence counter is cast to a byte, so after 255 it wraps to 0. For example the
             // 256th throw is sent as 0, which the receiver's "greater than the last" check in
             // CheckForButtonClickDownAction then rejects.
@@ -774,7 +774,7 @@ public class RopePlayer : BasePlayer {
         if (CanSendDataToServer()) {
             byte[] data = new byte[19];
 
-            data[0] = (byte)GameServerMessageType.ControlButton3Up;
+            data[0] = 0x02;
             data[1] = (byte)releaseSequence++;
             data[2] = (byte)playerID;
 
@@ -804,7 +804,7 @@ public class RopePlayer : BasePlayer {
         if (CanSendDataToServer()) {
             byte[] data = new byte[19];
 
-            data[0] = (byte)GameServerMessageType.ControlButton2Down;
+            data[0] = 0x08;
             data[1] = (byte)jumpSequence++;
             data[2] = (byte)playerID;
 
@@ -870,7 +870,7 @@ public class RopePlayer : BasePlayer {
             // parameter is not written into the packet.
             byte[] data = new byte[21];
 
-            data[0] = (byte)GameServerMessageType.HitPowerUp;
+            data[0] = 0x06;
             data[1] = (byte)powerupHitActionNo++;
             data[2] = (byte)playerID;
             data[3] = (byte)type;
