@@ -220,6 +220,8 @@ namespace Host
             data.PipeGroundMaterialTerrainPrefab.AddComponent<Tile>().TileLevel = ETileLevel.low;
             data.PipeTerrainPrefab = TerrainPrefab("PipeCeiling");
             data.PipeTerrainPrefab.AddComponent<Tile>().TileLevel = ETileLevel.upper;
+            // On the layer the racers' ground checks and the bots' soundings look at, as the rope builder leaves them.
+            data.PipeGroundMaterialTerrainPrefab.layer = data.PipeTerrainPrefab.layer = LayerMask.NameToLayer("Terrain");
             data.RunnerPowerBox = PowerBox("PowerBox");
             levelObject.AddComponent<RopeCharacterBuilder>().PlayerPrefab = RopeRacer();
             var powerUps = powerUpObject.AddComponent<RopePowerUpManager>();
