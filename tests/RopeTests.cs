@@ -1,0 +1,90 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The rope race jobs: a rope bot game from the menu's play panel, raced in the host's rope scene (3).</summary>
+public class RopeTests : GameTest
+{
+    static FunRaceGameController Race => FunRaceGameController.Instance;
+
+    static RopePlayer Me => (RopePlayer)Race.GetControllingPlayer();
+
+    /// <summary>A returning user's rope bot game, from the play panel until the scripted first swing gives the inputs back.</summary>
+    void StartRace()
+    {
+        Server.MatchWaitSeconds = 0.1;
+        StartMenu(true);
+        Do("tap PlayButton");
+        Do("tap RopeMode");
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 3 && Race != null && Race.FunRaceGameState == GameState.InGame));
+        Assert.True(RunUntil(() => Me.swingAbility.lockPlayerInputs));
+        Assert.True(RunUntil(() => !Me.swingAbility.lockPlayerInputs));
+    }
+
+    [Fact]
+    public void TheRacerThrowsTheRopeSwingsOnItReleasesJumpsUsesAPowerUpAndFinishes()
+    {
+        StartRace();
+        // The up button (JumpButton) throws the rope while held; it hooks the ceiling.
+        Do("hold JumpButton");
+        Assert.True(RunUntil(() => Me.GetIsRopeAttached()));
+        Vector2 hook = Me.swingAbility.CurrentAnchor.GetPosition();
+        var joint = Me.GetComponent<DistanceJoint2D>();
+        float slack = 0f, lowest = 0f;
+        // Hanging at the rope's length, the racer swings down and through under the hook, then up.
+        Assert.True(RunUntil(() =>
+        {
+            slack = Math.Max(slack, Math.Abs(Vector2.Distance(Me.transform.position, hook) - joint.distance));
+            lowest = Math.Min(lowest, Me.ObjectRigidbody.velocity.y);
+            return Me.transform.position.x > hook.x && Me.ObjectRigidbody.velocity.y > 1f;
+        }));
+        Assert.True(slack < 0.1f && lowest < -1f);
+        Do("release JumpButton");
+        Assert.False(Me.GetIsRopeAttached() || joint.enabled);
+
+        // The down button (SlideButton) jumps off the ground.
+        Assert.True(RunUntil(() => Me.NewGroundCheck()));
+        float ground = Me.transform.position.y;
+        Do("hold SlideButton");
+        Do("release SlideButton");
+        Assert.True(RunUntil(() => Me.transform.position.y > ground + 0.5f));
+
+        // The power-up held (the speeder or the shield a first-level character owns) is used.
+        PowerUpType held = Me.lastPowerupType;
+        Do("tap PowerUpButton");
+        EngineLoop.Run(0.05f);
+        Assert.False(Me.HasPowerup());
+        Assert.True(held == PowerUpType.RopeSpeeder ? Me.ObjectRigidbody.velocity.x > 15f : Me.IsProtected);
+
+        Assert.True(RunUntil(() => Me.finishPlace > 0 && Shown("RewardText") != null));
+        Assert.True(Me.transform.position.x >= Map.Instance.GetFinishPoint().x);
+    }
+
+    [Fact]
+    public void TheRopeBotsSwingToTheFinishFromTheBehaviourOfTheirLevel()
+    {
+        StartRace();
+        RopePlayer[] bots = Race.players.Where(racer => racer.isAIPlayer).Cast<RopePlayer>().ToArray();
+        // The server stand-in's bot level for a rating of 1000.
+        Assert.All(bots, bot => Assert.True(bot.GetControllerAI() is RopeAI && bot.GetControllerAI().GetCurrentAILevel() == 2));
+
+        // Each bot throws its rope itself after the scripted first swing: hooks counted as they take hold.
+        int[] hooks = new int[bots.Length];
+        bool[] hooked = bots.Select(bot => bot.GetIsRopeAttached()).ToArray();
+        Assert.True(RunUntil(() =>
+        {
+            for (int i = 0; i < bots.Length; i++)
+            {
+                hooks[i] += bots[i].GetIsRopeAttached() && !hooked[i] ? 1 : 0;
+                hooked[i] = bots[i].GetIsRopeAttached();
+            }
+            return bots.All(bot => bot.isFinished);
+        }));
+        Assert.All(hooks, count => Assert.True(count > 0));
+        Assert.All(bots, bot => Assert.True(bot.transform.position.x >= Map.Instance.GetFinishPoint().x && bot.finishTime > 0));
+        Assert.True(Asked("-> 1010 {\"gametype\":2"));
+        Assert.Equal(4, Requests.First(line => line.Contains("-> 1010 ")).Split("\"iskicked\":false").Length - 1);
+    }
+}
