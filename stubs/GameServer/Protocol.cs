@@ -45,7 +45,9 @@ namespace GameServer
         PlayerLeft = 1005,
         BotGameResult = 1010,
         Position = 5001,          // UDP
-        InGameAction = 5002,
+        InGameAction = 5002,      // bytes; the server's own: 0x07 finish [7][racer][i64 ms], 0x0A box taken [0x0A][racer][box]
+        PowerUpGranted = 5003,    // {playerid, pID}
+        BotTakeover = 5200,       // {botownerid, botplayerid, botlevel, posx, posy, velx, vely}
         PlayerDisconnected = 5501,
         Ready = 5503,
         Countdown = 5504,

@@ -235,17 +235,28 @@ namespace GameServer
 
         /// <summary>
         /// Sends each player the lobby: the players (ids 1.. in join order, with their selected character) and
-        /// bots up to the room size, owned by player 1, at a level from player 1's rating.
+        /// bots up to the room size, owned by player 1, at a level from player 1's rating. An online race reads its level.
         /// </summary>
         void GameReady(Room room)
         {
             room.Started = true;
             room.GameId = (room.Name != null ? "sc_" : "G") + ++gameCounter;
             int botLevel = Math.Clamp(room.Humans[0].User.Rating / 500, 1, 5);
+            room.Racers = Math.Max(room.Size, room.Humans.Count);
+            room.BotLevel = botLevel;
+            for (int id = room.Humans.Count + 1; id <= room.Racers; id++)
+            {
+                room.BotOwners[id] = room.Humans[0];
+            }
+            if (room.RoomType != 3)
+            {
+                LoadLevel(room);
+            }
             for (int playerNo = 1; playerNo <= room.Humans.Count; playerNo++)
             {
+                room.Humans[playerNo - 1].PlayerId = playerNo;
                 var list = new JsonArray();
-                for (int id = 1; id <= Math.Max(room.Size, room.Humans.Count); id++)
+                for (int id = 1; id <= room.Racers; id++)
                 {
                     Client human = id <= room.Humans.Count ? room.Humans[id - 1] : null;
                     list.Add(new JsonObject
@@ -284,6 +295,7 @@ namespace GameServer
             }
             Later(GoDelaySeconds, () =>
             {
+                room.GoTime = DateTime.UtcNow;
                 foreach (Client human in room.Humans)
                 {
                     human.Send(Protocol.Go);
@@ -293,8 +305,7 @@ namespace GameServer
 
         /// <summary>
         /// The robot game's result {gametype, gamemap, endtime, places[{playerid, time, userid, iskicked}]} (sent every
-        /// frame until answered) gives 5506 once: places by time, kicked players -1; the room's players get gold, a
-        /// token of the mode, a chest for the winner, rating and mission progress.
+        /// frame until answered) ends its race.
         /// </summary>
         void RaceResult(Client c, JsonNode request)
         {
@@ -303,21 +314,28 @@ namespace GameServer
             {
                 return;
             }
+            EndRace(room, request["places"].AsArray().Select(p => ((int)p["playerid"], (double)p["time"],
+                int.TryParse(p["userid"]?.ToString(), out int userId) ? userId : 0, (bool)p["iskicked"])).ToList());
+        }
+
+        /// <summary>
+        /// 5506, once: places by time (seconds), kicked players -1; the room's players get gold, a token of the mode, a
+        /// chest for the winner, rating and mission progress.
+        /// </summary>
+        void EndRace(Room room, List<(int PlayerId, double Time, int UserId, bool Kicked)> racers)
+        {
             room.Finished = true;
-            var entries = request["places"].AsArray()
-                .OrderBy(p => (bool)p["iskicked"]).ThenBy(p => (double)p["time"] > 0 ? (double)p["time"] : double.MaxValue).ToList();
+            var entries = racers.OrderBy(p => p.Kicked).ThenBy(p => p.Time > 0 ? p.Time : double.MaxValue).ToList();
             var places = new JsonArray();
             for (int i = 0; i < entries.Count; i++)
             {
-                int playerId = (int)entries[i]["playerid"];
-                int position = (bool)entries[i]["iskicked"] ? -1 : i + 1;
-                Client human = playerId >= 1 && playerId <= room.Humans.Count ? room.Humans[playerId - 1] : null;
+                int position = entries[i].Kicked ? -1 : i + 1;
+                Client human = room.Humans.Find(h => h.PlayerId == entries[i].PlayerId);
                 var rewards = human != null && position > 0 ? RaceRewards(human.User, room, position, entries.Count) : new JsonArray();
-                int.TryParse(entries[i]["userid"]?.ToString(), out int userId);
                 places.Add(new JsonObject
                 {
-                    ["playerid"] = playerId, ["position"] = position, ["reward"] = rewards.Count > 0, ["rewardlist"] = rewards,
-                    ["time"] = (double)entries[i]["time"], ["userid"] = userId
+                    ["playerid"] = entries[i].PlayerId, ["position"] = position, ["reward"] = rewards.Count > 0, ["rewardlist"] = rewards,
+                    ["time"] = entries[i].Time, ["userid"] = entries[i].UserId
                 });
             }
             var end = new JsonObject { ["status"] = "ok", ["reward"] = true, ["places"] = places };
@@ -352,7 +370,7 @@ namespace GameServer
 
         /// <summary>
         /// Leaving a social room tells the others (1005; the owner leaving destroys it); leaving a running race
-        /// tells the others 5501. Empty rooms go.
+        /// tells the others 5501, and online hands the leaver's bots over and may end the race. Empty rooms go.
         /// </summary>
         void LeaveRoom(Client c)
         {
@@ -361,7 +379,6 @@ namespace GameServer
             {
                 return;
             }
-            int playerNo = room.Humans.IndexOf(c) + 1;
             c.Room = null;
             room.Humans.Remove(c);
             room.LoggedIn.Remove(c);
@@ -385,7 +402,13 @@ namespace GameServer
             {
                 foreach (Client other in room.Humans)
                 {
-                    other.Send(Protocol.PlayerDisconnected, new JsonObject { ["playerID"] = playerNo });
+                    other.Send(Protocol.PlayerDisconnected, new JsonObject { ["playerID"] = c.PlayerId });
+                }
+                room.Left.Add(c.PlayerId);
+                if (room.Boxes != null)
+                {
+                    HandOverBots(room, c);
+                    EndWhenAllDone(room);
                 }
             }
             if (room.Humans.Count == 0)

@@ -1,7 +1,7 @@
 // Stand-in of the game's server: TCP and UDP on loopback, the client's framing
 // (int32 LE action | byte format | int32 LE length | payload; formats 1 bytes, 3 ASCII JSON, 4 AES JSON)
 // and its UDP header (int32 secret | int32 seq | int32 action | byte format | int32 length | payload).
-// One lock guards all state; the handlers are in Game.cs and Rooms.cs.
+// One lock guards all state; the handlers are in Game.cs, Rooms.cs and Race.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -198,6 +198,7 @@ namespace GameServer
                             }
                         }
                     }
+                    RacerMoved(client.Room, payload);
                     break;
             }
         }
@@ -266,6 +267,7 @@ namespace GameServer
         public User User;
         public Room Room;
         public string PlayerName;
+        public int PlayerId;      // in the game its room started
         public bool Ready;
         public IPEndPoint UdpEndPoint;
         public int UdpSequence;

@@ -77,5 +77,26 @@ namespace GameServer
         public Client Owner;
         public List<Client> Humans = new List<Client>();
         public List<Client> LoggedIn = new List<Client>();
+        public int Racers;        // players and bots, ids 1..Racers
+        public int BotLevel;
+        public Dictionary<int, Client> BotOwners = new Dictionary<int, Client>();
+
+        // Online races (not robot rooms), decided by the server: the level's boxes and finish line, the time of the
+        // go, each racer's last position (x, y, vx, vy), finish time (ms) and the players who left.
+        public List<Box> Boxes;
+        public float FinishX;
+        public DateTime GoTime;
+        public Dictionary<int, float[]> Positions = new Dictionary<int, float[]>();
+        public Dictionary<int, long> FinishTimes = new Dictionary<int, long>();
+        public HashSet<int> Left = new HashSet<int>();
+    }
+
+    /// <summary>A power-up box of the level, taken again once Back has passed.</summary>
+    class Box
+    {
+        public int Id;
+        public float X;
+        public float Y;
+        public DateTime Back;
     }
 }
