@@ -19,11 +19,15 @@ namespace GameServer
         /// <summary>A taken box is back after the time the game hides it.</summary>
         const double BoxBackSeconds = 3;
 
-        /// <summary>The level's power-up boxes (map objects 2 and 10, as Map sorts them) and finish line.</summary>
+        /// <summary>The level's power-up boxes (map objects 2 and 10, as Map sorts them) and finish line; every racer starts at its start point.</summary>
         static void LoadLevel(Room room)
         {
             string file = Path.Combine(AppContext.BaseDirectory, "SavedLevels", LevelNames[room.GameType] + room.Map + ".txt");
             JsonNode level = JsonNode.Parse(File.ReadAllText(file));
+            for (int id = 1; id <= room.Racers; id++)
+            {
+                room.Positions[id] = new[] { (float)level["StartPoint"]["x"], (float)level["StartPoint"]["y"], 0, 0 };
+            }
             room.FinishX = (float)level["FinishPoint"]["x"];
             room.Boxes = level["MapItemObjects"].AsArray().Where(item => (int)item["ObjectType"] == 2 || (int)item["ObjectType"] == 10)
                 .Select(item => new Box { Id = (int)item["Id"], X = (float)item["Position"]["x"], Y = (float)item["Position"]["y"] }).ToList();
@@ -40,11 +44,11 @@ namespace GameServer
             int racer = position[0];
             float x = BitConverter.ToSingle(position, 1);
             float y = BitConverter.ToSingle(position, 5);
-            room.Positions.TryGetValue(racer, out float[] last);
+            float[] last = room.Positions[racer];
             room.Positions[racer] = new[] { x, y, BitConverter.ToSingle(position, 9), BitConverter.ToSingle(position, 13) };
             foreach (Box box in room.Boxes)
             {
-                if (last != null && last[0] < box.X && x >= box.X && Math.Abs(y - box.Y) <= BoxReach && DateTime.UtcNow >= box.Back)
+                if (last[0] < box.X && x >= box.X && Math.Abs(y - box.Y) <= BoxReach && DateTime.UtcNow >= box.Back)
                 {
                     box.Back = DateTime.UtcNow.AddSeconds(BoxBackSeconds);
                     var powers = Config(164)["powers"].AsArray().Where(power => (int)power["gametype"] == room.GameType).ToList();
@@ -95,8 +99,7 @@ namespace GameServer
             foreach (int bot in room.BotOwners.Where(bot => bot.Value == leaver && owner != null).Select(bot => bot.Key).ToList())
             {
                 room.BotOwners[bot] = owner;
-                room.Positions.TryGetValue(bot, out float[] at);
-                at = at ?? new float[4];
+                float[] at = room.Positions[bot];
                 foreach (Client human in room.Humans)
                 {
                     human.Send(Protocol.BotTakeover, new JsonObject
