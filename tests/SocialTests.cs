@@ -63,7 +63,7 @@ public class SocialTests : GameTest
     /// The other player, speaking the client's framing (int32 action | byte format | int32 length | payload): the
     /// handshake, then the login (150, AES JSON with the key the game's socket uses).
     /// </summary>
-    sealed class Friend : IDisposable
+    internal sealed class Friend : IDisposable
     {
         static readonly byte[] Key = Encoding.ASCII.GetBytes("AES_KEY_16_CHARS");
         readonly TcpClient tcp;
