@@ -19,7 +19,10 @@ namespace GameServer
         /// <summary>A taken box is back after the time the game hides it.</summary>
         const double BoxBackSeconds = 3;
 
-        /// <summary>The level's power-up boxes (map objects 2 and 10, as Map sorts them) and finish line; every racer starts at its start point.</summary>
+        /// <summary>
+        /// The level's power-up boxes (map objects 2 and 10, as Map sorts them) and finish line; every racer starts at
+        /// its start point.
+        /// </summary>
         static void LoadLevel(Room room)
         {
             string file = Path.Combine(AppContext.BaseDirectory, "SavedLevels", LevelNames[room.GameType] + room.Map + ".txt");
@@ -80,7 +83,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>5506 once every racer has finished (times in seconds) or left (-1).</summary>
+        /// <summary>5506 once every racer has finished (times in seconds) or left before it (-1).</summary>
         void EndWhenAllDone(Room room)
         {
             if (room.Humans.Count == 0 || Enumerable.Range(1, room.Racers).Any(id => !room.FinishTimes.ContainsKey(id) && !room.Left.Contains(id)))
@@ -89,14 +92,18 @@ namespace GameServer
             }
             EndRace(room, Enumerable.Range(1, room.Racers).Select(id => (id,
                 room.FinishTimes.TryGetValue(id, out long time) ? time / 1000.0 : 0,
-                room.Humans.Find(h => h.PlayerId == id)?.User.Id ?? 0, room.Left.Contains(id))).ToList());
+                room.Humans.Find(h => h.PlayerId == id)?.User.Id ?? 0, !room.FinishTimes.ContainsKey(id))).ToList());
         }
 
         /// <summary>A player left the online race: its bots go over to the first player left (5200, to everyone).</summary>
         void HandOverBots(Room room, Client leaver)
         {
             Client owner = room.Humans.FirstOrDefault();
-            foreach (int bot in room.BotOwners.Where(bot => bot.Value == leaver && owner != null).Select(bot => bot.Key).ToList())
+            if (owner == null)
+            {
+                return;
+            }
+            foreach (int bot in room.BotOwners.Where(bot => bot.Value == leaver).Select(bot => bot.Key).ToList())
             {
                 room.BotOwners[bot] = owner;
                 float[] at = room.Positions[bot];
