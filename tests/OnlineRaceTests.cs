@@ -29,7 +29,7 @@ public class OnlineRaceTests : GameTest
 
         // The box at x 15 gives one of the mode's power-ups; past the finish line at x 60 the racer has finished.
         Assert.True(RunUntil(() => Me.HasPowerup()));
-        Assert.Contains(Me.lastPowerupType, new[] { PowerUpType.RunShield, PowerUpType.RunSpeeder, PowerUpType.RunFreeze, PowerUpType.RunLightning });
+        Assert.Contains(Me.lastPowerupType, new[] { PowerUpType.RunFreeze, PowerUpType.RunLightning });
         Assert.True(RunUntil(() => Me.finishTime > 0));
         Assert.True(Me.transform.position.x >= 60);
         Assert.True(RunUntil(() => Me.finishPlace == 1 && Shown("RewardText") == "<color=#f2c43a>30</color> Gold"));

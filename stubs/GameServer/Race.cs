@@ -54,11 +54,11 @@ namespace GameServer
                 if (last[0] < box.X && x >= box.X && Math.Abs(y - box.Y) <= BoxReach && DateTime.UtcNow >= box.Back)
                 {
                     box.Back = DateTime.UtcNow.AddSeconds(BoxBackSeconds);
-                    var powers = Config(164)["powers"].AsArray().Where(power => (int)power["gametype"] == room.GameType).ToList();
+                    var powers = BoxPowers(room.GameType);
                     SendRace(room, new byte[] { 0x0A, (byte)racer, (byte)box.Id });
                     foreach (Client human in room.Humans)
                     {
-                        human.Send(Protocol.PowerUpGranted, new JsonObject { ["playerid"] = racer, ["pID"] = (int)powers[Random.Shared.Next(powers.Count)]["pwrid"] });
+                        human.Send(Protocol.PowerUpGranted, new JsonObject { ["playerid"] = racer, ["pID"] = powers[Random.Shared.Next(powers.Count)] });
                     }
                 }
             }
@@ -73,6 +73,15 @@ namespace GameServer
                 SendRace(room, finish);
                 EndWhenAllDone(room);
             }
+        }
+
+        /// <summary>The power-ups a box of the mode gives: those of its weight pools (167), whatever the place.</summary>
+        List<int> BoxPowers(int gameType)
+        {
+            JsonNode ratios = Config(167)["ratios"].AsArray().First(mode => (int)mode["gameid"] == gameType);
+            return JsonNode.Parse((string)ratios["jsonratios"])["positions"].AsArray()
+                .SelectMany(place => place["firstHalfRatios"].AsArray().Concat(place["secondHalfRatios"].AsArray()))
+                .Select(power => (int)power["pwrID"]).Distinct().ToList();
         }
 
         void SendRace(Room room, byte[] message)
