@@ -67,4 +67,21 @@ public class PlatformTests : GameTest
 
         Assert.Equal(shown + 1, Social.AchievementsUIShown);
     }
+
+    [Fact]
+    public void AFirstPlaceShowsTheRatingBoxOnceTheTutorialsAreDone()
+    {
+        Server.MatchWaitSeconds = 0.1;
+        StartMenu(true);
+        int shown = PaperPlaneTools.RateBox.Instance.ShowCount;
+        Do("tap PlayButton");
+        Do("tap RunMode");
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2));
+        Assert.True(RunUntil(() => FunRaceGameController.Instance.FunRaceGameState == GameState.InGame));
+
+        // The power-up held at the start strikes the bots, so the runner comes first.
+        Do("tap PowerUpButton");
+
+        Assert.True(RunUntil(() => PaperPlaneTools.RateBox.Instance.ShowCount == shown + 1, 30));
+    }
 }

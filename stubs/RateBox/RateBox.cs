@@ -1,4 +1,4 @@
-// Stand-in of Rate Box (PaperPlaneTools): no dialog opens; Show only counts the requests.
+// Stand-in of Rate Box (PaperPlaneTools): no dialog opens; Show says so in the log and counts the requests.
 namespace PaperPlaneTools
 {
     public class RateBox
@@ -7,6 +7,10 @@ namespace PaperPlaneTools
 
         public int ShowCount { get; private set; }
 
-        public void Show() => ShowCount++;
+        public void Show()
+        {
+            ShowCount++;
+            UnityEngine.Debug.Log("RateBox: the rating box is shown");
+        }
     }
 }
