@@ -17,7 +17,8 @@ namespace Host
     /// logs. Once scene 1 is activated it runs the commands on standard input (see Commands), one a line, and ends
     /// with 0 at the end of the input; it ends with 1 if scene 1 takes more than 60 seconds. GAME_SERVER_TYPE (debug,
     /// testFlight, release; debug by default) is the socket's server type. GAME_PROTOTYPES=1 opens the network
-    /// prototypes' scene instead and runs the commands there at once.
+    /// prototypes' scene instead and runs the commands there at once. GAME_LAUNCHER=1 builds the level launcher's scene
+    /// as scene 1 in the menu's place, and the race scenes it starts with the developer's tools (see LauncherScene).
     /// </summary>
     public static class Program
     {
@@ -46,6 +47,10 @@ namespace Host
             SceneManager.Register(2, () => RaceScene.Build(GameType.Run));
             SceneManager.Register(3, () => RaceScene.Build(GameType.Rope));
             SceneManager.Register(4, () => RaceScene.Build(GameType.Car));
+            if (Environment.GetEnvironmentVariable("GAME_LAUNCHER") == "1")
+            {
+                LauncherScene.Register();
+            }
             SceneManager.LoadScene(0);
             Console.WriteLine("Host: scene 0, server " + server + ":" + port);
 

@@ -302,6 +302,7 @@ public class RoomManager : MonoBehaviour
         gameConnectionInfo.roomtype = 3;
         gameConnectionInfo.gamemap = (id % 10).ToString();
         SocketTCP.Instance.currentRoomID = id % 10;
+        SocketUDP.Instance.playerCountInRoom = gameConnectionInfo.roomsize;
 
         string response = "{\"playerNo\":1,\"status\":\"ok\"}";
 

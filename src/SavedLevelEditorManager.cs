@@ -130,7 +130,7 @@ public class SavedLevelEditorManager : MonoBehaviour
                 // The index is copied per iteration so each listener keeps its own level instead
                 // of the final loop value.
                 int runIndex = i;
-                // The random room id is passed along but GoToRunRoom does not read it.
+                // The random room id is the editor room's; its last digit is the map number.
                 go.gameObject.GetComponent<Button>().onClick.AddListener(delegate { GoToRunRoom(Random.Range(1000, 2000), levels[runIndex]); });
 
             }
@@ -198,8 +198,8 @@ public class SavedLevelEditorManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Marks the round as a bot game in editor mode and passes the file name through PlayerPrefs
-    /// for scene 2 to load.
+    /// Marks the round as a bot game in editor mode, logs into a one-player editor room and passes
+    /// the file name through PlayerPrefs for scene 2 to load.
     /// </summary>
     public void GoToRunRoom(int id, string levelName)
     {
@@ -207,6 +207,7 @@ public class SavedLevelEditorManager : MonoBehaviour
         SocketTCP.Instance.isBotGame = true;
         PlayerPrefs.SetString("LoadedLevel", levelName);
         PlayerPrefs.SetInt("IsEditorMode",1);
+        RoomManager.instance.LoginToRoomForEditor(id, GameType.Run, id % 10, 16, 1);
         SceneManager.LoadSceneAsync(2);
     }
 
@@ -216,6 +217,7 @@ public class SavedLevelEditorManager : MonoBehaviour
         SocketTCP.Instance.isBotGame = true;
         PlayerPrefs.SetString("LoadedLevel", levelName);
         PlayerPrefs.SetInt("IsEditorMode", 1);
+        RoomManager.instance.LoginToRoomForEditor(id, GameType.Rope, id % 10, 16, 1);
         SceneManager.LoadSceneAsync(3);
     }
 
@@ -225,6 +227,7 @@ public class SavedLevelEditorManager : MonoBehaviour
         SocketTCP.Instance.isBotGame = true;
         PlayerPrefs.SetString("LoadedLevel", levelName);
         PlayerPrefs.SetInt("IsEditorMode", 1);
+        RoomManager.instance.LoginToRoomForEditor(id, GameType.Car, id % 10, 16, 1);
         SceneManager.LoadSceneAsync(4);
     }
 }

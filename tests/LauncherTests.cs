@@ -1,0 +1,37 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The developer's tools (job 18): the level launcher in scene 1 and the harnesses on the race it starts.</summary>
+public class LauncherTests : GameTest
+{
+    static BasePlayer Racer => FunRaceGameController.Instance.players.Single();
+
+    /// <summary>The loading scene, then the launcher with its level lists; a run level tapped, up to its race.</summary>
+    void StartRunLevel()
+    {
+        Host.LauncherScene.Register();
+        StartGame(true);
+        Assert.True(RunUntil(() => Object.FindObjectsOfType<SavedLevelButton>().Length == 9));
+        Assert.Equal(new[] { "Run1", "Run2", "Run3" }, GameObject.Find("RunLevels").GetComponentsInChildren<SavedLevelButton>()
+            .Select(button => button.Text.text).OrderBy(name => name));
+        Do("tap RunLevels/SavedLevelButton(Clone)");
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2));
+        Assert.True(RunUntil(() => FunRaceGameController.Instance.FunRaceGameState == GameState.InGame));
+    }
+
+    [Fact]
+    public void ALevelTappedInTheLauncherIsRacedAloneInItsOnePlayerRoomToTheFinish()
+    {
+        StartRunLevel();
+        Assert.StartsWith("Run", PlayerPrefs.GetString("LoadedLevel"));
+        Assert.Equal(1, RoomManager.instance.GetGameConnectionInfo().roomsize);
+        Assert.Equal(1, SocketUDP.Instance.playerCountInRoom);
+
+        Assert.True(RunUntil(() => Shown("WaitingForOthers") == "Waiting for others"));
+        Assert.True(Racer.isFinished && Racer.transform.position.x >= Map.Instance.GetFinishPoint().x);
+        // An editor run reports no result, so no end panels follow.
+        Assert.DoesNotContain(Requests, line => line.Contains("-> 1010 "));
+    }
+}
