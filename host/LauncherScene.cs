@@ -11,12 +11,13 @@ namespace Host
     /// The level launcher's scene, a developer's build: it takes the menu's place as scene 1, after the loading scene
     /// (the race reads the configs that scene loads). It holds the launcher with its run, rope and car lists and the
     /// level button prefab, and the room manager the launcher logs into its one-player room with (its Start asks the
-    /// scene's UI manager for a panel: a UI manager without panels).
+    /// scene's UI manager for a panel: a UI manager without panels). The race scenes it loads hold the developer's
+    /// tools besides the race.
     /// </summary>
     public static class LauncherScene
     {
         /// <summary>
-        /// Registers the launcher as scene 1 and the race scenes 2 run, 3 rope, 4 vehicle.
+        /// Registers the launcher as scene 1 and the race scenes 2 run, 3 rope, 4 vehicle with the developer's tools.
         /// The launcher reads its level folder from Application.dataPath/Resources/root.txt, which the designer's
         /// folder choice writes once; here the host's output and the level copies there.
         /// </summary>
@@ -25,9 +26,9 @@ namespace Host
             Application.dataPath = AppContext.BaseDirectory;
             File.WriteAllText(Path.Combine(Application.dataPath, "Resources", "root.txt"), Path.Combine(Application.dataPath, "Resources", "SavedLevels"));
             SceneManager.Register(1, Build);
-            SceneManager.Register(2, () => RaceScene.Build(GameType.Run));
-            SceneManager.Register(3, () => RaceScene.Build(GameType.Rope));
-            SceneManager.Register(4, () => RaceScene.Build(GameType.Car));
+            SceneManager.Register(2, () => Race(GameType.Run));
+            SceneManager.Register(3, () => Race(GameType.Rope));
+            SceneManager.Register(4, () => Race(GameType.Car));
         }
 
         static void Build()
@@ -47,6 +48,24 @@ namespace Host
             launcher.SavedLevelButtonPrefab.AddComponent<SavedLevelButton>().Text = Child("Label", launcher.SavedLevelButtonPrefab).AddComponent<TextMeshProUGUI>();
             EngineLoop.MakePrefab(launcher.SavedLevelButtonPrefab);
             launcherObject.SetActive(true);
+        }
+
+        /// <summary>
+        /// The race scene, then the developer's tools, started after the race has made its racers: the run power-up
+        /// buttons (OnGUI), the visual effect keys, the environment effect keys and the camera switch (held a second:
+        /// the next racer). TerrainRebuilderForAITest is left out, as its terrains are placed in a scene by hand and
+        /// this race builds its own from the level file; so is a TutorialState, as scene 0's is the tutorials' switch.
+        /// </summary>
+        static void Race(GameType mode)
+        {
+            RaceScene.Build(mode);
+            if (mode == GameType.Run)
+            {
+                new GameObject("RunPowerUpTest").AddComponent<RunPowerUpTest>();
+            }
+            new GameObject("VisualComponentTest").AddComponent<VisualComponentTest>();
+            new GameObject("EnvironmentEffectsTest").AddComponent<EnvironmentEffectsTest>();
+            new GameObject("AICameraChange", typeof(RectTransform)).AddComponent<AICameraChangeForTest>();
         }
 
         static GameObject Child(string name, GameObject parent)

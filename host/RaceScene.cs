@@ -278,12 +278,19 @@ namespace Host
             inputObject.AddComponent<CarSettingsApplier>();
         }
 
-        /// <summary>The run power-ups, each on its own prefab; the mine, saw and missile with the item each keeps ready.</summary>
+        /// <summary>
+        /// The run power-ups, each on its own prefab; the mine (a sounding trigger), saw (a body that strikes sparks)
+        /// and missile (its explosion) with the item each keeps ready.
+        /// </summary>
         static void RunPowerUps(PowerUpManager powerUps)
         {
             powerUps.SpeederPrefab = PowerUpPrefab<SpeederPower>("SpeederPower");
             powerUps.MinePrefab = PowerUpPrefab<MinePower>("MinePower");
-            powerUps.MinePrefab.GetComponent<MinePower>().MinePrefab = Item<Mine>("Mine");
+            var mine = Item<Mine>("Mine");
+            mine.tag = "Mine";
+            mine.AddComponent<BoxCollider2D>().isTrigger = true;
+            mine.AddComponent<AudioSource>();
+            powerUps.MinePrefab.GetComponent<MinePower>().MinePrefab = mine;
             powerUps.FreezePrefab = PowerUpPrefab<FreezePower>("FreezePower");
             powerUps.ShieldPrefab = PowerUpPrefab<ShieldPower>("ShieldPower");
             powerUps.TeleportPrefab = PowerUpPrefab<TeleportPower>("TeleportPower");
@@ -291,9 +298,16 @@ namespace Host
             powerUps.MagnetPrefab = PowerUpPrefab<MagnetPower>("MagnetPower");
             powerUps.RocketPrefab = PowerUpPrefab<RocketPower>("RocketPower");
             powerUps.SawPrefab = PowerUpPrefab<SawPower>("SawPower");
-            powerUps.SawPrefab.GetComponent<SawPower>().SawPrefab = Item<Saw>("Saw");
+            var saw = Item<Saw>("Saw");
+            saw.tag = "Saw";
+            saw.AddComponent<Rigidbody2D>();
+            saw.AddComponent<CircleCollider2D>().radius = 0.5f;
+            saw.GetComponent<Saw>()._metalHit = WorldChild("MetalHit", saw).AddComponent<ParticleSystem>();
+            powerUps.SawPrefab.GetComponent<SawPower>().SawPrefab = saw;
             powerUps.MissilePrefab = PowerUpPrefab<BazookaPowerUp>("MissilePower");
-            powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab = Item<Bazooka>("Missile");
+            var missile = Item<Bazooka>("Missile");
+            missile.GetComponent<Bazooka>().particleSystem = missile.AddComponent<ParticleSystem>();
+            powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab = missile;
         }
 
         /// <summary>

@@ -34,4 +34,15 @@ public class LauncherTests : GameTest
         // An editor run reports no result, so no end panels follow.
         Assert.DoesNotContain(Requests, line => line.Contains("-> 1010 "));
     }
+
+    [Fact]
+    public void ThePowerUpHarnessFiresThePowerUpTappedOnEveryRacer()
+    {
+        StartRunLevel();
+        Assert.False(Racer.IsProtected);
+
+        Do("tap Shield");
+
+        Assert.True(Racer.IsProtected);
+    }
 }
