@@ -34,10 +34,12 @@ public class LogMonitor : MonoBehaviour
         DontDestroyOnLoad(this.gameObject);
         canvas = GetComponent<Canvas>();
         CloseButton.onClick.AddListener(CloseLogger);
+        FunRaceLogger.OnMonitorLogAdded += FunRaceLogger_OnMonitorLogAdded;
     }
 
     private void OnDestroy()
     {
+        FunRaceLogger.OnMonitorLogAdded -= FunRaceLogger_OnMonitorLogAdded;
     }
 
     private void FunRaceLogger_OnMonitorLogAdded(string log)
