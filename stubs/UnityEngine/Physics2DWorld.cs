@@ -226,7 +226,8 @@ namespace UnityEngine
                 for (int j = 0; j < live.Count; j++)
                 {
                     Rigidbody2D bi = owners[i], bj = owners[j];
-                    if (j == i || bj == bi || (bj != null && j < i) || unjoined.Contains(new Pair<Rigidbody2D>(bi, bj)))
+                    if (j == i || bj == bi || (bj != null && j < i) || unjoined.Contains(new Pair<Rigidbody2D>(bi, bj))
+                        || !LayersMeet(live[i].gameObject.layer, live[j].gameObject.layer))
                         continue;
                     Collider2D a = live[i], b = live[j];
                     List<ShapePiece> pa = a.WorldPieces(), pb = b.WorldPieces();
