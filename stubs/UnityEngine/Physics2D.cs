@@ -274,7 +274,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Joints keep their values; nothing solves them. Bodies joined without enableCollision do not meet.</summary>
+    /// <summary>Joints keep their values; slider and hinge joints carry their bodies (Physics2DWheels.cs). Bodies joined without enableCollision do not meet.</summary>
     public partial class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody { get; set; }

@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine's HingeJoint2D and SliderJoint2D.angle, which the car's suspension hub (Hub) sets up.
-// Values only, as for the other joints: nothing solves them. Not Unity's code.
+// The physics step carries the bodies they join (Physics2DWheels.cs). Not Unity's code.
 namespace UnityEngine
 {
     public partial class HingeJoint2D : AnchoredJoint2D { }

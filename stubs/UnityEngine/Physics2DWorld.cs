@@ -152,6 +152,7 @@ namespace UnityEngine
             MoveBodies(dt);
             var events = new List<Action>();
             Dictionary<Pair<Collider2D>, bool> now = FindContacts(events);
+            HoldJoints();
             foreach (KeyValuePair<Pair<Collider2D>, bool> old in touching)
             {
                 if (now.ContainsKey(old.Key))
