@@ -247,15 +247,18 @@ namespace Host
         }
 
         /// <summary>
-        /// The vehicle part: the vehicle builder with a ground piece and the vehicle box, the car with its rider, the
-        /// vehicle power-ups and their effect, the pictures of those a racer is given, the car layout of the buttons.
+        /// The vehicle part: the vehicle builder with a ground piece and the vehicle box, the car with its rider and
+        /// its racer on the podium, the vehicle power-ups and their effect, the pictures of those a racer is given, the
+        /// car layout of the buttons.
         /// </summary>
         static void Car(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
         {
             levelObject.AddComponent<VehicleTerrainBuilder>();
             data.MossyTerrainPrefab = TerrainPrefab("MossyTerrain");
             data.VehiclePowerupBox = PowerBox("VehiclePowerBox");
-            levelObject.AddComponent<CarCharacterBuilder>().PlayerPrefab = Vehicle();
+            var cars = levelObject.AddComponent<CarCharacterBuilder>();
+            cars.PlayerPrefab = Vehicle();
+            cars.PlatformPlayerPrefab = PlatformPlayer();
             var powerUps = powerUpObject.AddComponent<VehiclePowerUpManager>();
             powerUps.SpeederPrefab = PowerUpPrefab<VehicleSpeederPowerUp>("VehicleSpeederPower");
             powerUps.MinePrefab = PowerUpPrefab<VehicleMinePowerUp>("VehicleMinePower");
@@ -349,16 +352,18 @@ namespace Host
 
         /// <summary>
         /// The car: its child 0 is the car body (body, collider, sprite, ghosts, engine sound, power-up effects, drive
-        /// and rotate abilities) with the two wheels, the rider, the nickname, the shadow and, last, the arrow over
-        /// the local racer as children.
+        /// and rotate abilities) with the rider, the nickname, the shadow and, last, the arrow over the local racer as
+        /// children; the two wheels below the body are its siblings, as a wheel reckons its distance from the body.
         /// </summary>
         static GameObject Vehicle()
         {
             var prefab = WorldPrefab("Car");
             var body = WorldChild("CarBody", prefab);
             body.layer = LayerMask.NameToLayer("Player");
-            body.AddComponent<Rigidbody2D>();
-            body.AddComponent<BoxCollider2D>().size = new Vector2(4, 1);
+            // The car's mass from the start: the speeder's push is reckoned from it before the car sets it again.
+            body.AddComponent<Rigidbody2D>().mass = 35;
+            body.transform.localPosition = new Vector3(0, 0.15f, 0);
+            body.AddComponent<BoxCollider2D>().size = new Vector2(3.4f, 0.6f);
             var sprite = body.AddComponent<SpriteRenderer>();
             var car = body.AddComponent<VehiclePlayer>();
             car.lm = LayerMask.GetMask("Terrain");
@@ -375,9 +380,9 @@ namespace Host
             {
                 body.AddComponent<VehiclePlayerDriveAbilityArcade>(), body.AddComponent<VehiclePlayerRotateAbility>()
             };
-            car.FrontWheelData = CarWheel("FrontWheel", body, 1.5f, true);
+            car.FrontWheelData = CarWheel("FrontWheel", prefab, 1.5f, true);
             car.frontWheelRigidbody = car.FrontWheelData.GetComponent<Rigidbody2D>();
-            car.RearWheelData = CarWheel("RearWheel", body, -1.5f, false);
+            car.RearWheelData = CarWheel("RearWheel", prefab, -1.5f, false);
             car.rearWheelRigidbody = car.RearWheelData.GetComponent<Rigidbody2D>();
 
             var rider = WorldChild("Rider", body);
@@ -388,15 +393,34 @@ namespace Host
             car.animController.CharacterSprite = rider.AddComponent<SpriteRenderer>();
             var reborn = body.AddComponent<SpriteRebornProtectionVisualComponent>();
             reborn.CharacterSprite = sprite;
-            body.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[] { body.AddComponent<VehiclePlayerDeathComponent>(), reborn };
+            body.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[]
+            {
+                body.AddComponent<VehiclePlayerDeathComponent>(), reborn, body.AddComponent<GhostSpriteVisualComponent>()
+            };
             Labels(car);
             return prefab;
         }
 
-        static Wheel CarWheel(string name, GameObject body, float x, bool front)
+        /// <summary>A car racer on the podium: its skeleton and nickname.</summary>
+        static GameObject PlatformPlayer()
         {
-            var wheelObject = WorldChild(name, body);
-            wheelObject.transform.localPosition = new Vector3(x, -0.8f, 0);
+            var prefab = WorldPrefab("PlatformPlayer");
+            var racer = prefab.AddComponent<PlatformPlayer>();
+            var spine = WorldChild("Skeleton", prefab);
+            spine.AddComponent<MeshRenderer>();
+            spine.AddComponent<SkeletonAnimation>();
+            racer.AnimController = spine.AddComponent<SpineAnimController>();
+            racer.NickNameContainer = Child("Nickname", prefab.transform).AddComponent<TextMeshPro>();
+            return prefab;
+        }
+
+        static Wheel CarWheel(string name, GameObject car, float x, bool front)
+        {
+            var wheelObject = WorldChild(name, car);
+            wheelObject.layer = LayerMask.NameToLayer("Player");
+            wheelObject.transform.localPosition = new Vector3(x, -0.6f, 0);
+            // Scaled, so the ground ray (one collider radius long) reaches past the rim.
+            wheelObject.transform.localScale = new Vector3(0.8f, 0.8f, 1);
             wheelObject.AddComponent<Rigidbody2D>();
             wheelObject.AddComponent<CircleCollider2D>().radius = 0.5f;
             var wheel = wheelObject.AddComponent<Wheel>();
