@@ -81,6 +81,11 @@ public class GhostSprites : MonoBehaviour
     private IEnumerator RemoveGhosts()
     {
         WaitForSeconds wait = new WaitForSeconds(RemoveInterval);
+        // Turning the ghosts off hides them at once; those still on the scene show again here, to go one by one.
+        foreach (SpriteRenderer ghost in _ghosts)
+        {
+            ghost.enabled = true;
+        }
         for (int i = 0; i < _ghosts.Count; i++)
         {
             _ghosts[i].gameObject.SetActive(false);
