@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine's Physics2D: the queries (Raycast, Linecast) and a plain fixed step without a solver
-// (bodies move by gravity, forces and velocity; distance joints hold; overlaps are pushed apart; collision and trigger
-// messages). Not Unity's code.
+// (bodies move by gravity, forces and velocity; distance joints hold; slider and hinge joints carry their bodies and a
+// wheel spinning on the ground drives by friction; overlaps are pushed apart; collision and trigger messages). Not
+// Unity's code.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
