@@ -79,9 +79,13 @@ public class PlatformTests : GameTest
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2));
         Assert.True(RunUntil(() => FunRaceGameController.Instance.FunRaceGameState == GameState.InGame));
 
-        // The power-up held at the start strikes the bots, so the runner comes first.
+        // The power-up held at the start strikes the bots, so the runner mostly comes first; a bot's power-up may
+        // still beat it, and then the box must not show.
         Do("tap PowerUpButton");
+        BasePlayer me = FunRaceGameController.Instance.GetControllingPlayer();
+        Assert.True(RunUntil(() => me.finishPlace > 0 && Shown("RewardText") != null, 30));
+        EngineLoop.Run(3);
 
-        Assert.True(RunUntil(() => PaperPlaneTools.RateBox.Instance.ShowCount == shown + 1, 30));
+        Assert.Equal(shown + (me.finishPlace == 1 ? 1 : 0), PaperPlaneTools.RateBox.Instance.ShowCount);
     }
 }
