@@ -4,6 +4,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -66,13 +67,6 @@ namespace Host
             new GameObject("VisualComponentTest").AddComponent<VisualComponentTest>();
             new GameObject("EnvironmentEffectsTest").AddComponent<EnvironmentEffectsTest>();
             new GameObject("AICameraChange", typeof(RectTransform)).AddComponent<AICameraChangeForTest>();
-        }
-
-        static GameObject Child(string name, GameObject parent)
-        {
-            var child = new GameObject(name, typeof(RectTransform));
-            child.transform.SetParent(parent.transform, false);
-            return child;
         }
     }
 }

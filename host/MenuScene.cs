@@ -5,6 +5,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -18,11 +19,9 @@ namespace Host
     /// </summary>
     public static class MenuScene
     {
-        static readonly List<GameObject> roots = new List<GameObject>();
-
         public static void Build()
         {
-            roots.Clear();
+            Roots.Clear();
             var camera = new GameObject("Main Camera");
             camera.tag = "MainCamera";
             camera.AddComponent<CameraManager>();
@@ -366,7 +365,7 @@ namespace Host
             menu.TestUICanvas.enabled = false;
             TestLobby(lobbyObject, menu);
 
-            foreach (GameObject root in roots)
+            foreach (GameObject root in Roots)
             {
                 if (root != menuObject)
                 {
@@ -605,49 +604,5 @@ namespace Host
             map.onlineText = Add<Text>("Online", map);
             return map;
         }
-
-        // ---- helpers ----
-
-        static GameObject Root(string name)
-        {
-            var root = new GameObject(name, typeof(RectTransform));
-            root.SetActive(false);
-            roots.Add(root);
-            return root;
-        }
-
-        /// <summary>A panel: its canvas (shown or hidden) and scaler, and the panel behaviour with no UI objects yet.</summary>
-        static T Panel<T>(GameObject panelObject, bool shown) where T : PanelManager
-        {
-            panelObject.AddComponent<Canvas>().enabled = shown;
-            panelObject.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1920, 1080);
-            var panel = panelObject.AddComponent<T>();
-            panel.UIObjects = new UIObject[0];
-            return panel;
-        }
-
-        static GameObject Prefab(string name)
-        {
-            var prefab = new GameObject(name, typeof(RectTransform));
-            EngineLoop.MakePrefab(prefab);
-            return prefab;
-        }
-
-        static GameObject Child(string name, Component parent) => Child(name, parent.gameObject);
-
-        static GameObject Child(string name, GameObject parent)
-        {
-            var child = new GameObject(name, typeof(RectTransform));
-            child.transform.SetParent(parent.transform, false);
-            return child;
-        }
-
-        static T Add<T>(string name, Component parent) where T : Component => Child(name, parent).AddComponent<T>();
-
-        static TextMeshProUGUI Label(string name, Component parent) => Add<TextMeshProUGUI>(name, parent);
-
-        static Button Button(string name, Component parent) => Add<Button>(name, parent);
-
-        static RectTransform Rect(string name, Component parent) => Child(name, parent).GetComponent<RectTransform>();
     }
 }

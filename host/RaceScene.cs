@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static FunRaceCommons.ButtonCommons;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -19,11 +20,9 @@ namespace Host
     /// </summary>
     public static class RaceScene
     {
-        static readonly List<GameObject> roots = new List<GameObject>();
-
         public static void Build(GameType mode)
         {
-            roots.Clear();
+            Roots.Clear();
             var cameraObject = World("Main Camera");
             cameraObject.tag = "MainCamera";
             cameraObject.AddComponent<CameraManager>();
@@ -140,7 +139,7 @@ namespace Host
             race.InGameTutorialManager = tutorial;
             race.CharacterBuilder = levelObject.GetComponent<FunRaceCharacterBuilder>();
 
-            foreach (GameObject root in roots)
+            foreach (GameObject root in Roots)
             {
                 if (root != controllerObject)
                 {
@@ -581,73 +580,5 @@ namespace Host
             row.NewRecordIcon = Add<Image>("NewRecord", row);
             return prefab;
         }
-
-        // ---- helpers ----
-
-        static GameObject Root(string name)
-        {
-            var root = new GameObject(name, typeof(RectTransform));
-            root.SetActive(false);
-            roots.Add(root);
-            return root;
-        }
-
-        /// <summary>A root object of the world (no RectTransform).</summary>
-        static GameObject World(string name)
-        {
-            var root = new GameObject(name);
-            root.SetActive(false);
-            roots.Add(root);
-            return root;
-        }
-
-        static T Panel<T>(GameObject panelObject, bool shown) where T : PanelManager
-        {
-            panelObject.AddComponent<Canvas>().enabled = shown;
-            panelObject.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1920, 1080);
-            var panel = panelObject.AddComponent<T>();
-            panel.UIObjects = new UIObject[0];
-            return panel;
-        }
-
-        static GameObject Prefab(string name)
-        {
-            var prefab = new GameObject(name, typeof(RectTransform));
-            EngineLoop.MakePrefab(prefab);
-            return prefab;
-        }
-
-        static GameObject WorldPrefab(string name)
-        {
-            var prefab = new GameObject(name);
-            EngineLoop.MakePrefab(prefab);
-            return prefab;
-        }
-
-        static GameObject WorldChild(string name, GameObject parent)
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
-        }
-
-        static GameObject Child(string name, Component parent) => Child(name, parent.transform);
-
-        static GameObject Child(string name, Transform parent)
-        {
-            var child = new GameObject(name, typeof(RectTransform));
-            child.transform.SetParent(parent, false);
-            return child;
-        }
-
-        static T Add<T>(string name, Component parent) where T : Component => Child(name, parent).AddComponent<T>();
-
-        static TextMeshProUGUI Label(string name, Component parent) => Add<TextMeshProUGUI>(name, parent);
-
-        static TextMeshProUGUI Label(string name, Transform parent) => Child(name, parent).AddComponent<TextMeshProUGUI>();
-
-        static Button Button(string name, Component parent) => Add<Button>(name, parent);
-
-        static RectTransform Rect(string name, Component parent) => Child(name, parent).GetComponent<RectTransform>();
     }
 }

@@ -72,6 +72,18 @@ public abstract class GameTest : EngineTest
         EngineLoop.Run(0.5f);
     }
 
+    protected static FunRaceGameController Race => FunRaceGameController.Instance;
+
+    /// <summary>A returning user's bot game of a mode (its button on the play panel), up to the load of its race scene.</summary>
+    protected void StartBotRace(string modeButton, int scene)
+    {
+        Server.MatchWaitSeconds = 0.1;
+        StartMenu(true);
+        Do("tap PlayButton");
+        Do("tap " + modeButton);
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == scene));
+    }
+
     /// <summary>A command of the host's (tap, type, key...), then a frame.</summary>
     protected static void Do(string command)
     {

@@ -9,8 +9,6 @@ using Xunit;
 /// </summary>
 public class OnlineRaceTests : GameTest
 {
-    static FunRaceGameController Race => FunRaceGameController.Instance;
-
     static BasePlayer Me => Race.GetControllingPlayer();
 
     [Fact]

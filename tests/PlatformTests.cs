@@ -71,18 +71,14 @@ public class PlatformTests : GameTest
     [Fact]
     public void AFirstPlaceShowsTheRatingBoxOnceTheTutorialsAreDone()
     {
-        Server.MatchWaitSeconds = 0.1;
-        StartMenu(true);
+        StartBotRace("RunMode", 2);
         int shown = PaperPlaneTools.RateBox.Instance.ShowCount;
-        Do("tap PlayButton");
-        Do("tap RunMode");
-        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2));
-        Assert.True(RunUntil(() => FunRaceGameController.Instance.FunRaceGameState == GameState.InGame));
+        Assert.True(RunUntil(() => Race.FunRaceGameState == GameState.InGame));
 
         // The power-up held at the start strikes the bots, so the runner mostly comes first; a bot's power-up may
         // still beat it, and then the box must not show.
         Do("tap PowerUpButton");
-        BasePlayer me = FunRaceGameController.Instance.GetControllingPlayer();
+        BasePlayer me = Race.GetControllingPlayer();
         Assert.True(RunUntil(() => me.finishPlace > 0 && Shown("RewardText") != null, 30));
         EngineLoop.Run(3);
 

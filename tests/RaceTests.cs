@@ -7,18 +7,12 @@ using Xunit;
 /// <summary>The race jobs: a bot game from the menu's play panel, raced in the host's race scene.</summary>
 public class RaceTests : GameTest
 {
-    static FunRaceGameController Race => FunRaceGameController.Instance;
-
     static Player Me => (Player)Race.GetControllingPlayer();
 
     /// <summary>A returning user's bot game of the run mode, from the play panel up to the race scene's countdown.</summary>
     void StartRace()
     {
-        Server.MatchWaitSeconds = 0.1;
-        StartMenu(true);
-        Do("tap PlayButton");
-        Do("tap RunMode");
-        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2));
+        StartBotRace("RunMode", 2);
         Assert.True(RunUntil(() => Host.Commands.Visible(GameObject.Find("CountDownPanel"))));
     }
 

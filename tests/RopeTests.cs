@@ -1,24 +1,18 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>The rope race jobs: a rope bot game from the menu's play panel, raced in the host's rope scene (3).</summary>
 public class RopeTests : GameTest
 {
-    static FunRaceGameController Race => FunRaceGameController.Instance;
-
     static RopePlayer Me => (RopePlayer)Race.GetControllingPlayer();
 
     /// <summary>A returning user's rope bot game, from the play panel until the scripted first swing gives the inputs back.</summary>
     void StartRace()
     {
-        Server.MatchWaitSeconds = 0.1;
-        StartMenu(true);
-        Do("tap PlayButton");
-        Do("tap RopeMode");
-        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 3 && Race != null && Race.FunRaceGameState == GameState.InGame));
+        StartBotRace("RopeMode", 3);
+        Assert.True(RunUntil(() => Race != null && Race.FunRaceGameState == GameState.InGame));
         Assert.True(RunUntil(() => Me.swingAbility.lockPlayerInputs));
         Assert.True(RunUntil(() => !Me.swingAbility.lockPlayerInputs));
     }

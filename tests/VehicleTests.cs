@@ -1,24 +1,17 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>The vehicle race jobs: a bot game of the car mode from the menu's play panel, raced in the host's scene 4.</summary>
 public class VehicleTests : GameTest
 {
-    static FunRaceGameController Race => FunRaceGameController.Instance;
-
     static VehiclePlayer Me => (VehiclePlayer)Race.GetControllingPlayer();
 
     /// <summary>A returning user's bot game of the car mode, from the play panel up to the start of the race.</summary>
     void StartRace()
     {
-        Server.MatchWaitSeconds = 0.1;
-        StartMenu(true);
-        Do("tap PlayButton");
-        Do("tap CarMode");
-        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 4));
+        StartBotRace("CarMode", 4);
         Assert.True(RunUntil(() => Race != null && Race.FunRaceGameState == GameState.InGame));
     }
 
