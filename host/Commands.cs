@@ -15,8 +15,8 @@ namespace Host
     /// type NAME TEXT, key K, touches N, open URL, pause, resume (the app sent to the background and back:
     /// OnApplicationPause true/false, as the operating system delivers it), wait SECONDS, screen. NAME is an object's
     /// name or a path suffix like "Panel/Close", with "#N" after it for the N-th of that name (in the order screen lists
-    /// them); it means the first such object a player can see (active, under no disabled Canvas) and, to touch it,
-    /// whose Selectable is interactable. The frame loop runs in real time: one frame after each command.
+    /// them); it means the first such object a player can see (active, not scaled to nothing, under no disabled
+    /// Canvas) and, to touch it, whose Selectable is interactable. The frame loop runs in real time: one frame after each command.
     /// </summary>
     public static class Commands
     {
