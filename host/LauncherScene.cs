@@ -54,8 +54,9 @@ namespace Host
         /// <summary>
         /// The race scene, then the developer's tools, started after the race has made its racers: the run power-up
         /// buttons (OnGUI), the visual effect keys, the environment effect keys and the camera switch (held a second:
-        /// the next racer). TerrainRebuilderForAITest is left out, as its terrains are placed in a scene by hand and
-        /// this race builds its own from the level file; so is a TutorialState, as scene 0's is the tutorials' switch.
+        /// the next racer); and a TutorialState, which destroys itself, as scene 0's is kept. TerrainRebuilderForAITest is
+        /// left out: it rebuilds terrains placed in its scene by hand, and the race's builder destroys every Ferr2D path
+        /// in the scene (Builder.ClearScene) before it builds the level's.
         /// </summary>
         static void Race(GameType mode)
         {
@@ -67,6 +68,7 @@ namespace Host
             new GameObject("VisualComponentTest").AddComponent<VisualComponentTest>();
             new GameObject("EnvironmentEffectsTest").AddComponent<EnvironmentEffectsTest>();
             new GameObject("AICameraChange", typeof(RectTransform)).AddComponent<AICameraChangeForTest>();
+            new GameObject("TutorialState").AddComponent<TutorialState>();
         }
     }
 }
