@@ -15,7 +15,7 @@ namespace Host
     /// panels, the social views, the tooltip, the room manager, the nickname panel and the test lobby, with the prefabs
     /// they instantiate and the listeners the inspector wires. Every object is built inactive and activated at the end,
     /// the menu manager last, since its Awake sets up the whole menu. Panels start hidden (canvas off) but the currency
-    /// counters and the nickname panel, which nothing opens.
+    /// counters, and the nickname panel while the account has not chosen its name.
     /// </summary>
     public static class MenuScene
     {
@@ -356,7 +356,7 @@ namespace Host
             tooltip.description = Label("TooltipDescription", tooltip);
 
             Root("RoomManager").AddComponent<RoomManager>();
-            var nickname = Panel<NicknamePanel>(Root("NicknamePanel"), true);
+            var nickname = Panel<NicknamePanel>(Root("NicknamePanel"), PlayerPrefs.GetInt("NickNamePopupShown", 0) == 1);
             nickname.NickInputField = Add<TMP_InputField>("NickInputField", nickname);
             nickname.DoneButton = Button("DoneButton", nickname);
 

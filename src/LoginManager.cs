@@ -101,6 +101,8 @@ public class LoginManager : MonoBehaviour
         }
 
         PlayerPrefs.SetString("username", reply.Username);
+        // 1 while the account has not chosen its name: the menu opens the nickname panel and holds room requests.
+        PlayerPrefs.SetInt("NickNamePopupShown", reply.Result.Usernamechanged ? 0 : 1);
         SaveAccount(socket, reply.Result);
         DataEventManager.Instance.SetDataEvent(DataEventType.SIGN_IN, new DataEventArgs { extraInfo = reply });
         DataEventManager.Instance.SetDataEvent(DataEventType.LOGIN, new DataEventArgs { IntegerValue = 1 });

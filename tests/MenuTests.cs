@@ -7,7 +7,7 @@ using Xunit;
 public class MenuTests : GameTest
 {
     [Fact]
-    public void ANameTheServerRefusesShowsItsPopupAndANameItTakesIsKept()
+    public void ANameTheServerRefusesShowsItsPopupAndANameItTakesIsKeptWithNoPanelAtTheNextStart()
     {
         StartMenu(false);
 
@@ -20,6 +20,13 @@ public class MenuTests : GameTest
 
         Assert.True(RunUntil(() => GameObject.Find("NicknamePanel") == null));
         Assert.Equal("Tester", PlayerPrefs.GetString("username"));
+
+        // The next start of the account, whose name is chosen, shows no nickname panel.
+        EngineLoop.Quit();
+        EngineLoop.Reset();
+        NewRun();
+        StartMenu(false);
+        Assert.False(Host.Commands.Visible(GameObject.Find("NickInputField")));
     }
 
     [Fact]
