@@ -214,7 +214,7 @@ namespace Host
             waiting.ParentPanelManager = play;
             waiting.MainMenuMusic = menu.MainMenuMusic;
             waiting.CommonButtonGameObject = commonObject;
-            waiting.CharacterCards = Cards<OpponentCard>(waiting, skins);
+            waiting.UIObjects = waiting.CharacterCards = Cards<OpponentCard>(waiting, skins);
 
             // Market: the bundle cards, made from the market config.
             var market = Panel<MarketPanelManager>(Root("MarketPanel"), false);
@@ -260,7 +260,7 @@ namespace Host
             room.CommonButtonGameObject = commonObject;
             room.friendsLayoutGroup = Add<HorizontalLayoutGroup>("Friends", room);
             room.friendsLayoutGroupRect = room.friendsLayoutGroup.GetComponent<RectTransform>();
-            room.CharacterCards = Cards<SocialOpponentCard>(room, skins);
+            room.UIObjects = room.CharacterCards = Cards<SocialOpponentCard>(room, skins);
             for (int i = 1; i < 4; i++)
             {
                 var card = (SocialOpponentCard)room.CharacterCards[i];

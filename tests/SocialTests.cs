@@ -3,6 +3,7 @@ using System.IO;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.Json.Nodes;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -41,14 +42,25 @@ public class SocialTests : GameTest
     }
 
     [Fact]
-    public void AnInviteLinkJoinsItsRoomAndTheOwnerLeavingClosesIt()
+    public void AnInviteLinkJoinsItsRoomAgainAfterALeaveAndTheOwnerLeavingClosesIt()
     {
         StartMenu(true);
+        // A link's room is acted on once the player has chosen a name.
+        Do("type NickInputField Joiner");
+        Do("tap DoneButton");
         using var friend = new Friend(Ports.Tcp);
         friend.Send(306, "{\"name\":\"party\",\"size\":3,\"gametype\":1,\"mapid\":\"2\"}");
 
         Do("open http://link.game.example/?room=party");
         Assert.True(RunUntil(() => BaseUIManager.Instance.CurrentMenu == EMenu.socialWaiting && FriendCard() == friend.Name));
+        Do("tap CommonButton");
+        Assert.True(Asked("-> 205"));
+        EngineLoop.Run(1);
+
+        // Joined again, the joiner's panel opens its cards again: its own, the owner's and the empty place's invite.
+        Do("open http://link.game.example/?room=party");
+        Assert.True(RunUntil(() => Shown("PlayerCard/Name") == "Joiner" && Shown("Opponent1/Name") == friend.Name
+            && Host.Commands.Visible(((SocialOpponentCard)UnityEngine.Object.FindObjectOfType<FriendsWaitingPanelManager>().CharacterCards[2]).ShareButton.gameObject)));
         friend.Send(205);
         Assert.True(RunUntil(() => PopupMessage() == "Room has been destroyed!"));
         Do("tap Button1");
