@@ -3,8 +3,7 @@ using ProtoBuf;
 using System.IO;
 
 /// <summary>
-/// Holds protobuf encode and decode helpers for GMessage; Start logs a vector rotation check and a
-/// GMessage's round trip through them.
+/// Holds protobuf encode and decode helpers for GMessage; Start only logs a vector rotation check.
 /// </summary>
 public class GServer : MonoBehaviour {
 
@@ -40,9 +39,6 @@ public class GServer : MonoBehaviour {
         Debug.Log(normNeg.magnitude);
         Debug.Log((normNeg + rotatedVector).magnitude);
         Debug.Log((normNeg + vNorm).magnitude);
-
-        gm = OnRecMsg(MessageSerializer(new GMessage { type = 1, posX = rotatedVector.x, posY = rotatedVector.y, desc = "rotated" }));
-        Debug.Log(gm);
 
     }
 
