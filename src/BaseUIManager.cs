@@ -84,56 +84,22 @@ public class BaseUIManager : MonoBehaviour
 
     public virtual void DeactivatePanel(EMenu menu)
     {
-        if (menuPanelsByMenuType.ContainsKey(menu))
-        {
-            menuPanelsByMenuType[menu].Deactivate();
-        }
     }
 
     public virtual void DeactivateLastActivePanel()
     {
-        if (_lastActivePanel != null && !_isPopupActivate)
-        {
-            _lastActivePanel.Deactivate();
-        }
     }
 
-    /// <summary>
-    /// Opens the menu's panel without the popup check and without closing the previous panel.
-    /// </summary>
     public virtual void ForceMenuActivateAnimation(EMenu menu)
     {
-        if (menuPanelsByMenuType.ContainsKey(menu))
-        {
-            menuPanelsByMenuType[menu].Activate();
-            CurrentMenu = menu;
-
-            ApplySettings(menu);
-
-            _lastActivePanel = menuPanelsByMenuType[menu];
-        }
     }
 
-    /// <summary>
-    /// Tells every registered panel which menu is now current.
-    /// </summary>
     public virtual void ApplySettings(EMenu menu)
     {
-        foreach (KeyValuePair<EMenu, PanelManager> panelKvp in menuPanelsByMenuType)
-        {
-            panelKvp.Value.ApplySettings(menu);
-        }
     }
 
-    /// <summary>
-    /// Hides every panel so that only the test canvas is left.
-    /// </summary>
     public virtual void OpenTestUI()
     {
-        foreach (KeyValuePair<EMenu, PanelManager> panelKvp in menuPanelsByMenuType)
-        {
-            panelKvp.Value.Deactivate();
-        }
     }
 
     public virtual void PopupActivated(bool isOpened)
@@ -147,18 +113,10 @@ public class BaseUIManager : MonoBehaviour
 
     public virtual void ShowLoadingPopUp()
     {
-        if (menuPanelsByMenuType.ContainsKey(EMenu.loading))
-        {
-            menuPanelsByMenuType[EMenu.loading].Activate();
-        }
     }
 
-    /// <summary>
-    /// Open tooltips close when the focused canvas changes.
-    /// </summary>
     public virtual void DisableTooltip()
     {
-        EventManager.Instance.FocusedCanvasChanged();
     }
 
     public virtual void FinishGame()
