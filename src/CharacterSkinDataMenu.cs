@@ -38,16 +38,8 @@ public class CharacterSkinDataMenu : ScriptableObject
         }
     }
 
-    /// <summary>
-    /// Builds the lookup on first use when no Init ran (the ruler's head icons).
-    /// </summary>
     public Sprite GetCharacterSkin(int characterId, int level)
     {
-        if (_skinsByName == null)
-        {
-            Init();
-        }
-
         string skinName = CharacterManager.Instance.GetCharacterSkinName(characterId, level);
 
         Sprite skin;

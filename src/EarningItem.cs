@@ -20,7 +20,6 @@ public class EarningItem : MonoBehaviour
     public RewardIconData IconData;
     public Button InfoButton;
 
-    protected EarningListManager _earningListManager;
     protected Earning _earning;
     protected EarningType _type;
 
@@ -39,7 +38,6 @@ public class EarningItem : MonoBehaviour
 
     public virtual void Setup(EarningListManager earningListManager, Earning earning)
     {
-        _earningListManager = earningListManager;
         _earning = earning;
         _type = (EarningType)earning.Type;
         EarningTypeName = TextIconConverter.EarningTypeToString(_type);

@@ -8,19 +8,12 @@ public class GraphNode
 {
     public int Id;
     public Vector2 Position;
-    // The third init value; GraphGenerator passes -1 (none).
-    public int ExtraInfo;
-
-    public GraphNode()
-    {
-    }
 
     /// <param name="initializerList">[id, position, extra]</param>
     public void Init(object[] initializerList)
     {
         Id = (int)initializerList[0];
         Position = (Vector2)initializerList[1];
-        ExtraInfo = (int)initializerList[2];
     }
 
     public void MarkAsInvalid()

@@ -1,14 +1,11 @@
 namespace FunRaceCommons
 {
     /// <summary>
-    /// One slot per decision in NewAi's priority list; NUM_OF_DECISIONS stays last as the count.
+    /// NUM_OF_DECISIONS is the count of slots in NewAi's priority list, one per decision (jump,
+    /// slide, climb, double jump).
     /// </summary>
     public enum FunRaceDecisions
     {
-        JUMP,
-        SLIDE,
-        CLIMB,
-        DOUBLE_JUMP,
-        NUM_OF_DECISIONS
+        NUM_OF_DECISIONS = 4
     }
 }
