@@ -1,7 +1,10 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using FunRaceTypes;
+using ResponseInfoTypes;
 using DG.Tweening;
+using FunRaceDataRequester;
 using FunRaceSounds;
 
 /// <summary>

@@ -4,6 +4,8 @@ using UnityEngine.UI;
 using TMPro;
 using System.Collections.Generic;
 using System;
+using CharacterAvatarProperties;
+using FunRaceDataRequester;
 using FunRaceSounds;
 
 /// <summary>

@@ -5,6 +5,7 @@ using static FunRaceCommons.ButtonCommons;
 using FunRaceSounds;
 using LinearAlgebraHelper;
 using Newtonsoft.Json;
+using protobuf;
 using Spine.Unity;
 using UnityEngine;
 

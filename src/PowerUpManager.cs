@@ -1,5 +1,6 @@
 using DG.Tweening;
 using FunRaceSounds;
+using Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using FunRaceGame;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using FunRaceGame;
 
 /// <summary>
 /// Debug buttons, each firing one Run power-up on all players at once.

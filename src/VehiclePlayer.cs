@@ -1,5 +1,8 @@
 using FunRaceCommons;
+using FunRaceCommons.Results;
 using LinearAlgebraHelper;
+using ObbetecProject;
+using ObbetecProject.Results;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
