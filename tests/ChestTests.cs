@@ -7,9 +7,11 @@ using Xunit;
 public class ChestTests : GameTest
 {
     [Fact]
-    public void ASlotUnlocksAndOpensWhenReadyAnotherOpensWithDiamondsAndTheDailyChestOpens()
+    public void ASlotUnlocksAndOpensWhenReadyAnotherOpensWithDiamondsThroughAPopupThatWaitsAndTheDailyChestOpens()
     {
         StartMenu(true);
+        // The chests' lock (10 s) has passed since they were made; a chest not activated still waits its whole lock.
+        Do("wait 10");
         Do("tap Slot1");
         Assert.True(Asked("-> 172 {\"slotid\":1}"));
         Assert.True(RunUntil(() => Shown("Slot1/WaitingForOpening") != null));
@@ -17,6 +19,8 @@ public class ChestTests : GameTest
         // One chest unlocks at a time: the other is refused and offered for diamonds.
         Do("tap Slot3");
         Assert.True(RunUntil(() => Shown("Message") == "Spend <color=#1befff>1<sprite=1></color> Diamonds and open now?"));
+        Do("wait 1.5");
+        Assert.NotNull(Shown("Message"));
         Do("tap Button1");
         Assert.True(Asked("-> 174 {\"slotid\":3}"));
         Assert.True(RunUntil(() => Shown("DiamondValue") == "49" && Shown("GoldValue") == "600"));

@@ -298,7 +298,9 @@ namespace GameServer
             return new JsonObject
             {
                 ["id"] = id, ["status"] = slot.ChestId > 0 ? "full" : "empty", ["chestid"] = slot.ChestId,
-                ["enable"] = unlocked, ["active"] = slot.Active && !unlocked, ["activatedtime"] = Time(slot.ActivatedTime)
+                ["enable"] = unlocked, ["active"] = slot.Active && !unlocked,
+                // A chest not yet activated is reported as activated now, so the game reads its full lock time.
+                ["activatedtime"] = Time(slot.Active ? slot.ActivatedTime : DateTime.UtcNow)
             };
         }
 
