@@ -60,6 +60,8 @@ namespace Host
                 : mode == GameType.Rope ? uiObject.AddComponent<RopeUIManager>() : uiObject.AddComponent<VehicleUIManager>();
             ui.CloseButton = Button("Leave", ui);
             ui.ContinueButton = Button("Continue", ui);
+            // Kept at scale 0, as Leave, until the results bring both in.
+            ui.ContinueButton.transform.localScale = Vector3.zero;
             Label("Label", ui.CloseButton).text = "Leave";
             Label("Label", ui.ContinueButton).text = "Continue";
 

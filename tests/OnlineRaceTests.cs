@@ -43,6 +43,9 @@ public class OnlineRaceTests : GameTest
     {
         Server.GoDelaySeconds = 0;
         StartMenu(true);
+        // A link's room is acted on once the player has chosen a name.
+        Do("type NickInputField Joiner");
+        Do("tap DoneButton");
         using var friend = new SocialTests.Friend(Ports.Tcp);
         friend.Send(306, "{\"name\":\"party\",\"size\":3,\"gametype\":0,\"mapid\":\"1\"}");
         Do("open http://link.game.example/?room=party");

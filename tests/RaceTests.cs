@@ -26,6 +26,7 @@ public class RaceTests : GameTest
         StartRace();
         Assert.True(RunUntil(() => Race.FunRaceGameState == GameState.InGame));
         Assert.False(Host.Commands.Visible(GameObject.Find("CountDownPanel")));
+        Assert.False(Host.Commands.Visible(GameObject.Find("Continue")));
         PowerUpType held = Me.lastPowerupType;
         Assert.NotEqual(PowerUpType.none, held);
 
