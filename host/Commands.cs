@@ -12,11 +12,12 @@ namespace Host
 {
     /// <summary>
     /// What a player does once the menu scene is up, as commands one a line: tap NAME, hold NAME, release NAME,
-    /// type NAME TEXT, key K, touches N, open URL, pause, resume (the app sent to the background and back:
-    /// OnApplicationPause true/false, as the operating system delivers it), wait SECONDS, screen. NAME is an object's
-    /// name or a path suffix like "Panel/Close", with "#N" after it for the N-th of that name (in the order screen lists
-    /// them); it means the first such object a player can see (active, not scaled to nothing, under no disabled
-    /// Canvas) and, to touch it, whose Selectable is interactable. The frame loop runs in real time: one frame after each command.
+    /// type NAME TEXT, key K (pressed; key K up: released), touches N, open URL, pause, resume (the app sent to the
+    /// background and back: OnApplicationPause true/false, as the operating system delivers it), wait SECONDS, screen.
+    /// NAME is an object's name or a path suffix like "Panel/Close", with "#N" after it for the N-th of that name (in
+    /// the order screen lists them); it means the first such object a player can see (active, not scaled to nothing,
+    /// under no disabled Canvas) and, to touch it, whose Selectable is interactable. The frame loop runs in real time:
+    /// one frame after each command.
     /// </summary>
     public static class Commands
     {
@@ -130,17 +131,19 @@ namespace Host
             field.onEndEdit.Invoke(field.text);
         }
 
-        /// <summary>The key is down for exactly one frame.</summary>
-        static void Key(string name)
+        /// <summary>The key is down (pressed) or, with "up" after it ("key Z up"), up (released) for exactly one frame.</summary>
+        static void Key(string argument)
         {
-            if (!Enum.TryParse(name, out KeyCode key) || !Enum.IsDefined(key))
+            string[] words = argument.Split(' ');
+            if (!Enum.TryParse(words[0], out KeyCode key) || !Enum.IsDefined(key))
             {
-                Console.WriteLine("  unknown key: " + name);
+                Console.WriteLine("  unknown key: " + words[0]);
                 return;
             }
-            Input.KeysDown.Add(key);
+            HashSet<KeyCode> keys = words.Length > 1 && words[1] == "up" ? Input.KeysUp : Input.KeysDown;
+            keys.Add(key);
             Step();
-            Input.KeysDown.Remove(key);
+            keys.Remove(key);
         }
 
         /// <summary>N fingers are on the screen (Input.touchCount) for exactly one frame.</summary>
