@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using Coffee.UIExtensions;
 using Spine.Unity;
+using Spine.Unity.Modules;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -315,8 +317,8 @@ namespace Host
         }
 
         /// <summary>
-        /// The runner: body, capsule, abilities and power-up effects on the root; the skeleton, the nickname, the
-        /// shadow and, last, the arrow over the local racer as children.
+        /// The runner: body, capsule, abilities and power-up effects on the root; its slide, rocket, lightning orb and
+        /// shock effects, the skeleton, the nickname, the shadow and, last, the arrow over the local racer as children.
         /// </summary>
         static GameObject Runner()
         {
@@ -334,13 +336,18 @@ namespace Host
                 prefab.AddComponent<RunAbility>(), prefab.AddComponent<JumpAbility>(), prefab.AddComponent<SlideAbility>()
             };
             ((SlideAbility)runner.abilities[2]).slideTime = 1f;
-            runner.CharacterSprite = RacerParts<SpineAnimController, SpineRebornProtectionVisualComponent>(runner);
+            runner.CharacterSprite = RacerParts<SpineAnimController, SpineRebornProtectionVisualComponent>(runner,
+                EffectChild<SlideVisualComponent, ParticleSystem>("Slide", prefab),
+                EffectChild<RocketVisualComponent, ParticleSystem>("Rocket", prefab),
+                EffectChild<LightningVisualComponent, ParticleSystem>("LightningOrb", prefab),
+                EffectChild<ShockedSpriteVisualComponent, SpriteRenderer>("Shocked", prefab),
+                OneShot<LightningStrikeVisualComponent>("LightningStrike", prefab));
             return prefab;
         }
 
         /// <summary>
         /// The rope racer: as the runner, with the rope's joint, line and swing (its anchor, rope sprite and rope
-        /// effect).
+        /// effect), the hot shoes' flames of its rocket and the dust where the rope hooks.
         /// </summary>
         static GameObject RopeRacer()
         {
@@ -361,7 +368,9 @@ namespace Host
             swing.RopeEffect = WorldPrefab("RopeEffect");
             swing.RopeEffect.AddComponent<ParticleSystem>();
             racer.RopePlayerAbilities = new List<RopeAbility> { prefab.AddComponent<RopeRunAbility>(), prefab.AddComponent<RopeJumpAbility>(), swing };
-            RacerParts<RopeSpineAnimController, RopeSpineRebornProtection>(racer);
+            RacerParts<RopeSpineAnimController, RopeSpineRebornProtection>(racer,
+                EffectChild<HotShoeVisualComponent, ParticleSystem>("HotShoes", prefab),
+                OneShot<CeilDustVisualComponent>("CeilDust", prefab));
             return prefab;
         }
 
@@ -458,10 +467,11 @@ namespace Host
         }
 
         /// <summary>
-        /// A runner's or rope racer's skeleton with the mode's animation controller, its death and reborn effects, the
-        /// ground it checks, and the labels; the skeleton.
+        /// A runner's or rope racer's skeleton with the mode's animation controller, its death, reborn, ghost, dust and
+        /// hard landing effects, those of every racer and the mode's own, the ground it checks, and the labels; the
+        /// skeleton.
         /// </summary>
-        static SkeletonAnimation RacerParts<TAnimation, TReborn>(BasePlayer racer)
+        static SkeletonAnimation RacerParts<TAnimation, TReborn>(BasePlayer racer, params PlayerVisualComponent[] modeEffects)
             where TAnimation : BaseSpineAnimController where TReborn : SpineRebornProtectionVisualComponent
         {
             racer.lm = LayerMask.GetMask("Terrain");
@@ -472,9 +482,50 @@ namespace Host
             racer.AnimController.skins = new[] { "Wooden", "Thunder" };
             var reborn = racer.gameObject.AddComponent<TReborn>();
             reborn.CharacterSkeletonAnimation = skeleton;
-            racer.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[] { racer.gameObject.AddComponent<PlayerDeathVisualComponent>(), reborn };
+            spine.AddComponent<SkeletonGhost>();
+            racer.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[]
+            {
+                racer.gameObject.AddComponent<PlayerDeathVisualComponent>(), reborn,
+                racer.gameObject.AddComponent<SpineGhostVisualComponent>(),
+                OneShot<DustVisualComponent>("Dust", racer.gameObject), OneShot<BigFallVisualComponent>("Fall", racer.gameObject)
+            }.Concat(Effects(racer)).Concat(modeEffects).ToArray();
             Labels(racer);
             return skeleton;
+        }
+
+        /// <summary>
+        /// The effects of every racer: the shield, the ice of a freeze, the tornado and the teleport, each on a hidden
+        /// child of the racer's body that it shows and hides, and the explosion where the racer is hit.
+        /// </summary>
+        static PlayerVisualComponent[] Effects(BasePlayer racer)
+        {
+            return new PlayerVisualComponent[]
+            {
+                EffectChild<ShieldComponent, ParticleSystem>("Shield", racer.gameObject),
+                EffectChild<FreezeVisualComponent, SpriteRenderer>("Freeze", racer.gameObject),
+                EffectChild<TornadoVisualComponent, ParticleSystem>("Tornado", racer.gameObject),
+                EffectChild<TeleportVisualComponent, ParticleSystem>("Teleport", racer.gameObject),
+                OneShot<ExplosionVisualComponent>("Explosion", racer.gameObject)
+            };
+        }
+
+        /// <summary>An effect that shows and hides its own object: a hidden child of the racer, with particles or a sprite.</summary>
+        static T EffectChild<T, TPicture>(string name, GameObject racer)
+            where T : PlayerVisualComponent where TPicture : Component
+        {
+            var child = WorldChild(name, racer);
+            child.SetActive(false);
+            child.AddComponent<TPicture>();
+            return child.AddComponent<T>();
+        }
+
+        /// <summary>An effect played once where its holder is: the holder's component, with the particles it copies.</summary>
+        static T OneShot<T>(string name, GameObject holder) where T : OneShotPlayVisualComponent
+        {
+            var effect = holder.AddComponent<T>();
+            effect.EffectPrefab = WorldPrefab(name);
+            effect.EffectPrefab.AddComponent<ParticleSystem>();
+            return effect;
         }
 
         /// <summary>The racer's nickname, its shadow and, as its last child, the arrow over the local racer.</summary>

@@ -36,13 +36,20 @@ public class LauncherTests : GameTest
     }
 
     [Fact]
-    public void ThePowerUpHarnessFiresThePowerUpTappedOnEveryRacer()
+    public void TheHarnessesTurnTheRacersEffectOnAndOffByKeyAndFireThePowerUpTappedOnEveryRacer()
     {
         StartRunLevel();
+        GameObject shield = Racer.visualComponentController.VisualComponents.OfType<ShieldComponent>().Single().gameObject;
+        Assert.False(shield.activeSelf);
+
+        // Key Z pressed shows the racer's shield effect, released hides it.
+        Do("key Z");
+        Assert.True(shield.activeSelf && shield.GetComponent<ParticleSystem>().isPlaying);
+        Do("key Z up");
+        Assert.False(shield.activeSelf);
+
         Assert.False(Racer.IsProtected);
-
         Do("tap Shield");
-
         Assert.True(Racer.IsProtected);
     }
 }
