@@ -376,8 +376,9 @@ namespace Host
 
         /// <summary>
         /// The car: its child 0 is the car body (body, collider, sprite, ghosts, engine sound, power-up effects, drive
-        /// and rotate abilities) with the rider, the nickname, the shadow and, last, the arrow over the local racer as
-        /// children; the two wheels below the body are its siblings, as a wheel reckons its distance from the body.
+        /// and rotate abilities) with the rider, its nitro flames and other effects, the nickname, the shadow and, last,
+        /// the arrow over the local racer as children; the two wheels below the body are its siblings, as a wheel
+        /// reckons its distance from the body.
         /// </summary>
         static GameObject Vehicle()
         {
@@ -419,8 +420,11 @@ namespace Host
             reborn.CharacterSprite = sprite;
             body.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[]
             {
-                body.AddComponent<VehiclePlayerDeathComponent>(), reborn, body.AddComponent<GhostSpriteVisualComponent>()
-            };
+                body.AddComponent<VehiclePlayerDeathComponent>(), reborn, body.AddComponent<GhostSpriteVisualComponent>(),
+                EffectChild<NitroVisualComponent, ParticleSystem>("Nitro", body),
+                OneShot<ChangeSizeVisualComponent>("ChangeSize", body)
+            }.Concat(Effects(car)).Concat(car.FrontWheelData.GetComponents<PlayerVisualComponent>())
+                .Concat(car.RearWheelData.GetComponents<PlayerVisualComponent>()).ToArray();
             Labels(car);
             return prefab;
         }
@@ -451,6 +455,10 @@ namespace Host
             wheelObject.AddComponent<SpriteRenderer>();
             wheel.AllowedLayer = LayerMask.GetMask("Terrain");
             wheel.isFrontWheel = front;
+            // The wheel's effects: it stops while its car is not alive; its dust and its hard landing play where it is.
+            wheelObject.AddComponent<WheelSpinVisualComponent>();
+            OneShot<WheelDustVisualComponent>("WheelDust", wheelObject).IsFront = front;
+            OneShot<WheelFallEffectVisualComponent>("WheelFall", wheelObject).isFrontWheel = front;
             return wheel;
         }
 
@@ -494,15 +502,17 @@ namespace Host
         }
 
         /// <summary>
-        /// The effects of every racer: the shield, the ice of a freeze, the tornado and the teleport, each on a hidden
-        /// child of the racer's body that it shows and hides, and the explosion where the racer is hit.
+        /// The effects of every racer: the shield, the ice of a freeze (full size on a car), the tornado and the
+        /// teleport, each on a hidden child of the racer's body that it shows and hides, and the explosion where the
+        /// racer is hit.
         /// </summary>
         static PlayerVisualComponent[] Effects(BasePlayer racer)
         {
+            var freeze = EffectChild<FreezeVisualComponent, SpriteRenderer>("Freeze", racer.gameObject);
+            freeze.isCar = racer is VehiclePlayer;
             return new PlayerVisualComponent[]
             {
-                EffectChild<ShieldComponent, ParticleSystem>("Shield", racer.gameObject),
-                EffectChild<FreezeVisualComponent, SpriteRenderer>("Freeze", racer.gameObject),
+                EffectChild<ShieldComponent, ParticleSystem>("Shield", racer.gameObject), freeze,
                 EffectChild<TornadoVisualComponent, ParticleSystem>("Tornado", racer.gameObject),
                 EffectChild<TeleportVisualComponent, ParticleSystem>("Teleport", racer.gameObject),
                 OneShot<ExplosionVisualComponent>("Explosion", racer.gameObject)

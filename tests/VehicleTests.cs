@@ -23,17 +23,18 @@ public class VehicleTests : GameTest
         .Count(ghost => ghost.name == "Ghost" && ghost.enabled && ghost.sprite == Me.GetComponent<SpriteRenderer>().sprite);
 
     [Fact]
-    public void TheCarDrivesOnItsSpinningWheelsUsesItsPowerUpRotatesAndFinishes()
+    public void TheCarDrivesOnItsSpinningWheelsUsesItsPowerUpsRotatesAndFinishes()
     {
         StartRace();
         Vector2 front = OnBody(Me.frontWheelRigidbody), rear = OnBody(Me.rearWheelRigidbody);
 
-        // The power-up drawn at the start: the speeder pushes the car on, the shield protects it.
+        // The power-up drawn at the start: the speeder pushes the car on, the shield protects it and shows on it.
+        GameObject shield = Me.visualComponentController.VisualComponents.OfType<ShieldComponent>().Single().gameObject;
         PowerUpType held = Me.lastPowerupType;
         Do("tap PowerUpButton");
         Assert.False(Me.HasPowerup());
         EngineLoop.Run(0.1f);
-        Assert.True(held == PowerUpType.CarSpeeder ? Me.ObjectRigidbody.velocity.x > 2 : Me.IsProtected);
+        Assert.True(held == PowerUpType.CarSpeeder ? Me.ObjectRigidbody.velocity.x > 2 : Me.IsProtected && shield.activeSelf);
 
         // The wheels spin on the ground and carry the car along.
         Assert.True(RunUntil(() => Me.transform.position.x > 3));
@@ -60,6 +61,12 @@ public class VehicleTests : GameTest
         Assert.True(Me.GetRotation() < -10);
         Assert.True(RunUntil(() => Math.Abs(Me.GetRotation()) < 1));
         Assert.True((OnBody(Me.frontWheelRigidbody) - front).magnitude < 0.02f && (OnBody(Me.rearWheelRigidbody) - rear).magnitude < 0.02f);
+
+        // The box at x 15 grants the other power-up the car owns: after the speeder, the shield, which shows on the car.
+        Assert.True(RunUntil(() => Me.HasPowerup()));
+        Do("tap PowerUpButton");
+        EngineLoop.Run(0.1f);
+        Assert.True(held == PowerUpType.CarShield || Me.IsProtected && shield.activeSelf);
 
         // The car reaches the finish; the podium shows the first three, the end panels the results.
         Assert.True(RunUntil(() => Me.isFinished && Me.transform.position.x >= Map.Instance.GetFinishPoint().x));
