@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using Coffee.UIExtensions;
 using Spine.Unity;
+using Spine.Unity.Modules;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -317,8 +319,8 @@ namespace Host
         }
 
         /// <summary>
-        /// The runner: body, capsule, abilities and power-up effects on the root; the skeleton, the nickname, the
-        /// shadow and, last, the arrow over the local racer as children.
+        /// The runner: body, capsule, abilities and power-up effects on the root; its slide, rocket, lightning orb and
+        /// shock effects, the skeleton, the nickname, the shadow and, last, the arrow over the local racer as children.
         /// </summary>
         static GameObject Runner()
         {
@@ -336,13 +338,18 @@ namespace Host
                 prefab.AddComponent<RunAbility>(), prefab.AddComponent<JumpAbility>(), prefab.AddComponent<SlideAbility>()
             };
             ((SlideAbility)runner.abilities[2]).slideTime = 1f;
-            runner.CharacterSprite = RacerParts<SpineAnimController, SpineRebornProtectionVisualComponent>(runner);
+            runner.CharacterSprite = RacerParts<SpineAnimController, SpineRebornProtectionVisualComponent>(runner,
+                EffectChild<SlideVisualComponent, ParticleSystem>("Slide", prefab),
+                EffectChild<RocketVisualComponent, ParticleSystem>("Rocket", prefab),
+                EffectChild<LightningVisualComponent, ParticleSystem>("LightningOrb", prefab),
+                EffectChild<ShockedSpriteVisualComponent, SpriteRenderer>("Shocked", prefab),
+                OneShot<LightningStrikeVisualComponent>("LightningStrike", prefab));
             return prefab;
         }
 
         /// <summary>
         /// The rope racer: as the runner, with the rope's joint, line and swing (its anchor, rope sprite and rope
-        /// effect).
+        /// effect), the hot shoes' flames of its rocket and the dust where the rope hooks.
         /// </summary>
         static GameObject RopeRacer()
         {
@@ -363,14 +370,17 @@ namespace Host
             swing.RopeEffect = WorldPrefab("RopeEffect");
             swing.RopeEffect.AddComponent<ParticleSystem>();
             racer.RopePlayerAbilities = new List<RopeAbility> { prefab.AddComponent<RopeRunAbility>(), prefab.AddComponent<RopeJumpAbility>(), swing };
-            RacerParts<RopeSpineAnimController, RopeSpineRebornProtection>(racer);
+            RacerParts<RopeSpineAnimController, RopeSpineRebornProtection>(racer,
+                EffectChild<HotShoeVisualComponent, ParticleSystem>("HotShoes", prefab),
+                OneShot<CeilDustVisualComponent>("CeilDust", prefab));
             return prefab;
         }
 
         /// <summary>
         /// The car: its child 0 is the car body (body, collider, sprite, ghosts, engine sound, power-up effects, drive
-        /// and rotate abilities) with the rider, the nickname, the shadow and, last, the arrow over the local racer as
-        /// children; the two wheels below the body are its siblings, as a wheel reckons its distance from the body.
+        /// and rotate abilities) with the rider, its nitro flames and other effects, the nickname, the shadow and, last,
+        /// the arrow over the local racer as children; the two wheels below the body are its siblings, as a wheel
+        /// reckons its distance from the body.
         /// </summary>
         static GameObject Vehicle()
         {
@@ -412,8 +422,11 @@ namespace Host
             reborn.CharacterSprite = sprite;
             body.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[]
             {
-                body.AddComponent<VehiclePlayerDeathComponent>(), reborn, body.AddComponent<GhostSpriteVisualComponent>()
-            };
+                body.AddComponent<VehiclePlayerDeathComponent>(), reborn, body.AddComponent<GhostSpriteVisualComponent>(),
+                EffectChild<NitroVisualComponent, ParticleSystem>("Nitro", body),
+                OneShot<ChangeSizeVisualComponent>("ChangeSize", body)
+            }.Concat(Effects(car)).Concat(car.FrontWheelData.GetComponents<PlayerVisualComponent>())
+                .Concat(car.RearWheelData.GetComponents<PlayerVisualComponent>()).ToArray();
             Labels(car);
             return prefab;
         }
@@ -444,6 +457,10 @@ namespace Host
             wheelObject.AddComponent<SpriteRenderer>();
             wheel.AllowedLayer = LayerMask.GetMask("Terrain");
             wheel.isFrontWheel = front;
+            // The wheel's effects: it stops while its car is not alive; its dust and its hard landing play where it is.
+            wheelObject.AddComponent<WheelSpinVisualComponent>();
+            OneShot<WheelDustVisualComponent>("WheelDust", wheelObject).IsFront = front;
+            OneShot<WheelFallEffectVisualComponent>("WheelFall", wheelObject).isFrontWheel = front;
             return wheel;
         }
 
@@ -460,10 +477,11 @@ namespace Host
         }
 
         /// <summary>
-        /// A runner's or rope racer's skeleton with the mode's animation controller, its death and reborn effects, the
-        /// ground it checks, and the labels; the skeleton.
+        /// A runner's or rope racer's skeleton with the mode's animation controller, its death, reborn, ghost, dust and
+        /// hard landing effects, those of every racer and the mode's own, the ground it checks, and the labels; the
+        /// skeleton.
         /// </summary>
-        static SkeletonAnimation RacerParts<TAnimation, TReborn>(BasePlayer racer)
+        static SkeletonAnimation RacerParts<TAnimation, TReborn>(BasePlayer racer, params PlayerVisualComponent[] modeEffects)
             where TAnimation : BaseSpineAnimController where TReborn : SpineRebornProtectionVisualComponent
         {
             racer.lm = LayerMask.GetMask("Terrain");
@@ -474,9 +492,52 @@ namespace Host
             racer.AnimController.skins = new[] { "Wooden", "Thunder" };
             var reborn = racer.gameObject.AddComponent<TReborn>();
             reborn.CharacterSkeletonAnimation = skeleton;
-            racer.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[] { racer.gameObject.AddComponent<PlayerDeathVisualComponent>(), reborn };
+            spine.AddComponent<SkeletonGhost>();
+            racer.GetComponent<VisualComponentController>().VisualComponents = new PlayerVisualComponent[]
+            {
+                racer.gameObject.AddComponent<PlayerDeathVisualComponent>(), reborn,
+                racer.gameObject.AddComponent<SpineGhostVisualComponent>(),
+                OneShot<DustVisualComponent>("Dust", racer.gameObject), OneShot<BigFallVisualComponent>("Fall", racer.gameObject)
+            }.Concat(Effects(racer)).Concat(modeEffects).ToArray();
             Labels(racer);
             return skeleton;
+        }
+
+        /// <summary>
+        /// The effects of every racer: the shield, the ice of a freeze (full size on a car), the tornado and the
+        /// teleport, each on a hidden child of the racer's body that it shows and hides, and the explosion where the
+        /// racer is hit.
+        /// </summary>
+        static PlayerVisualComponent[] Effects(BasePlayer racer)
+        {
+            var freeze = EffectChild<FreezeVisualComponent, SpriteRenderer>("Freeze", racer.gameObject);
+            freeze.isCar = racer is VehiclePlayer;
+            return new PlayerVisualComponent[]
+            {
+                EffectChild<ShieldComponent, ParticleSystem>("Shield", racer.gameObject), freeze,
+                EffectChild<TornadoVisualComponent, ParticleSystem>("Tornado", racer.gameObject),
+                EffectChild<TeleportVisualComponent, ParticleSystem>("Teleport", racer.gameObject),
+                OneShot<ExplosionVisualComponent>("Explosion", racer.gameObject)
+            };
+        }
+
+        /// <summary>An effect that shows and hides its own object: a hidden child of the racer, with particles or a sprite.</summary>
+        static T EffectChild<T, TPicture>(string name, GameObject racer)
+            where T : PlayerVisualComponent where TPicture : Component
+        {
+            var child = WorldChild(name, racer);
+            child.SetActive(false);
+            child.AddComponent<TPicture>();
+            return child.AddComponent<T>();
+        }
+
+        /// <summary>An effect played once where its holder is: the holder's component, with the particles it copies.</summary>
+        static T OneShot<T>(string name, GameObject holder) where T : OneShotPlayVisualComponent
+        {
+            var effect = holder.AddComponent<T>();
+            effect.EffectPrefab = WorldPrefab(name);
+            effect.EffectPrefab.AddComponent<ParticleSystem>();
+            return effect;
         }
 
         /// <summary>The racer's nickname, its shadow and, as its last child, the arrow over the local racer.</summary>
