@@ -60,7 +60,7 @@ public class SocialTests : GameTest
         // Joined again, the joiner's panel opens its cards again: its own, the owner's and the empty place's invite.
         Do("open http://link.game.example/?room=party");
         Assert.True(RunUntil(() => Shown("PlayerCard/Name") == "Joiner" && Shown("Opponent1/Name") == friend.Name
-            && Host.Commands.Visible(((SocialOpponentCard)UnityEngine.Object.FindObjectOfType<FriendsWaitingPanelManager>().CharacterCards[2]).ShareButton.gameObject)));
+            && Host.Commands.Visible(((SocialOpponentCard)Card(2)).ShareButton.gameObject)));
         friend.Send(205);
         Assert.True(RunUntil(() => PopupMessage() == "Room has been destroyed!"));
         Do("tap Button1");
@@ -69,7 +69,9 @@ public class SocialTests : GameTest
 
     static string PopupMessage() => UnityEngine.Object.FindObjectOfType<PopupBase>()?.MessageText.text;
 
-    static string FriendCard() => UnityEngine.Object.FindObjectOfType<FriendsWaitingPanelManager>().CharacterCards[1].PlayerName.text;
+    static CharacterCardUIObject Card(int index) => UnityEngine.Object.FindObjectOfType<FriendsWaitingPanelManager>().CharacterCards[index];
+
+    static string FriendCard() => Card(1).PlayerName.text;
 
     /// <summary>
     /// The other player, speaking the client's framing (int32 action | byte format | int32 length | payload): the
