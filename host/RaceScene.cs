@@ -319,8 +319,9 @@ namespace Host
         }
 
         /// <summary>
-        /// The runner: body, capsule, abilities and power-up effects on the root; its slide, rocket, lightning orb and
-        /// shock effects, the skeleton, the nickname, the shadow and, last, the arrow over the local racer as children.
+        /// The runner: body, capsule, abilities and the effect of each run power-up (the teleport's does nothing) on the
+        /// root; its slide, rocket, lightning orb and shock effects, the skeleton, the nickname, the shadow and, last, the
+        /// arrow over the local racer as children.
         /// </summary>
         static GameObject Runner()
         {
@@ -331,7 +332,8 @@ namespace Host
             runner.PowerUpComponents = new BasePowerUpComponent[]
             {
                 prefab.AddComponent<RunSpeederPowerUpComponent>(), prefab.AddComponent<RunShieldPowerUpComponent>(),
-                prefab.AddComponent<RunFreezePowerUpComponent>(), prefab.AddComponent<RunLightningPowerUpComponent>()
+                prefab.AddComponent<RunFreezePowerUpComponent>(), prefab.AddComponent<RunLightningPowerUpComponent>(),
+                prefab.AddComponent<MagnetPowerUpComponent>(), prefab.AddComponent<RocketPowerUpComponent>()
             };
             runner.abilities = new List<PlayerAbility>
             {

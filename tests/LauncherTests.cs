@@ -51,5 +51,10 @@ public class LauncherTests : GameTest
         Assert.False(Racer.IsProtected);
         Do("tap Shield");
         Assert.True(Racer.IsProtected);
+
+        // JetPack shows the racer's rocket effect and pushes it ahead, past any running speed.
+        Do("tap JetPack");
+        Assert.True(Racer.visualComponentController.VisualComponents.OfType<RocketVisualComponent>().Single().gameObject.activeSelf);
+        Assert.True(RunUntil(() => Racer.ObjectRigidbody.velocity.x > 20));
     }
 }
