@@ -208,6 +208,12 @@ namespace Host
             powerUpUI.SpeederButtonSprite = new Sprite { name = "Speeder" };
             powerUpUI.FreezeButtonSprite = new Sprite { name = "Freeze" };
             powerUpUI.LightningButtonSprite = new Sprite { name = "Lightning" };
+            powerUpUI.ShieldButtonSprite = new Sprite { name = "Shield" };
+            powerUpUI.MineButtonSprite = new Sprite { name = "Mine" };
+            powerUpUI.SawButtonSprite = new Sprite { name = "Saw" };
+            powerUpUI.MissileButtonSprite = new Sprite { name = "Missile" };
+            powerUpUI.MagnetButtonSprite = new Sprite { name = "Magnet" };
+            powerUpUI.RocketButtonSprite = new Sprite { name = "Rocket" };
             inputObject.AddComponent<RunSettingsApplier>();
         }
 
@@ -287,8 +293,9 @@ namespace Host
         }
 
         /// <summary>
-        /// The run power-ups, each on its own prefab; the mine (a sounding trigger), saw (a body that strikes sparks)
-        /// and missile (its explosion) with the item each keeps ready.
+        /// The run power-ups, each on its own prefab; the mine (a sounding trigger), saw (a body that strikes sparks off
+        /// what it rolls on, with a wider trigger, its blade, that strikes the racers) and missile (a trigger turned to
+        /// fly ahead, as it flies along its up, and its explosion) with the item each keeps ready.
         /// </summary>
         static void RunPowerUps(PowerUpManager powerUps)
         {
@@ -310,10 +317,16 @@ namespace Host
             saw.tag = "Saw";
             saw.AddComponent<Rigidbody2D>();
             saw.AddComponent<CircleCollider2D>().radius = 0.5f;
+            var blade = saw.AddComponent<CircleCollider2D>();
+            blade.radius = 0.6f;
+            blade.isTrigger = true;
             saw.GetComponent<Saw>()._metalHit = WorldChild("MetalHit", saw).AddComponent<ParticleSystem>();
             powerUps.SawPrefab.GetComponent<SawPower>().SawPrefab = saw;
             powerUps.MissilePrefab = PowerUpPrefab<BazookaPowerUp>("MissilePower");
             var missile = Item<Bazooka>("Missile");
+            missile.tag = "Missile";
+            missile.transform.rotation = Quaternion.Euler(0, 0, -90);
+            missile.AddComponent<BoxCollider2D>().isTrigger = true;
             missile.GetComponent<Bazooka>().particleSystem = missile.AddComponent<ParticleSystem>();
             powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab = missile;
         }

@@ -56,5 +56,11 @@ public class LauncherTests : GameTest
         Do("tap JetPack");
         Assert.True(Racer.visualComponentController.VisualComponents.OfType<RocketVisualComponent>().Single().gameObject.activeSelf);
         Assert.True(RunUntil(() => Racer.ObjectRigidbody.velocity.x > 20));
+
+        // Missile flies ahead of the racer, then bursts and goes back to its power-up.
+        Do("tap Missile");
+        Bazooka missile = Object.FindObjectOfType<Bazooka>();
+        Assert.True(RunUntil(() => missile.transform.position.x > Racer.transform.position.x + 5));
+        Assert.True(RunUntil(() => !missile.gameObject.activeSelf));
     }
 }

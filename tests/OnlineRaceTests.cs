@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -25,9 +26,12 @@ public class OnlineRaceTests : GameTest
         Assert.Single(Race.players);
         Assert.False(Me.HasPowerup());
 
-        // The box at x 15 gives one of the mode's power-ups; past the finish line at x 60 the racer has finished.
+        // The box at x 15 gives one of the mode's power-ups (any but the teleport, which no pool holds), its picture on
+        // the power-up button; past the finish line at x 60 the racer has finished.
         Assert.True(RunUntil(() => Me.HasPowerup()));
-        Assert.Contains(Me.lastPowerupType, new[] { PowerUpType.RunFreeze, PowerUpType.RunLightning });
+        Assert.InRange(Me.lastPowerupType, PowerUpType.RunSpeeder, PowerUpType.RunMissile);
+        Assert.NotEqual(PowerUpType.RunTeleport, Me.lastPowerupType);
+        Assert.Equal(Me.lastPowerupType.ToString().Substring(3), GameObject.Find("PowerUpButton").GetComponent<Image>().sprite.name);
         Assert.True(RunUntil(() => Me.finishTime > 0));
         Assert.True(Me.transform.position.x >= 60);
         Assert.True(RunUntil(() => Me.finishPlace == 1 && Shown("RewardText") == "<color=#f2c43a>30</color> Gold"));

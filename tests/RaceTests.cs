@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -8,6 +10,19 @@ using Xunit;
 public class RaceTests : GameTest
 {
     static Player Me => (Player)Race.GetControllingPlayer();
+
+    /// <summary>The game's log, which the engine writes to the console: no run race logs an exception.</summary>
+    readonly StringWriter log = new StringWriter();
+    readonly TextWriter console = System.Console.Out;
+
+    public RaceTests() => System.Console.SetOut(log);
+
+    public override void Dispose()
+    {
+        base.Dispose();
+        System.Console.SetOut(console);
+        Assert.Empty(log.ToString().Split('\n').Where(line => line.StartsWith("[Exception]")));
+    }
 
     /// <summary>A returning user's bot game of the run mode, from the play panel up to the race scene's countdown.</summary>
     void StartRace()
@@ -27,12 +42,19 @@ public class RaceTests : GameTest
         Assert.True(RunUntil(() => Race.FunRaceGameState == GameState.InGame));
         Assert.False(Host.Commands.Visible(GameObject.Find("CountDownPanel")));
         Assert.False(Host.Commands.Visible(GameObject.Find("Continue")));
-        PowerUpType held = Me.lastPowerupType;
-        Assert.NotEqual(PowerUpType.none, held);
+        Assert.NotEqual(PowerUpType.none, Me.lastPowerupType);
 
-        // The box at x 15 grants another power-up than the one held; the nicknames carry the live ranking.
-        Assert.True(RunUntil(() => Me.transform.position.x > 16));
-        Assert.NotEqual(held, Me.lastPowerupType);
+        // The box at x 15 grants the first racer through it (a bot's rocket may carry it there first) another power-up
+        // than the one it held, and closes a while; the nicknames carry the live ranking.
+        BoxCollider2D box = Object.FindObjectOfType<PowerupBox>().GetComponent<BoxCollider2D>();
+        var held = new Dictionary<BasePlayer, PowerUpType>();
+        Assert.True(RunUntil(() =>
+        {
+            if (!box.enabled) return true;
+            foreach (BasePlayer racer in Race.players) held[racer] = racer.lastPowerupType;
+            return false;
+        }));
+        Assert.Contains(Race.players, racer => racer.lastPowerupType != held[racer] && Mathf.Abs(racer.transform.position.x - 15) < 1);
         Assert.Equal(Me.Rank + "." + Me.Nickname.Substring(0, 5), Me.NicknameContainer.text);
         Assert.True(RunUntil(() => Hits().Length > 0));
 
@@ -71,17 +93,28 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void TheRunnerStrikesTheOthersWithItsPowerUpRunsJumpsAndSlides()
+    public void TheRunnerStrikesTheOthersWithItsPowerUpIsStruckByASawRunsJumpsAndSlides()
     {
         StartRace();
         Assert.True(RunUntil(() => Race.FunRaceGameState == GameState.InGame));
-        // Used at the start, the power-up strikes the bots before their own (used 0.2 s in) strike anyone.
+        // Used at the go, the power-up strikes the bots 2 s on, before their own freeze and lightning (used 0.2 s in) do,
+        // sparing a bot that a saw or mine struck meanwhile, which is protected a while.
         Assert.Contains(Me.lastPowerupType, new[] { PowerUpType.RunFreeze, PowerUpType.RunLightning });
         Do("tap PowerUpButton");
         Assert.False(Me.HasPowerup());
-        string me = Me.Nickname.Substring(0, 6) + ".>";
-        Assert.True(RunUntil(() => Hits().Length == 3));
-        Assert.Equal(new[] { me + "Bot2", me + "Bot3", me + "Bot4" }, Hits().OrderBy(hit => hit));
+        // The bot behind the runner throws a saw at the go (as the developer's Saw button does), which strikes the runner.
+        BasePowerupManager.Instance.UsePowerUp(PowerUpType.RunSaw, 2);
+        string me = Me.Nickname.Substring(0, 6) + ".";
+        var struck = new HashSet<string>();
+        Assert.True(RunUntil(() =>
+        {
+            if (Hits().Any(hit => hit.StartsWith(me + ">"))) return true;
+            struck.UnionWith(Hits());
+            return false;
+        }));
+        Assert.Contains("Bot2>" + me, struck);
+        Assert.Equal(new[] { "Bot2", "Bot3", "Bot4" }.Where(bot => !struck.Any(hit => hit.EndsWith(">" + bot))).Select(bot => me + ">" + bot),
+            Hits().Where(hit => hit.StartsWith(me + ">")).OrderBy(hit => hit));
 
         float x = Me.transform.position.x;
         Assert.True(RunUntil(() => Me.transform.position.x > x + 1 && Me.GetIsAlive() && Me.GetOnGround()));
@@ -96,13 +129,21 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void TheBotsRaceToTheFinishFromTheBehaviourOfTheirLevel()
+    public void TheBotsRaceToTheFinishFromTheBehaviourOfTheirLevelPastAMineAndAMagnet()
     {
         StartRace();
         BasePlayer[] bots = Race.players.Where(racer => racer.isAIPlayer).ToArray();
         // The server stand-in's bot level for a rating of 1000.
         Assert.Equal(new[] { 2, 2, 2 }, bots.Select(bot => (int)bot.BotLevel));
         Assert.All(bots, bot => Assert.Equal(2, bot.GetControllerAI().GetCurrentAILevel()));
+
+        // At the go the runner lays a mine where it is, which strikes the bot behind it, and the last bot's magnet stops
+        // and knocks back 2 s on the racers ahead that it reaches (as the developer's buttons use them).
+        Assert.True(RunUntil(() => Race.FunRaceGameState == GameState.InGame));
+        BasePowerupManager.Instance.UsePowerUp(PowerUpType.RunMine, Me.playerID);
+        BasePowerupManager.Instance.UsePowerUp(PowerUpType.RunMagnet, 4);
+        Assert.True(RunUntil(() => Hits().Contains(Me.Nickname.Substring(0, 6) + ".>Bot2")));
+        Assert.True(RunUntil(() => Race.players.Any(racer => racer.ObjectRigidbody.velocity.x < -1)));
 
         Assert.True(RunUntil(() => bots.All(bot => bot.isFinished)));
         Assert.All(bots, bot => Assert.True(bot.transform.position.x >= Map.Instance.GetFinishPoint().x && bot.finishTime > 0));
