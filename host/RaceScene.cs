@@ -189,14 +189,19 @@ namespace Host
         }
 
         /// <summary>
-        /// The run part: the terrain builder with a ground piece and the box, the runner, the run power-ups and
-        /// their effects, the pictures of those a racer is given, the run layout of the buttons.
+        /// The run part: the terrain builder with a ground piece, the box, the accelerator and the paddle (its skeleton
+        /// plays its jump), the runner, the run power-ups and their effects, the pictures of those a racer is given, the
+        /// run layout of the buttons.
         /// </summary>
         static void Run(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
         {
             levelObject.AddComponent<TerrainBuilder>();
             data.MossyTerrainPrefab = TerrainPrefab("MossyTerrain");
             data.RunnerPowerBox = PowerBox("PowerBox");
+            data.RunnerAccelerator = RunBooster("Accelerator");
+            data.RunnerPaddle = RunBooster("Paddle");
+            data.RunnerPaddle.AddComponent<SkeletonAnimation>();
+            data.RunnerPaddle.AddComponent<Paddle>().animationName = "jump";
             levelObject.AddComponent<RunCharacterBuilder>().PlayerPrefab = Runner();
             RunPowerUps(powerUpObject.AddComponent<PowerUpManager>());
             var effects = powerUpObject.AddComponent<RunEnvironmentEffectManager>();
@@ -359,6 +364,16 @@ namespace Host
                 EffectChild<LightningVisualComponent, ParticleSystem>("LightningOrb", prefab),
                 EffectChild<ShockedSpriteVisualComponent, SpriteRenderer>("Shocked", prefab),
                 OneShot<LightningStrikeVisualComponent>("LightningStrike", prefab));
+            return prefab;
+        }
+
+        /// <summary>A booster of the run's levels: a map object with a trigger, tagged by its name as the racers check it.</summary>
+        static GameObject RunBooster(string name)
+        {
+            var prefab = WorldPrefab(name);
+            prefab.tag = name;
+            prefab.AddComponent<MapObject>();
+            prefab.AddComponent<BoxCollider2D>().isTrigger = true;
             return prefab;
         }
 

@@ -29,6 +29,13 @@ public class LauncherTests : GameTest
         Assert.Equal(1, RoomManager.instance.GetGameConnectionInfo().roomsize);
         Assert.Equal(1, SocketUDP.Instance.playerCountInRoom);
 
+        // On its way the accelerator at x 25 pushes the racer ahead, past its running speed, and it jumps off the
+        // paddle at x 35, which plays its jump.
+        Assert.True(RunUntil(() => Racer.ObjectRigidbody.velocity.x > 20));
+        Assert.InRange(Racer.transform.position.x, 24, 26);
+        Assert.True(RunUntil(() => Racer.transform.position.y > 5));
+        Assert.InRange(Racer.transform.position.x, 35, 40);
+        Assert.Equal("jump", Object.FindObjectOfType<Paddle>().GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName);
         Assert.True(RunUntil(() => Shown("WaitingForOthers") == "Waiting for others"));
         Assert.True(Racer.isFinished && Racer.transform.position.x >= Map.Instance.GetFinishPoint().x);
         // An editor run reports no result, so no end panels follow.
