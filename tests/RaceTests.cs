@@ -21,7 +21,7 @@ public class RaceTests : GameTest
     {
         base.Dispose();
         System.Console.SetOut(console);
-        Assert.Empty(log.ToString().Split('\n').Where(line => line.StartsWith("[Exception]")));
+        Assert.DoesNotContain(log.ToString().Split('\n'), line => line.StartsWith("[Exception]"));
     }
 
     /// <summary>A returning user's bot game of the run mode, from the play panel up to the race scene's countdown.</summary>
