@@ -252,9 +252,9 @@ namespace Host
         }
 
         /// <summary>
-        /// The vehicle part: the vehicle builder with a ground piece and the vehicle box, the car with its rider and
-        /// its racer on the podium, the vehicle power-ups and their effect, the pictures of those a racer is given, the
-        /// car layout of the buttons.
+        /// The vehicle part: the vehicle builder with a ground piece, the vehicle box, the car with its rider and its
+        /// racer on the podium, the vehicle power-ups with the items the mine, missile and unbalancer drop or send,
+        /// their effect, the pictures of those a racer is given, the car layout of the buttons.
         /// </summary>
         static void Car(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
         {
@@ -267,14 +267,25 @@ namespace Host
             var powerUps = powerUpObject.AddComponent<VehiclePowerUpManager>();
             powerUps.SpeederPrefab = PowerUpPrefab<VehicleSpeederPowerUp>("VehicleSpeederPower");
             powerUps.MinePrefab = PowerUpPrefab<VehicleMinePowerUp>("VehicleMinePower");
-            powerUps.MinePrefab.GetComponent<VehicleMinePowerUp>().MinePrefab = Item<VehicleMine>("VehicleMine");
+            var mine = CarTrap<VehicleMine>("VehicleMine", "Mine");
+            mine.AddComponent<AudioSource>();
+            powerUps.MinePrefab.GetComponent<VehicleMinePowerUp>().MinePrefab = mine;
             powerUps.FreezePrefab = PowerUpPrefab<VehicleFreezePowerUp>("VehicleFreezePower");
             powerUps.ShieldPrefab = PowerUpPrefab<VehicleShieldPowerUp>("VehicleShieldPower");
             powerUps.TeleportPrefab = PowerUpPrefab<VehicleTeleportPowerUp>("VehicleTeleportPower");
             powerUps.MissilePrefab = PowerUpPrefab<VehicleMissilePowerUp>("VehicleMissilePower");
-            powerUps.MissilePrefab.GetComponent<VehicleMissilePowerUp>().MissilePrefab = Item<VehicleMissile>("VehicleMissile");
+            var missile = CarTrap<VehicleMissile>("VehicleMissile", "Missile");
+            missile.GetComponent<VehicleMissile>().ExplosionParticle = missile.AddComponent<ParticleSystem>();
+            powerUps.MissilePrefab.GetComponent<VehicleMissilePowerUp>().MissilePrefab = missile;
             powerUps.UnBalancerPrefab = PowerUpPrefab<VehicleUnBalancerPowerUp>("VehicleUnBalancerPower");
-            powerUps.UnBalancerPrefab.GetComponent<VehicleUnBalancerPowerUp>().UnBalancerPrefab = Item<VehicleUnBalancer>("VehicleUnBalancer");
+            // The spring trap: its sprite, swapped for the hidden spring skeleton once a wheel sets it off.
+            var unBalancer = CarTrap<VehicleUnBalancer>("VehicleUnBalancer", "UnBalancer");
+            unBalancer.AddComponent<SpriteRenderer>();
+            var spring = WorldChild("Spring", unBalancer);
+            spring.SetActive(false);
+            spring.AddComponent<SkeletonAnimation>();
+            unBalancer.GetComponent<VehicleUnBalancer>().animGameobject = spring;
+            powerUps.UnBalancerPrefab.GetComponent<VehicleUnBalancerPowerUp>().UnBalancerPrefab = unBalancer;
             powerUps.MinimilisationPrefab = PowerUpPrefab<VehicleMinimilisationPowerUp>("VehicleMinimilisationPower");
             powerUps.NitroPowerUpPrefab = PowerUpPrefab<NitroPowerUp>("NitroPower");
             var effects = powerUpObject.AddComponent<CarEnvironmentEffectManager>();
@@ -283,6 +294,12 @@ namespace Host
             var powerUpUI = inputObject.AddComponent<VehicleSpecialPowerUpUIController>();
             powerUpUI.SpeederButtonSprite = new Sprite { name = "Speeder" };
             powerUpUI.ShieldButtonSprite = new Sprite { name = "Shield" };
+            powerUpUI.MineButtonSprite = new Sprite { name = "Mine" };
+            powerUpUI.FreezeButtonSprite = new Sprite { name = "Freeze" };
+            powerUpUI.MissileButtonSprite = new Sprite { name = "Missile" };
+            powerUpUI.UnBalancerButtonSprite = new Sprite { name = "Unbalancer" };
+            powerUpUI.MinimilisationButtonSprite = new Sprite { name = "Minimalisation" };
+            powerUpUI.NitroButtonSprite = new Sprite { name = "Nitro" };
             inputObject.AddComponent<CarSettingsApplier>();
         }
 
@@ -462,6 +479,15 @@ namespace Host
             OneShot<WheelDustVisualComponent>("WheelDust", wheelObject).IsFront = front;
             OneShot<WheelFallEffectVisualComponent>("WheelFall", wheelObject).isFrontWheel = front;
             return wheel;
+        }
+
+        /// <summary>A car power-up's item in the world: a trigger with the tag the car or its wheels check.</summary>
+        static GameObject CarTrap<T>(string name, string tag) where T : PowerUpItem
+        {
+            var prefab = Item<T>(name);
+            prefab.tag = tag;
+            prefab.AddComponent<BoxCollider2D>().isTrigger = true;
+            return prefab;
         }
 
         // ---- repeated pieces ----
