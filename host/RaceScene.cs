@@ -394,10 +394,10 @@ namespace Host
         }
 
         /// <summary>
-        /// The car: its child 0 is the car body (body, collider, sprite, ghosts, engine sound, power-up effects, drive
-        /// and rotate abilities) with the rider, its nitro flames and other effects, the nickname, the shadow and, last,
-        /// the arrow over the local racer as children; the two wheels below the body are its siblings, as a wheel
-        /// reckons its distance from the body.
+        /// The car: its child 0 is the car body (body, collider, sprite, ghosts, engine sound, the effects of the car's
+        /// power-ups but the teleport's empty one, drive and rotate abilities) with the rider, its nitro flames and
+        /// other effects, the nickname, the shadow and, last, the arrow over the local racer as children; the two
+        /// wheels below the body are its siblings, as a wheel reckons its distance from the body.
         /// </summary>
         static GameObject Vehicle()
         {
@@ -418,7 +418,9 @@ namespace Host
             car.Body = body.transform;
             car.PowerUpComponents = new BasePowerUpComponent[]
             {
-                body.AddComponent<CarSpeederPowerUpComponent>(), body.AddComponent<CarShieldPowerUpComponent>()
+                body.AddComponent<CarSpeederPowerUpComponent>(), body.AddComponent<CarShieldPowerUpComponent>(),
+                body.AddComponent<CarFreezePowerUpComponent>(), body.AddComponent<CarMinimilisationPowerUpComponent>(),
+                body.AddComponent<NitroPowerUpComponent>()
             };
             car.VehiclePlayerAbilities = new List<VehicleAbility>
             {

@@ -18,6 +18,33 @@ public class VehicleTests : GameTest
     /// <summary>Where a wheel is in the car body's own axes.</summary>
     static Vector2 OnBody(Rigidbody2D wheel) => Me.ObjectRigidbody.GetVector(wheel.position - Me.ObjectRigidbody.position);
 
+    static BasePlayer[] Bots => Race.players.Where(racer => racer.isAIPlayer).ToArray();
+
+    /// <summary>
+    /// The bots (Bot2, Bot3, Bot4) are given these power-ups in place of those drawn at the start (as a box grants one;
+    /// none leaves a bot without), before they use them in the race's first frame.
+    /// </summary>
+    static void GiveBots(params PowerUpType[] powerUps)
+    {
+        for (int i = 0; i < powerUps.Length; i++)
+        {
+            Bots[i].AddPowerup((int)powerUps[i]);
+        }
+    }
+
+    /// <summary>The car is given the power-up, which its button shows, and uses it.</summary>
+    static void Use(PowerUpType powerUp)
+    {
+        Me.AddPowerup((int)powerUp);
+        Assert.Equal(powerUp.ToString().Substring(3), PowerupUIController.Instance.RandomPowerupImage.sprite.name);
+        Do("tap PowerUpButton");
+    }
+
+    /// <summary>Whether a notice shows the one racer's power-up hitting the other (a long name cut short, "Guest1.").</summary>
+    static bool Hit(BasePlayer owner, BasePlayer hurt) => UnityEngine.Object.FindObjectsOfType<TwoTextUI>().Any(notice =>
+        Host.Commands.Visible(notice.gameObject) && owner.Nickname.StartsWith(notice.LeftTextContainer.text.TrimEnd('.'))
+        && hurt.Nickname.StartsWith(notice.RightTextContainer.text.TrimEnd('.')));
+
     /// <summary>The after-images of the local car that show.</summary>
     static int Ghosts() => UnityEngine.Object.FindObjectsOfType<SpriteRenderer>()
         .Count(ghost => ghost.name == "Ghost" && ghost.enabled && ghost.sprite == Me.GetComponent<SpriteRenderer>().sprite);
@@ -26,6 +53,8 @@ public class VehicleTests : GameTest
     public void TheCarDrivesOnItsSpinningWheelsUsesItsPowerUpsRotatesAndFinishes()
     {
         StartRace();
+        // No bot's power-up strikes the car while it is tried out.
+        GiveBots(PowerUpType.none, PowerUpType.none, PowerUpType.none);
         Vector2 front = OnBody(Me.frontWheelRigidbody), rear = OnBody(Me.rearWheelRigidbody);
 
         // The power-up drawn at the start: the speeder pushes the car on, the shield protects it and shows on it.
@@ -72,6 +101,32 @@ public class VehicleTests : GameTest
         Assert.True(RunUntil(() => Me.isFinished && Me.transform.position.x >= Map.Instance.GetFinishPoint().x));
         Assert.True(RunUntil(() => Host.Commands.Visible(GameObject.Find("Continue")) && Shown("RewardText") != null));
         Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<PlatformPlayer>().Length);
+    }
+
+    [Fact]
+    public void TheCarPowerUpsStrikeFlipFreezeShrinkAndPushTheRacers()
+    {
+        StartRace();
+        BasePlayer bot2 = Bots[0], bot3 = Bots[1], bot4 = Bots[2];
+        // Behind the car, Bot2 drops a mine that Bot3 drives into, Bot3 an unbalancer that flips Bot4 over.
+        GiveBots(PowerUpType.CarMine, PowerUpType.CarUnbalancer, PowerUpType.CarSpeeder);
+        Assert.True(RunUntil(() => Hit(bot2, bot3) && bot3.GetHasRebornProtection()));
+        Assert.True(RunUntil(() => Hit(bot3, bot4) && Math.Abs(((VehiclePlayer)bot4).GetRotation()) > 60));
+
+        // The car, first, sends a missile at the second, Bot2.
+        Assert.True(RunUntil(() => Me.Rank == 1 && bot2.Rank == 2));
+        Use(PowerUpType.CarMissile);
+        Assert.True(RunUntil(() => Hit(Me, bot2) && bot2.GetHasRebornProtection()));
+
+        // The nitro pushes the car on; the size change shrinks the bots that can be hit, the freeze freezes them.
+        float speed = Me.ObjectRigidbody.velocity.x;
+        Use(PowerUpType.CarNitro);
+        EngineLoop.Run(0.1f);
+        Assert.True(Me.ObjectRigidbody.velocity.x > speed + 5);
+        Use(PowerUpType.CarMinimalisation);
+        Assert.True(RunUntil(() => Bots.Any(bot => bot.transform.localScale.x < 1)));
+        Use(PowerUpType.CarFreeze);
+        Assert.True(RunUntil(() => Bots.Any(bot => bot.IsFreezed)));
     }
 
     [Fact]
