@@ -252,15 +252,23 @@ namespace Host
         }
 
         /// <summary>
-        /// The vehicle part: the vehicle builder with a ground piece, the vehicle box, the car with its rider and its
-        /// racer on the podium, the vehicle power-ups with the items the mine, missile and unbalancer drop or send,
-        /// their effect, the pictures of those a racer is given, the car layout of the buttons.
+        /// The vehicle part: the vehicle builder with a ground piece, the vehicle box, the accelerator and the ramp,
+        /// the car with its rider and its racer on the podium, the vehicle power-ups with the items the mine, missile
+        /// and unbalancer drop or send, their effect, the pictures of those a racer is given, the car layout of the
+        /// buttons.
         /// </summary>
         static void Car(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
         {
             levelObject.AddComponent<VehicleTerrainBuilder>();
             data.MossyTerrainPrefab = TerrainPrefab("MossyTerrain");
             data.VehiclePowerupBox = PowerBox("VehiclePowerBox");
+            data.VehicleAccelerator = CarBooster("VehicleAccelerator", "Accelerator");
+            // The ramp launches a car along the line from its start to its end point: up and ahead.
+            data.VehicleRamp = CarBooster("VehicleRamp", "Ramp");
+            var ramp = data.VehicleRamp.AddComponent<VehicleRampView>();
+            ramp.StartPoint = WorldChild("RampStart", data.VehicleRamp).transform;
+            ramp.EndPoint = WorldChild("RampEnd", data.VehicleRamp).transform;
+            ramp.EndPoint.localPosition = new Vector3(1, 1, 0);
             var cars = levelObject.AddComponent<CarCharacterBuilder>();
             cars.PlayerPrefab = Vehicle();
             cars.PlatformPlayerPrefab = PlatformPlayer();
@@ -488,6 +496,16 @@ namespace Host
         {
             var prefab = Item<T>(name);
             prefab.tag = tag;
+            prefab.AddComponent<BoxCollider2D>().isTrigger = true;
+            return prefab;
+        }
+
+        /// <summary>A booster of the car's levels, placed by its MapObject: a trigger with the tag the car checks.</summary>
+        static GameObject CarBooster(string name, string tag)
+        {
+            var prefab = WorldPrefab(name);
+            prefab.tag = tag;
+            prefab.AddComponent<MapObject>();
             prefab.AddComponent<BoxCollider2D>().isTrigger = true;
             return prefab;
         }

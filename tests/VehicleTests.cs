@@ -50,7 +50,7 @@ public class VehicleTests : GameTest
         .Count(ghost => ghost.name == "Ghost" && ghost.enabled && ghost.sprite == Me.GetComponent<SpriteRenderer>().sprite);
 
     [Fact]
-    public void TheCarDrivesOnItsSpinningWheelsUsesItsPowerUpsRotatesAndFinishes()
+    public void TheCarDrivesOnItsSpinningWheelsUsesItsPowerUpsRotatesIsPushedAndLaunchedByTheBoostersAndFinishes()
     {
         StartRace();
         // No bot's power-up strikes the car while it is tried out.
@@ -96,6 +96,14 @@ public class VehicleTests : GameTest
         Do("tap PowerUpButton");
         EngineLoop.Run(0.1f);
         Assert.True(held == PowerUpType.CarShield || Me.IsProtected && shield.activeSelf);
+
+        // The accelerator at x 30 pushes the car ahead; the ramp at x 42 launches it.
+        Assert.True(RunUntil(() => Me.transform.position.x > 25));
+        float speed = Me.ObjectRigidbody.velocity.x;
+        Assert.True(RunUntil(() => Me.transform.position.x > 31));
+        Assert.True(Me.ObjectRigidbody.velocity.x > speed + 5);
+        Assert.True(RunUntil(() => Me.ObjectRigidbody.velocity.y > 3));
+        Assert.InRange(Me.transform.position.x, 38, 44);
 
         // The car reaches the finish; the podium shows the first three, the end panels the results.
         Assert.True(RunUntil(() => Me.isFinished && Me.transform.position.x >= Map.Instance.GetFinishPoint().x));
