@@ -263,29 +263,48 @@ namespace Host
         }
 
         /// <summary>
-        /// The vehicle part: the vehicle builder with a ground piece and the vehicle box, the car with its rider and
-        /// its racer on the podium, the vehicle power-ups and their effect, the pictures of those a racer is given, the
-        /// car layout of the buttons.
+        /// The vehicle part: the vehicle builder with a ground piece, the vehicle box, the accelerator and the ramp,
+        /// the car with its rider and its racer on the podium, the vehicle power-ups with the items the mine, missile
+        /// and unbalancer drop or send, their effect, the pictures of those a racer is given, the car layout of the
+        /// buttons.
         /// </summary>
         static void Car(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
         {
             levelObject.AddComponent<VehicleTerrainBuilder>();
             data.MossyTerrainPrefab = TerrainPrefab("MossyTerrain");
             data.VehiclePowerupBox = PowerBox("VehiclePowerBox");
+            data.VehicleAccelerator = CarBooster("VehicleAccelerator", "Accelerator");
+            // The ramp launches a car along the line from its start to its end point: up and ahead.
+            data.VehicleRamp = CarBooster("VehicleRamp", "Ramp");
+            var ramp = data.VehicleRamp.AddComponent<VehicleRampView>();
+            ramp.StartPoint = WorldChild("RampStart", data.VehicleRamp).transform;
+            ramp.EndPoint = WorldChild("RampEnd", data.VehicleRamp).transform;
+            ramp.EndPoint.localPosition = new Vector3(1, 1, 0);
             var cars = levelObject.AddComponent<CarCharacterBuilder>();
             cars.PlayerPrefab = Vehicle();
             cars.PlatformPlayerPrefab = PlatformPlayer();
             var powerUps = powerUpObject.AddComponent<VehiclePowerUpManager>();
             powerUps.SpeederPrefab = PowerUpPrefab<VehicleSpeederPowerUp>("VehicleSpeederPower");
             powerUps.MinePrefab = PowerUpPrefab<VehicleMinePowerUp>("VehicleMinePower");
-            powerUps.MinePrefab.GetComponent<VehicleMinePowerUp>().MinePrefab = Item<VehicleMine>("VehicleMine");
+            var mine = CarTrap<VehicleMine>("VehicleMine", "Mine");
+            mine.AddComponent<AudioSource>();
+            powerUps.MinePrefab.GetComponent<VehicleMinePowerUp>().MinePrefab = mine;
             powerUps.FreezePrefab = PowerUpPrefab<VehicleFreezePowerUp>("VehicleFreezePower");
             powerUps.ShieldPrefab = PowerUpPrefab<VehicleShieldPowerUp>("VehicleShieldPower");
             powerUps.TeleportPrefab = PowerUpPrefab<VehicleTeleportPowerUp>("VehicleTeleportPower");
             powerUps.MissilePrefab = PowerUpPrefab<VehicleMissilePowerUp>("VehicleMissilePower");
-            powerUps.MissilePrefab.GetComponent<VehicleMissilePowerUp>().MissilePrefab = Item<VehicleMissile>("VehicleMissile");
+            var missile = CarTrap<VehicleMissile>("VehicleMissile", "Missile");
+            missile.GetComponent<VehicleMissile>().ExplosionParticle = missile.AddComponent<ParticleSystem>();
+            powerUps.MissilePrefab.GetComponent<VehicleMissilePowerUp>().MissilePrefab = missile;
             powerUps.UnBalancerPrefab = PowerUpPrefab<VehicleUnBalancerPowerUp>("VehicleUnBalancerPower");
-            powerUps.UnBalancerPrefab.GetComponent<VehicleUnBalancerPowerUp>().UnBalancerPrefab = Item<VehicleUnBalancer>("VehicleUnBalancer");
+            // The spring trap: its sprite, swapped for the hidden spring skeleton once a wheel sets it off.
+            var unBalancer = CarTrap<VehicleUnBalancer>("VehicleUnBalancer", "UnBalancer");
+            unBalancer.AddComponent<SpriteRenderer>();
+            var spring = WorldChild("Spring", unBalancer);
+            spring.SetActive(false);
+            spring.AddComponent<SkeletonAnimation>();
+            unBalancer.GetComponent<VehicleUnBalancer>().animGameobject = spring;
+            powerUps.UnBalancerPrefab.GetComponent<VehicleUnBalancerPowerUp>().UnBalancerPrefab = unBalancer;
             powerUps.MinimilisationPrefab = PowerUpPrefab<VehicleMinimilisationPowerUp>("VehicleMinimilisationPower");
             powerUps.NitroPowerUpPrefab = PowerUpPrefab<NitroPowerUp>("NitroPower");
             var effects = powerUpObject.AddComponent<CarEnvironmentEffectManager>();
@@ -294,6 +313,12 @@ namespace Host
             var powerUpUI = inputObject.AddComponent<VehicleSpecialPowerUpUIController>();
             powerUpUI.SpeederButtonSprite = new Sprite { name = "Speeder" };
             powerUpUI.ShieldButtonSprite = new Sprite { name = "Shield" };
+            powerUpUI.MineButtonSprite = new Sprite { name = "Mine" };
+            powerUpUI.FreezeButtonSprite = new Sprite { name = "Freeze" };
+            powerUpUI.MissileButtonSprite = new Sprite { name = "Missile" };
+            powerUpUI.UnBalancerButtonSprite = new Sprite { name = "Unbalancer" };
+            powerUpUI.MinimilisationButtonSprite = new Sprite { name = "Minimalisation" };
+            powerUpUI.NitroButtonSprite = new Sprite { name = "Nitro" };
             inputObject.AddComponent<CarSettingsApplier>();
         }
 
@@ -407,10 +432,10 @@ namespace Host
         }
 
         /// <summary>
-        /// The car: its child 0 is the car body (body, collider, sprite, ghosts, engine sound, power-up effects, drive
-        /// and rotate abilities) with the rider, its nitro flames and other effects, the nickname, the shadow and, last,
-        /// the arrow over the local racer as children; the two wheels below the body are its siblings, as a wheel
-        /// reckons its distance from the body.
+        /// The car: its child 0 is the car body (body, collider, sprite, ghosts, engine sound, the effects of the car's
+        /// power-ups but the teleport's empty one, drive and rotate abilities) with the rider, its nitro flames and
+        /// other effects, the nickname, the shadow and, last, the arrow over the local racer as children; the two
+        /// wheels below the body are its siblings, as a wheel reckons its distance from the body.
         /// </summary>
         static GameObject Vehicle()
         {
@@ -431,7 +456,9 @@ namespace Host
             car.Body = body.transform;
             car.PowerUpComponents = new BasePowerUpComponent[]
             {
-                body.AddComponent<CarSpeederPowerUpComponent>(), body.AddComponent<CarShieldPowerUpComponent>()
+                body.AddComponent<CarSpeederPowerUpComponent>(), body.AddComponent<CarShieldPowerUpComponent>(),
+                body.AddComponent<CarFreezePowerUpComponent>(), body.AddComponent<CarMinimilisationPowerUpComponent>(),
+                body.AddComponent<NitroPowerUpComponent>()
             };
             car.VehiclePlayerAbilities = new List<VehicleAbility>
             {
@@ -492,6 +519,25 @@ namespace Host
             OneShot<WheelDustVisualComponent>("WheelDust", wheelObject).IsFront = front;
             OneShot<WheelFallEffectVisualComponent>("WheelFall", wheelObject).isFrontWheel = front;
             return wheel;
+        }
+
+        /// <summary>A car power-up's item in the world: a trigger with the tag the car or its wheels check.</summary>
+        static GameObject CarTrap<T>(string name, string tag) where T : PowerUpItem
+        {
+            var prefab = Item<T>(name);
+            prefab.tag = tag;
+            prefab.AddComponent<BoxCollider2D>().isTrigger = true;
+            return prefab;
+        }
+
+        /// <summary>A booster of the car's levels, placed by its MapObject: a trigger with the tag the car checks.</summary>
+        static GameObject CarBooster(string name, string tag)
+        {
+            var prefab = WorldPrefab(name);
+            prefab.tag = tag;
+            prefab.AddComponent<MapObject>();
+            prefab.AddComponent<BoxCollider2D>().isTrigger = true;
+            return prefab;
         }
 
         // ---- repeated pieces ----
