@@ -59,8 +59,8 @@ namespace Host
             // Currency counters and the play panel's info text.
             var commons = Panel<CommonsPanelManager>(Root("CommonsPanel"), true);
             commons.PlayPanelInfoText = Label("InfoText", commons);
-            commons.GoldContainer = Currency("Gold", commons);
-            commons.DiamondContainer = Currency("Diamond", commons);
+            commons.GoldContainer = Currency<CurrencyUIObject>("Gold", commons);
+            commons.DiamondContainer = Currency<CurrencyUIObject>("Diamond", commons);
             commons.UIObjects = new UIObject[] { commons.GoldContainer, commons.DiamondContainer };
             menu.CommonsPanel = commons;
 
@@ -189,12 +189,17 @@ namespace Host
             characters.UpgradePopUp = upgrade;
             characters.SelectButton = Button("SelectButton", characters);
             characters.CharacterSkeleton = playerSkeleton;
-            characters.UIObjects = new UIObject[] { characters.PowerUpIcons };
             characters.CurrencyTooltipButtons = Add<CurrencyTooltipButtonContainer>("Tokens", characters);
             characters.CurrencyTooltipButtons.GoldButton = Button("Gold", characters.CurrencyTooltipButtons);
             characters.CurrencyTooltipButtons.ShoeButton = Button("Shoe", characters.CurrencyTooltipButtons);
             characters.CurrencyTooltipButtons.HookButton = Button("Hook", characters.CurrencyTooltipButtons);
             characters.CurrencyTooltipButtons.WheelButton = Button("Wheel", characters.CurrencyTooltipButtons);
+            // The shoe and hook token counts, beside their tooltip buttons; each follows its count from its Init.
+            characters.UIObjects = new UIObject[]
+            {
+                characters.PowerUpIcons, Currency<RunTokenContainer>("ShoeTokens", characters.CurrencyTooltipButtons),
+                Currency<RopeTokenContainer>("HookTokens", characters.CurrencyTooltipButtons)
+            };
 
             // Play: the three mode buttons (the inspector wires each to SelectMode) and the quick match's waiting panel.
             var play = Panel<PlayPanelManager>(Root("PlayPanel"), false);
@@ -446,9 +451,10 @@ namespace Host
             return slot;
         }
 
-        static CurrencyUIObject Currency(string name, Component parent)
+        /// <summary>A counter (currency or token) with its value text, starting at "0".</summary>
+        static T Currency<T>(string name, Component parent) where T : CurrencyUIObject
         {
-            var currency = Add<CurrencyUIObject>(name, parent);
+            var currency = Add<T>(name, parent);
             currency.ValueText = Label(name + "Value", currency);
             currency.ValueText.text = "0";
             return currency;

@@ -1,5 +1,6 @@
 using Spine.Unity;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>The characters job, from the start of the game, with the host's commands as a player's taps.</summary>
@@ -48,5 +49,22 @@ public class CharacterTests : GameTest
         Do("tap UpgradeConfirm");
         Assert.True(RunUntil(() => Shown("Message") == "You need <color=#FBC710>50<sprite=0>Gold</color> more to upgrade!"));
         Assert.Single(Requests, line => line.Contains("-> 181"));
+    }
+
+    /// <summary>A run won with the power-up used at the start rewards a shoe token, which the characters panel then counts.</summary>
+    [Fact]
+    public void TheCharactersPanelCountsTheTokenARaceRewards()
+    {
+        StartBotRace("RunMode", 2);
+        Assert.True(RunUntil(() => Race.FunRaceGameState == GameState.InGame));
+        Do("tap PowerUpButton");
+        Assert.True(RunUntil(() => Host.Commands.Visible(GameObject.Find("Continue"))));
+        Do("tap Continue");
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1 && RoomManager.instance != null));
+        EngineLoop.Run(0.5f);
+        Do("tap CommonButton");
+        Do("tap CharactersButton");
+        Assert.Equal("1", Shown("ShoeTokensValue"));
+        Assert.Equal("0", Shown("HookTokensValue"));
     }
 }
