@@ -541,10 +541,14 @@ namespace Host
             return cards;
         }
 
+        /// <summary>The market card the factory makes every card from: its picture, price, badge, back face and what it gives.</summary>
         static GameObject BundlePrefab()
         {
             var prefab = Prefab("Bundle");
-            var bundle = prefab.AddComponent<MarketBundleProduct>();
+            var bundle = prefab.AddComponent<CurrencyMarketBundleProduct>();
+            // What the card gives: the amount of its first reward, or a chest's name.
+            bundle.RewardInfoView = Add<RewardInfoView>("RewardInfo", bundle);
+            bundle.RewardInfoView.RewardInfoTextContainer = Label("RewardInfoText", bundle.RewardInfoView);
             bundle.BundleImage = Add<Image>("Image", bundle);
             bundle.Price = Add<PriceView>("Price", bundle);
             bundle.Price.CurrencyIcon = Add<Image>("Currency", bundle.Price);

@@ -28,6 +28,8 @@ public class MarketTests : GameTest
         StartMenu(true);
         Do("tap MarketButton");
         Assert.True(RunUntil(() => Purchaser.Instance.IsInitialized() && Shown("Price/PriceText") == "10<sprite=1>"));
+        // Each card shows what it gives: the gold's and the diamonds' amounts, the chest's name.
+        Assert.Equal(new[] { "500", "Silver Chest", "100" }, UnityEngine.Object.FindObjectsOfType<RewardInfoView>().Select(card => card.RewardInfoTextContainer.text));
 
         Do("tap Bundle(Clone)#3");
         RunUntil(() => events.Contains(DataEventType.IAP_CANCELLED), 5);
