@@ -12,9 +12,6 @@ public class SpectateButton : UIObject {
 		button.onClick.AddListener(SpectateNextPlayer);
 		EventManager.OnControlledPlayerFinish += EventManager_OnControlledPlayerFinish;
 		EventManager.OnGameFinished += EventManager_OnGameFinished;
-		// The index starts at the controlling player's Id, so the first press moves to Id + 1.
-		// This assumes Ids match indices in the players list.
-		currentIndex = FunRaceGameController.Instance.GetControllingPlayer().Id;
 		transform.localEulerAngles = new Vector3(0,0,0);
 	}
 	void OnDestroy()
@@ -32,6 +29,9 @@ public class SpectateButton : UIObject {
 
 	private void EventManager_OnControlledPlayerFinish()
 	{
+		// The index starts at the controlling player's Id, so the first press moves to Id + 1.
+		// This assumes Ids match indices in the players list.
+		currentIndex = FunRaceGameController.Instance.GetControllingPlayer().Id;
 		gameObject.SetActive(true);
 		PlayActivateAnimation();
 	}
