@@ -16,9 +16,9 @@ namespace Host
     /// The objects a race scene (build index 2 run, 3 rope, 4 vehicle) holds, made as the scene would make them: the
     /// camera, the level builder and map of the mode, the race controller with the mode's character builder and its
     /// racer prefab, the power-up, effect and box managers with the power-up prefabs, the race UI (countdown, in-game
-    /// and end panels with their reward and ranking rows, the leave and continue buttons), the notices, the ruler,
-    /// the input manager with its three control buttons and the in-game tutorial. Every object is built inactive and
-    /// activated at the end, the race controller last, since its Start builds the race.
+    /// panel with the spectate button, end panels with their reward and ranking rows, the leave and continue buttons),
+    /// the notices, the ruler, the input manager with its three control buttons and the in-game tutorial. Every object
+    /// is built inactive and activated at the end, the race controller last, since its Start builds the race.
     /// </summary>
     public static class RaceScene
     {
@@ -83,6 +83,11 @@ namespace Host
             var special = ControlButton<UIPowerUpButton>("PowerUpButton", inGame, ButtonType.Control1Button);
             inGame.IngameButtons = new List<GameObject> { jump.gameObject, slide.gameObject, special.gameObject };
             ui.InGamePanel = inGame;
+            // Spectate: at scale 0 until the player finishes; then each tap follows the next racer, until the game ends.
+            Button spectate = Button("Spectate", inGame);
+            spectate.transform.localScale = Vector3.zero;
+            Label("Label", spectate).text = "Spectate";
+            inGame.UIObjects = new UIObject[] { spectate.gameObject.AddComponent<SpectateButton>() };
 
             // The power-up button shows the power-up held.
             var powerUpUI = inputObject.GetComponent<PowerupUIController>();

@@ -47,6 +47,31 @@ public class RaceTests : GameTest
         Assert.Equal(EMenu.play, BaseUIManager.Instance.CurrentMenu);
     }
 
+    /// <summary>Spectate shows once the runner has finished; each tap makes the next racer the camera's follower; the end takes it.</summary>
+    [Fact]
+    public void AfterTheFinishSpectateHasTheCameraFollowOneRacerAfterAnotherUntilTheEnd()
+    {
+        StartRace();
+        GameObject spectate = GameObject.Find("Spectate");
+        Assert.True(RunUntil(() => Race.FunRaceGameState == GameState.InGame));
+        Assert.False(Host.Commands.Visible(spectate));
+        // Used at the start, the power-up strikes the bots, so the runner finishes before them.
+        Do("tap PowerUpButton");
+        Assert.True(RunUntil(() => Host.Commands.Visible(spectate)));
+        Assert.True(Me.isFinished);
+
+        Rigidbody2D[] racers = Race.players.Select(racer => racer.GetComponent<Rigidbody2D>()).ToArray();
+        Do("tap Spectate");
+        Rigidbody2D first = CameraMovementManager.instance.follower;
+        Do("tap Spectate");
+        Assert.Contains(first, racers);
+        Assert.Contains(CameraMovementManager.instance.follower, racers);
+        Assert.NotSame(first, CameraMovementManager.instance.follower);
+        Assert.Contains(Race.players, racer => !racer.isFinished);
+        Assert.True(RunUntil(() => Host.Commands.Visible(GameObject.Find("Continue"))));
+        Assert.False(spectate.activeSelf);
+    }
+
     [Fact]
     public void LeavingBeforeTheFinishAsksFirstAndOnlyYesLeavesForTheMenu()
     {
