@@ -349,7 +349,8 @@ namespace Host
 
         /// <summary>
         /// The rope racer: as the runner, with the rope's joint, line and swing (its anchor, rope sprite and rope
-        /// effect), the hot shoes' flames of its rocket and the dust where the rope hooks.
+        /// effect), the components of every rope power-up that acts on it (the teleport's is empty), the hot shoes'
+        /// flames of its rocket and the dust where the rope hooks.
         /// </summary>
         static GameObject RopeRacer()
         {
@@ -360,7 +361,9 @@ namespace Host
             racer.PlayerFootStepAudioSource = prefab.AddComponent<AudioSource>();
             racer.PowerUpComponents = new BasePowerUpComponent[]
             {
-                prefab.AddComponent<RopeSpeederPowerUpComponent>(), prefab.AddComponent<RopeShieldPowerUpComponent>()
+                prefab.AddComponent<RopeSpeederPowerUpComponent>(), prefab.AddComponent<RopeShieldPowerUpComponent>(),
+                prefab.AddComponent<RopeFreezePowerUpComponent>(), prefab.AddComponent<RopeIncreaseSizePowerUpComponent>(),
+                prefab.AddComponent<PropellerPowerUpComponent>(), prefab.AddComponent<RopeRocketPowerUpComponent>()
             };
             var swing = prefab.AddComponent<SwingAbility>();
             swing.AnchorPrefab = WorldPrefab("Anchor");

@@ -57,6 +57,32 @@ public class RopeTests : GameTest
     }
 
     [Fact]
+    public void ABotsPowerUpsActOnTheOtherRacers()
+    {
+        StartRace();
+        RopePlayer[] bots = Race.players.Where(racer => racer.isAIPlayer).Cast<RopePlayer>().ToArray();
+        // Bot3 (Thunder, whose first level owns them) uses its power-ups as a racer's power-up button does.
+        RopePlayer thunder = bots[1];
+        void Use(PowerUpType type) => BasePowerupManager.Instance.UsePowerUp(type, thunder.playerID);
+
+        // Its rocket pushes it ahead of Bot2, which swung as it did; the freeze, after its warning, freezes the local
+        // racer.
+        Use(PowerUpType.RopeRocket);
+        Use(PowerUpType.RopeFreeze);
+        EngineLoop.Run(0.05f);
+        Assert.True(thunder.ObjectRigidbody.velocity.x > bots[0].ObjectRigidbody.velocity.x + 5);
+        Assert.True(RunUntil(() => Me.IsFreezed));
+
+        // Once it can be hit again, the propeller throws it back, then the size power-up enlarges it.
+        Assert.True(RunUntil(() => Me.IsHittable(thunder.playerID)));
+        Use(PowerUpType.RopePropeller);
+        Assert.True(RunUntil(() => Me.ObjectRigidbody.velocity.x < 0));
+        Assert.True(RunUntil(() => Me.IsHittable(thunder.playerID)));
+        Use(PowerUpType.RopeIncreaseSize);
+        Assert.True(Me.IsSizeChanged);
+    }
+
+    [Fact]
     public void TheRopeBotsSwingToTheFinishFromTheBehaviourOfTheirLevel()
     {
         StartRace();
