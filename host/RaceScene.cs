@@ -213,8 +213,8 @@ namespace Host
 
         /// <summary>
         /// The rope part: the rope builder with a ground piece, a ceiling the rope hooks on and the box, the rope
-        /// racer, the rope power-ups and their effects, the pictures of those a racer is given, the rope layout of the
-        /// buttons.
+        /// racer, the rope power-ups (the mine with the item it drops) and their effects, the collision controller that
+        /// cuts a rope passing a mine, the pictures of those a racer is given, the rope layout of the buttons.
         /// </summary>
         static void Rope(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
         {
@@ -230,7 +230,9 @@ namespace Host
             var powerUps = powerUpObject.AddComponent<RopePowerUpManager>();
             powerUps.SpeederPrefab = PowerUpPrefab<RopeSpeederPower>("RopeSpeederPower");
             powerUps.MinePrefab = PowerUpPrefab<RopeMinePowerUp>("RopeMinePower");
-            powerUps.MinePrefab.GetComponent<RopeMinePowerUp>().MinePrefab = Item<RopeMineView>("RopeMine");
+            var mine = RopeTrigger(Item<RopeMineView>("RopeMine"), "Mine");
+            mine.AddComponent<AudioSource>();
+            powerUps.MinePrefab.GetComponent<RopeMinePowerUp>().MinePrefab = mine;
             powerUps.FreezePrefab = PowerUpPrefab<RopeFreezingPowerUp>("RopeFreezePower");
             powerUps.ShieldPrefab = PowerUpPrefab<RopeShieldPowerUp>("RopeShieldPower");
             powerUps.TeleportPrefab = PowerUpPrefab<RopeTeleportPowerUp>("RopeTeleportPower");
@@ -241,6 +243,7 @@ namespace Host
             powerUps.FogPrefab.GetComponent<RopeFogPowerUp>().FogPrefab = Item<RopeFog>("RopeFog");
             powerUps.MissilePrefab = PowerUpPrefab<BazookaPowerUp>("MissilePower");
             powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab = Item<Bazooka>("Missile");
+            powerUpObject.AddComponent<PowerupCollisionController>();
             var effects = powerUpObject.AddComponent<RopeEnvironmentEffectManager>();
             effects.Data = ScriptableObject.CreateInstance<EnvironmentEffectData>();
             effects.Data.RunSnowCloudsEnvironmentEffect = Effect<WeatherEnvironmentEffect>("SnowClouds");
@@ -249,6 +252,17 @@ namespace Host
             powerUpUI.SpeederButtonSprite = new Sprite { name = "Speeder" };
             powerUpUI.ShieldButtonSprite = new Sprite { name = "Shield" };
             inputObject.AddComponent<RopeSettingsAppylier>();
+        }
+
+        /// <summary>
+        /// A rope piece the racers meet by its tag: a trigger on the Powerup layer, which the rope's cast passes through.
+        /// </summary>
+        static GameObject RopeTrigger(GameObject prefab, string tag)
+        {
+            prefab.tag = tag;
+            prefab.layer = LayerMask.NameToLayer("Powerup");
+            prefab.AddComponent<BoxCollider2D>().isTrigger = true;
+            return prefab;
         }
 
         /// <summary>

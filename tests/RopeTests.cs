@@ -57,20 +57,23 @@ public class RopeTests : GameTest
     }
 
     [Fact]
-    public void ABotsPowerUpsActOnTheOtherRacers()
+    public void ABotsPowerUpsActOnTheOtherRacersAndItsMineHits()
     {
         StartRace();
         RopePlayer[] bots = Race.players.Where(racer => racer.isAIPlayer).Cast<RopePlayer>().ToArray();
-        // Bot3 (Thunder, whose first level owns them) uses its power-ups as a racer's power-up button does.
-        RopePlayer thunder = bots[1];
+        // Bot3 (Thunder, whose first level owns them) uses its power-ups as a racer's power-up button does; Bot4 follows it.
+        RopePlayer thunder = bots[1], behind = bots[2];
         void Use(PowerUpType type) => BasePowerupManager.Instance.UsePowerUp(type, thunder.playerID);
 
-        // Its rocket pushes it ahead of Bot2, which swung as it did; the freeze, after its warning, freezes the local
-        // racer.
+        // Its mine, kept by the scene's collision controller, hits the bot behind; its rocket pushes it ahead of Bot2,
+        // which swung as it did; the freeze, after its warning, freezes the local racer.
+        Use(PowerUpType.RopeMine);
+        var mine = UnityEngine.Object.FindObjectOfType<RopeMineView>();
         Use(PowerUpType.RopeRocket);
         Use(PowerUpType.RopeFreeze);
         EngineLoop.Run(0.05f);
         Assert.True(thunder.ObjectRigidbody.velocity.x > bots[0].ObjectRigidbody.velocity.x + 5);
+        Assert.True(RunUntil(() => !mine.gameObject.activeSelf && behind.GetHasRebornProtection()));
         Assert.True(RunUntil(() => Me.IsFreezed));
 
         // Once it can be hit again, the propeller throws it back, then the size power-up enlarges it.
