@@ -212,9 +212,10 @@ namespace Host
         }
 
         /// <summary>
-        /// The rope part: the rope builder with a ground piece, a ceiling the rope hooks on and the box, the rope
-        /// racer, the rope power-ups (the mine with the item it drops) and their effects, the collision controller that
-        /// cuts a rope passing a mine, the pictures of those a racer is given, the rope layout of the buttons.
+        /// The rope part: the rope builder with a ground piece, a ceiling the rope hooks on and the box, the rope racer,
+        /// the rope power-ups with the items they drop or send (the mine, the fog's zone, the missile) and their effects,
+        /// the collision controller that cuts a rope passing a mine, the pictures of the power-ups a racer is given, the
+        /// rope layout of the buttons.
         /// </summary>
         static void Rope(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
         {
@@ -240,9 +241,19 @@ namespace Host
             powerUps.PropellerPrefab = PowerUpPrefab<PropellerPowerUp>("PropellerPower");
             powerUps.RocketPrefab = PowerUpPrefab<RopeRocketPowerUp>("RopeRocketPower");
             powerUps.FogPrefab = PowerUpPrefab<RopeFogPowerUp>("RopeFogPower");
-            powerUps.FogPrefab.GetComponent<RopeFogPowerUp>().FogPrefab = Item<RopeFog>("RopeFog");
+            // The fog's picture on the zone that closes in on the local racer.
+            var fogZone = WorldPrefab("FogZone");
+            fogZone.AddComponent<RopeFogZone>();
+            fogZone.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "Fog" };
+            var fog = Item<RopeFog>("RopeFog");
+            fog.GetComponent<RopeFog>().FogPrefab = fogZone;
+            powerUps.FogPrefab.GetComponent<RopeFogPowerUp>().FogPrefab = fog;
             powerUps.MissilePrefab = PowerUpPrefab<BazookaPowerUp>("MissilePower");
-            powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab = Item<Bazooka>("Missile");
+            // Turned so that its up, which it flies along, points ahead.
+            var missile = RopeTrigger(Item<Bazooka>("Missile"), "Missile");
+            missile.transform.rotation = Quaternion.Euler(0, 0, -90);
+            missile.GetComponent<Bazooka>().particleSystem = missile.AddComponent<ParticleSystem>();
+            powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab = missile;
             powerUpObject.AddComponent<PowerupCollisionController>();
             var effects = powerUpObject.AddComponent<RopeEnvironmentEffectManager>();
             effects.Data = ScriptableObject.CreateInstance<EnvironmentEffectData>();
@@ -251,6 +262,13 @@ namespace Host
             var powerUpUI = inputObject.AddComponent<RopeSpecialPowerUpUIController>();
             powerUpUI.SpeederButtonSprite = new Sprite { name = "Speeder" };
             powerUpUI.ShieldButtonSprite = new Sprite { name = "Shield" };
+            powerUpUI.MineButtonSprite = new Sprite { name = "Mine" };
+            powerUpUI.FreezeButtonSprite = new Sprite { name = "Freeze" };
+            powerUpUI.MissileButtonSprite = new Sprite { name = "Missile" };
+            powerUpUI.IncreaseButtonSprite = new Sprite { name = "IncreaseSize" };
+            powerUpUI.PropellerButtonSprite = new Sprite { name = "Propeller" };
+            powerUpUI.RocketButtonSprite = new Sprite { name = "Rocket" };
+            powerUpUI.FogButtonSprite = new Sprite { name = "Fog" };
             inputObject.AddComponent<RopeSettingsAppylier>();
         }
 

@@ -66,14 +66,18 @@ public class RopeTests : GameTest
         void Use(PowerUpType type) => BasePowerupManager.Instance.UsePowerUp(type, thunder.playerID);
 
         // Its mine, kept by the scene's collision controller, hits the bot behind; its rocket pushes it ahead of Bot2,
-        // which swung as it did; the freeze, after its warning, freezes the local racer.
+        // which swung as it did; the fog closes in on the local racer and the freeze, after its warning, freezes it.
         Use(PowerUpType.RopeMine);
         var mine = UnityEngine.Object.FindObjectOfType<RopeMineView>();
         Use(PowerUpType.RopeRocket);
+        Use(PowerUpType.RopeFog);
         Use(PowerUpType.RopeFreeze);
         EngineLoop.Run(0.05f);
         Assert.True(thunder.ObjectRigidbody.velocity.x > bots[0].ObjectRigidbody.velocity.x + 5);
         Assert.True(RunUntil(() => !mine.gameObject.activeSelf && behind.GetHasRebornProtection()));
+        var fog = UnityEngine.Object.FindObjectOfType<RopeFogZone>();
+        Assert.True(RunUntil(() => fog.transform.localScale.x < 2f));
+        Assert.True(Vector2.Distance(fog.transform.position, Me.transform.position) < 0.5f);
         Assert.True(RunUntil(() => Me.IsFreezed));
 
         // Once it can be hit again, the propeller throws it back, then the size power-up enlarges it.
