@@ -212,10 +212,10 @@ namespace Host
         }
 
         /// <summary>
-        /// The rope part: the rope builder with a ground piece, a ceiling the rope hooks on and the box, the rope racer,
-        /// the rope power-ups with the items they drop or send (the mine, the fog's zone, the missile) and their effects,
-        /// the collision controller that cuts a rope passing a mine, the pictures of the power-ups a racer is given, the
-        /// rope layout of the buttons.
+        /// The rope part: the rope builder with a ground piece, a ceiling the rope hooks on, the box and the accelerator,
+        /// the rope racer, the rope power-ups with the items they drop or send (the mine, the fog's zone, the missile)
+        /// and their effects, the collision controller that cuts a rope passing a mine, the pictures of the power-ups
+        /// a racer is given, the rope layout of the buttons.
         /// </summary>
         static void Rope(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
         {
@@ -227,6 +227,10 @@ namespace Host
             // On the layer the racers' ground checks and the bots' soundings look at, as the rope builder leaves them.
             data.PipeGroundMaterialTerrainPrefab.layer = data.PipeTerrainPrefab.layer = LayerMask.NameToLayer("Terrain");
             data.RunnerPowerBox = PowerBox("PowerBox");
+            // The accelerator, as high as the pipe, so that a racer passes it at any height.
+            data.RopeAccelerator = RopeTrigger(WorldPrefab("RopeAccelerator"), "Accelerator");
+            data.RopeAccelerator.AddComponent<MapObject>();
+            data.RopeAccelerator.GetComponent<BoxCollider2D>().size = new Vector2(2, 8);
             levelObject.AddComponent<RopeCharacterBuilder>().PlayerPrefab = RopeRacer();
             var powerUps = powerUpObject.AddComponent<RopePowerUpManager>();
             powerUps.SpeederPrefab = PowerUpPrefab<RopeSpeederPower>("RopeSpeederPower");

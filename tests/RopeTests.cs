@@ -57,7 +57,7 @@ public class RopeTests : GameTest
     }
 
     [Fact]
-    public void ABotsPowerUpsActOnTheOtherRacersAndItsMineHits()
+    public void ABotsPowerUpsActOnTheOtherRacersItsMineHitsAndTheAcceleratorPushesTheRacerAhead()
     {
         StartRace();
         RopePlayer[] bots = Race.players.Where(racer => racer.isAIPlayer).Cast<RopePlayer>().ToArray();
@@ -66,7 +66,7 @@ public class RopeTests : GameTest
         void Use(PowerUpType type) => BasePowerupManager.Instance.UsePowerUp(type, thunder.playerID);
 
         // Its mine, kept by the scene's collision controller, hits the bot behind; its rocket pushes it ahead of Bot2,
-        // which swung as it did; the fog closes in on the local racer and the freeze, after its warning, freezes it.
+        // which swung as it did.
         Use(PowerUpType.RopeMine);
         var mine = UnityEngine.Object.FindObjectOfType<RopeMineView>();
         Use(PowerUpType.RopeRocket);
@@ -75,6 +75,15 @@ public class RopeTests : GameTest
         EngineLoop.Run(0.05f);
         Assert.True(thunder.ObjectRigidbody.velocity.x > bots[0].ObjectRigidbody.velocity.x + 5);
         Assert.True(RunUntil(() => !mine.gameObject.activeSelf && behind.GetHasRebornProtection()));
+
+        // The local racer, flying on at the speed its first swing gave it, passes the level's accelerator, which
+        // speeds it up.
+        Assert.True(RunUntil(() => Me.transform.position.x > 18));
+        float speed = Me.ObjectRigidbody.velocity.x;
+        Assert.True(RunUntil(() => Me.transform.position.x > 22));
+        Assert.True(Me.ObjectRigidbody.velocity.x > speed + 3);
+
+        // The bot's fog closes in on the local racer and its freeze, after its warning, freezes it.
         var fog = UnityEngine.Object.FindObjectOfType<RopeFogZone>();
         Assert.True(RunUntil(() => fog.transform.localScale.x < 2f));
         Assert.True(Vector2.Distance(fog.transform.position, Me.transform.position) < 0.5f);
