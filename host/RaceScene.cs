@@ -203,8 +203,8 @@ namespace Host
             levelObject.AddComponent<TerrainBuilder>();
             data.MossyTerrainPrefab = TerrainPrefab("MossyTerrain");
             data.RunnerPowerBox = PowerBox("PowerBox");
-            data.RunnerAccelerator = RunBooster("Accelerator");
-            data.RunnerPaddle = RunBooster("Paddle");
+            data.RunnerAccelerator = Booster("Accelerator", "Accelerator");
+            data.RunnerPaddle = Booster("Paddle", "Paddle");
             data.RunnerPaddle.AddComponent<SkeletonAnimation>();
             data.RunnerPaddle.AddComponent<Paddle>().animationName = "jump";
             levelObject.AddComponent<RunCharacterBuilder>().PlayerPrefab = Runner();
@@ -228,9 +228,10 @@ namespace Host
         }
 
         /// <summary>
-        /// The rope part: the rope builder with a ground piece, a ceiling the rope hooks on and the box, the rope
-        /// racer, the rope power-ups and their effects, the pictures of those a racer is given, the rope layout of the
-        /// buttons.
+        /// The rope part: the rope builder with a ground piece, a ceiling the rope hooks on, the box and the accelerator,
+        /// the rope racer, the rope power-ups with the items they drop or send (the mine, the fog's zone, the missile)
+        /// and their effects, the collision controller that cuts a rope passing a mine, the pictures of the power-ups
+        /// a racer is given, the rope layout of the buttons.
         /// </summary>
         static void Rope(BuilderData data, GameObject levelObject, GameObject powerUpObject, GameObject inputObject)
         {
@@ -242,11 +243,16 @@ namespace Host
             // On the layer the racers' ground checks and the bots' soundings look at, as the rope builder leaves them.
             data.PipeGroundMaterialTerrainPrefab.layer = data.PipeTerrainPrefab.layer = LayerMask.NameToLayer("Terrain");
             data.RunnerPowerBox = PowerBox("PowerBox");
+            // The accelerator, as high as the pipe, so that a racer passes it at any height.
+            data.RopeAccelerator = OnPowerUpLayer(Booster("RopeAccelerator", "Accelerator"));
+            data.RopeAccelerator.GetComponent<BoxCollider2D>().size = new Vector2(2, 8);
             levelObject.AddComponent<RopeCharacterBuilder>().PlayerPrefab = RopeRacer();
             var powerUps = powerUpObject.AddComponent<RopePowerUpManager>();
             powerUps.SpeederPrefab = PowerUpPrefab<RopeSpeederPower>("RopeSpeederPower");
             powerUps.MinePrefab = PowerUpPrefab<RopeMinePowerUp>("RopeMinePower");
-            powerUps.MinePrefab.GetComponent<RopeMinePowerUp>().MinePrefab = Item<RopeMineView>("RopeMine");
+            var mine = OnPowerUpLayer(Trigger(Item<RopeMineView>("RopeMine"), "Mine"));
+            mine.AddComponent<AudioSource>();
+            powerUps.MinePrefab.GetComponent<RopeMinePowerUp>().MinePrefab = mine;
             powerUps.FreezePrefab = PowerUpPrefab<RopeFreezingPowerUp>("RopeFreezePower");
             powerUps.ShieldPrefab = PowerUpPrefab<RopeShieldPowerUp>("RopeShieldPower");
             powerUps.TeleportPrefab = PowerUpPrefab<RopeTeleportPowerUp>("RopeTeleportPower");
@@ -254,9 +260,20 @@ namespace Host
             powerUps.PropellerPrefab = PowerUpPrefab<PropellerPowerUp>("PropellerPower");
             powerUps.RocketPrefab = PowerUpPrefab<RopeRocketPowerUp>("RopeRocketPower");
             powerUps.FogPrefab = PowerUpPrefab<RopeFogPowerUp>("RopeFogPower");
-            powerUps.FogPrefab.GetComponent<RopeFogPowerUp>().FogPrefab = Item<RopeFog>("RopeFog");
+            // The fog's picture on the zone that closes in on the local racer.
+            var fogZone = WorldPrefab("FogZone");
+            fogZone.AddComponent<RopeFogZone>();
+            fogZone.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "Fog" };
+            var fog = Item<RopeFog>("RopeFog");
+            fog.GetComponent<RopeFog>().FogPrefab = fogZone;
+            powerUps.FogPrefab.GetComponent<RopeFogPowerUp>().FogPrefab = fog;
             powerUps.MissilePrefab = PowerUpPrefab<BazookaPowerUp>("MissilePower");
-            powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab = Item<Bazooka>("Missile");
+            // Turned so that its up, which it flies along, points ahead.
+            var missile = OnPowerUpLayer(Trigger(Item<Bazooka>("Missile"), "Missile"));
+            missile.transform.rotation = Quaternion.Euler(0, 0, -90);
+            missile.GetComponent<Bazooka>().particleSystem = missile.AddComponent<ParticleSystem>();
+            powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab = missile;
+            powerUpObject.AddComponent<PowerupCollisionController>();
             var effects = powerUpObject.AddComponent<RopeEnvironmentEffectManager>();
             effects.Data = ScriptableObject.CreateInstance<EnvironmentEffectData>();
             effects.Data.RunSnowCloudsEnvironmentEffect = Effect<WeatherEnvironmentEffect>("SnowClouds");
@@ -264,7 +281,21 @@ namespace Host
             var powerUpUI = inputObject.AddComponent<RopeSpecialPowerUpUIController>();
             powerUpUI.SpeederButtonSprite = new Sprite { name = "Speeder" };
             powerUpUI.ShieldButtonSprite = new Sprite { name = "Shield" };
+            powerUpUI.MineButtonSprite = new Sprite { name = "Mine" };
+            powerUpUI.FreezeButtonSprite = new Sprite { name = "Freeze" };
+            powerUpUI.MissileButtonSprite = new Sprite { name = "Missile" };
+            powerUpUI.IncreaseButtonSprite = new Sprite { name = "IncreaseSize" };
+            powerUpUI.PropellerButtonSprite = new Sprite { name = "Propeller" };
+            powerUpUI.RocketButtonSprite = new Sprite { name = "Rocket" };
+            powerUpUI.FogButtonSprite = new Sprite { name = "Fog" };
             inputObject.AddComponent<RopeSettingsAppylier>();
+        }
+
+        /// <summary>A rope piece on the Powerup layer, which the rope's cast passes through.</summary>
+        static GameObject OnPowerUpLayer(GameObject prefab)
+        {
+            prefab.layer = LayerMask.NameToLayer("Powerup");
+            return prefab;
         }
 
         /// <summary>
@@ -278,9 +309,9 @@ namespace Host
             levelObject.AddComponent<VehicleTerrainBuilder>();
             data.MossyTerrainPrefab = TerrainPrefab("MossyTerrain");
             data.VehiclePowerupBox = PowerBox("VehiclePowerBox");
-            data.VehicleAccelerator = CarBooster("VehicleAccelerator", "Accelerator");
+            data.VehicleAccelerator = Booster("VehicleAccelerator", "Accelerator");
             // The ramp launches a car along the line from its start to its end point: up and ahead.
-            data.VehicleRamp = CarBooster("VehicleRamp", "Ramp");
+            data.VehicleRamp = Booster("VehicleRamp", "Ramp");
             var ramp = data.VehicleRamp.AddComponent<VehicleRampView>();
             ramp.StartPoint = WorldChild("RampStart", data.VehicleRamp).transform;
             ramp.EndPoint = WorldChild("RampEnd", data.VehicleRamp).transform;
@@ -291,19 +322,19 @@ namespace Host
             var powerUps = powerUpObject.AddComponent<VehiclePowerUpManager>();
             powerUps.SpeederPrefab = PowerUpPrefab<VehicleSpeederPowerUp>("VehicleSpeederPower");
             powerUps.MinePrefab = PowerUpPrefab<VehicleMinePowerUp>("VehicleMinePower");
-            var mine = CarTrap<VehicleMine>("VehicleMine", "Mine");
+            var mine = Trigger(Item<VehicleMine>("VehicleMine"), "Mine");
             mine.AddComponent<AudioSource>();
             powerUps.MinePrefab.GetComponent<VehicleMinePowerUp>().MinePrefab = mine;
             powerUps.FreezePrefab = PowerUpPrefab<VehicleFreezePowerUp>("VehicleFreezePower");
             powerUps.ShieldPrefab = PowerUpPrefab<VehicleShieldPowerUp>("VehicleShieldPower");
             powerUps.TeleportPrefab = PowerUpPrefab<VehicleTeleportPowerUp>("VehicleTeleportPower");
             powerUps.MissilePrefab = PowerUpPrefab<VehicleMissilePowerUp>("VehicleMissilePower");
-            var missile = CarTrap<VehicleMissile>("VehicleMissile", "Missile");
+            var missile = Trigger(Item<VehicleMissile>("VehicleMissile"), "Missile");
             missile.GetComponent<VehicleMissile>().ExplosionParticle = missile.AddComponent<ParticleSystem>();
             powerUps.MissilePrefab.GetComponent<VehicleMissilePowerUp>().MissilePrefab = missile;
             powerUps.UnBalancerPrefab = PowerUpPrefab<VehicleUnBalancerPowerUp>("VehicleUnBalancerPower");
             // The spring trap: its sprite, swapped for the hidden spring skeleton once a wheel sets it off.
-            var unBalancer = CarTrap<VehicleUnBalancer>("VehicleUnBalancer", "UnBalancer");
+            var unBalancer = Trigger(Item<VehicleUnBalancer>("VehicleUnBalancer"), "UnBalancer");
             unBalancer.AddComponent<SpriteRenderer>();
             var spring = WorldChild("Spring", unBalancer);
             spring.SetActive(false);
@@ -336,9 +367,7 @@ namespace Host
         {
             powerUps.SpeederPrefab = PowerUpPrefab<SpeederPower>("SpeederPower");
             powerUps.MinePrefab = PowerUpPrefab<MinePower>("MinePower");
-            var mine = Item<Mine>("Mine");
-            mine.tag = "Mine";
-            mine.AddComponent<BoxCollider2D>().isTrigger = true;
+            var mine = Trigger(Item<Mine>("Mine"), "Mine");
             mine.AddComponent<AudioSource>();
             powerUps.MinePrefab.GetComponent<MinePower>().MinePrefab = mine;
             powerUps.FreezePrefab = PowerUpPrefab<FreezePower>("FreezePower");
@@ -358,10 +387,8 @@ namespace Host
             saw.GetComponent<Saw>()._metalHit = WorldChild("MetalHit", saw).AddComponent<ParticleSystem>();
             powerUps.SawPrefab.GetComponent<SawPower>().SawPrefab = saw;
             powerUps.MissilePrefab = PowerUpPrefab<BazookaPowerUp>("MissilePower");
-            var missile = Item<Bazooka>("Missile");
-            missile.tag = "Missile";
+            var missile = Trigger(Item<Bazooka>("Missile"), "Missile");
             missile.transform.rotation = Quaternion.Euler(0, 0, -90);
-            missile.AddComponent<BoxCollider2D>().isTrigger = true;
             missile.GetComponent<Bazooka>().particleSystem = missile.AddComponent<ParticleSystem>();
             powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab = missile;
         }
@@ -397,19 +424,10 @@ namespace Host
             return prefab;
         }
 
-        /// <summary>A booster of the run's levels: a map object with a trigger, tagged by its name as the racers check it.</summary>
-        static GameObject RunBooster(string name)
-        {
-            var prefab = WorldPrefab(name);
-            prefab.tag = name;
-            prefab.AddComponent<MapObject>();
-            prefab.AddComponent<BoxCollider2D>().isTrigger = true;
-            return prefab;
-        }
-
         /// <summary>
         /// The rope racer: as the runner, with the rope's joint, line and swing (its anchor, rope sprite and rope
-        /// effect), the hot shoes' flames of its rocket and the dust where the rope hooks.
+        /// effect), the components of every rope power-up that acts on it (the teleport's is empty), the hot shoes'
+        /// flames of its rocket and the dust where the rope hooks.
         /// </summary>
         static GameObject RopeRacer()
         {
@@ -420,7 +438,9 @@ namespace Host
             racer.PlayerFootStepAudioSource = prefab.AddComponent<AudioSource>();
             racer.PowerUpComponents = new BasePowerUpComponent[]
             {
-                prefab.AddComponent<RopeSpeederPowerUpComponent>(), prefab.AddComponent<RopeShieldPowerUpComponent>()
+                prefab.AddComponent<RopeSpeederPowerUpComponent>(), prefab.AddComponent<RopeShieldPowerUpComponent>(),
+                prefab.AddComponent<RopeFreezePowerUpComponent>(), prefab.AddComponent<RopeIncreaseSizePowerUpComponent>(),
+                prefab.AddComponent<PropellerPowerUpComponent>(), prefab.AddComponent<RopeRocketPowerUpComponent>()
             };
             var swing = prefab.AddComponent<SwingAbility>();
             swing.AnchorPrefab = WorldPrefab("Anchor");
@@ -524,25 +544,6 @@ namespace Host
             OneShot<WheelDustVisualComponent>("WheelDust", wheelObject).IsFront = front;
             OneShot<WheelFallEffectVisualComponent>("WheelFall", wheelObject).isFrontWheel = front;
             return wheel;
-        }
-
-        /// <summary>A car power-up's item in the world: a trigger with the tag the car or its wheels check.</summary>
-        static GameObject CarTrap<T>(string name, string tag) where T : PowerUpItem
-        {
-            var prefab = Item<T>(name);
-            prefab.tag = tag;
-            prefab.AddComponent<BoxCollider2D>().isTrigger = true;
-            return prefab;
-        }
-
-        /// <summary>A booster of the car's levels, placed by its MapObject: a trigger with the tag the car checks.</summary>
-        static GameObject CarBooster(string name, string tag)
-        {
-            var prefab = WorldPrefab(name);
-            prefab.tag = tag;
-            prefab.AddComponent<MapObject>();
-            prefab.AddComponent<BoxCollider2D>().isTrigger = true;
-            return prefab;
         }
 
         // ---- repeated pieces ----
@@ -674,6 +675,22 @@ namespace Host
         {
             var prefab = WorldPrefab(name);
             prefab.AddComponent<T>();
+            return prefab;
+        }
+
+        /// <summary>What the racers meet by its tag (an item, a booster): a trigger with that tag.</summary>
+        static GameObject Trigger(GameObject prefab, string tag)
+        {
+            prefab.tag = tag;
+            prefab.AddComponent<BoxCollider2D>().isTrigger = true;
+            return prefab;
+        }
+
+        /// <summary>A booster of a mode's levels, placed by its MapObject: a trigger with the tag the racers check.</summary>
+        static GameObject Booster(string name, string tag)
+        {
+            var prefab = Trigger(WorldPrefab(name), tag);
+            prefab.AddComponent<MapObject>();
             return prefab;
         }
 
