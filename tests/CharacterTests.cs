@@ -51,20 +51,27 @@ public class CharacterTests : GameTest
         Assert.Single(Requests, line => line.Contains("-> 181"));
     }
 
-    /// <summary>A run won with the power-up used at the start rewards a shoe token, which the characters panel then counts.</summary>
+    /// <summary>A run won alone in a test-lobby room rewards a shoe token, which the characters panel then counts.</summary>
     [Fact]
     public void TheCharactersPanelCountsTheTokenARaceRewards()
     {
-        StartBotRace("RunMode", 2);
-        Assert.True(RunUntil(() => Race.FunRaceGameState == GameState.InGame));
-        Do("tap PowerUpButton");
+        Server.GoDelaySeconds = 0;
+        StartMenu(true);
+        Do("tap CharactersButton");
+        Assert.Equal("0", Shown("ShoeTokensValue"));
+        Do("tap CommonButton");
+        Do("tap TestLobbyButton");
+        Do("tap LobbyRun");
+        Do("tap Run1");
+        Do("tap Map1");
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2 && Race != null));
         Assert.True(RunUntil(() => Host.Commands.Visible(GameObject.Find("Continue"))));
         Do("tap Continue");
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1 && RoomManager.instance != null));
         EngineLoop.Run(0.5f);
-        Do("tap CommonButton");
         Do("tap CharactersButton");
-        Assert.Equal("1", Shown("ShoeTokensValue"));
+        // The count follows the user's data, which the menu asks the server for again.
+        Assert.True(RunUntil(() => Shown("ShoeTokensValue") == "1"));
         Assert.Equal("0", Shown("HookTokensValue"));
     }
 }
