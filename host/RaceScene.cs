@@ -250,9 +250,7 @@ namespace Host
             var powerUps = powerUpObject.AddComponent<RopePowerUpManager>();
             powerUps.SpeederPrefab = PowerUpPrefab<RopeSpeederPower>("RopeSpeederPower");
             powerUps.MinePrefab = PowerUpPrefab<RopeMinePowerUp>("RopeMinePower");
-            var mine = OnPowerUpLayer(Trigger(Item<RopeMineView>("RopeMine"), "Mine"));
-            mine.AddComponent<AudioSource>();
-            powerUps.MinePrefab.GetComponent<RopeMinePowerUp>().MinePrefab = mine;
+            powerUps.MinePrefab.GetComponent<RopeMinePowerUp>().MinePrefab = OnPowerUpLayer(MineItem<RopeMineView>("RopeMine"));
             powerUps.FreezePrefab = PowerUpPrefab<RopeFreezingPowerUp>("RopeFreezePower");
             powerUps.ShieldPrefab = PowerUpPrefab<RopeShieldPowerUp>("RopeShieldPower");
             powerUps.TeleportPrefab = PowerUpPrefab<RopeTeleportPowerUp>("RopeTeleportPower");
@@ -267,12 +265,8 @@ namespace Host
             var fog = Item<RopeFog>("RopeFog");
             fog.GetComponent<RopeFog>().FogPrefab = fogZone;
             powerUps.FogPrefab.GetComponent<RopeFogPowerUp>().FogPrefab = fog;
-            powerUps.MissilePrefab = PowerUpPrefab<BazookaPowerUp>("MissilePower");
-            // Turned so that its up, which it flies along, points ahead.
-            var missile = OnPowerUpLayer(Trigger(Item<Bazooka>("Missile"), "Missile"));
-            missile.transform.rotation = Quaternion.Euler(0, 0, -90);
-            missile.GetComponent<Bazooka>().particleSystem = missile.AddComponent<ParticleSystem>();
-            powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab = missile;
+            powerUps.MissilePrefab = MissilePower();
+            OnPowerUpLayer(powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab);
             powerUpObject.AddComponent<PowerupCollisionController>();
             var effects = powerUpObject.AddComponent<RopeEnvironmentEffectManager>();
             effects.Data = ScriptableObject.CreateInstance<EnvironmentEffectData>();
@@ -322,9 +316,7 @@ namespace Host
             var powerUps = powerUpObject.AddComponent<VehiclePowerUpManager>();
             powerUps.SpeederPrefab = PowerUpPrefab<VehicleSpeederPowerUp>("VehicleSpeederPower");
             powerUps.MinePrefab = PowerUpPrefab<VehicleMinePowerUp>("VehicleMinePower");
-            var mine = Trigger(Item<VehicleMine>("VehicleMine"), "Mine");
-            mine.AddComponent<AudioSource>();
-            powerUps.MinePrefab.GetComponent<VehicleMinePowerUp>().MinePrefab = mine;
+            powerUps.MinePrefab.GetComponent<VehicleMinePowerUp>().MinePrefab = MineItem<VehicleMine>("VehicleMine");
             powerUps.FreezePrefab = PowerUpPrefab<VehicleFreezePowerUp>("VehicleFreezePower");
             powerUps.ShieldPrefab = PowerUpPrefab<VehicleShieldPowerUp>("VehicleShieldPower");
             powerUps.TeleportPrefab = PowerUpPrefab<VehicleTeleportPowerUp>("VehicleTeleportPower");
@@ -360,16 +352,14 @@ namespace Host
 
         /// <summary>
         /// The run power-ups, each on its own prefab; the mine (a sounding trigger), saw (a body that strikes sparks off
-        /// what it rolls on, with a wider trigger, its blade, that strikes the racers) and missile (a trigger turned to
-        /// fly ahead, as it flies along its up, and its explosion) with the item each keeps ready.
+        /// what it rolls on, with a wider trigger, its blade, that strikes the racers) and missile with the item each
+        /// keeps ready.
         /// </summary>
         static void RunPowerUps(PowerUpManager powerUps)
         {
             powerUps.SpeederPrefab = PowerUpPrefab<SpeederPower>("SpeederPower");
             powerUps.MinePrefab = PowerUpPrefab<MinePower>("MinePower");
-            var mine = Trigger(Item<Mine>("Mine"), "Mine");
-            mine.AddComponent<AudioSource>();
-            powerUps.MinePrefab.GetComponent<MinePower>().MinePrefab = mine;
+            powerUps.MinePrefab.GetComponent<MinePower>().MinePrefab = MineItem<Mine>("Mine");
             powerUps.FreezePrefab = PowerUpPrefab<FreezePower>("FreezePower");
             powerUps.ShieldPrefab = PowerUpPrefab<ShieldPower>("ShieldPower");
             powerUps.TeleportPrefab = PowerUpPrefab<TeleportPower>("TeleportPower");
@@ -386,11 +376,21 @@ namespace Host
             blade.isTrigger = true;
             saw.GetComponent<Saw>()._metalHit = WorldChild("MetalHit", saw).AddComponent<ParticleSystem>();
             powerUps.SawPrefab.GetComponent<SawPower>().SawPrefab = saw;
-            powerUps.MissilePrefab = PowerUpPrefab<BazookaPowerUp>("MissilePower");
+            powerUps.MissilePrefab = MissilePower();
+        }
+
+        /// <summary>
+        /// The missile power-up of the run and the rope, with its rocket: a trigger turned so that its up, which it flies
+        /// along, points ahead, and its explosion.
+        /// </summary>
+        static GameObject MissilePower()
+        {
+            var power = PowerUpPrefab<BazookaPowerUp>("MissilePower");
             var missile = Trigger(Item<Bazooka>("Missile"), "Missile");
             missile.transform.rotation = Quaternion.Euler(0, 0, -90);
             missile.GetComponent<Bazooka>().particleSystem = missile.AddComponent<ParticleSystem>();
-            powerUps.MissilePrefab.GetComponent<BazookaPowerUp>().BazookaPrefab = missile;
+            power.GetComponent<BazookaPowerUp>().BazookaPrefab = missile;
+            return power;
         }
 
         /// <summary>
@@ -684,6 +684,14 @@ namespace Host
             prefab.tag = tag;
             prefab.AddComponent<BoxCollider2D>().isTrigger = true;
             return prefab;
+        }
+
+        /// <summary>A mine of a mode: a trigger tagged Mine, with the sound it beeps.</summary>
+        static GameObject MineItem<T>(string name) where T : PowerUpItem
+        {
+            var mine = Trigger(Item<T>(name), "Mine");
+            mine.AddComponent<AudioSource>();
+            return mine;
         }
 
         /// <summary>A booster of a mode's levels, placed by its MapObject: a trigger with the tag the racers check.</summary>
