@@ -15,6 +15,7 @@ public class Bazooka : PowerUpItem
 
     private float _tempSpeed;
     private Vector2 _startPosition;
+    private bool _exploding = false;
 
     public override void Init()
     {
@@ -54,6 +55,11 @@ public class Bazooka : PowerUpItem
 
     void Explode()
     {
+        if (_exploding)
+        {
+            return;
+        }
+        _exploding = true;
         // Taking the rocket off the moving list first stops PowerUpItemUpdate from moving it or
         // exploding it again while the effect plays; time and speed are reset so a reused rocket
         // starts fresh.
@@ -69,6 +75,7 @@ public class Bazooka : PowerUpItem
               particleSystem.Play();
         yield return new WaitForSeconds(particleSystem.main.duration);
 
+        _exploding = false;
         OwnerPowerup.Deactivate(this.gameObject);
     }
 
@@ -86,8 +93,8 @@ public class Bazooka : PowerUpItem
     }
         public void SetSpeed(float speed)
     {
-        _speed = 50;
-        _tempSpeed = 50;
+        _speed = speed;
+        _tempSpeed = speed;
     }
 
 
