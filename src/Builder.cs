@@ -996,27 +996,32 @@ public class Builder : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes only the path vertices of each terrain, plus empty podium platforms. Start, finish,
-    /// items, material and fill are left at their defaults, so this output does not hold a whole
-    /// level.
+    /// Writes the path vertices of each terrain into the loaded container, keeping its start,
+    /// finish, items, platforms, material and fill. With no container loaded, those are left at
+    /// their defaults and the podium platforms are empty.
     /// </summary>
     public string SerializeMapData() //Map Data Serialize 
     {
-        // A fresh container replaces the one in use, so the loaded level data in the builder is
-        // lost after saving.
-        TerrainDataContainer = new TerrainPathDataContainer();
+        // The container in use is kept, so the loaded level data is saved along with the paths.
+        if (TerrainDataContainer == null)
+        {
+            TerrainDataContainer = new TerrainPathDataContainer();
+        }
 
-        TerrainDataContainer.FirstPlace = new Platform();
-        TerrainDataContainer.SecondPlace = new Platform();
-        TerrainDataContainer.ThirdPlace = new Platform();
+        TerrainDataContainer.FirstPlace = TerrainDataContainer.FirstPlace ?? new Platform();
+        TerrainDataContainer.SecondPlace = TerrainDataContainer.SecondPlace ?? new Platform();
+        TerrainDataContainer.ThirdPlace = TerrainDataContainer.ThirdPlace ?? new Platform();
 
+        TerrainPathData[] previousData = TerrainDataContainer.Data;
         TerrainDataContainer.Data = new TerrainPathData[TerrainPathDatas.Length];
 
         for (int i = 0; i < TerrainPathDatas.Length; i++)
         {
             List<Vector2> pathPointList = TerrainPathDatas[i].Path.pathVerts;
 
-            TerrainPathData terrainPathData = new TerrainPathData();
+            TerrainPathData terrainPathData = (previousData != null && i < previousData.Length && previousData[i] != null)
+                ? previousData[i]
+                : new TerrainPathData();
             terrainPathData.PathPoints = new List<Vector2>();
 
             for (int j = 0; j < pathPointList.Count; j++)
