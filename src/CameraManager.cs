@@ -70,18 +70,18 @@ public class CameraManager : MonoBehaviour
     public bool IsObjectVisible(BasePlayer player)
     {
         bool isInVew = false;
-        // The lower and left bounds below are this corner mirrored through the world origin, not
-        // through the camera centre.
+        // The lower and left bounds below are the opposite corner, taken around the camera centre.
         Vector2 topRight = new Vector2(cameraTransform.position.x + _size.x / 2f, cameraTransform.position.y + _size.y / 2f);
+        Vector2 bottomLeft = new Vector2(cameraTransform.position.x - _size.x / 2f, cameraTransform.position.y - _size.y / 2f);
         // Requires the player to sit at least one unit inside each edge to count as visible.
         float offset = 1f;
         if (player.objectTransform.position.x + offset < topRight.x)
         {
-            if (player.objectTransform.position.x - offset > -topRight.x)
+            if (player.objectTransform.position.x - offset > bottomLeft.x)
             {
                 if (player.objectTransform.position.y + offset < topRight.y)
                 {
-                    if (player.objectTransform.position.y - offset > -topRight.y)
+                    if (player.objectTransform.position.y - offset > bottomLeft.y)
                     {
                         isInVew = true;
                     }
