@@ -148,9 +148,9 @@ public class CharacterCardUIObject : UIObject
 			int mastery;
 			int.TryParse(skillList[i].mastery, out mastery);
 
-			// Only skills with a nonzero mastery fill a card slot, in level order; slots with no
-			// such skill stay 0.
-			if (mastery != 0)
+			// Only the first three skills with a nonzero mastery fill a card slot, in level order;
+			// slots with no such skill stay 0.
+			if (mastery != 0 && rectIndex < masteries.Length)
 			{
 				percentages[rectIndex] = percentage;
 				masteries[rectIndex] = mastery;
