@@ -115,9 +115,9 @@ public class Chest : ButtonUIObject
         System.TimeSpan time = System.TimeSpan.FromSeconds(seconds);
         StringBuilder valueString = new StringBuilder();
         
-        if (time.Hours > 0)
+        if (time.TotalHours >= 1)
         {
-            valueString.Append(time.Hours.ToString());
+            valueString.Append(((int)time.TotalHours).ToString());
             valueString.Append("h ");
             if (time.Minutes > 0)
             {

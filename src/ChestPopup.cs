@@ -64,9 +64,9 @@ public class ChestPopup : PopupBase
         StringBuilder s = new StringBuilder();
         
         // When hours are shown, seconds appear only if minutes are also nonzero.
-        if (i.Hours > 0)
+        if (i.TotalHours >= 1)
         {
-            s.Append(i.Hours.ToString());
+            s.Append(((int)i.TotalHours).ToString());
             s.Append("h ");
             
             if (i.Minutes > 0)
