@@ -124,9 +124,10 @@ public class ChestManager
         {
             UnityMainThreadDispatcher.Instance().Enqueue(() =>
             {
-                chestJson = JsonConvert.DeserializeObject<ChestJson>(response);
-                if (chestJson.status == "ok")
+                var receivedChestJson = JsonConvert.DeserializeObject<ChestJson>(response);
+                if (receivedChestJson != null && receivedChestJson.status == "ok")
                 {
+                    chestJson = receivedChestJson;
                     // The cache and stored version are written only on status "ok", so a failed
                     // response never overwrites a good cache.
                     chestConfig.SaveConfig(response);
@@ -203,9 +204,10 @@ public class ChestManager
         {
             UnityMainThreadDispatcher.Instance().Enqueue(() =>
             {
-                fullSlot = JsonConvert.DeserializeObject<FullSlot>(response);
-                if (fullSlot.status == "ok")
+                var receivedSlot = JsonConvert.DeserializeObject<FullSlot>(response);
+                if (receivedSlot.status == "ok")
                 {
+                    fullSlot = receivedSlot;
                     // serverNow and lastServerTime are stored as a pair so that later server time
                     // equals serverNow plus the local time elapsed since then.
                     if (GetServerTime(fullSlot.now, out serverNow))
