@@ -132,7 +132,8 @@ public class EndGameRankingPanel :  UIObject
 			if(player.playerID == FunRaceGameController.Instance.ControllingPlayerId)
 			{
 				playerPlayerRankingUIInstance.SetControlledPlayerUISettings();
-				EndGameRankingTitle.SetRankingTitle(placements[index].position);
+				if(placements[index].position > 0)
+					EndGameRankingTitle.SetRankingTitle(placements[index].position);
 				// Race music stops here so it does not overlap the placement music, which starts
 				// 0.35 s later.
 				InGameMusicSource.Stop();
