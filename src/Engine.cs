@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Groups an engine's speed range and peak torque as three floats.
 /// </summary>
-[SerializeField]
+[System.Serializable]
 public struct Engine
 {
     public float MinEngineSpeed;
