@@ -32,7 +32,7 @@ public class FlashEffectUIObject : UIObject
         transform.DOScale(1, _animationTime).SetEase(Ease.InFlash).OnComplete(() =>
         {
             // Starts only after the scale-in, so the spin runs at full size.
-            transform.DORotate(new Vector3(0, 0, 360), 2.0f, RotateMode.Fast);
+            transform.DORotate(new Vector3(0, 0, 360), 2.0f, RotateMode.FastBeyond360);
         });
     }
 

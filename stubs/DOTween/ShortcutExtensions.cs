@@ -60,11 +60,12 @@ namespace DG.Tweening
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
             => Axis(target, () => target.localPosition, v => target.localPosition = v, 1, endValue, duration);
 
-        /// <summary>Rotates the world Euler angles to <paramref name="endValue"/> the shortest way (RotateMode.Fast).</summary>
+        /// <summary>Rotates the world Euler angles to <paramref name="endValue"/> the shortest way (RotateMode.Fast), or
+        /// all the way from the current angles, past 360 (RotateMode.FastBeyond360).</summary>
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
             Tweener tweener = Vector(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue, duration);
-            tweener.angles = true;
+            tweener.angles = mode == RotateMode.Fast;
             return tweener;
         }
 
