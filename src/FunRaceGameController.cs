@@ -38,6 +38,7 @@ public class FunRaceGameController : MonoBehaviour
         }
     }
     bool isControlledPlayerFinishedAlready = false;
+    bool isBotFinishInfoSent = false;
 
     public GameState FunRaceGameState = GameState.Starting;
     public GameObject PlayerPrefab;
@@ -640,10 +641,10 @@ public class FunRaceGameController : MonoBehaviour
             }
         }
 
-        // Runs every frame once all have finished, so the report is sent every frame while the
-        // state stays InGame.
-        if (FunRaceGameState == GameState.InGame && finishedPlayerCount == players.Count)
+        // Runs every frame once all have finished; the report is sent only once.
+        if (FunRaceGameState == GameState.InGame && finishedPlayerCount == players.Count && !isBotFinishInfoSent)
         {
+            isBotFinishInfoSent = true;
             SendBotFinishGameInfo();
         }
     }

@@ -60,6 +60,8 @@ public class RaceTests : GameTest
 
         Assert.True(Asked("-> 1010 {\"gametype\":1,\"gamemap\":\"1\""));
         Assert.True(RunUntil(() => Me.finishPlace > 0 && Shown("RewardText") == "<color=#f2c43a>" + new[] { 30, 20, 10, 5 }[Me.finishPlace - 1] + "</color> Gold"));
+        // The result went to the server once, not again each frame until its answer came.
+        Assert.Single(Requests, line => line.Contains("-> 1010 "));
         Assert.Equal(4, Object.FindObjectsOfType<EndGameRankingUI>().Count(row => row.RankTextContainer.text.EndsWith(".")));
         Assert.True(RunUntil(() => Host.Commands.Visible(GameObject.Find("Continue"))));
         Do("tap Continue");
