@@ -177,7 +177,7 @@ public class GameFlowInfo : MonoBehaviour
     /// </summary>
     public void SetPodiumMessage(int rank)
     {
-        for(int i =0; i < currents.Count; i++)
+        for(int i = currents.Count - 1; i >= 0; i--)
         {
             currents[i].ImmediateDestroy();
         }
