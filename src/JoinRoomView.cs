@@ -131,10 +131,12 @@ public class JoinRoomView : PanelManager
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.F))
+#if UNITY_EDITOR
+        if (Input.GetKeyDown(KeyCode.F) && !RoomNameField.isFocused)
         {
             EventManager.Instance.SetRoomRequestReceived("1");
         }
+#endif
     }
 
     public void JoinRoomFromLink(string roomName)
@@ -254,8 +256,9 @@ public class JoinRoomView : PanelManager
         {
             Dictionary<string,string> serverResult = JsonConvert.DeserializeObject<Dictionary<string, string>>(result["params"].ToString());
             
-            // These values are written to the buffer and then the buffer is replaced below, so
-            // only the player list survives in the new buffer.
+            // A fresh buffer means players from any earlier room do not carry over.
+            parent.JoinRoomBuffer = new FriendsPanelManager.JoinRoomInfoBuffer();
+            // These values are written to the fresh buffer along with the player list below.
             parent.JoinRoomBuffer.GameType = (GameType)int.Parse(serverResult["gametype"]);
             parent.JoinRoomBuffer.MapId = int.Parse(serverResult["gamemap"]);
             // roomsize is parsed as a short and then truncated to a byte.
@@ -283,8 +286,6 @@ public class JoinRoomView : PanelManager
                 RoomManager.instance.SetGameConnectionInfo(gameConnectionInfo);
             }
 
-            // A fresh buffer means players from any earlier room do not carry over.
-            parent.JoinRoomBuffer = new FriendsPanelManager.JoinRoomInfoBuffer();
             foreach (var item in joinPlayer.Playerlist)
             {
                 parent.JoinRoomBuffer.playerList.Add(item);
