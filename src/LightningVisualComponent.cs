@@ -23,6 +23,7 @@ public class LightningVisualComponent : PlayerVisualComponent
 			{
 				_playingTime = (float)componentArgs.extraInfo[1];
 				base.gameObject.SetActive(true);
+				StopCoroutine("PlayParticleAnim");
 				StartCoroutine("PlayParticleAnim");
 			}
 			else

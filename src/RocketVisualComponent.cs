@@ -35,6 +35,7 @@ public class RocketVisualComponent : PlayerVisualComponent
     {
         gameObject.SetActive(true);
         // The object is activated first because a coroutine cannot start on an inactive object.
+        StopCoroutine("Play");
         StartCoroutine("Play");
     }
 

@@ -23,6 +23,7 @@ public class TeleportVisualComponent : PlayerVisualComponent
                 gameObject.SetActive(true);
 				// extraInfo[1] is the duration in seconds, read only when extraInfo[0] is true.
 				_playingTime = (float)componentArgs.extraInfo[1];
+                StopCoroutine("PlayParticleAnim");
                 StartCoroutine("PlayParticleAnim");
 			}
 			else
