@@ -66,7 +66,7 @@ public class MagnetPower : PowerUp
 			object[] parameterArray = { id };
 			
 			// Unlike the human path, bots are not checked with IsHittable, only with range.
-			if(player.isAIPlayer && IsInRange(user , player))
+			if(player.isAIPlayer && player.playerID != id && IsInRange(user , player))
 			{
 				player.ApplyPowerUpUsage(PowerUpType.RunMagnet , parameterArray);
 				player.AddEffectedPowerUp(GetPowerUp ());	
