@@ -101,12 +101,12 @@ public class Map : MonoBehaviour
     }
 
     /// <summary>
-    /// The start terms cancel inside the brackets, so this is finish.x * percent; finish 200 with
+    /// Start plus percent of the distance to finish on x; start 0 and finish 200 with
     /// percent 0.5 gives 100.
     /// </summary>
     public float GetMapPiecePercent(float percent)
     {
-        return (_startPosition.x + (_finishPosition.x - _startPosition.x)) * percent;
+        return _startPosition.x + (_finishPosition.x - _startPosition.x) * percent;
     }
 
     /// <summary>
