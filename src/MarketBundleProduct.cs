@@ -102,6 +102,10 @@ public class MarketBundleProduct : MonoBehaviour
         {
             gameObject.SetActive(false);
         }
+        else
+        {
+            gameObject.SetActive(true);
+        }
     }
 
     /// <summary>

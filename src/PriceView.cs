@@ -69,9 +69,9 @@ public class PriceView : MonoBehaviour
     private void AllignUI()
     {
         // A null text marks the card as deleted, and the width is left as it was.
-        if (PriceTextContainer.text == null)
+        isPriceDeleted = PriceTextContainer.text == null;
+        if (isPriceDeleted)
         {
-            isPriceDeleted = true;
             return;
         }
         // The width is character count times font size, so 6 chars at 40 gives 240. Rich-text tags
