@@ -25,7 +25,9 @@ public class MarketPanelManager : PanelManager
 
     private void AddCloseFunctionToCloseButton()
     {
-        // This runs on every Activate, so each activation adds one more ReturnBack listener.
+        // The common button is shared by the panels, so its earlier listeners (another panel's, or
+        // this one's from an earlier Activate) are removed first and only ReturnBack runs.
+        _commonButton.onClick.RemoveAllListeners();
         _commonButton.onClick.AddListener(ReturnBack);
     }
     public override void Activate()
