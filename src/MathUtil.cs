@@ -41,8 +41,13 @@ public class MathUtil
             return Vector2.Dot(aterLineEndPointVector, aterLineEndPointVector);
         }
         // Perpendicular component after removing the projection. A zero-length segment would
-        // divide by zero, but the first branch handles most of those cases.
-        Vector2 v = pointVector - lineVector * (dotProduct / Vector2.Dot(lineVector, lineVector));
+        // divide by zero, so it falls back to the squared distance from its single point.
+        float lineLengthSquared = Vector2.Dot(lineVector, lineVector);
+        if (lineLengthSquared == 0f)
+        {
+            return Vector2.Dot(pointVector, pointVector);
+        }
+        Vector2 v = pointVector - lineVector * (dotProduct / lineLengthSquared);
 
         return Vector2.Dot(v, v);
     }
