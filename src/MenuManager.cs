@@ -290,12 +290,13 @@ public class MenuManager : BaseUIManager {
 
         // Polls once a second for as long as this object lives.
         for (; ; ) {
-            // Room requests are read only while the nickname popup flag is still zero.
-            if(PlayerPrefs.GetInt("NickNamePopupShown", 0) == 0) {
+            // Room requests are read only while the nickname popup flag is still zero and the main
+            // menu tutorial is recorded; until then a queued room stays in the queue.
+            if(PlayerPrefs.GetInt("NickNamePopupShown", 0) == 0 && UserDataManager.Instance.userData.TutorialInfo.ContainsTutorialId(EMenu.main)) {
                 roomName = DataBuffer.Instance.GetRoomFromQueue();
                 // A queued room is acted on only once the main menu tutorial is recorded; the play
                 // and main tutorials are then marked done so they do not interrupt the room join.
-                if (roomName != string.Empty && UserDataManager.Instance.userData.TutorialInfo.ContainsTutorialId(EMenu.main)) {
+                if (roomName != string.Empty) {
                     EventManager.Instance.SetRoomRequestReceived(roomName);
                     UserDataManager.Instance.userData.TutorialInfo.AddCompletedTutorial(EMenu.play);
                     UserDataManager.Instance.userData.TutorialInfo.AddCompletedTutorial(EMenu.main);
