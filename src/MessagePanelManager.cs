@@ -62,9 +62,10 @@ public class MessagePanelManager:MonoBehaviour {
         popupBase.CloseButton.gameObject.SetActive(hasCloseButton);
         popupBase.Button1.gameObject.SetActive(hasPositiveButton);
         popupBase.Button2.gameObject.SetActive(hasNegativeButton);
+        popupBase.ButtonBg.onClick.RemoveAllListeners();
         if (hasCloseButton) {
-            // Background listeners are added without clearing, so each reuse of the pooled popup
-            // stacks another handler on the background.
+            // Background listeners are cleared before being added, so each reuse of the pooled popup
+            // keeps only the current handlers on the background.
             popupBase.ButtonBg.onClick.AddListener(Deactivate);
             popupBase.ButtonBg.onClick.AddListener(delegate { callback(0); });
         }else if (hasNegativeButton) {
@@ -105,29 +106,29 @@ public class MessagePanelManager:MonoBehaviour {
             // Only here is the background cleared first; the Button2 branch adds to whatever
             // listeners are already there.
             popupBase.ButtonBg.onClick.RemoveAllListeners();
-            popupBase.ButtonBg.onClick.AddListener(DestroyPopup);
+            popupBase.ButtonBg.onClick.AddListener(delegate { popupBase.Destroy(); });
             popupBase.ButtonBg.onClick.AddListener(delegate { callback(0); });
         }else if (popupBase.Button2!=null) {
-            popupBase.ButtonBg.onClick.AddListener(DestroyPopup);
+            popupBase.ButtonBg.onClick.AddListener(delegate { popupBase.Destroy(); });
             popupBase.ButtonBg.onClick.AddListener(delegate { callback(2); });
         }
 
 
         if (popupBase.CloseButton != null) {
             popupBase.CloseButton.onClick.RemoveAllListeners();
-            popupBase.CloseButton.onClick.AddListener(DestroyPopup);
+            popupBase.CloseButton.onClick.AddListener(delegate { popupBase.Destroy(); });
             popupBase.CloseButton.onClick.AddListener(delegate { callback(0); });
         }
 
         if (popupBase.Button1 != null) {
             popupBase.Button1.onClick.RemoveAllListeners();
-            popupBase.Button1.onClick.AddListener(DestroyPopup);
+            popupBase.Button1.onClick.AddListener(delegate { popupBase.Destroy(); });
             popupBase.Button1.onClick.AddListener(delegate { callback(1); });
         }
 
         if (popupBase.Button2 != null) {
             popupBase.Button2.onClick.RemoveAllListeners();
-            popupBase.Button2.onClick.AddListener(DestroyPopup);
+            popupBase.Button2.onClick.AddListener(delegate { popupBase.Destroy(); });
             popupBase.Button2.onClick.AddListener(delegate { callback(2); });
         }
     }
