@@ -245,9 +245,9 @@ public class MiniCarController : VehicleModel
 
         SetupEngine();
 
-        // centerOfMass is read in the body's local space. This value comes from the transform's
-        // position relative to its parent, lowered by 0.1 on y.
-        _rigidbody2d.centerOfMass = _transform.localPosition - new Vector3(0, .1f);
+        // centerOfMass is read in the body's local space. This value is the body's own origin,
+        // lowered by 0.1 on y.
+        _rigidbody2d.centerOfMass = new Vector2(0, -.1f);
     }
 
     #region Car Setup
