@@ -160,7 +160,7 @@ public class MissionUI : MonoBehaviour
 
         FitRectToTextSize(rectCountText, MissionCountText);
 
-        rectCountText.anchoredPosition = new Vector2(y, rectCountText.anchoredPosition.y);
+        rectCountText.anchoredPosition = new Vector2(y + rectCountText.sizeDelta.x / 2, rectCountText.anchoredPosition.y);
     }
 
     void UpdateMissionCountText()
@@ -275,8 +275,8 @@ public class MissionUI : MonoBehaviour
     bool _isAlphaDown;
 
     /// <summary>
-    /// Each branch adds or removes button listeners, so repeated calls for Ongoing or Done stack
-    /// duplicate listeners until MakeInActive clears them.
+    /// Each branch adds or removes button listeners, so repeated calls for Ongoing stack
+    /// duplicate listeners until MakeInActive or MakeCompleted clears them.
     /// </summary>
     public void ChangeUI(EMissionState state)
     {
@@ -352,6 +352,7 @@ public class MissionUI : MonoBehaviour
     /// </summary>
     void MakeCompleted()
     {
+        _button.onClick.RemoveAllListeners();
         _button.onClick.AddListener(MakeDone);
 
         _imageSource.sprite = DoingBG;
