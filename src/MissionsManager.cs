@@ -154,9 +154,9 @@ public class MissionsManager : MonoBehaviour {
 
                 if(GetServerTime(playerMissionConfig.now, out currentServerTime))
                 {
-                    // Time left until the next local midnight, measured from the server's "now",
+                    // Time left until the next midnight of the server's "now" calendar day,
                     // e.g. server 22:30 gives 1:30. It stays zero until a parse succeeds.
-                    remainingTime = DateTime.Today.AddDays(1).Subtract(currentServerTime);
+                    remainingTime = currentServerTime.Date.AddDays(1).Subtract(currentServerTime);
                 }
             }
         }
