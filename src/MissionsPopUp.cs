@@ -41,6 +41,7 @@ public class MissionsPopUp : UIObject
     /// </summary>
     public override void PlayDeactivateAnimation()
     {
+        this.transform.DOKill();
         this.transform.localScale = Vector3.zero;
     }
 

@@ -79,6 +79,21 @@ namespace DG.Tweening
             return tween;
         }
 
+        /// <summary>Kills the top-level tweens of <paramref name="target"/>; returns how many.</summary>
+        internal static int Kill(Object target, bool complete)
+        {
+            int count = 0;
+            foreach (Tween tween in tweens.ToArray())
+            {
+                if (tween.active && ReferenceEquals(tween.target, target))
+                {
+                    tween.Kill(complete);
+                    count++;
+                }
+            }
+            return count;
+        }
+
         internal static void Update(float deltaTime)
         {
             foreach (Tween tween in tweens.ToArray())

@@ -34,6 +34,9 @@ namespace DG.Tweening
             }, new[] { endValue }) { snapping = snapping });
         }
 
+        /// <summary>Kills every tween whose target is <paramref name="target"/>; returns how many.</summary>
+        public static int DOKill(this Component target, bool complete = false) => TweenManager.Kill(target, complete);
+
         // Transform
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
