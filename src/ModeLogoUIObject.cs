@@ -38,6 +38,7 @@ public class ModeLogoUIObject : UIObject
 
     public override void PlayActivateAnimation()
     {
+        _rectTransform.DOKill();
         gameObject.SetActive(true);
         _rectTransform.DOAnchorPos(_activatedCoordinate, _animationTime)
             .OnComplete(() =>

@@ -23,6 +23,7 @@ public class ModeOnlineTextUIObject : UIObject
 
     public override void PlayActivateAnimation()
     {
+        _rectTransform.DOKill();
         gameObject.SetActive(true);
         _rectTransform.DOAnchorPos(_activatedCoordinate, _animationTime);
     }
