@@ -53,6 +53,8 @@ public class ModeSelectionButton : UIObject
 
         _rectTransform.DOAnchorPos(_activatedCoordinate, _animationTime, false).SetEase(Ease.InOutCirc);
 
+        ModeBackgroundImage.DOColor(OriginalColor, _animationTime);
+
         ModeOnlineText.PlayActivateAnimation();
     }
 
