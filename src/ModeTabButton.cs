@@ -30,8 +30,11 @@ public class ModeTabButton : UIObject
 
         buttonImage = GetComponent<Image>();
 
-        // HeaderText is used here without the null check the animation methods make.
-        HeaderText.fontSharedMaterial = DeactivatedFontMaterial;
+        // HeaderText is optional here, as in the animation methods.
+        if (HeaderText != null)
+        {
+            HeaderText.fontSharedMaterial = DeactivatedFontMaterial;
+        }
     }
 
     public override void PlayActivateAnimation()
