@@ -49,6 +49,7 @@ public partial class SocketTCP : Singleton<SocketTCP>
     private int dividedFormat;
     private int dividedSize;
     private bool isDivided;
+    private bool isDividedHeader;
 
     public void Init(){
         sendGameRequest = false;
@@ -171,7 +172,7 @@ public partial class SocketTCP : Singleton<SocketTCP>
                     int action = 0;
                     int format = 0;
                     int length = 0;
-                    if(isDivided){
+                    if(isDivided && !isDividedHeader){
                         action = dividedAction;
                         format = dividedFormat;
                         length = dividedLength;
@@ -179,6 +180,20 @@ public partial class SocketTCP : Singleton<SocketTCP>
                         isDivided = false;
                     }
                     else{                    
+                        isDivided = false;
+                        isDividedHeader = false;
+                        if (bytesRead - offset < 9)
+                        {
+                            dividedSize = bytesRead - offset;
+                            for (int i = offset; i < bytesRead; i++)
+                            {
+                                dividedData[i - offset] = data[i];
+                            }
+                            dividedLength = 0;
+                            isDividedHeader = true;
+                            isDivided = true;
+                            break;
+                        }
                         if (bytesRead > offset + 3)
                         {
                             action = BitConverter.ToInt32(data, offset);
@@ -189,7 +204,7 @@ public partial class SocketTCP : Singleton<SocketTCP>
                             format = data[offset];
                         }
                         offset++;
-                        if (bytesRead > offset + 4)
+                        if (bytesRead > offset + 3)
                         {
                             length = BitConverter.ToInt32(data, offset);
                         }

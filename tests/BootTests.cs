@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -61,5 +64,52 @@ public class BootTests : GameTest
 
         Assert.NotNull(ChestManager.Instance.GetChestTypeFromID(1).imageName);
         Assert.Contains("\"status\"", File.ReadAllText(Path.Combine(SaveFolder, "chestConfig.txt")));
+    }
+
+    /// <summary>
+    /// The network may hand a frame over in pieces: between the game and the server stand-in, a relay writes each of
+    /// the server's frames in two, cut inside its 9-byte header, and the game still logs in and loads.
+    /// </summary>
+    [Fact]
+    public void FramesArrivingInPiecesAreJoinedAgain()
+    {
+        var relay = new TcpListener(IPAddress.Loopback, 0);
+        relay.Start();
+        new Thread(() => Relay(relay.AcceptTcpClient())) { IsBackground = true }.Start();
+        SceneManager.Register(0, () => Host.LoadingScene.Build("127.0.0.1", ((IPEndPoint)relay.LocalEndpoint).Port, Ports.Udp, 0, false));
+        SceneManager.Register(1, () => { });
+        SceneManager.LoadScene(0);
+
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1));
+        Assert.Contains(DataEventType.LOGIN, events);
+        Assert.DoesNotContain(DataEventType.ERROR, events);
+        relay.Stop();
+    }
+
+    /// <summary>Passes the game's bytes on as they come, and the server's a frame at a time, the first 5 bytes apart.</summary>
+    void Relay(TcpClient game)
+    {
+        using var server = new TcpClient("127.0.0.1", Ports.Tcp);
+        game.NoDelay = true;
+        NetworkStream toGame = game.GetStream(), fromServer = server.GetStream();
+        new Thread(() => { try { toGame.CopyTo(fromServer); } catch (System.Exception) { } }) { IsBackground = true }.Start();
+        var header = new byte[9];
+        try
+        {
+            while (true)
+            {
+                fromServer.ReadExactly(header);
+                var payload = new byte[System.BitConverter.ToInt32(header, 5)];
+                fromServer.ReadExactly(payload);
+                toGame.Write(header, 0, 5);
+                Thread.Sleep(20);
+                toGame.Write(header, 5, 4);
+                toGame.Write(payload);
+            }
+        }
+        catch (System.Exception)
+        {
+            // The server or the game closed.
+        }
     }
 }
