@@ -67,6 +67,10 @@ public class NoRopeToCeilingPowerUp : RopePowerUp {
         BasePlayer player = FunRaceGameController.Instance.GetPlayerWithID(id);
         // The point list must be built before the seal moves, since it flies to the first point.
         PrepareRenderingPointList(player.objectTransform.position + _surplasMeasure, id);
+        if (_pointsToRender.Count == 0) {
+            CleanLockingLine(id);
+            yield break;
+        }
 
         _seal.SetActive(true);
         _seal.transform.position = player.objectTransform.position;
