@@ -71,13 +71,13 @@ public class ParallaxController : MonoBehaviour
     }
 
     /// <summary>
-    /// Every layer's speed is set to zero whatever value is passed in.
+    /// Every layer's speed is set to the value passed in.
     /// </summary>
     public void SetBackgroundParallaxSpeed(float speed)
     {
         foreach (Background background in Backgrounds)
         {
-            background.ParallaxEffectSpeed = 0.0f;
+            background.ParallaxEffectSpeed = speed;
         }
     }
 
