@@ -50,8 +50,8 @@ public class ParallaxPatternGenerator
     }
 
     /// <summary>
-    /// The data and sort order made in the loop are not added, so the returned list is always
-    /// empty.
+    /// Each tree's data is added to the returned list; the sort order made in the loop is not
+    /// stored on it.
     /// </summary>
     private List<ParallaxItemData> GenerateTreeDataList(int count, EParallaxItem type)
     {
@@ -70,6 +70,8 @@ public class ParallaxPatternGenerator
             float scaleLimit = Random.Range(_itemScalelimitsDictionary[type].x, _itemScalelimitsDictionary[type].y);
 
             int sortingOrder = GetSpriteOrder(scaleLimit, type);
+
+            itemList.Add(tempData);
         }
 
         return itemList;
