@@ -43,10 +43,9 @@ public class PodiumManager
 
     float[] GetFontSizeArray()
     {
-        // Fixed at four slots: more than four players throws, and fewer leave zeros that make the
-        // minimum 0.
-        float[] m_FontSizes = new float[4];
+        // One slot per player, so the minimum comes only from real nickname sizes.
         var playerList = FunRaceGameController.Instance.players;
+        float[] m_FontSizes = new float[playerList.Count];
 
         for (int i = 0; i < playerList.Count; i++)
         {
