@@ -224,9 +224,16 @@ public abstract class RandomPowerUpLogic
                 }
             }
 
-            // Retries until a pool entry is one the player owns and differs from their last
-            // power-up; it never returns if the pool has no such entry, and the index 0 to 99
-            // assumes a full 100 entry pool.
+            // Retries until a pool entry is one the player owns, differs from their last power-up
+            // and, for the race leader, passes CheckPowerUpAvailability; if the pool has no such
+            // entry the uniform pick is returned, and the index 0 to 99 assumes a full 100 entry
+            // pool.
+            bool isLeader = Map.Instance.GetPlayerDataResolver().GetRankingResolver().GetRacingPlayerRanking(playerId) == 1;
+            if (!rankPool.Exists(p => availablePowerups.Contains((PowerUpType)p) && (int)lastPowerupType != p && (!isLeader || CheckPowerUpAvailability((PowerUpType)p))))
+            {
+                return randomPowerUpForGeneral;
+            }
+
             while (true)
             {
                 int randomIndexForFirstPlace = Random.Range(0, 100);

@@ -155,6 +155,21 @@ public class RaceTests : GameTest
         Do("release SlideButton");
     }
 
+    /// <summary>A racer whose character owns one power-up of the mode, the one it holds, draws it again: the draw ends.</summary>
+    [Fact]
+    public void ARacerOwningOnlyThePowerUpItHoldsDrawsItAgain()
+    {
+        StartRace();
+        List<string> owned = Me.GetCurrentCharacterInfo().GetCharacterLevelInfo(1).gameType[(int)GameType.Run].power;
+        owned.RemoveAll(id => PowerupConfig.Instance.GetPowerupID(int.Parse(id), out _, out int type) && type != (int)Me.lastPowerupType);
+        var logic = new RunRandomPowerUpLogic();
+        logic.SetupLogic(Race.players.Count);
+
+        var draw = System.Threading.Tasks.Task.Run(() => logic.GetRandomPowerupForGeneral(Me.playerID, 2, true));
+        Assert.True(draw.Wait(2000));
+        Assert.Equal(Me.lastPowerupType, draw.Result);
+    }
+
     [Fact]
     public void TheBotsRaceToTheFinishFromTheBehaviourOfTheirLevelPastAMineAndAMagnet()
     {
