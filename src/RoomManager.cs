@@ -458,7 +458,7 @@ public class RoomManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Scene indices here are one lower than in the other loaders: Run 1, Rope 2, Car 3.
+    /// Scene indices here match the other loaders: Run 2, Rope 3, Car 4.
     /// </summary>
     public void SetLobbyPlayersForBotGame(int playerCount)
     {
@@ -475,15 +475,15 @@ public class RoomManager : MonoBehaviour
             {
                 case GameType.Run:
                     PlayerPrefs.SetInt("LastType", 1);
-                    SceneManager.LoadScene(1);
+                    SceneManager.LoadScene(2);
                     break;
                 case GameType.Rope:
                     PlayerPrefs.SetInt("LastType", 2);
-                    SceneManager.LoadScene(2);
+                    SceneManager.LoadScene(3);
                     break;
                 case GameType.Car:
                     PlayerPrefs.SetInt("LastType", 3);
-                    SceneManager.LoadScene(3);
+                    SceneManager.LoadScene(4);
                     break;
                 default:
                     break;
