@@ -47,6 +47,7 @@ public class RopeFogPowerUp : PowerUp {
 
     void SetupFog(int ownerID, float reactionTime) {
         GameObject fogObject = GetFogFromPool();
+        _currentFogObject = fogObject;
         fogObject.SetActive(true);
 
         RopePowerUpItem fogPowerUp = fogObject.GetComponent<RopePowerUpItem>();
