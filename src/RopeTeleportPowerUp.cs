@@ -42,6 +42,7 @@ public class RopeTeleportPowerUp : PowerUp
                             // spot.
                             player.CutTheRope();
                         }
+                        break;
                     }
                 }
             }

@@ -52,6 +52,7 @@ public class TeleportPower : PowerUp
                         player.objectTransform.position = players[i].transform.position;
                         player.objectTransform.eulerAngles = players[i].transform.eulerAngles;
                     }
+                    break;
                 }
             }
         }

@@ -61,6 +61,7 @@ public class VehicleTeleportPowerUp : VehiclePowerUp
 							player._wheels[j].SetPosition(position,player.objectTransform.eulerAngles.z);
 						}
                     }
+                    break;
                 }
             }
         }
