@@ -26,8 +26,8 @@ public class RunInGameTutorialManager : TutorialManager
     private bool specialButtonActivated;
 
     /// <summary>
-    /// Awake calls Init, and so does every tutorial setup event. Each call adds the start handler
-    /// again, so a later start runs it more than once.
+    /// Awake calls Init, and so does every tutorial setup event. Each call replaces the start handler,
+    /// so a later start runs it once.
     /// </summary>
     private void Awake()
     {
@@ -40,6 +40,7 @@ public class RunInGameTutorialManager : TutorialManager
         base.Init();
         // The game type must be set before SetupModules, which switches on it.
         gameType = Singleton<SocketTCP>.Instance.gameType;
+        EventManager.OnInGameTutorialStart -= EventManager_OnInGameTutorialStart;
         EventManager.OnInGameTutorialStart += EventManager_OnInGameTutorialStart;
         InitUIObjects();
         SetupModules(GetCanvasSize());
