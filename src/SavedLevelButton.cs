@@ -9,9 +9,8 @@ public class SavedLevelButton : MonoBehaviour
     public void SetLevelName(string name)
     {
         FileName = name;
-        // Split removes every '.', 't' and 'x', not just the extension, so "Run_test.txt" shows as
-        // "Run_es".
-        string[] splittedName = name.Split(new char[] { '.', 't', 'x', 't' });
+        // Only the ".txt" extension is removed, so "Run_test.txt" shows as "Run_test".
+        string[] splittedName = { name.EndsWith(".txt", System.StringComparison.Ordinal) ? name.Substring(0, name.Length - 4) : name };
         string result = string.Empty;
         foreach (var sname in splittedName)
         {
