@@ -45,7 +45,10 @@ public class SavedLevelEditorManager : MonoBehaviour
         {
             SetRootDirectory();
             rootData = ReadDataFromText(path);
-            CreateLevelButtons(rootData);
+            if (rootData != null)
+            {
+                CreateLevelButtons(rootData);
+            }
         }
         else
         {
@@ -102,6 +105,10 @@ public class SavedLevelEditorManager : MonoBehaviour
         // Only one folder can be picked, but the result is still an array and goes through
         // GetPathResult.
         var flodersPaths = SFB.StandaloneFileBrowser.OpenFolderPanel("Select Directory", Application.dataPath, false);
+        if (flodersPaths == null || flodersPaths.Length == 0)
+        {
+            return;
+        }
         string pathResult = GetPathResult(flodersPaths);
 
         // FileMode.Create truncates root.txt, so only the latest folder is kept.
@@ -174,6 +181,10 @@ public class SavedLevelEditorManager : MonoBehaviour
     public string GetPathResult(string[] paths)
     {
         string result = string.Empty;
+        if (paths == null || paths.Length == 0)
+        {
+            return result;
+        }
         // Several selected paths are joined with newlines; the last one has no trailing newline.
         for (int i = 0; i < paths.Length - 1; i++)
         {

@@ -42,6 +42,18 @@ public class LauncherTests : GameTest
         Assert.DoesNotContain(Requests, line => line.Contains("-> 1010 "));
     }
 
+    /// <summary>The root folder's dialog cancelled (the file browser stand-in always cancels) keeps the levels listed.</summary>
+    [Fact]
+    public void ACancelledRootFolderDialogKeepsTheLevelsListed()
+    {
+        Host.LauncherScene.Register();
+        StartGame(true);
+        Assert.True(RunUntil(() => Object.FindObjectsOfType<SavedLevelButton>().Length == 9));
+        Object.FindObjectOfType<SavedLevelEditorManager>().ChangeRootDirectory();
+        EngineLoop.Run(0.1f);
+        Assert.Equal(9, Object.FindObjectsOfType<SavedLevelButton>().Length);
+    }
+
     [Fact]
     public void TheHarnessesTurnTheRacersEffectOnAndOffByKeyAndFireThePowerUpTappedOnEveryRacer()
     {
