@@ -45,8 +45,9 @@ public class SlideAbility : PlayerAbility
 
     public void Slide()
     {
-        // A new slide cannot start until the timer from the previous one has run out.
-        if (_slideTimer <= 0)
+        // A new slide cannot start until the timer from the previous one has run out and the
+        // player has stood up.
+        if (_slideTimer <= 0 && !_player.IsSliding())
         {
             StartSlide();
             _player.visualComponentController.SendVisualChanges(new VisualComponentArgs(VisualEffectType.slide, true));
