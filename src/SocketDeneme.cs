@@ -6,6 +6,7 @@ using System.Text;
 using System;
 using System.Threading;
 using System.Net;
+using System.Linq;
 
 public class SocketDeneme : MonoBehaviour {
     Thread receiveThread;
@@ -25,11 +26,19 @@ public class SocketDeneme : MonoBehaviour {
         if (string.IsNullOrEmpty(www.error))
             Debug.Log(www.text);
         else
+        {
             Debug.Log(www.error);
+            yield break;
+        }
 
-        // Parsing runs even when the request failed, and an empty server list makes servers[0]
-        // throw.
+        // Parsing runs only after a successful request, and a missing or empty server list stops
+        // startup here.
         MapData md = JsonUtility.FromJson<MapData>(www.text);
+        if (md == null || md.result == null || md.result.servers == null || !md.result.servers.Any())
+        {
+            Debug.Log("Server list is empty.");
+            yield break;
+        }
         Debug.Log(md.result.servers[0]);
 
         server = md.result.servers[0];
