@@ -155,14 +155,18 @@ public abstract class TutorialManager : PanelManager
         }
         currentTutorialModule.Complete();
         TutorialRectangle.ModuleCompleted();
+        List<TutorialClickDetector> completedDetectors = tutorialClickDetectors;
         // Waits one animation time so the shrink can play before the detectors are deactivated.
         yield return new WaitForSeconds(_animationTime);
-        for (int i = 0; i < tutorialClickDetectors.Count; i++)
+        for (int i = 0; i < completedDetectors.Count; i++)
         {
-            tutorialClickDetectors[i].PlayDeactivateAnimation();
-            clickDetectorPool.AddClickDetectorToPool(tutorialClickDetectors[i]);
+            completedDetectors[i].PlayDeactivateAnimation();
+            clickDetectorPool.AddClickDetectorToPool(completedDetectors[i]);
         }
-        tutorialClickDetectors = new List<TutorialClickDetector>();
-        _canvas.enabled = false;
+        if (tutorialClickDetectors == completedDetectors)
+        {
+            tutorialClickDetectors = new List<TutorialClickDetector>();
+            _canvas.enabled = false;
+        }
     }
 }
