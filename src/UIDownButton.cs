@@ -86,6 +86,7 @@ public class UIDownButton : UIButton
     {
         _isLongReverted = isLongReverted;
         _isShortReverted = isShortReverted;
+        ResetInteractionAreaPosition();
         if (_isLongReverted)
         {
             _rectTransform.anchorMin = LeftAnchorMin;
@@ -94,8 +95,8 @@ public class UIDownButton : UIButton
             if (_isShortReverted)
             {
                 _rectTransform.anchoredPosition = new Vector2(-_defaultPosition.x, _defaultPosition.y);
-                // The area is mirrored without being reset first; calling this twice with short
-                // revert set mirrors it back.
+                // The area is reset above before being mirrored, so repeated calls give the same
+                // result.
                 RevertRightToLeftInteractionArea();
             }
             else

@@ -83,13 +83,14 @@ public class UIUpButton : UIButton
 	}
 
 	/// <summary>
-	/// Unlike ShortRevert, this flips the touch area only when the short flag is set and never
-	/// flips it back, so it assumes the area starts unmirrored.
+	/// Unlike ShortRevert, this resets the touch area first and then flips it only when the short
+	/// flag is set, so repeated calls give the same result.
 	/// </summary>
 	public override void UpdatePosition(bool isLongReverted, bool isShortReverted)
 	{
 		_isLongReverted = isLongReverted;
 		_isShortReverted = isShortReverted;
+		ResetInteractionAreaPosition();
 		if (_isLongReverted)
 		{
 			_rectTransform.anchorMin = LeftAnchorMin;
