@@ -34,7 +34,7 @@ public class UserDataManager : MonoBehaviour
     private void Awake()
     {
         // A later copy destroys itself so only the first instance owns the file.
-        if (instance != null)
+        if (instance != null && instance != this)
         {
             Destroy(gameObject);
             return;
@@ -64,7 +64,7 @@ public class UserDataManager : MonoBehaviour
 		string json = ReadDataFromPath(path);
 		if (json != null)
 		{
-			userData = JsonConvert.DeserializeObject<UserData> (json);
+			userData = JsonConvert.DeserializeObject<UserData> (json) ?? new UserData ();
 		} 
 		else 
 		{			

@@ -66,6 +66,17 @@ public class BootTests : GameTest
         Assert.Contains("\"status\"", File.ReadAllText(Path.Combine(SaveFolder, "chestConfig.txt")));
     }
 
+    [Fact]
+    public void AnEmptyUserFileStartsAsANewUser()
+    {
+        // A save cut short leaves the user file empty.
+        File.WriteAllText(Path.Combine(SaveFolder, "UserData.txt"), "");
+        StartGame(() => { });
+
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().buildIndex == 1));
+        Assert.NotNull(UserDataManager.Instance.userData);
+    }
+
     /// <summary>
     /// The network may hand a frame over in pieces: between the game and the server stand-in, a relay writes each of
     /// the server's frames in two, cut inside its 9-byte header, and the game still logs in and loads.
