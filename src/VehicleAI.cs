@@ -147,7 +147,7 @@ public class VehicleAI : AIBase
                             _owner.RotateLeftButtonDown(true);
                         }
                     }
-                    else if (fakeAngle > -angleThresholdInAir && fakeAngle < 0)
+                    else if (fakeAngle < -angleThresholdInAir && fakeAngle < 0)
                     {
                         if (wheel1Point.y < wheel2Point.y)
                         {
@@ -168,7 +168,7 @@ public class VehicleAI : AIBase
             else if (_owner.ObjectRigidbody.velocity.x > 7 && raycastUp.collider == null)
             {
                 var angleTargetOnGround = _optimumVehicleAngleTargetOnGround;
-                float angle = _owner.objectTransform.localEulerAngles.z;
+                float angle = Mathf.DeltaAngle(0f, _owner.objectTransform.localEulerAngles.z);
 
                 float targetRelativeAngle = Vector2.SignedAngle(Vector2.up, _owner.objectTransform.up);
                 float lowerAngleLimit = _currentAILevel.FalseAngleLowerLimit;

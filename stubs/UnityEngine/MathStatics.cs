@@ -30,6 +30,12 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         /// <summary>Wraps t into [0, length).</summary>
         public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
+        /// <summary>The shortest difference from <paramref name="current"/> to <paramref name="target"/>, in (-180, 180] degrees.</summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = Repeat(target - current, 360f);
+            return delta > 180f ? delta - 360f : delta;
+        }
         /// <summary>Goes from 0 up to length and back down as t grows.</summary>
         public static float PingPong(float t, float length)
         {
