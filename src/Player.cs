@@ -616,7 +616,7 @@ public class Player : BasePlayer
 
     public override void FinishGame(long finishTime)
     {
-        if (controlling)
+        if (controlling && !IsReachedEndPoint)
         {
             EventManager.Instance.ControlledPlayerFinishTheRace();
             UserDataManager.Instance.userData.AddPlayCount(GameType.Run);
@@ -624,8 +624,8 @@ public class Player : BasePlayer
         }
         PlayerFootStepsAudioSource.pitch = 0;
         SlidingSoundSource.Stop();
-        // The sounds are stopped and the play count is saved before this guard, so a repeated
-        // finish still repeats those steps but never re-applies the finish state.
+        // The sounds are stopped before this guard, so a repeated finish still repeats that step
+        // but never re-applies the finish state.
         if (IsReachedEndPoint)
         {
             return;

@@ -469,14 +469,15 @@ public class RopePlayer : BasePlayer {
     }
 
     public override void FinishGame(long finishTime) {
-        if (controlling) {
+        if (controlling && !IsReachedEndPoint) {
             EventManager.Instance.ControlledPlayerFinishTheRace();
             UserDataManager.Instance.userData.AddPlayCount(GameType.Rope);
             UserDataManager.Instance.SaveUserData();
         }
         PlayerFootStepAudioSource.pitch = 0f;
-        // The finish counter, save and footstep mute above run before the guard, so calling this
-        // again for an already-finished player repeats them. Only the part below is guarded.
+        // The footstep mute above runs before the guard, so calling this again for an
+        // already-finished player repeats it. The finish counter, save and the part below are
+        // guarded.
         if (IsReachedEndPoint) return;
         this.finishTime = finishTime;
         IsReachedEndPoint = true;

@@ -917,7 +917,7 @@ public class VehiclePlayer : BasePlayer
 
     public override void FinishGame(long finishTime)
     {
-        if (controlling)
+        if (controlling && !IsReachedEndPoint)
         {
             EventManager.Instance.ControlledPlayerFinishTheRace();
 
@@ -927,9 +927,8 @@ public class VehiclePlayer : BasePlayer
 
         GhostSpriteController.ChangeVisibilityGhosts(false);
         EngineAudioSource.pitch = 0f;
-        // The controlling player's stats and the audio and ghost reset run before this guard, so
-        // they happen again on every repeated finish call. Only the finish time and the stopping
-        // sequence are guarded.
+        // The audio and ghost reset run before this guard, so they happen again on every repeated
+        // finish call. The finish time and the stopping sequence are guarded here.
         if (IsReachedEndPoint)
         {
             return;
