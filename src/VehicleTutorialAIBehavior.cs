@@ -21,6 +21,7 @@ public class VehicleTutorialAIBehavior : AIBehaviour
         else
         {
             managedAi.WaitForControlledPlayer(false);
+            stopThePlayer = false;
             managedAi.ChangeAILevel(5);
         }
 
