@@ -30,6 +30,8 @@ public class VehicleUnBalancer : VehiclePowerUpItem
 	public override void Init()
 	{
 		_sprite = GetComponent<SpriteRenderer>();
+		_sprite.enabled = true;
+		animGameobject.SetActive(false);
 		_effectedPlayerList = new List<int>();
 		// Started by name so the lifetime coroutine can be found by its name string; renaming the
 		// method breaks it silently.
