@@ -94,7 +94,7 @@ public class VehicleUnBalancerPowerUp : VehiclePowerUp
 	private IEnumerator DeactivateMineWithAnimation(GameObject unBalancer, float animationTime)
 	{
 		yield return new WaitForSeconds(0.1f);
-		_unBalancerPool.Add(unBalancer);
+		AddUnBalancerToPool(unBalancer);
 	}
 
 	public void AddUnbalancerToPool(GameObject go)
