@@ -60,6 +60,8 @@ public class RaceTests : GameTest
 
         Assert.True(Asked("-> 1010 {\"gametype\":1,\"gamemap\":\"1\""));
         Assert.True(RunUntil(() => Me.finishPlace > 0 && Shown("RewardText") == "<color=#f2c43a>" + new[] { 30, 20, 10, 5 }[Me.finishPlace - 1] + "</color> Gold"));
+        // The result went to the server once, not again each frame until its answer came.
+        Assert.Single(Requests, line => line.Contains("-> 1010 "));
         Assert.Equal(4, Object.FindObjectsOfType<EndGameRankingUI>().Count(row => row.RankTextContainer.text.EndsWith(".")));
         Assert.True(RunUntil(() => Host.Commands.Visible(GameObject.Find("Continue"))));
         Do("tap Continue");
@@ -151,6 +153,21 @@ public class RaceTests : GameTest
         Do("hold SlideButton");
         Assert.True(Me.IsSliding());
         Do("release SlideButton");
+    }
+
+    /// <summary>A racer whose character owns one power-up of the mode, the one it holds, draws it again: the draw ends.</summary>
+    [Fact]
+    public void ARacerOwningOnlyThePowerUpItHoldsDrawsItAgain()
+    {
+        StartRace();
+        List<string> owned = Me.GetCurrentCharacterInfo().GetCharacterLevelInfo(1).gameType[(int)GameType.Run].power;
+        owned.RemoveAll(id => PowerupConfig.Instance.GetPowerupID(int.Parse(id), out _, out int type) && type != (int)Me.lastPowerupType);
+        var logic = new RunRandomPowerUpLogic();
+        logic.SetupLogic(Race.players.Count);
+
+        var draw = System.Threading.Tasks.Task.Run(() => logic.GetRandomPowerupForGeneral(Me.playerID, 2, true));
+        Assert.True(draw.Wait(2000));
+        Assert.Equal(Me.lastPowerupType, draw.Result);
     }
 
     [Fact]

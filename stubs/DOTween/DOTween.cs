@@ -23,7 +23,7 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo, Incremental }
 
-    public enum RotateMode { Fast }
+    public enum RotateMode { Fast, FastBeyond360 }
 
     public static class DOTween
     {
@@ -77,6 +77,21 @@ namespace DG.Tweening
             }
             tweens.Add(tween);
             return tween;
+        }
+
+        /// <summary>Kills the top-level tweens of <paramref name="target"/>; returns how many.</summary>
+        internal static int Kill(Object target, bool complete)
+        {
+            int count = 0;
+            foreach (Tween tween in tweens.ToArray())
+            {
+                if (tween.active && ReferenceEquals(tween.target, target))
+                {
+                    tween.Kill(complete);
+                    count++;
+                }
+            }
+            return count;
         }
 
         internal static void Update(float deltaTime)
