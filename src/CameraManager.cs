@@ -94,16 +94,16 @@ public class CameraManager : MonoBehaviour
 
     public bool IsObjectBehindOfTheCamera(Player player)
     {
-        bool isInVew = false;
+        bool isBehind = false;
         float leftBottomX = (cameraTransform.position.x - _size.x / 2f);
         // Only the left edge is tested; the one-unit margin means the player counts as behind
         // while still partly on screen.
         float offset = 1f; // This is just a random value so players wont be sliced when leaving the view.
         if (player.objectTransform.position.x - offset < leftBottomX)
         {
-            isInVew = true;
+            isBehind = true;
         }
 
-        return isInVew;
+        return isBehind;
     }
 }
