@@ -75,13 +75,13 @@ public class CharacterInfoSkillParser : CharacterInfoParser
     public List<CharacterLevelInfo.Skills> GetAllSkillIds(int characterLevel)
     {
         List<CharacterLevelInfo.Skills> temp = new List<CharacterLevelInfo.Skills>();
-        List<CharacterLevelInfo.Skills> normalMode = _currentCharacterInfo.GetCharacterLevelInfo(characterLevel).gameType[0].skills; //skill from character
-        List<CharacterLevelInfo.Skills> longJumpMode = _currentCharacterInfo.GetCharacterLevelInfo(characterLevel).gameType[1].skills; //skill from character
-        List<CharacterLevelInfo.Skills> highJumpMode = _currentCharacterInfo.GetCharacterLevelInfo(characterLevel).gameType[2].skills; //skill from character
+        List<CharacterLevelInfo.Skills> runSkills = _currentCharacterInfo.GetCharacterLevelInfo(characterLevel).gameType[(int)GameType.Run].skills; //skill from character
+        List<CharacterLevelInfo.Skills> ropeSkills = _currentCharacterInfo.GetCharacterLevelInfo(characterLevel).gameType[(int)GameType.Rope].skills; //skill from character
+        List<CharacterLevelInfo.Skills> carSkills = _currentCharacterInfo.GetCharacterLevelInfo(characterLevel).gameType[(int)GameType.Car].skills; //skill from character
 
-        CombineLists(temp, normalMode);
-        CombineLists(temp, longJumpMode);
-        CombineLists(temp, highJumpMode);
+        CombineLists(temp, runSkills);
+        CombineLists(temp, ropeSkills);
+        CombineLists(temp, carSkills);
 
         return temp;
     }
