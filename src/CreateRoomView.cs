@@ -330,15 +330,15 @@ public class CreateRoomView : PanelManager
     /// The listener is registered before sending so that a fast reply on the same action id is not
     /// missed.
     /// </summary>
-    private void SendRoomCreationRequest(int slotID, string json)
+    private void SendRoomCreationRequest(int actionId, string json)
     {
-        SocketTCP.Instance.Listen(slotID, (action, response) =>
+        SocketTCP.Instance.Listen(actionId, (action, response) =>
         {
             // The socket callback may arrive off the main thread, so UI handling is queued onto
             // Unity's main thread.
             UnityMainThreadDispatcher.Instance().Enqueue(() => ParseServerResponse(response));
         }, true);
-        SocketTCP.Instance.SendJson(slotID, json);
+        SocketTCP.Instance.SendJson(actionId, json);
     }
 
     private void ParseServerResponse(string response)
