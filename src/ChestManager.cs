@@ -249,13 +249,13 @@ public class ChestManager
     {
         ActiveChestInfo[] activeChests = Instance.GetChestsOnSlots();
 
-        int activatedChestCount = 0;
+        int filledSlotCount = 0;
         bool isAnyChestActivate = false;
         for (int i = 0; i < activeChests.Length; i++)
         {
             if (activeChests[i] != null)
             {
-                activatedChestCount++;
+                filledSlotCount++;
                 if (activeChests[i].active)
                 {
                     isAnyChestActivate = true;
@@ -276,13 +276,13 @@ public class ChestManager
             }
         }
         // Example: two filled slots with neither active gives the 3600-second "waiting" reminder.
-        if (activatedChestCount > 0 && !isAnyChestActivate)
+        if (filledSlotCount > 0 && !isAnyChestActivate)
         {
             int remainingSecond = 3600;
             string lockedChestNotificationMessage = "You have a reward chest waiting, come and activate it!";
             LocalNotificationManager.ScheduleNotification(LocalNotificationManager.NotificationKind.ChestRewardNotActivated, lockedChestNotificationMessage, remainingSecond, 0);
         }
-        else if (activatedChestCount == 0 && !isAnyChestActivate)
+        else if (filledSlotCount == 0 && !isAnyChestActivate)
         {
             int remainingSecond = 86400;
             string lockedChestNotificationMessage = "It is time to win rewards, Fun Race awaits!";
@@ -406,20 +406,20 @@ public class ChestManager
     /// </summary>
     public ChestType GetChestTypeFromID(int id)
     {
-        int typeid = 0;
+        int rarityId = 0;
         ChestType chestType = new ChestType();
         for (int i = 0; i < chestJson.chestlist.Count; i++)
         {
             if (chestJson.chestlist[i].id == id)
             {
-                typeid = chestJson.chestlist[i].rarityid;
+                rarityId = chestJson.chestlist[i].rarityid;
                 chestType.imageName = chestJson.chestlist[i].imagename;
                 break;
             }
         }
         for (int i = 0; i < chestJson.chestraritylist.Count; i++)
         {
-            if (chestJson.chestraritylist[i].id == typeid)
+            if (chestJson.chestraritylist[i].id == rarityId)
             {
                 chestType.name = chestJson.chestraritylist[i].name;
                 chestType.lockSecond = chestJson.chestraritylist[i].locksecond;
