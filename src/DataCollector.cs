@@ -328,8 +328,8 @@ public class DataCollector
                 break;
 
             case DataEventType.IN_APP_PURCHASE:
-                MarketDataTemplate.Bundleproduct isitWork = (eventArgs.extraInfo as MarketDataTemplate.Bundleproduct);
-                SendInAppPurchaseData(isitWork);
+                MarketDataTemplate.Bundleproduct purchasedBundle = (eventArgs.extraInfo as MarketDataTemplate.Bundleproduct);
+                SendInAppPurchaseData(purchasedBundle);
                 break;
 
             case DataEventType.IAP_CHECKOUT:
