@@ -988,9 +988,9 @@ public class Builder : MonoBehaviour
     /// </summary>
     public void LoadDataFromPath(string fileName)
     {
-        string path = ReadDataFromRootDirectory(fileName);
+        string levelJson = ReadDataFromRootDirectory(fileName);
 
-        TerrainDataContainer = JsonUtility.FromJson<TerrainPathDataContainer>(path);
+        TerrainDataContainer = JsonUtility.FromJson<TerrainPathDataContainer>(levelJson);
 
         ReBuildTerrain();
     }
@@ -1056,8 +1056,8 @@ public class Builder : MonoBehaviour
     public string ReadDataFromRootDirectory(string fileName)
     {
         string filePath = Application.dataPath + "/Resources/root.txt";
-        string data = ReadDataFromPath(filePath);
-        string targetPath = Path.Combine(data, fileName);
+        string rootDirectory = ReadDataFromPath(filePath);
+        string targetPath = Path.Combine(rootDirectory, fileName);
 
         string targetData = ReadDataFromPath(targetPath);
 
@@ -1128,20 +1128,20 @@ public class Builder : MonoBehaviour
     {
         // The ray has no layer mask, so the first collider below counts, whatever its kind.
         RaycastHit2D hit = Physics2D.Raycast(PlayerPlatformPositisons[0] - new Vector2(3, 0), Vector2.down, 100f);
-        Vector2 firstPosition = new Vector2(0, 0);
+        Vector2 lastPlayerPosition = new Vector2(0, 0);
 
         if (hit.collider != null)
         {
-            firstPosition = hit.point;
+            lastPlayerPosition = hit.point;
         }
         else
         {
             // With no hit, the gap from second to third place is mirrored back past second place.
             // For example, second (10,0) and third (12,0) give (8,0).
-            firstPosition = PlayerPlatformPositisons[1] - (PlayerPlatformPositisons[2] - PlayerPlatformPositisons[1]);
+            lastPlayerPosition = PlayerPlatformPositisons[1] - (PlayerPlatformPositisons[2] - PlayerPlatformPositisons[1]);
         }
 
-        return firstPosition;
+        return lastPlayerPosition;
     }
 
     /// <summary>
