@@ -943,9 +943,7 @@ public class Builder : MonoBehaviour
                 break;
         }
 
-        GameObject go = Instantiate(targetObject) as GameObject;
-
-        return go;
+        return Instantiate(targetObject);
     }
 
     /// <summary>
