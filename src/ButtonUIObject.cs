@@ -60,7 +60,7 @@ public class ButtonUIObject : UIObject
 		trigger.triggers.Add(entry);
 	}
 
-	public Button GetButtonLikeMadMan()
+	public Button GetButtonComponent()
 	{
 		return button;
 	}

@@ -51,8 +51,8 @@ public class FriendsPanelManager : PanelManager
         JoinRoomViewSubUIObjects.SetSizeFromParentPanel(size);
 
 
-        OpenCreateRoomView.GetButtonLikeMadMan().onClick.AddListener(ActiveCreateRoomSubView);
-        OpenJoinRoomView.GetButtonLikeMadMan().onClick.AddListener(ActiveJoinRoomSubView);
+        OpenCreateRoomView.GetButtonComponent().onClick.AddListener(ActiveCreateRoomSubView);
+        OpenJoinRoomView.GetButtonComponent().onClick.AddListener(ActiveJoinRoomSubView);
 
         // Unsubscribed in OnDestroy; a missing unsubscribe would keep this destroyed panel
         // reachable from the static event.
