@@ -28,7 +28,7 @@ public class ButtonUIObject : UIObject
 	{
 		// The button scales to 90% of its current scale, not its rest scale, so repeated presses
 		// before release keep shrinking it.
-		float scaleDown = ((RectTransform)this._rectTransform).transform.localScale.x * sizeDivisionConst;
+		float scaleDown = this._rectTransform.transform.localScale.x * sizeDivisionConst;
 
 		this._rectTransform.DOScale(scaleDown, touchAnimationTime).SetEase(Ease.InOutSine);
 		AudioController.Instance.PlayUISound(SoundTypes.uiButtonDown);
