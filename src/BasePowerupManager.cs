@@ -111,10 +111,10 @@ public class BasePowerupManager : MonoBehaviour {
     {
         // Falls back to the idle material when the key is missing. This requires
         // InitPhysicsMaterialValues to have run, because otherwise the idle lookup throws.
-        PhysicsMaterial2D obj = _physicsMaterials[EPhysicsMaterial.idle];
+        PhysicsMaterial2D physicsMaterial = _physicsMaterials[EPhysicsMaterial.idle];
         if (_physicsMaterials.ContainsKey(material))
-            obj = _physicsMaterials[material];
-        return obj;
+            physicsMaterial = _physicsMaterials[material];
+        return physicsMaterial;
     }
 
     public virtual void InitPhysicsMaterialValues()
@@ -157,10 +157,10 @@ public class BasePowerupManager : MonoBehaviour {
     /// </summary>
     public float GetPowerUpEffectTime(PowerUpType powerupEnum)
     {
-        float n = 0f;
+        float effectTime = 0f;
         if (_powerUpEffectTime.ContainsKey(powerupEnum))
-            n = _powerUpEffectTime[powerupEnum];
-        return n;
+            effectTime = _powerUpEffectTime[powerupEnum];
+        return effectTime;
     }
 
     public virtual void InitRandomPowerupLogic()

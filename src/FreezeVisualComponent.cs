@@ -23,19 +23,19 @@ public class FreezeVisualComponent : PlayerVisualComponent
 
 	public override void PlayEffect()
 	{
-		float num;
+		float targetScale;
 		if (isCar)
 		{
 			// Cars use full scale; other players get 0.8.
-			num = 1f;
+			targetScale = 1f;
 		}
 		else
 		{
-			num = 0.8f;
+			targetScale = 0.8f;
 		}
 		base.gameObject.SetActive(true);
 		base.transform.localScale = Vector3.zero;
-		base.transform.DOScale(num, 0.1f);
+		base.transform.DOScale(targetScale, 0.1f);
 		// Opacity is reset to zero first so each play fades in from nothing to 0.8.
 		SpriteUtility.SetOpacity(sprite, 0f);
 		sprite.DOFade(0.8f, 0.1f);
