@@ -60,42 +60,42 @@ public class ChestPopup : PopupBase
     /// </summary>
     public string GetSpannedTime(int seconds)
     {
-        TimeSpan i = TimeSpan.FromSeconds(seconds);
-        StringBuilder s = new StringBuilder();
+        TimeSpan time = TimeSpan.FromSeconds(seconds);
+        StringBuilder valueString = new StringBuilder();
         
         // When hours are shown, seconds appear only if minutes are also nonzero.
-        if (i.TotalHours >= 1)
+        if (time.TotalHours >= 1)
         {
-            s.Append(((int)i.TotalHours).ToString());
-            s.Append("h ");
+            valueString.Append(((int)time.TotalHours).ToString());
+            valueString.Append("h ");
             
-            if (i.Minutes > 0)
+            if (time.Minutes > 0)
             {
-                s.Append(i.Minutes.ToString());
-                s.Append("m ");
+                valueString.Append(time.Minutes.ToString());
+                valueString.Append("m ");
                 
-                if (i.Seconds > 0)
+                if (time.Seconds > 0)
                 {
-                    s.Append(i.Seconds.ToString());
-                    s.Append("s ");
+                    valueString.Append(time.Seconds.ToString());
+                    valueString.Append("s ");
                 }
             }
         }
         else
         {
-            if (i.Minutes > 0)
+            if (time.Minutes > 0)
             {
-                s.Append(i.Minutes.ToString());
-                s.Append("m ");
+                valueString.Append(time.Minutes.ToString());
+                valueString.Append("m ");
             }
             
-            if (i.Seconds > 0)
+            if (time.Seconds > 0)
             {
-                s.Append(i.Seconds.ToString());
-                s.Append("s");
+                valueString.Append(time.Seconds.ToString());
+                valueString.Append("s");
             }
         }
         
-        return s.ToString();
+        return valueString.ToString();
     }
 }
