@@ -173,8 +173,8 @@ public class FunRaceGameController : MonoBehaviour
             IS_TUTORIAL = false;
             // Game type plus 1000 is used as the tutorial menu id, e.g. type 2 gives EMenu value
             // 1002.
-            int gameModeInt = (int)Singleton<SocketTCP>.Instance.gameType + 1000; //make iit exactly same as ea menu
-            if (UserDataManager.Instance.userData.TutorialInfo.ContainsTutorialId((EMenu)gameModeInt))
+            int tutorialMenuId = (int)Singleton<SocketTCP>.Instance.gameType + 1000; //make iit exactly same as ea menu
+            if (UserDataManager.Instance.userData.TutorialInfo.ContainsTutorialId((EMenu)tutorialMenuId))
             {
                 StartingGame();
             }
@@ -378,8 +378,8 @@ public class FunRaceGameController : MonoBehaviour
                 }
                 else if (players[i].controlling)
                 {
-                    var game_state = (int)Singleton<SocketTCP>.Instance.gameType + 1000;
-                    if (!UserDataManager.Instance.userData.TutorialInfo.ContainsTutorialId((EMenu)game_state))
+                    var tutorialMenuId = (int)Singleton<SocketTCP>.Instance.gameType + 1000;
+                    if (!UserDataManager.Instance.userData.TutorialInfo.ContainsTutorialId((EMenu)tutorialMenuId))
                     {
                         // A player without the tutorial done gets the mode's first power-up, e.g.
                         // Rope (type 1) gives 101.
@@ -472,8 +472,8 @@ public class FunRaceGameController : MonoBehaviour
         // Sounds play at the world origin.
         Vector3 zero = new Vector3(0, 0, 0);
 
-        var game_state = (int)Singleton<SocketTCP>.Instance.gameType + 1000;
-        if (!UserDataManager.Instance.userData.TutorialInfo.ContainsTutorialId((EMenu)game_state))
+        var tutorialMenuId = (int)Singleton<SocketTCP>.Instance.gameType + 1000;
+        if (!UserDataManager.Instance.userData.TutorialInfo.ContainsTutorialId((EMenu)tutorialMenuId))
         {
             InGameTutorialManager.ActivateMovementButtons();
         }
