@@ -11,7 +11,7 @@ public class DataLoader : MonoBehaviour
 {
     public LoadingBar _loadingBar;
 
-    private float _willBeLoadedData, _loadedData;
+    private float _willBeLoadedData, _initialPendingCount;
     private List<int> actionList;
     private bool isGameCenterReady;
     private bool checkIsReady;
@@ -91,15 +91,15 @@ public class DataLoader : MonoBehaviour
             yield return wait;
         }
 
-        _willBeLoadedData = GetSizeOfDownloadData();
-        _loadedData = GetSizeOfDownloadData();
+        _willBeLoadedData = GetPendingActionCount();
+        _initialPendingCount = GetPendingActionCount();
 
         // Example: 4 pending actions gives 12.5% per finished action. With zero pending this
         // divides by zero, but the loop below is then skipped.
-        float incrSize = 50 / _loadedData;
-        while (GetSizeOfDownloadData() > 0)
+        float incrSize = 50 / _initialPendingCount;
+        while (GetPendingActionCount() > 0)
         {
-            _loadingBar.SetSliderValue((_loadedData * incrSize), (_loadedData - GetSizeOfDownloadData()) * incrSize);
+            _loadingBar.SetSliderValue((_initialPendingCount * incrSize), (_initialPendingCount - GetPendingActionCount()) * incrSize);
             yield return wait;
         }
 
@@ -131,7 +131,7 @@ public class DataLoader : MonoBehaviour
         isGameCenterReady = true;
     }
 
-    private float GetSizeOfDownloadData()
+    private float GetPendingActionCount()
     {
         return actionList.Count;
     }
