@@ -4,8 +4,8 @@ using UnityEngine;
 namespace Test
 {
     /// <summary>
-    /// Builds the power-up drop tables for three game types (run, rope and car), one Player entry
-    /// per race position with separate first-half and second-half ratio lists.
+    /// Builds the power-up drop tables for three game types (run, rope and car), one PositionRatios
+    /// entry per race position with separate first-half and second-half ratio lists.
     /// </summary>
     public class PowerupJson : MonoBehaviour
     {
@@ -27,7 +27,7 @@ namespace Test
         private void RunPowerUpTypeJson()
         {
             // The leader's table is the same in both halves.
-            var pos1 = new Player();
+            var pos1 = new PositionRatios();
             pos1.position = 1;
             pos1.firstHalfRatios.Add(new Ratios(2, 20));
             pos1.firstHalfRatios.Add(new Ratios(3, 5));
@@ -53,7 +53,7 @@ namespace Test
 
 
             // The second half moves 5 from ID 2 to ID 5, keeping the total at 100.
-            var pos2 = new Player();
+            var pos2 = new PositionRatios();
             pos2.position = 2;
             pos2.firstHalfRatios.Add(new Ratios(2, 15));
             pos2.firstHalfRatios.Add(new Ratios(3, 15));
@@ -75,7 +75,7 @@ namespace Test
             pos2.secondHalfRatios.Add(new Ratios(8, 15));
             pos2.secondHalfRatios.Add(new Ratios(9, 15));
 
-            var pos3 = new Player();
+            var pos3 = new PositionRatios();
             pos3.position = 3;
             pos3.firstHalfRatios.Add(new Ratios(2, 10));
             pos3.firstHalfRatios.Add(new Ratios(3, 15));
@@ -98,7 +98,7 @@ namespace Test
             pos3.secondHalfRatios.Add(new Ratios(9, 10));
             
             // IDs 2, 4 and 9 get 0 for last place in both halves.
-            var pos4 = new Player();
+            var pos4 = new PositionRatios();
             pos4.position = 4;
             pos4.firstHalfRatios.Add(new Ratios(2, 0));
             pos4.firstHalfRatios.Add(new Ratios(3, 20));
@@ -135,7 +135,7 @@ namespace Test
         /// </summary>
         private void RopePowerUpTypeJson()
         {
-            var pos1 = new Player();
+            var pos1 = new PositionRatios();
             pos1.position = 1;
             // Position 1's first half sums to 25+5+20+5+0+10+10+10+15 = 100.
             pos1.firstHalfRatios.Add(new Ratios(102, 25));
@@ -162,7 +162,7 @@ namespace Test
 
 
 
-            var pos2 = new Player();
+            var pos2 = new PositionRatios();
             pos2.position = 2;
             pos2.firstHalfRatios.Add(new Ratios(102, 20));
             pos2.firstHalfRatios.Add(new Ratios(103, 15));
@@ -184,7 +184,7 @@ namespace Test
             pos2.secondHalfRatios.Add(new Ratios(107, 10));
             pos2.secondHalfRatios.Add(new Ratios(108, 10));
 
-            var pos3 = new Player();
+            var pos3 = new PositionRatios();
             pos3.position = 3;
             pos3.firstHalfRatios.Add(new Ratios(102, 10));
             pos3.firstHalfRatios.Add(new Ratios(103, 15));
@@ -208,7 +208,7 @@ namespace Test
             
             // Last place sums to 100 in both halves: 0+15+0+10+25+15+10+15+10 first,
             // 0+25+0+15+10+15+10+15+10 second.
-            var pos4 = new Player();
+            var pos4 = new PositionRatios();
             pos4.position = 4;
             pos4.firstHalfRatios.Add(new Ratios(102, 0));
             pos4.firstHalfRatios.Add(new Ratios(103, 15));
@@ -242,7 +242,7 @@ namespace Test
         /// </summary>
         private void CarPowerUpTypeJson()
         {
-            var pos1 = new Player();
+            var pos1 = new PositionRatios();
             pos1.position = 1;
             // Position 1 sums to 30+5+20+5+0+10+10+20 = 100.
             pos1.firstHalfRatios.Add(new Ratios(202, 30));
@@ -263,7 +263,7 @@ namespace Test
             pos1.secondHalfRatios.Add(new Ratios(206, 10));
             pos1.secondHalfRatios.Add(new Ratios(207, 20));
 
-            var pos2 = new Player();
+            var pos2 = new PositionRatios();
             pos2.position = 2;
             pos2.firstHalfRatios.Add(new Ratios(202, 15));
             pos2.firstHalfRatios.Add(new Ratios(203, 15));
@@ -285,7 +285,7 @@ namespace Test
             pos2.secondHalfRatios.Add(new Ratios(206, 15));
             pos2.secondHalfRatios.Add(new Ratios(207, 10));
 
-            var pos3 = new Player();
+            var pos3 = new PositionRatios();
             pos3.position = 3;
             // The first half sums to 100 (10+20+5+15+5+20+20+5) and the second also sums to 100
             // (10+10+5+15+20+20+15+5).
@@ -307,7 +307,7 @@ namespace Test
             pos3.secondHalfRatios.Add(new Ratios(206, 15));
             pos3.secondHalfRatios.Add(new Ratios(207, 5));
 
-            var pos4 = new Player();
+            var pos4 = new PositionRatios();
             pos4.position = 4;
             // Last place sums to 100 in the first half and to 0+20+0+20+20+20+20+0 = 100 in the
             // second.
@@ -343,21 +343,17 @@ namespace Test
     [System.Serializable]
     public class Powerups
     {
-        public Player[] positions;
+        public PositionRatios[] positions;
 
         public Powerups()
         {
             // Fixed at four slots. Slots stay null until they are assigned.
-            positions = new Player[4];
+            positions = new PositionRatios[4];
         }
     }
 
-    /// <summary>
-    /// This serializable table entry is unrelated to the Player passed to DummyRunnerBehaviour,
-    /// which has GetControllerAI and UpButtonClicked.
-    /// </summary>
     [System.Serializable]
-    public class Player
+    public class PositionRatios
     {
         public int position;
         /// <summary>
@@ -366,7 +362,7 @@ namespace Test
         public List<Ratios> firstHalfRatios;
         public List<Ratios> secondHalfRatios;
 
-        public Player()
+        public PositionRatios()
         {
             firstHalfRatios = new List<Ratios>();
             secondHalfRatios = new List<Ratios>();
