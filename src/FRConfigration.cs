@@ -1,6 +1,6 @@
 using UnityEngine;
 
-#if FRCONFIGRATION_SERVER_TYPE // second copy of ServerType, left out of the build: the one in ConfettiController.cs builds
+#if FRCONFIGRATION_SERVER_TYPE // second copy of ServerType, left out of the build: the one in SharedTypes.cs builds
 /// <summary>
 /// Which backend to use; selected per scene through FRConfigration.
 /// </summary>
