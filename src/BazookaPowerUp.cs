@@ -41,7 +41,7 @@ public class BazookaPowerUp : PowerUp
 
 	void GenerateBazooka ()
 	{
-		Bazooka bazooka = ((GameObject)Instantiate (BazookaPrefab)).GetComponent<Bazooka> ();
+		Bazooka bazooka = Instantiate (BazookaPrefab).GetComponent<Bazooka> ();
 		bazooka.Init();
 		bazooka.gameObject.SetActive(false);
 		_bazookaPool.Add(bazooka);
