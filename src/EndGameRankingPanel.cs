@@ -228,7 +228,7 @@ public class EndGameRankingPanel :  UIObject
 								break;
 							}
 						}
-						rewardString = TextIconConverter.EChestTypeToString((EChestType)eChestType);
+						rewardString = TextIconConverter.EChestTypeToString(eChestType);
 					break;
 
 					case((int)RewardType.Gold):
