@@ -28,7 +28,7 @@ public class FR_GameMessageEvent : LB_Event
     {
     }
 
-    public FR_GameMessageEvent(FR_GAME_MESSAGE_EVENT eventType, int userId, object extraInfo=null ) : base(LB_EVENTS.USER_DEFINED, (uint)eventType, (object)extraInfo )
+    public FR_GameMessageEvent(FR_GAME_MESSAGE_EVENT eventType, int userId, object extraInfo=null ) : base(LB_EVENTS.USER_DEFINED, (uint)eventType, extraInfo )
     {
         UserId = userId;       
     }
