@@ -292,8 +292,8 @@ public class FunRaceGameController : MonoBehaviour
     /// </summary>
     public void ParsePowerupCreateMessage(byte[] data)
     {
-        int senderPlayerID = (int)data[0];
-        PowerUpType powerUpType = (PowerUpType)((int)data[1]);
+        int senderPlayerID = data[0];
+        PowerUpType powerUpType = (PowerUpType)data[1];
         float x = System.BitConverter.ToSingle(data, 2);
         float y = System.BitConverter.ToSingle(data, 6);
         BasePowerupManager.Instance.UsePowerUp(powerUpType, 1, senderPlayerID, new Vector3(x, y));
