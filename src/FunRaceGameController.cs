@@ -580,12 +580,7 @@ public class FunRaceGameController : MonoBehaviour
             {
                 totalTime = item.finishTime / 1000f;
             }
-            bool isDisconnected = false;
-            if (item.isDisconnected)
-            {
-                isDisconnected = true;
-            }
-            infos.Add(new BotFinishInfo(item.playerID, item.finishTime / 1000f, item.userID, isDisconnected));
+            infos.Add(new BotFinishInfo(item.playerID, item.finishTime / 1000f, item.userID, item.isDisconnected));
         }
 
         dic.Add("endtime", totalTime);
