@@ -581,10 +581,9 @@ namespace FunRaceSounds
             {
                 count = audioArray.Length;
             }
-            var clips = GetAudioArray(soundType);
             for (int i = 0; i < count; i++)
             {
-                PlayFromPool(clips[i], GetCamPosition());
+                PlayFromPool(audioArray[i], GetCamPosition());
                 float waitSeconds = audioArray[i].length;
                 yield return new WaitForSeconds(waitSeconds);
             }
