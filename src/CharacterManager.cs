@@ -213,8 +213,7 @@ public class CharacterManager
 
     public List<InventoryInfo> GetInventoryInfo()
     {
-        List<InventoryInfo> temp = characterInventory.inventory;
-        return temp;
+        return characterInventory.inventory;
     }
 
     void UpdateUserHaveCharacterCardList(List<InventoryInfo> inventory)
