@@ -186,7 +186,7 @@ public class AnimationPanelManager : PanelManager
 
         foreach (var item in ShowcaseEarningItems)
         {
-            if (item.GetEarning().Type == 1)
+            if (item.GetEarning().Type == (int)EarningType.character)
             {
                 item.AnimateCharacterCardProgression();
                 // The wait grows with the number of cards. For example, 3 cards wait 3 × 0.22 +

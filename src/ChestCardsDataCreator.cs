@@ -34,7 +34,7 @@ public class ChestCardsDataCreator
 	protected ChestCardDataEventContainer GetChestCardTypeDataContainer(Earning earning)
 	{
 		ChestCardDataEventContainer chestCardDataEventContainer = new ChestCardDataEventContainer();
-		if (earning.Type == 1)
+		if (earning.Type == (int)EarningType.character)
 		{
 			chestCardDataEventContainer.SetChestId(chestId);
 			chestCardDataEventContainer.SetCharacterId(earning.Value.ToString());

@@ -951,7 +951,7 @@ public class DataCollector
         for (int i = 0; i < reward.earn.Count; i++)
         {
             int itemType = reward.earn[i].Type;
-            if (itemType == 2)
+            if (itemType == (int)EarningType.gold)
             {                
                 int goldCnt = reward.earn[i].Count * reward.earn[i].Value;
 
