@@ -36,7 +36,7 @@ public class EndGameRewardUIFactory : MonoBehaviour
 
         switch(rewardItem.itemtype)
         {
-            case 1: // chest
+            case (int)RewardType.Chest:
 
                 ActiveChestInfo[] activeChests = ChestManager.Instance.GetChestsOnSlots();
 
@@ -89,29 +89,29 @@ public class EndGameRewardUIFactory : MonoBehaviour
                 }
 
                 break;
-            case 2: // gold
+            case (int)RewardType.Gold:
                 icon = IconData.GoldRewardIcon;
                 rewardText = GOLD_COLOR + amount + END + " Gold";
                 // Gold, diamond and the three tokens use tooltip ids 0 to 4, and chests use 5 to
                 // 8.
                 rewardId = 0;
                 break;
-            case 3: // diamond
+            case (int)RewardType.Diamond:
                 icon = IconData.DiamondRewardIcon;
                 rewardText = DIAMOND_COLOR + amount + END + " Diamond";
                 rewardId = 1;
                 break;
-            case 4: // run token
+            case (int)RewardType.RunToken:
                 icon = IconData.RunTokenRewardIcon;
                 rewardText = RUN_TOKEN_COLOR + amount + END + " Run Token";
                 rewardId = 2;
                 break; 
-            case 5: // rope token
+            case (int)RewardType.RopeToken:
                 icon = IconData.RopeTokenRewardIcon;
                 rewardText = ROPE_TOKEN_COLOR + amount + END + " Rope Token";
                 rewardId = 3;
                 break; 
-            case 6: // car token
+            case (int)RewardType.CarToken:
                 icon = IconData.CarTokenRewardIcon;
                 rewardText = CAR_TOKEN_COLOR + amount + END + " Car Token";
                 rewardId = 4;
