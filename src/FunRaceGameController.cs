@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using UnityEngine.SceneManagement;
+using FunRaceCommons;
 
 /// <summary>
 /// Drives one race scene: builds the track and racers, runs the countdown, routes server messages
@@ -75,7 +76,7 @@ public class FunRaceGameController : MonoBehaviour
         // Unsubscribed in OnDestroy; without that the static event would keep calling a destroyed
         // controller.
         EventManager.OnPlacementsSetted += EventManager_OnPlacementsSetted;
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = GameCommons.TargetFrameRate;
         rankingManager = new RankingManager();
         powerUpItemUpdateCaller = new PowerUpItemUpdateCaller();
     }
@@ -173,7 +174,7 @@ public class FunRaceGameController : MonoBehaviour
             IS_TUTORIAL = false;
             // Game type plus 1000 is used as the tutorial menu id, e.g. type 2 gives EMenu value
             // 1002.
-            int tutorialMenuId = (int)Singleton<SocketTCP>.Instance.gameType + 1000; //make iit exactly same as ea menu
+            int tutorialMenuId = (int)EMenu.runInGame + (int)Singleton<SocketTCP>.Instance.gameType; //make iit exactly same as ea menu
             if (UserDataManager.Instance.userData.TutorialInfo.ContainsTutorialId((EMenu)tutorialMenuId))
             {
                 StartingGame();
@@ -307,15 +308,15 @@ public class FunRaceGameController : MonoBehaviour
     {
         ParallaxController.Init();
 
-        if (LevelBuilder.TerrainDataContainer.Weather == 0)
+        if (LevelBuilder.TerrainDataContainer.Weather == TerrainCommons.WEATHER_SPRING)
         {
             ParallaxController.ChangeModeToSpring();
         }
-        else if (LevelBuilder.TerrainDataContainer.Weather == 1)
+        else if (LevelBuilder.TerrainDataContainer.Weather == TerrainCommons.WEATHER_WINTER)
         {
             ParallaxController.ChangeModeToWinter();
         }
-        else if (LevelBuilder.TerrainDataContainer.Weather == 2)
+        else if (LevelBuilder.TerrainDataContainer.Weather == TerrainCommons.WEATHER_DESERT)
         {
             ParallaxController.ChangeModeToDesert();
         }
@@ -350,13 +351,13 @@ public class FunRaceGameController : MonoBehaviour
         switch (Singleton<SocketTCP>.Instance.gameType)
         {
             case GameType.Run:
-                baseValue += 1;
+                baseValue += PowerUpCommons.RunPowerUpsStartPoint;
                 break;
             case GameType.Rope:
-                baseValue += 101;
+                baseValue += PowerUpCommons.RopePowerUpsStartPoint;
                 break;
             case GameType.Car:
-                baseValue += 201;
+                baseValue += PowerUpCommons.CarPowerUpsStartPoint;
                 break;
             default:
                 break;
@@ -378,7 +379,7 @@ public class FunRaceGameController : MonoBehaviour
                 }
                 else if (players[i].controlling)
                 {
-                    var tutorialMenuId = (int)Singleton<SocketTCP>.Instance.gameType + 1000;
+                    var tutorialMenuId = (int)EMenu.runInGame + (int)Singleton<SocketTCP>.Instance.gameType;
                     if (!UserDataManager.Instance.userData.TutorialInfo.ContainsTutorialId((EMenu)tutorialMenuId))
                     {
                         // A player without the tutorial done gets the mode's first power-up, e.g.
@@ -397,7 +398,7 @@ public class FunRaceGameController : MonoBehaviour
     //Global game messages here is for game start or powerup usage or powerup take messages
     public void GameServerTCPMessages()
     {
-        Singleton<SocketTCP>.Instance.ListenAndRemoveSceneChanges(5002, delegate (int action, byte[] data, int length)
+        Singleton<SocketTCP>.Instance.ListenAndRemoveSceneChanges((int)GameAction.IN_GAME_ACTION, delegate (int action, byte[] data, int length)
         {
             // Empty payloads are dropped before parsing.
             if (data.Length > 0)
@@ -472,7 +473,7 @@ public class FunRaceGameController : MonoBehaviour
         // Sounds play at the world origin.
         Vector3 zero = new Vector3(0, 0, 0);
 
-        var tutorialMenuId = (int)Singleton<SocketTCP>.Instance.gameType + 1000;
+        var tutorialMenuId = (int)EMenu.runInGame + (int)Singleton<SocketTCP>.Instance.gameType;
         if (!UserDataManager.Instance.userData.TutorialInfo.ContainsTutorialId((EMenu)tutorialMenuId))
         {
             InGameTutorialManager.ActivateMovementButtons();
@@ -491,7 +492,7 @@ public class FunRaceGameController : MonoBehaviour
         }
         GameConnectionInfo info = RoomManager.instance.GetGameConnectionInfo();
         // Idle kicking only runs for room type 3.
-        if (info.roomtype == 3)
+        if (info.roomtype == (int)MultiplayerRoomType.ROBOT_ROOM)
         {
             // Started by name so it could be stopped by name too.
             StartCoroutine("CheckAFKStatus");
@@ -559,13 +560,13 @@ public class FunRaceGameController : MonoBehaviour
         switch (Singleton<SocketTCP>.Instance.gameType)
         {
             case GameType.Run:
-                dic.Add("gametype", 1);
+                dic.Add("gametype", GameServerCommons.RUN_GAME_TYPE);
                 break;
             case GameType.Rope:
-                dic.Add("gametype", 2);
+                dic.Add("gametype", GameServerCommons.ROPE_GAME_TYPE);
                 break;
             case GameType.Car:
-                dic.Add("gametype", 3);
+                dic.Add("gametype", GameServerCommons.CAR_GAME_TYPE);
                 break;
         }
 
