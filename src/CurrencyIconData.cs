@@ -12,9 +12,9 @@ public class CurrencyIconData : ScriptableObject
         switch (type)
         {   
             // Type 3 maps to diamond and type 2 to gold. Any other value falls back to NullIcon.
-            case 3:
+            case (int)PurchaseType.diamond:
                 return DiamondIcon;
-            case 2:
+            case (int)PurchaseType.gold:
                 return GoldIcon;
             default:
                 return NullIcon;
