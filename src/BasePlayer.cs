@@ -466,7 +466,7 @@ public abstract class BasePlayer : MobilePhysicsObject2D
 		// Created in ObjectAwake so the skill list exists before any start-time code reads or
 		// writes skills.
 		PLAYER_DUTY_FLAG = new FunRacePlayerDutyComponent();
-		characterSkillList = new int[15];
+		characterSkillList = new int[(int)FunRaceCommons.CharacterCommons.CharacterSkills.Count];
 	}
 
 	public override void ObjectStart()
