@@ -14,46 +14,46 @@ namespace FunRaceHelpers
         {
             switch (serverValue)
             {
-                case 1:
+                case SkillIdData.SpeedBonus:
                     return CharacterCommons.CharacterSkills.SpeedBonus;
 
-                case 2:
+                case SkillIdData.DoubleJump:
                     return CharacterCommons.CharacterSkills.DoubleJump;
 
-                case 3:
+                case SkillIdData.TripleJump:
                     return CharacterCommons.CharacterSkills.TripleJump;
 
-                case 4:
+                case SkillIdData.RopeApprentice:
                     return CharacterCommons.CharacterSkills.RopeApprentice;
 
-                case 5:
+                case SkillIdData.RopeJourneyman:
                     return CharacterCommons.CharacterSkills.RopeJourneyman;
 
-                case 6:
+                case SkillIdData.RopeMaster:
                     return CharacterCommons.CharacterSkills.RopeMaster;
 
-                case 7:
+                case SkillIdData.Driver:
                     return CharacterCommons.CharacterSkills.Driver;
 
-                case 8:
+                case SkillIdData.Racer:
                     return CharacterCommons.CharacterSkills.Racer;
 
-                case 9:
+                case SkillIdData.MasterPilot:
                     return CharacterCommons.CharacterSkills.MasterPilot;
 
-                case 10:
+                case SkillIdData.ShoeCollector:
                     return CharacterCommons.CharacterSkills.ShoeCollector;
 
-                case 11:
+                case SkillIdData.HookCollector:
                     return CharacterCommons.CharacterSkills.HookCollector;
 
-                case 12:
+                case SkillIdData.WheelCollector:
                     return CharacterCommons.CharacterSkills.WheelCollector;
 
-                case 13:
+                case SkillIdData.RopeSpeedBonus:
                     return CharacterCommons.CharacterSkills.RopeSpeedBonus;
 
-                case 14:
+                case SkillIdData.CarSpeedBonus:
                     return CharacterCommons.CharacterSkills.CarSpeedBonus;
 
                 default:
