@@ -58,7 +58,7 @@ public class FunRaceSocketComponent
                 }
 
                 EventManager.Instance.SetGameFinished();
-                DataEventManager.Instance.SetDataEvent(DataEventType.FINISH_TYPE_SETTED, new DataEventArgs() { StringValue = "TimeUp" });
+                DataEventManager.Instance.SetDataEvent(DataEventType.FINISH_TYPE_SETTED, new DataEventArgs() { StringValue = FunRaceCommons.DataCommons.FinishType.TimeUp });
                 DataEventManager.Instance.SetDataEvent(DataEventType.FINISH_GAME, null);
             });
         });

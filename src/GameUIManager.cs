@@ -105,7 +105,7 @@ public class GameUIManager : BaseUIManager
                 {
                     // The finish type is sent before FINISH_GAME, so listeners already know it
                     // when the finish event arrives.
-                    DataEventManager.Instance.SetDataEvent(DataEventType.FINISH_TYPE_SETTED, new DataEventArgs() { StringValue = "PlayerDisconnect" });
+                    DataEventManager.Instance.SetDataEvent(DataEventType.FINISH_TYPE_SETTED, new DataEventArgs() { StringValue = FunRaceCommons.DataCommons.FinishType.Dicconnect });
 
                     DataEventManager.Instance.SetDataEvent(DataEventType.FINISH_GAME, null);
 
