@@ -124,25 +124,23 @@ public class SwingAbility : RopeAbility
 
             SetRope(allAnchors);
 
-            // Despite the names, the first holds the second-to-last anchor and the second the last
-            // one.
-            Vector3 lastAnchorPos = _currentAnchorTransforms[_currentAnchorTransforms.Count - 2].position;
-            Vector3 beforlastAnchorPos = _currentAnchorTransforms[_currentAnchorTransforms.Count - 1].position;
+            Vector3 previousAnchorPos = _currentAnchorTransforms[_currentAnchorTransforms.Count - 2].position;
+            Vector3 lastAnchorPos = _currentAnchorTransforms[_currentAnchorTransforms.Count - 1].position;
 
             // Sign of the 2D cross product of (last minus second-to-last) and (player minus
             // second-to-last); zero or negative means the player is on the unwrapping side.
-            float dot = Mathf.Sign((beforlastAnchorPos.x - lastAnchorPos.x) * (_playerAnchor.GetTransform().position.y - lastAnchorPos.y) - (beforlastAnchorPos.y - lastAnchorPos.y) * (_playerAnchor.GetTransform().position.x - lastAnchorPos.x));
+            float crossSign = Mathf.Sign((lastAnchorPos.x - previousAnchorPos.x) * (_playerAnchor.GetTransform().position.y - previousAnchorPos.y) - (lastAnchorPos.y - previousAnchorPos.y) * (_playerAnchor.GetTransform().position.x - previousAnchorPos.x));
 
-            if (dot <= 0)
+            if (crossSign <= 0)
             {
                 // Unwraps one bend: the joint goes back to the earlier anchor and the last anchor
                 // returns to the pool.
                 CurrentAnchor = _currentAnchorTransforms[_currentAnchorTransforms.Count - 2].GetComponent<Anchor>();
                 _lastHittedPoint = CurrentAnchor.GetTransform().position;
 
-                var AA = _currentAnchorTransforms[_currentAnchorTransforms.Count - 1];
+                var removedAnchorTransform = _currentAnchorTransforms[_currentAnchorTransforms.Count - 1];
                 _currentAnchorTransforms.RemoveAt(_currentAnchorTransforms.Count - 1);
-                AddAnchorToPool(AA.GetComponent<Anchor>());
+                AddAnchorToPool(removedAnchorTransform.GetComponent<Anchor>());
             }
         }
         else if (isRopeButtonDown && CurrentAnchor != null && _currentAnchorTransforms.Count < 2)
@@ -341,19 +339,19 @@ public class SwingAbility : RopeAbility
             RaycastHit2D hit = Physics2D.Raycast(origin, new Vector3(_lastHittedPoint.x, _lastHittedPoint.y, 0) - origin, 1000, ignorePlayer);
             if (hit.collider && hit.point != _lastHittedPoint)
             {
-                Tile t = hit.collider.gameObject.GetComponent<Tile>();
-                if (t != null)
+                Tile tile = hit.collider.gameObject.GetComponent<Tile>();
+                if (tile != null)
                 {
-                    Vector3 newAnchorPoint = t.GetNewAnchorPoint(hit.point);
+                    Vector3 newAnchorPoint = tile.GetNewAnchorPoint(hit.point);
 
                     if (CanAnchorPointBeAdded(hit.point))
                     {
-                        Anchor A = GetAnchorFromPool();
-                        A.GetTransform().position = newAnchorPoint;
+                        Anchor newAnchor = GetAnchorFromPool();
+                        newAnchor.GetTransform().position = newAnchorPoint;
 
-                        _currentAnchorTransforms.Add(A.GetTransform());
+                        _currentAnchorTransforms.Add(newAnchor.GetTransform());
 
-                        CurrentAnchor = A;
+                        CurrentAnchor = newAnchor;
 
                         _lastHittedPoint = hit.point;
                     }
@@ -371,8 +369,8 @@ public class SwingAbility : RopeAbility
         // Adds sprites until there is one for each of the Count - 1 segments.
         for (int i = points.Count - 2, j = ropes.Count; j <= i; j++)
         {
-            var _ = Instantiate(ropeNew.gameObject);
-            ropes.Add(_.GetComponent<SpriteRenderer>());
+            var ropeObject = Instantiate(ropeNew.gameObject);
+            ropes.Add(ropeObject.GetComponent<SpriteRenderer>());
         }
 
 
@@ -517,9 +515,9 @@ public class SwingAbility : RopeAbility
 
     public Vector3 GetClickedPosition()
     {
-        Vector3 p = _camera.ScreenToWorldPoint(Input.mousePosition);
-        p.z = 0;
-        return p;
+        Vector3 clickedPosition = _camera.ScreenToWorldPoint(Input.mousePosition);
+        clickedPosition.z = 0;
+        return clickedPosition;
     }
 
     public void EnableJoints(Rigidbody2D anchorRigidbody)
@@ -719,10 +717,10 @@ public class SwingAbility : RopeAbility
             GenerateAnchor();
         }
 
-        Anchor A = _anchorPool[_anchorPool.Count - 1];
-        _anchorPool.Remove(A);
-        A.gameObject.SetActive(true);
-        return A;
+        Anchor anchor = _anchorPool[_anchorPool.Count - 1];
+        _anchorPool.Remove(anchor);
+        anchor.gameObject.SetActive(true);
+        return anchor;
     }
 
     void AddAnchorToPool(Anchor anchor)
@@ -740,11 +738,11 @@ public class SwingAbility : RopeAbility
         // pool.
         _currentAnchorTransforms.Remove(CurrentAnchor.GetTransform()); //this is the supporting connection, remove from colleration, but don't reset
 
-        foreach (Transform T in _currentAnchorTransforms) //the remaining are just anchors to clean
+        foreach (Transform anchorTransform in _currentAnchorTransforms) //the remaining are just anchors to clean
         {
-            if (T.gameObject.GetComponent<Anchor>())
+            if (anchorTransform.gameObject.GetComponent<Anchor>())
             {
-                AddAnchorToPool(T.gameObject.GetComponent<Anchor>());
+                AddAnchorToPool(anchorTransform.gameObject.GetComponent<Anchor>());
             }
         }
 
