@@ -216,23 +216,23 @@ public class RunAI : AIBase
     private void FrontTerrainControl()
     {
         // A horizontal ray from the body, as long as FrontCheckDistance, finds walls ahead.
-        RaycastHit2D leftRayCast = Physics2D.Raycast(player.GetTransform().position, Vector2.right, runAiProperties.FrontCheckDistance, (int)player.lm);
+        RaycastHit2D frontRayCast = Physics2D.Raycast(player.GetTransform().position, Vector2.right, runAiProperties.FrontCheckDistance, (int)player.lm);
 
-        if (leftRayCast.collider != null)
+        if (frontRayCast.collider != null)
         {
             // A vertical wall's normal is 90° from up, so the 50–100 band selects wall-like faces
             // and skips slopes.
-            float wallAngle = Vector2.Angle(leftRayCast.normal, Vector2.up);
-            float distance = leftRayCast.point.x - player.GetTransform().position.x;
+            float wallAngle = Vector2.Angle(frontRayCast.normal, Vector2.up);
+            float distance = frontRayCast.point.x - player.GetTransform().position.x;
             // Speed is floored at 2 so a slow bot can still climb nearby walls. For example, 3 / 1
             // m = 3 > 1.5 climbs, while 2 / 4 m = 0.5 does not.
             float velocity = ((player.ObjectRigidbody.velocity.x) < 2f) ? 2 : player.ObjectRigidbody.velocity.x;
 
-            float wallHeigt = player.WallHeigth(leftRayCast.point - new Vector2(1, 0), 1f, 11f);
-            float obsDist = leftRayCast.distance;
+            float wallHeigt = player.WallHeigth(frontRayCast.point - new Vector2(1, 0), 1f, 11f);
+            float obsDist = frontRayCast.distance;
 
 
-            if ((wallAngle > 50 && wallAngle < 100) && (velocity / distance) > dynamicBehaviourChangeConst && player.UpFrontWallCheck(leftRayCast.point - new Vector2(1, 0), 1f, 11f))
+            if ((wallAngle > 50 && wallAngle < 100) && (velocity / distance) > dynamicBehaviourChangeConst && player.UpFrontWallCheck(frontRayCast.point - new Vector2(1, 0), 1f, 11f))
             {
                 ChangeState(RunAIState.Climb);
                 return;
@@ -240,14 +240,14 @@ public class RunAI : AIBase
         }
 
         //if player is on ground and object null ground on ground
-        if (leftRayCast.collider == null && player.GetOnGround() && runAiProperties.SpaceJump)
+        if (frontRayCast.collider == null && player.GetOnGround() && runAiProperties.SpaceJump)
         {
             // Probes downward 1.5 ahead of the body. No floor there and nothing on the rising 2:1
             // diagonal means an open gap worth jumping.
-            RaycastHit2D backFloorRayCastDown = Physics2D.Raycast(player.GetTransform().position + new Vector3(dynamicBehaviourChangeConst, 0), Vector2.down, 2.5f, (int)player.lm);
+            RaycastHit2D frontFloorRayCast = Physics2D.Raycast(player.GetTransform().position + new Vector3(dynamicBehaviourChangeConst, 0), Vector2.down, 2.5f, (int)player.lm);
             RaycastHit2D upRayCast = Physics2D.Raycast(player.GetTransform().position, new Vector2(2, 1), 8f, (int)player.lm);
 
-            if (backFloorRayCastDown.collider == null && upRayCast.collider == null)
+            if (frontFloorRayCast.collider == null && upRayCast.collider == null)
             {
                 ChangeState(RunAIState.Jump);
             }
@@ -259,11 +259,11 @@ public class RunAI : AIBase
             RaycastHit2D centerDiagonalRayCast = Physics2D.Raycast(player.GetTransform().position, new Vector2(0.4f, -0.2f), 4, (int)player.lm);
             // Straight down one unit ahead. The jump below fires only when this misses while the
             // diagonal ray hits, at speeds above 4.
-            RaycastHit2D frontDiagonalRayCast = Physics2D.Raycast(player.GetTransform().position + new Vector3(1, 0), Vector2.down, 4f, (int)player.lm);
+            RaycastHit2D frontDownRayCast = Physics2D.Raycast(player.GetTransform().position + new Vector3(1, 0), Vector2.down, 4f, (int)player.lm);
 
             if (centerDiagonalRayCast.collider != null)
             {
-                if (centerDiagonalRayCast.collider.gameObject.transform.position.x > 0 && frontDiagonalRayCast.collider == null)
+                if (centerDiagonalRayCast.collider.gameObject.transform.position.x > 0 && frontDownRayCast.collider == null)
                 {
                     if (player.ObjectRigidbody.velocity.x > 4)
                     {
