@@ -148,9 +148,9 @@ public class Wheel : MonoBehaviour
 
 	public float GetScaledRadius()
 	{
-		float num = Math.Max(objectTransform.localScale.x, objectTransform.localScale.y);
+		float largerScale = Math.Max(objectTransform.localScale.x, objectTransform.localScale.y);
 		// Assumes the sprite is one unit wide at scale 1, so scale 1.3 gives radius 0.65.
-		return num / 2f;
+		return largerScale / 2f;
 	}
 
 	public bool CheckGround()
@@ -190,16 +190,16 @@ public class Wheel : MonoBehaviour
 		{
 			return;
 		}
-		VehicleUnBalancer component = collision.GetComponent<VehicleUnBalancer>();
-		if (component.IsPlayerEffectedByUnbalancer(Owner.playerID))
+		VehicleUnBalancer unBalancer = collision.GetComponent<VehicleUnBalancer>();
+		if (unBalancer.IsPlayerEffectedByUnbalancer(Owner.playerID))
 		{
 			// The dropper still gets the enter call, but only rivals trigger the spring animation
 			// and are recorded as hit.
-			Owner.OnEnterUnBalancer(collision.GetComponent<VehiclePowerUpItem>().OwnerID, this, component.OwnerID);
+			Owner.OnEnterUnBalancer(collision.GetComponent<VehiclePowerUpItem>().OwnerID, this, unBalancer.OwnerID);
 			if (collision.GetComponent<VehiclePowerUpItem>().OwnerID != Owner.playerID)
 			{
 				collision.GetComponent<VehicleUnBalancer>().PlayAnimation();
-				component.AddPlayerToEffectedPlayerList(Owner.playerID);
+				unBalancer.AddPlayerToEffectedPlayerList(Owner.playerID);
 			}
 		}
 	}
@@ -269,27 +269,26 @@ public class Wheel : MonoBehaviour
 
 	private void CheckVehiclePosition()
 	{
-		Vector3 vector = objectTransform.position;
+		Vector3 wheelPosition = objectTransform.position;
 		float scaledRadius = GetScaledRadius();
-		float num = 3f;
-		RaycastHit2D raycastHit2D = Physics2D.Linecast(vector, vector - new Vector3(0f, num, 0f), AllowedLayer);
-		bool flag = false;
+		float checkDistance = 3f;
+		RaycastHit2D raycastHit2D = Physics2D.Linecast(wheelPosition, wheelPosition - new Vector3(0f, checkDistance, 0f), AllowedLayer);
+		bool isPositionSuitable = false;
 		if (raycastHit2D.collider == null)
 		{
-			RaycastHit2D upRayHit = Physics2D.Linecast(vector, vector + new Vector3(0f, num, 0f), AllowedLayer);
-			flag = IsPositionSuitableUp(this, upRayHit);
+			RaycastHit2D upRayHit = Physics2D.Linecast(wheelPosition, wheelPosition + new Vector3(0f, checkDistance, 0f), AllowedLayer);
+			isPositionSuitable = IsPositionSuitableUp(this, upRayHit);
 		}
 		else
 		{
-			flag = IsPositionSuitableDown(this, raycastHit2D);
+			isPositionSuitable = IsPositionSuitableDown(this, raycastHit2D);
 		}
-		Vector3 vector2 = Owner.objectTransform.position;
-		if (!flag)
+		Vector3 ownerPosition = Owner.objectTransform.position;
+		if (!isPositionSuitable)
 		{
 			// When no suitable spot is found, the car body and this wheel are lifted 2 units
 			// together.
-			Vector3 vector3 = vector2 + new Vector3(0f, 2f, 0f);
-			Owner.objectTransform.position = vector3;
+			Owner.objectTransform.position = ownerPosition + new Vector3(0f, 2f, 0f);
 			objectTransform.position += new Vector3(0f, 2f, 0f);
 		}
 	}
@@ -328,7 +327,7 @@ public class Wheel : MonoBehaviour
 	private void OnCollisionEnter2D(Collision2D collision)
 	{
 		float magnitude = collision.relativeVelocity.magnitude;
-		float num = GetFixedVolumeValue(magnitude);
+		float volume = GetFixedVolumeValue(magnitude);
 		AudioController.Instance.PlaySound(SoundTypes.ground, base.transform.position);
 		_owner.visualComponentController.SendVisualChanges(new VisualComponentArgs(VisualEffectType.dust, isFrontWheel));
 		// Only hard landings, above 15 units per second upward relative speed, shake the camera,
@@ -342,13 +341,13 @@ public class Wheel : MonoBehaviour
 
 	private float GetFixedVolumeValue(float magnitude)
 	{
-		float num = 0f;
+		float bandVolume = 0f;
 		// Banded volume from 0.05 below 1 up to 0.6 at 20 and more; 8 to 11 has no band and gets
 		// 0.6.
-		num = ((!(magnitude < 1f)) ? ((!(magnitude >= 1f) || !(magnitude < 2f)) ? ((!(magnitude >= 2f) || !(magnitude < 5f)) ? ((!(magnitude >= 5f) || !(magnitude < 8f)) ? ((!(magnitude >= 11f) || !(magnitude < 14f)) ? ((!(magnitude >= 14f) || !(magnitude < 17f)) ? ((!(magnitude >= 17f) || !(magnitude < 20f)) ? 0.6f : 0.5f) : 0.4f) : 0.3f) : 0.2f) : 0.15f) : 0.1f) : 0.05f);
+		bandVolume = ((!(magnitude < 1f)) ? ((!(magnitude >= 1f) || !(magnitude < 2f)) ? ((!(magnitude >= 2f) || !(magnitude < 5f)) ? ((!(magnitude >= 5f) || !(magnitude < 8f)) ? ((!(magnitude >= 11f) || !(magnitude < 14f)) ? ((!(magnitude >= 14f) || !(magnitude < 17f)) ? ((!(magnitude >= 17f) || !(magnitude < 20f)) ? 0.6f : 0.5f) : 0.4f) : 0.3f) : 0.2f) : 0.15f) : 0.1f) : 0.05f);
 		// The magnitude adds one percent per unit, for example 3 gives 0.03 plus 0.1, which is
 		// 0.13.
-		return magnitude / 100f + num;
+		return magnitude / 100f + bandVolume;
 	}
 
 	public void IncreaseSize()
