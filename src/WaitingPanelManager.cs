@@ -60,19 +60,19 @@ public class WaitingPanelManager : PanelManager
 	{
 		// Cards are placed right to left from 0.89 in steps of 0.22: card 3 at 0.89, card 2 at
 		// 0.67, card 1 at 0.45.
-		Vector2 vector = new Vector2(0.11f, 0f);
-		Vector2 vector2 = new Vector2(0.22f, 0f);
-		Vector2 vector3 = new Vector2(1f, 0.5f);
-		Vector2 vector4 = new Vector2(1f, 0.5f);
-		vector3 -= vector;
-		vector4 -= vector;
-		for (int num = 3; num >= 1; num--)
+		Vector2 rightMargin = new Vector2(0.11f, 0f);
+		Vector2 cardStep = new Vector2(0.22f, 0f);
+		Vector2 anchorMax = new Vector2(1f, 0.5f);
+		Vector2 anchorMin = new Vector2(1f, 0.5f);
+		anchorMax -= rightMargin;
+		anchorMin -= rightMargin;
+		for (int i = 3; i >= 1; i--)
 		{
-			CharacterCards[num].SetAnchorMax(vector3);
-			CharacterCards[num].SetAnchorMin(vector4);
-			CharacterCards[num].CalculateCoordinates(GetCanvasSize().x);
-			vector3 -= vector2;
-			vector4 -= vector2;
+			CharacterCards[i].SetAnchorMax(anchorMax);
+			CharacterCards[i].SetAnchorMin(anchorMin);
+			CharacterCards[i].CalculateCoordinates(GetCanvasSize().x);
+			anchorMax -= cardStep;
+			anchorMin -= cardStep;
 		}
 	}
 
@@ -99,18 +99,18 @@ public class WaitingPanelManager : PanelManager
 		// the panel.
 		data.PlayerLevel = ParentPanelManager.CharactersPanel.GetSelectedCharacterData().GetLevel();
 		// Up to three skill ids fill the power slots; missing ones stay 0.
-		System.Collections.Generic.List<int> list = GenerateIcons();
-		if (list.Count > 0)
+		System.Collections.Generic.List<int> skillIds = GenerateIcons();
+		if (skillIds.Count > 0)
 		{
-			data.SpecialPower1Id = list[0];
+			data.SpecialPower1Id = skillIds[0];
 		}
-		if (list.Count > 1)
+		if (skillIds.Count > 1)
 		{
-			data.SpecialPower2Id = list[1];
+			data.SpecialPower2Id = skillIds[1];
 		}
-		if (list.Count > 2)
+		if (skillIds.Count > 2)
 		{
-			data.SpecialPower3Id = list[2];
+			data.SpecialPower3Id = skillIds[2];
 		}
 		CharacterCards[0].SetCharacterData(data, ParentPanelManager.CharactersPanel.GetSelectedCharacterData().GetInventoryInfo());
 	}
