@@ -119,11 +119,9 @@ public class WaitingPanelManager : PanelManager
 	{
 		CharacterCard selectedCharacterData = ParentPanelManager.CharactersPanel.GetSelectedCharacterData();
 		int level = selectedCharacterData.GetLevel();
-		System.Collections.Generic.List<int> result = new System.Collections.Generic.List<int>();
 		GameType gameType = BaseUIManager.Instance.GetGameType();
 		CharacterInfoSkillParser characterInfoSkillParser = new CharacterInfoSkillParser(selectedCharacterData.CharacterInfo, gameType);
-		result = characterInfoSkillParser.GetSkillIds(level);
-		return result;
+		return characterInfoSkillParser.GetSkillIds(level);
 	}
 
 	public override void Deactivate()
