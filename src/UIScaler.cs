@@ -16,9 +16,9 @@ public class UIScaler : MonoBehaviour
 	/// </summary>
 	private void ChangeScaleThroughRatio()
 	{
-		float num = CameraManager.Instance.GetAspectRatio();
-		double num2 = Math.Round(num, 3);
-		if (num2 < 1.7)
+		float aspectRatio = CameraManager.Instance.GetAspectRatio();
+		double roundedAspectRatio = Math.Round(aspectRatio, 3);
+		if (roundedAspectRatio < 1.7)
 		{
 			for (int i = 0; i < ScaleableUIObjects.Length; i++)
 			{
