@@ -19,12 +19,12 @@ public class UnderlayImage : SlideableObject
 	public override void CalculatePositions()
 	{
 		Camera main = Camera.main;
-		float num = 2f * main.orthographicSize;
-		float num2 = num * main.aspect;
+		float worldHeight = 2f * main.orthographicSize;
+		float worldWidth = worldHeight * main.aspect;
 		_outOfScreenPosX = -20f;
 		// Half the visible world width, from the orthographic camera size and aspect, puts the
 		// image at the left screen edge.
-		_charactersPanelPositionX = (0f - num2) / 2f;
+		_charactersPanelPositionX = (0f - worldWidth) / 2f;
 	}
 
 	public override void StartSlide(EMenu menu)
