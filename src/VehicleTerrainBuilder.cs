@@ -19,53 +19,53 @@ public class VehicleTerrainBuilder : Builder
 		ClearScene();
 		// Sorting order starts at -1 and rises by one per piece, so later pieces draw on top: -1,
 		// 0, 1 and so on.
-		int num = -1;
+		int sortingOrder = -1;
 		for (int i = 0; i < TerrainDataContainer.Data.Length; i++)
 		{
-			GameObject gameObject = InstantiateTerrain(TerrainDataContainer.Data[i].MaterialType);
+			GameObject terrainObject = InstantiateTerrain(TerrainDataContainer.Data[i].MaterialType);
 			TerrainPathData terrainPathData = TerrainDataContainer.Data[i];
-			Ferr2DT_PathTerrain component = gameObject.GetComponent<Ferr2DT_PathTerrain>();
-			gameObject.gameObject.transform.position = TerrainDataContainer.Data[i].Position;
+			Ferr2DT_PathTerrain terrain = terrainObject.GetComponent<Ferr2DT_PathTerrain>();
+			terrainObject.gameObject.transform.position = TerrainDataContainer.Data[i].Position;
 			// Points are cleared and refilled from the level data so reused terrain keeps no old
 			// path.
-			component.ClearPoints();
+			terrain.ClearPoints();
 			for (int j = 0; j < terrainPathData.PathPoints.Count; j++)
 			{
-				component.Path.pathVerts.Add(terrainPathData.PathPoints[j]);
+				terrain.Path.pathVerts.Add(terrainPathData.PathPoints[j]);
 			}
-			component.useEdgeCollider = true;
-			component.smoothPath = true;
-			component.fill = GetFillType(TerrainDataContainer.Data[i].FillType);
+			terrain.useEdgeCollider = true;
+			terrain.smoothPath = true;
+			terrain.fill = GetFillType(TerrainDataContainer.Data[i].FillType);
 			// Only the edge collider is used; the polygon collider is switched off.
-			gameObject.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
+			terrainObject.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
 			// First build creates vertScales with one entry per vertex; those are then overwritten
 			// from data and the mesh built again, so the order of both builds matters.
-			component.Build(Gizmo: true);
-			for (int k = 0; k < component.vertScales.Count; k++)
+			terrain.Build(Gizmo: true);
+			for (int k = 0; k < terrain.vertScales.Count; k++)
 			{
-				component.vertScales[k] = terrainPathData.VertexScales[k];
+				terrain.vertScales[k] = terrainPathData.VertexScales[k];
 			}
-			component.Build(Gizmo: true);
+			terrain.Build(Gizmo: true);
 			try
 			{
 				// A piece without a MeshRenderer throws here and keeps the counter unchanged.
-				gameObject.GetComponent<MeshRenderer>().sortingOrder = num;
-				num++;
+				terrainObject.GetComponent<MeshRenderer>().sortingOrder = sortingOrder;
+				sortingOrder++;
 			}
 			catch (Exception)
 			{
 			}
-			gameObject.gameObject.isStatic = true;
+			terrainObject.gameObject.isStatic = true;
 		}
 		InitMapObjects();
 	}
 
 	public override GameObject InstantiateTerrain(int materialType)
 	{
-		GameObject gameObject = base.InstantiateTerrain(materialType);
+		GameObject terrainObject = base.InstantiateTerrain(materialType);
 		// Put on the Terrain layer so the trap drop raycast and other ground checks find it.
-		gameObject.layer = LayerMask.NameToLayer("Terrain");
-		return gameObject;
+		terrainObject.layer = LayerMask.NameToLayer("Terrain");
+		return terrainObject;
 	}
 
 	public override void InitMapObjects()
@@ -76,10 +76,10 @@ public class VehicleTerrainBuilder : Builder
 		{
 			// Only ramps, accelerators and powerup boxes are built here; other types come back
 			// null and are skipped.
-			GameObject gameObject = GenerateMustMapObjects(TerrainDataContainer.MapItemObjects[i]);
-			if (gameObject != null)
+			GameObject mapObjectGo = GenerateMustMapObjects(TerrainDataContainer.MapItemObjects[i]);
+			if (mapObjectGo != null)
 			{
-				Map.Instance.AddMapObject(gameObject.GetComponent<MapObject>());
+				Map.Instance.AddMapObject(mapObjectGo.GetComponent<MapObject>());
 			}
 		}
 		// Start and finish come from the same level data as the terrain.
@@ -88,26 +88,26 @@ public class VehicleTerrainBuilder : Builder
 
 	public override GameObject GenerateMustMapObjects(MapItemObject mapItem)
 	{
-		GameObject gameObject;
+		GameObject mapObjectPrefab;
 		switch ((MapObjectType)mapItem.ObjectType)
 		{
 		case MapObjectType.vehicleRamp:
-			gameObject = Data.VehicleRamp;
+			mapObjectPrefab = Data.VehicleRamp;
 			break;
 		case MapObjectType.vehicleAccelerator:
-			gameObject = Data.VehicleAccelerator;
+			mapObjectPrefab = Data.VehicleAccelerator;
 			break;
 		case MapObjectType.vehiclePowerUpBox:
-			gameObject = Data.VehiclePowerupBox;
+			mapObjectPrefab = Data.VehiclePowerupBox;
 			break;
 		default:
-			gameObject = null;
+			mapObjectPrefab = null;
 			break;
 		}
-		if (gameObject != null)
+		if (mapObjectPrefab != null)
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject);
-			MapObject component = gameObject2.GetComponent<MapObject>();
+			GameObject mapObjectInstance = UnityEngine.Object.Instantiate(mapObjectPrefab);
+			MapObject mapObject = mapObjectInstance.GetComponent<MapObject>();
 			MapObjectData objectData = default(MapObjectData);
 			objectData.Id = mapItem.Id;
 			objectData.ObjectType = GetMapObjectType(mapItem.ObjectType);
@@ -115,8 +115,8 @@ public class VehicleTerrainBuilder : Builder
 			objectData.Position = mapItem.Position;
 			objectData.Rotation = mapItem.Rotation;
 			MapObjectData data = objectData;
-			component.SetData(data);
-			return gameObject2;
+			mapObject.SetData(data);
+			return mapObjectInstance;
 		}
 		return null;
 	}
