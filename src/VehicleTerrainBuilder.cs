@@ -114,8 +114,7 @@ public class VehicleTerrainBuilder : Builder
 			objectData.Scale = mapItem.Scale;
 			objectData.Position = mapItem.Position;
 			objectData.Rotation = mapItem.Rotation;
-			MapObjectData data = objectData;
-			mapObject.SetData(data);
+			mapObject.SetData(objectData);
 			return mapObjectInstance;
 		}
 		return null;
