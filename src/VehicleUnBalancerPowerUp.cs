@@ -29,10 +29,10 @@ public class VehicleUnBalancerPowerUp : VehiclePowerUp
 
 	private void GenerateUnBalancer()
 	{
-		GameObject gameObject = Object.Instantiate(UnBalancerPrefab);
-		gameObject.SetActive(false);
-		gameObject.GetComponent<VehicleUnBalancer>().SetManager(this);
-		_unBalancerPool.Add(gameObject);
+		GameObject unBalancer = Object.Instantiate(UnBalancerPrefab);
+		unBalancer.SetActive(false);
+		unBalancer.GetComponent<VehicleUnBalancer>().SetManager(this);
+		_unBalancerPool.Add(unBalancer);
 	}
 
 	/// <summary>
@@ -45,9 +45,9 @@ public class VehicleUnBalancerPowerUp : VehiclePowerUp
 		{
 			GenerateUnBalancer();
 		}
-		GameObject gameObject = _unBalancerPool[_unBalancerPool.Count - 1];
-		_unBalancerPool.Remove(gameObject);
-		return gameObject;
+		GameObject unBalancer = _unBalancerPool[_unBalancerPool.Count - 1];
+		_unBalancerPool.Remove(unBalancer);
+		return unBalancer;
 	}
 
 	public void AddUnBalancerToPool(GameObject unBalancer)
