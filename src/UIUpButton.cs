@@ -33,10 +33,10 @@ public class UIUpButton : UIButton
 	/// </summary>
 	public override void RevertRightToLeftInteractionArea()
 	{
-		float x = InteractionArea.offsetMin.x;
-		float x2 = InteractionArea.offsetMax.x;
-		InteractionArea.offsetMin = new Vector2(0f - x2, InteractionArea.offsetMin.y);
-		InteractionArea.offsetMax = new Vector2(x, InteractionArea.offsetMax.y);
+		float offsetMinCurX = InteractionArea.offsetMin.x;
+		float offsetMaxCurX = InteractionArea.offsetMax.x;
+		InteractionArea.offsetMin = new Vector2(0f - offsetMaxCurX, InteractionArea.offsetMin.y);
+		InteractionArea.offsetMax = new Vector2(offsetMinCurX, InteractionArea.offsetMax.y);
 	}
 
 	/// <summary>
@@ -44,10 +44,10 @@ public class UIUpButton : UIButton
 	/// </summary>
 	public override void RevertLeftToRightInteractionArea()
 	{
-		float x = InteractionArea.offsetMin.x;
-		float x2 = InteractionArea.offsetMax.x;
-		InteractionArea.offsetMin = new Vector2(x2, InteractionArea.offsetMin.y);
-		InteractionArea.offsetMax = new Vector2(0f - x, InteractionArea.offsetMax.y);
+		float offsetMinCurX = InteractionArea.offsetMin.x;
+		float offsetMaxCurX = InteractionArea.offsetMax.x;
+		InteractionArea.offsetMin = new Vector2(offsetMaxCurX, InteractionArea.offsetMin.y);
+		InteractionArea.offsetMax = new Vector2(0f - offsetMinCurX, InteractionArea.offsetMax.y);
 	}
 
 	/// <summary>
