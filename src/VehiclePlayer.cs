@@ -565,23 +565,23 @@ public class VehiclePlayer : BasePlayer
 
                 // Both hub bodies are restored too; without them the slider joints would pull the
                 // wheels back toward stale hub positions.
-                Rigidbody2D rg0 = _hubs[0].GetComponent<Rigidbody2D>();
-                rg0.position = new Vector2(message.hubX0, message.hubY0);
-                rg0.rotation = message.hub0Rotation;
-                rg0.velocity = new Vector2(message.hub0VelX, message.hub0VelY);
-                rg0.angularVelocity = message.hub0AngularVel;
+                Rigidbody2D hub0Rigidbody = _hubs[0].GetComponent<Rigidbody2D>();
+                hub0Rigidbody.position = new Vector2(message.hubX0, message.hubY0);
+                hub0Rigidbody.rotation = message.hub0Rotation;
+                hub0Rigidbody.velocity = new Vector2(message.hub0VelX, message.hub0VelY);
+                hub0Rigidbody.angularVelocity = message.hub0AngularVel;
 
-                Rigidbody2D rg1 = _hubs[1].GetComponent<Rigidbody2D>();
-                rg1.position = new Vector2(message.hubX1, message.hubY1);
-                rg1.rotation = message.hub1Rotation;
-                rg1.velocity = new Vector2(message.hub1VelX, message.hub1VelY);
-                rg1.angularVelocity = message.hub1AngularVel;
+                Rigidbody2D hub1Rigidbody = _hubs[1].GetComponent<Rigidbody2D>();
+                hub1Rigidbody.position = new Vector2(message.hubX1, message.hubY1);
+                hub1Rigidbody.rotation = message.hub1Rotation;
+                hub1Rigidbody.velocity = new Vector2(message.hub1VelX, message.hub1VelY);
+                hub1Rigidbody.angularVelocity = message.hub1AngularVel;
 
                 SetPosition(new Vector2(message.posX, message.posY));
                 SetVelocity(new Vector2(message.velX, message.velY));
                 SetAngularVelocity(message.angularVelocity);
                 SetRotation(message.rotation);
-                vellls.Clear(); vellls.Add(message.angularVelocity);
+                lastAngularVelocities.Clear(); lastAngularVelocities.Add(message.angularVelocity);
 
                 message = null;
             }
@@ -1252,7 +1252,7 @@ public class VehiclePlayer : BasePlayer
         ai.SetControlledPlayer();
     }
 
-    List<float> vellls = new List<float>();
+    List<float> lastAngularVelocities = new List<float>();
 
     int fixedFrameCount = 0;
 
