@@ -169,11 +169,11 @@ public class VehiclePowerUpManager : BasePowerupManager
                 // mine.
                 PowerupUIController.Instance.StartCooldown(_randomPowerUpCooldownTime);
 
-                VehiclePlayer p = FunRaceGameController.Instance.GetPlayerWithID(playerId) as VehiclePlayer;
+                VehiclePlayer player = FunRaceGameController.Instance.GetPlayerWithID(playerId) as VehiclePlayer;
                 // Reports the local use to the server, with the power-up type narrowed to a byte,
                 // so PowerUpType values must fit in 0 to 255.
-                if (p.CanSendDataToServer())
-                    FunRaceServerEventManager.Instance.AddGameMessageEvent(new FR_GameMessageEvent(FR_GameMessageEvent.FR_GAME_MESSAGE_EVENT.CONTROL_BUTTON1_UP, p.playerID, (byte)powerupEnum));
+                if (player.CanSendDataToServer())
+                    FunRaceServerEventManager.Instance.AddGameMessageEvent(new FR_GameMessageEvent(FR_GameMessageEvent.FR_GAME_MESSAGE_EVENT.CONTROL_BUTTON1_UP, player.playerID, (byte)powerupEnum));
                 FunRaceGameController.Instance.GetPlayerWithID(playerId).PowerupUsed(false);
             }
         }
@@ -202,9 +202,9 @@ public class VehiclePowerUpManager : BasePowerupManager
                     // In bot games the bots' uses are not sent to the server.
                     if (!SocketTCP.Instance.IsBotGame())
                     {
-                        VehiclePlayer p = FunRaceGameController.Instance.GetPlayerWithID(playerId) as VehiclePlayer;
-                        if(p.CanSendDataToServer())
-                            FunRaceServerEventManager.Instance.AddGameMessageEvent(new FR_GameMessageEvent(FR_GameMessageEvent.FR_GAME_MESSAGE_EVENT.CONTROL_BUTTON1_UP, p.playerID, (byte)powerupEnum));
+                        VehiclePlayer player = FunRaceGameController.Instance.GetPlayerWithID(playerId) as VehiclePlayer;
+                        if(player.CanSendDataToServer())
+                            FunRaceServerEventManager.Instance.AddGameMessageEvent(new FR_GameMessageEvent(FR_GameMessageEvent.FR_GAME_MESSAGE_EVENT.CONTROL_BUTTON1_UP, player.playerID, (byte)powerupEnum));
                     }
                 }
             }
@@ -233,9 +233,9 @@ public class VehiclePowerUpManager : BasePowerupManager
 
                 if (!SocketTCP.Instance.IsBotGame())
                 {
-                    VehiclePlayer p = FunRaceGameController.Instance.GetPlayerWithID(playerId) as VehiclePlayer;
-                    if(p.CanSendDataToServer())
-                        FunRaceServerEventManager.Instance.AddGameMessageEvent(new FR_GameMessageEvent(FR_GameMessageEvent.FR_GAME_MESSAGE_EVENT.CONTROL_BUTTON1_UP, p.playerID, (byte)powerupEnum));
+                    VehiclePlayer player = FunRaceGameController.Instance.GetPlayerWithID(playerId) as VehiclePlayer;
+                    if(player.CanSendDataToServer())
+                        FunRaceServerEventManager.Instance.AddGameMessageEvent(new FR_GameMessageEvent(FR_GameMessageEvent.FR_GAME_MESSAGE_EVENT.CONTROL_BUTTON1_UP, player.playerID, (byte)powerupEnum));
                 }
             }
         }
@@ -243,14 +243,14 @@ public class VehiclePowerUpManager : BasePowerupManager
 
     public override PowerUpType GetRandomPowerup(bool isBot, int playerID, bool ignoreNewPowerup = false)
     {
-        BasePlayer p = FunRaceGameController.Instance.GetPlayerWithID(playerID);
+        BasePlayer player = FunRaceGameController.Instance.GetPlayerWithID(playerID);
 
         int allowedAICount = 4;
-        float AIPlayers = Map.Instance.GetPlayerDataResolver().GetRacingPlayersCount();
+        float racingPlayerCount = Map.Instance.GetPlayerDataResolver().GetRacingPlayersCount();
         float playerRank = Map.Instance.GetPlayerDataResolver().GetRankingResolver().GetRacingPlayerRanking(playerID);
         // Scales the rank onto 0 to 4. Example: 8 racers, rank 6 gives round(4/8*6) = 3. The
         // result is capped at 4.
-        allowedAICount = (int)Mathf.Round((4 / AIPlayers) * playerRank);
+        allowedAICount = (int)Mathf.Round((4 / racingPlayerCount) * playerRank);
 
         if (allowedAICount > 4)
             allowedAICount = 4;
@@ -258,7 +258,7 @@ public class VehiclePowerUpManager : BasePowerupManager
         float midPointOfTrack = Map.Instance.GetMidPointOfX();
         // The last argument tells the logic whether the racer is still in the first half of the
         // track along x.
-        PowerUpType powerUp = randomPowerUpLogic.GetRandomPowerupForGeneral(playerID, allowedAICount, (p.objectTransform.position.x < midPointOfTrack));
+        PowerUpType powerUp = randomPowerUpLogic.GetRandomPowerupForGeneral(playerID, allowedAICount, (player.objectTransform.position.x < midPointOfTrack));
 
         bool isNewPowerup = false;
 
@@ -289,7 +289,7 @@ public class VehiclePowerUpManager : BasePowerupManager
 
     public override PowerUpType GetRandomPowerup(bool isBot, int playerID, int powerupID)
     {
-        BasePlayer p = FunRaceGameController.Instance.GetPlayerWithID(playerID);
+        BasePlayer player = FunRaceGameController.Instance.GetPlayerWithID(playerID);
         float midPointOfTrack = Map.Instance.GetMidPointOfX();
 
         // Here the power-up is taken from the given ID instead of being rolled at random.
