@@ -143,10 +143,10 @@ public class SlotsUIObject : UIObject
                 }
                 else 
                 {
-                    string str = "There was an error opening the chest, please try again later.";
+                    string errorMessage = "There was an error opening the chest, please try again later.";
                     EventManager.Instance.SetDefaultPopupMessage((int popupResponse) =>
                     {
-                    }, str, true, true);
+                    }, errorMessage, true, true);
                 }
             });
         }
@@ -210,7 +210,7 @@ public class SlotsUIObject : UIObject
                 }
                 else 
                 {
-                    string str = "There was an error opening the chest, please try again later.";
+                    string errorMessage = "There was an error opening the chest, please try again later.";
 
                     EventManager.Instance.SetDefaultPopupMessage((int popupResponse) =>
                     {
@@ -219,7 +219,7 @@ public class SlotsUIObject : UIObject
                         {
                             BaseUIManager.Instance.ActivatePanel(EMenu.market);
                         }
-                    }, str, true, true);
+                    }, errorMessage, true, true);
                 }
                 // Cleared only once a response arrives; if the callback never runs, every later
                 // slot request stays blocked.
