@@ -28,9 +28,9 @@ public partial class SocketUDP : Singleton<SocketUDP>
     public SocketTCP parent;
     #endregion
 
-    public void SetParent(SocketTCP s)
+    public void SetParent(SocketTCP tcpSocket)
     {
-        parent = s;
+        parent = tcpSocket;
     }
 
     public void StartConnection(string server)
@@ -283,12 +283,12 @@ public partial class SocketUDP : Singleton<SocketUDP>
 
     public void Listen(int action, System.Action<int, byte[], int> callback)
     {
-        CallbackListener c = new CallbackListener();
-        c.action = action;
-        c.callbackByte = callback;
-        c.once = false;
+        CallbackListener listener = new CallbackListener();
+        listener.action = action;
+        listener.callbackByte = callback;
+        listener.once = false;
 
-        callbackList.Add(c);
+        callbackList.Add(listener);
     }
 
     public void CloseConnection()
