@@ -60,8 +60,8 @@ public class UIMarketData
     {
         _marketData = new MarketData();
 
-        JObject o = JObject.Parse(_marketDataString);
-        JArray chests = (JArray)o.GetValue("Chests");
+        JObject marketJson = JObject.Parse(_marketDataString);
+        JArray chests = (JArray)marketJson.GetValue("Chests");
 
         _marketData.Chests = new ChestData[chests.Count];
         for (int i = 0; i < chests.Count; i++)
