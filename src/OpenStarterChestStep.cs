@@ -22,8 +22,8 @@ public class OpenStarterChestStep : TutorialStep
                  TutorialActionType.OpenChest),
         };
 
-        string getTutorialText = "<color=#7B7960>Let's open this one with diamonds now. Tap again on the chest!</color>";
-        SetTutorialText(getTutorialText);
+        string tutorialText = "<color=#7B7960>Let's open this one with diamonds now. Tap again on the chest!</color>";
+        SetTutorialText(tutorialText);
 
         rectData = new RectData()
         {

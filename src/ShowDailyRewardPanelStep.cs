@@ -12,8 +12,8 @@ public class ShowDailyRewardPanelStep : TutorialStep
     {
         clickDetectorDatas = new List<TutorialClickDetectorData>();
 
-        string getTutorialText = "<color=#7B7960>Come back every 12 hours to collect your free rewards!</color>";
-        SetTutorialText(getTutorialText);
+        string tutorialText = "<color=#7B7960>Come back every 12 hours to collect your free rewards!</color>";
+        SetTutorialText(tutorialText);
 
         // RectSize is added to the anchored size, so this highlight is 70 units wider and taller
         // than its anchor box.

@@ -10,9 +10,9 @@ public class ShowDiamondPanelStep : TutorialStep
     {
         clickDetectorDatas = new List<TutorialClickDetectorData>();
 
-        string getTutorialText = "<color=#5ab5ea>Diamonds</color> are spent on opening reward chests instantly.";
+        string tutorialText = "<color=#5ab5ea>Diamonds</color> are spent on opening reward chests instantly.";
 
-        SetTutorialText(getTutorialText);
+        SetTutorialText(tutorialText);
 
         rectData = new RectData()
         {

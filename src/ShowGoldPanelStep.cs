@@ -11,9 +11,9 @@ public class ShowGoldPanelStep : TutorialStep
     {
         clickDetectorDatas = new List<TutorialClickDetectorData>();
 
-        string getTutorialText = "<color=#f8bc4d>Gold</color> is spent on character upgrades.";
+        string tutorialText = "<color=#f8bc4d>Gold</color> is spent on character upgrades.";
 
-        SetTutorialText(getTutorialText);
+        SetTutorialText(tutorialText);
 
         // These anchors are the diamond step anchors moved about 0.156 to the right.
         rectData = new RectData()

@@ -20,8 +20,8 @@ public class ShowStarterChestStep : TutorialStep
                  TutorialActionType.OpenChest),
         };
 
-        string getTutorialText = "<color=#7B7960>You are rewarded a Chest. Tap to activate the loot timer.</color>";
-        SetTutorialText(getTutorialText);
+        string tutorialText = "<color=#7B7960>You are rewarded a Chest. Tap to activate the loot timer.</color>";
+        SetTutorialText(tutorialText);
 
         rectData = new RectData()
         {

@@ -10,8 +10,8 @@ public class SlideButtonIntroductionStep : TutorialStep
     {
         clickDetectorDatas = new List<TutorialClickDetectorData>();
 
-        string getTutorialText = "<color=#f8bc4d>SLIDE</color> \n Push this button to SLIDE through below tight spaces.";
-        SetTutorialText(getTutorialText);
+        string tutorialText = "<color=#f8bc4d>SLIDE</color> \n Push this button to SLIDE through below tight spaces.";
+        SetTutorialText(tutorialText);
 
         // The anchors are fractions of the parent rect, so the highlight keeps the same place on
         // any screen size.

@@ -10,8 +10,8 @@ public class SpecialPowerIntroductionStep : TutorialStep
     {
         clickDetectorDatas = new List<TutorialClickDetectorData>();
 
-        string getTutorialText = "<color=#f8bc4d>SPECIAL POWER</color> \n This button activates your special powers. \n They are critical to gain advantage over your opponents.";
-        SetTutorialText(getTutorialText);
+        string tutorialText = "<color=#f8bc4d>SPECIAL POWER</color> \n This button activates your special powers. \n They are critical to gain advantage over your opponents.";
+        SetTutorialText(tutorialText);
 
         rectData = new RectData()
         {
