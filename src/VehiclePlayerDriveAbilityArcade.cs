@@ -147,7 +147,7 @@ public class VehiclePlayerDriveAbilityArcade : VehicleAbility
     {
         float vel1 = _player._wheels[0].GetRigidbody2D().angularVelocity;
         float vel2 = _player._wheels[1].GetRigidbody2D().angularVelocity;
-        // The average is signed. Forward spin is negative, and SetEnginePitch takes the absolute
+        // The average is signed. Forward spin is negative, and CalculateEnginePitch takes the absolute
         // value.
         float averageVelocity = (vel1 + vel2) / 2;
 
@@ -155,7 +155,7 @@ public class VehiclePlayerDriveAbilityArcade : VehicleAbility
         // holds.
         if (_player.OnGround)
         {
-            _player.EngineAudioSource.pitch = SetEnginePitch(averageVelocity);
+            _player.EngineAudioSource.pitch = CalculateEnginePitch(averageVelocity);
         }
     }
 
@@ -164,7 +164,7 @@ public class VehiclePlayerDriveAbilityArcade : VehicleAbility
     /// -1400 gives 1400 * 1.34 / 2100 ≈ 0.89. There is no clamp, so higher spins give pitch above
     /// 2.
     /// </summary>
-    private float SetEnginePitch(float playerVelocity)
+    private float CalculateEnginePitch(float playerVelocity)
     {
         var maxValue = 2600; //maxWheelAngularVelocity
         var minValue = 500;
