@@ -14,8 +14,6 @@ public class RopeSpecialPowerUpUIController : PowerupUIController{
 
     public override void InitPowerUpButtonDictionary()
     {
-        RopeSpecialPowerUpUIController powerUpUIController = this;
-
         System.Collections.Generic.Dictionary<PowerUpType, Sprite> powerUpButtonDictionary =
             new System.Collections.Generic.Dictionary<PowerUpType, Sprite>
             {
@@ -31,7 +29,7 @@ public class RopeSpecialPowerUpUIController : PowerupUIController{
                 {PowerUpType.RopeFog, FogButtonSprite},
             };
 
-        powerUpUIController._powerUpButtonSprites = powerUpButtonDictionary;
+        _powerUpButtonSprites = powerUpButtonDictionary;
     }
 
     public override void SetPowerupSprite<TEnum>(TEnum powerUp,bool isBot, bool isNewPowerup = false, bool ignoreNewPowerup = false)
