@@ -43,8 +43,7 @@ public class TeleportPower : PowerUp
                     // target is still ahead.
                     if (player.objectTransform.position.x < players[i].objectTransform.position.x)
                     {
-                        bool isSlidingNeed = IsSlidingNeed(player, players[i].objectTransform.position);
-                        if (isSlidingNeed)
+                        if (IsSlidingNeed(player, players[i].objectTransform.position))
                         {
                             player.Slide();
                         }
