@@ -73,9 +73,8 @@ public class Tile : MonoBehaviour
 
     public Vector3 GetNewAnchorPoint(Vector3 hitPoint)
     {
-        Vector3 nerd = hitPoint;
-        _lastSendedPoint = new Vector2(nerd.x, nerd.y);
-        return nerd;
+        _lastSendedPoint = new Vector2(hitPoint.x, hitPoint.y);
+        return hitPoint;
     }
 
     bool IsInRange(Vector2 point, ECorner corner)
@@ -239,8 +238,7 @@ public class Tile : MonoBehaviour
                 currentLength += wantedLengthToReduce;
             }
         }
-        object[] a = { _pointsToRender, currentLength };
-        return a;
+        return new object[] { _pointsToRender, currentLength };
 
     }
 
