@@ -157,9 +157,8 @@ public class UIObject : MonoBehaviour
 		{
 			float y = _rectTransform.sizeDelta.y;
 			float x = _rectTransform.sizeDelta.x;
-			float num = width;
-			float num2 = y * num / x;
-			_rectTransform.sizeDelta = new Vector2(num, num2);
+			float scaledHeight = y * width / x;
+			_rectTransform.sizeDelta = new Vector2(width, scaledHeight);
 		}
 		else
 		{
@@ -177,9 +176,8 @@ public class UIObject : MonoBehaviour
 		{
 			float y = _rectTransform.sizeDelta.y;
 			float x = _rectTransform.sizeDelta.x;
-			float num = height;
-			float num2 = x * num / y;
-			_rectTransform.sizeDelta = new Vector2(num2, num);
+			float scaledWidth = x * height / y;
+			_rectTransform.sizeDelta = new Vector2(scaledWidth, height);
 		}
 		else
 		{
