@@ -24,7 +24,7 @@ public class RopeTutorialAIBehaviour : AIBehaviour
         }
         else { 
             managedAi.WaitForControlledPlayer(false);
-            managedAi.ChangeAILevel(5);
+            managedAi.ChangeAILevel((int)BotLevel.GodBot);
         }
     }
 

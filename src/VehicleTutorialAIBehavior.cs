@@ -22,7 +22,7 @@ public class VehicleTutorialAIBehavior : AIBehaviour
         {
             managedAi.WaitForControlledPlayer(false);
             stopThePlayer = false;
-            managedAi.ChangeAILevel(5);
+            managedAi.ChangeAILevel((int)BotLevel.GodBot);
         }
 
         if (stopThePlayer)
