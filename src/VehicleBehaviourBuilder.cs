@@ -18,44 +18,44 @@ public class VehicleBehaviourBuilder : BehaviourBuilder
         {
             // Tutorial level. Its tuning matches level 3. Once the human finishes, the tutorial
             // behaviour moves the AI to level 5.
-            case -1:
+            case (int)BotLevel.TutorialAI:
                 VehicleTutorialAIBehavior tutorialBehaviour = new VehicleTutorialAIBehavior(player);
                 tutorialBehaviour.SetManagedAI(player.GetControllerAI());
                 player.GetControllerAI().SetAIBehaviour(tutorialBehaviour);
                 player.GetControllerAI().SetAIProperties(new VehicleAILevel(20, 20, 1, 40, -20, 20, 5, 3, 1));
                 break;
-            case 0:
+            case (int)BotLevel.Noob:
                 VehicleDefaultAIBehaviour rookieBehaviour = new VehicleDefaultAIBehaviour(player);
                 rookieBehaviour.SetManagedAI(player.GetControllerAI());
                 player.GetControllerAI().SetAIBehaviour(rookieBehaviour);
                 player.GetControllerAI().SetAIProperties(new VehicleAILevel(25, 25, 8, 100, -60, -10, 1, 10, 0.95f));
                 break;
-            case 1:
+            case (int)BotLevel.Normal:
                 VehicleDefaultAIBehaviour rookieSpeedBehaviour = new VehicleDefaultAIBehaviour(player);
                 rookieSpeedBehaviour.SetManagedAI(player.GetControllerAI());
                 player.GetControllerAI().SetAIBehaviour(rookieSpeedBehaviour);
                 player.GetControllerAI().SetAIProperties(new VehicleAILevel(35, 35, 7, 80, -50, 0, 2, 8, 1));
                 break;
-            case 2:
+            case (int)BotLevel.Hard:
                 VehicleDefaultAIBehaviour proBehaviour = new VehicleDefaultAIBehaviour(player);
                 proBehaviour.SetManagedAI(player.GetControllerAI());
                 player.GetControllerAI().SetAIBehaviour(proBehaviour);
                 player.GetControllerAI().SetAIProperties(new VehicleAILevel(20, 20, 1, 60, 30, 70, 4, 4, 1));
                 break;
-            case 3:
+            case (int)BotLevel.ExtremeHard:
                 VehicleDefaultAIBehaviour proSpeedBehaviour = new VehicleDefaultAIBehaviour(player);
                 proSpeedBehaviour.SetManagedAI(player.GetControllerAI());
                 player.GetControllerAI().SetAIBehaviour(proSpeedBehaviour);
                 player.GetControllerAI().SetAIProperties(new VehicleAILevel(20, 20, 1, 40, -20, 20, 5, 3, 1));
                 break;
-            case 4:
+            case (int)BotLevel.Pro:
                 VehicleDefaultAIBehaviour bossBehaviour = new VehicleDefaultAIBehaviour(player);
                 bossBehaviour.SetManagedAI(player.GetControllerAI());
                 player.GetControllerAI().SetAIBehaviour(bossBehaviour);
                 // Levels 4 and 5 differ only in the last value, 1 versus 2.
                 player.GetControllerAI().SetAIProperties(new VehicleAILevel(0, 0, 8, 0, -10, 10, 10, 1, 1f));
                 break;
-            case 5:
+            case (int)BotLevel.GodBot:
                 VehicleDefaultAIBehaviour bossSpeedBehaviour = new VehicleDefaultAIBehaviour(player);
                 bossSpeedBehaviour.SetManagedAI(player.GetControllerAI());
                 player.GetControllerAI().SetAIBehaviour(bossSpeedBehaviour);
