@@ -35,10 +35,10 @@ public abstract class TutorialModule
     /// </summary>
     public bool ComplateTutorial()
     {
-        int[] completarariGerekli = new int[] { 1000, 1001, 1002, 4, 1};
+        EMenu[] completarariGerekli = new EMenu[] { EMenu.runInGame, EMenu.ropeInGame, EMenu.carInGame, EMenu.characters, EMenu.main};
         for(int i = 0; i < completarariGerekli.Length; i++)
         {
-            if(!UserDataManager.Instance.userData.TutorialInfo.ContainsTutorialId((EMenu)completarariGerekli[i]))
+            if(!UserDataManager.Instance.userData.TutorialInfo.ContainsTutorialId(completarariGerekli[i]))
                 return false;
         }
         return true;
