@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The developer's tools (job 18): the level launcher in scene 1 and the harnesses on the race it starts.</summary>
+/// <summary>The developer's tools: the level launcher in scene 1 and the harnesses on the race it starts.</summary>
 public class LauncherTests : GameTest
 {
     static BasePlayer Racer => FunRaceGameController.Instance.players.Single();

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>The market (job 9), from the start of the game, with the host's commands as a player's taps.</summary>
+/// <summary>The market, from the start of the game, with the host's commands as a player's taps.</summary>
 public class MarketTests : GameTest
 {
     public MarketTests()

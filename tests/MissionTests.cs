@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The daily missions (job 8), from the start of the game, with the host's commands as a player's taps.</summary>
+/// <summary>The daily missions, from the start of the game, with the host's commands as a player's taps.</summary>
 public class MissionTests : GameTest
 {
     [Fact]

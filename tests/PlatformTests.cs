@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Platform services (job 17), from the start of the game, with the host's commands as a player's taps.</summary>
+/// <summary>Platform services, from the start of the game, with the host's commands as a player's taps.</summary>
 public class PlatformTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 10: the settings popup's control layout and mute, saved when it closes and read back on the next start.</summary>
+/// <summary>The settings popup's control layout and mute, saved when it closes and read back on the next start.</summary>
 public class SettingsTests : GameTest
 {
     [Fact]

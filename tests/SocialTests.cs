@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Social rooms (job 5), from the start of the game; the other player is a raw TCP client of the server stand-in,
+/// Social rooms, from the start of the game; the other player is a raw TCP client of the server stand-in,
 /// since the engine is one world a process.
 /// </summary>
 public class SocialTests : GameTest
