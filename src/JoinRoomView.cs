@@ -12,7 +12,7 @@ using TMPro;
 /// </summary>
 public class JoinRoomView : PanelManager
 {
-    private const int ROOM_JOIN_REQUEST = 307;
+    private const int ROOM_FIND_REQUEST = 307;
 
     public TMP_InputField RoomNameField;
 
@@ -126,7 +126,7 @@ public class JoinRoomView : PanelManager
 
         isRequestSended = true;
         string json = ConverToJson();
-        SendRoomJoinnRequest(ROOM_JOIN_REQUEST, json);
+        SendFindRoomRequest(ROOM_FIND_REQUEST, json);
     }
 
     private void Update()
@@ -156,7 +156,7 @@ public class JoinRoomView : PanelManager
         isRequestSended = true;
         lastRoomName = roomName;
         string json = ConvertToJsonFromLink(roomName);
-        SendRoomJoinnRequest(ROOM_JOIN_REQUEST, json);
+        SendFindRoomRequest(ROOM_FIND_REQUEST, json);
     }
 
     private string ConvertToJsonFromLink(string roomName)
@@ -175,7 +175,7 @@ public class JoinRoomView : PanelManager
         return JsonConvert.SerializeObject(request);
     }
 
-    private void SendRoomJoinnRequest(int actionNo, string json)
+    private void SendFindRoomRequest(int actionNo, string json)
     {
         SocketTCP.Instance.Listen(actionNo, (action, response) =>
         {
@@ -203,7 +203,7 @@ public class JoinRoomView : PanelManager
             // and joins after logging in.
             if(newIp == SocketTCP.Instance.server)
             {
-                SendFindRoomRequest(result);
+                SendJoinRoomRequest(result);
             }
             else
             {
@@ -217,7 +217,7 @@ public class JoinRoomView : PanelManager
                 // login-success handler, not only itself.
                 SocketTCP.Instance.GetComponent<LoginManager>().loginSuccessForActions += () =>
                 {
-                    SendFindRoomRequest(result);
+                    SendJoinRoomRequest(result);
                     SocketTCP.Instance.GetComponent<LoginManager>().loginSuccessForActions = null;
                 };
             }
@@ -233,7 +233,7 @@ public class JoinRoomView : PanelManager
         }
     }
 
-    private void SendFindRoomRequest(Dictionary<string, object> result)
+    private void SendJoinRoomRequest(Dictionary<string, object> result)
     {
         SocialJoinRoom request = new SocialJoinRoom();
         request.Iid = result["iid"].ToString();
