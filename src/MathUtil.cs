@@ -12,8 +12,8 @@ public class MathUtil
     /// </summary>
     public static bool IsCollidedLineAndCircle(Vector2 lineStart, Vector2 lineEnd, Vector2 centerOfCircle, float radius)
     {
-        float distance = ShortestDistanceBetweenLineSegmentAndPoint(lineStart, lineEnd, centerOfCircle);
-        if (distance < radius * radius)
+        float distanceSquared = SquaredDistanceBetweenLineSegmentAndPoint(lineStart, lineEnd, centerOfCircle);
+        if (distanceSquared < radius * radius)
         {
             return true;
         }
@@ -25,7 +25,7 @@ public class MathUtil
     /// point (2,3) gives 9. Points beyond either end fall back to the squared distance from that
     /// endpoint.
     /// </summary>
-    public static float ShortestDistanceBetweenLineSegmentAndPoint(Vector2 lineStart, Vector2 lineEnd, Vector2 point)
+    public static float SquaredDistanceBetweenLineSegmentAndPoint(Vector2 lineStart, Vector2 lineEnd, Vector2 point)
     {
         Vector2 lineVector = lineEnd - lineStart;
         Vector2 pointVector = lineStart - point;
