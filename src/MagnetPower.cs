@@ -93,10 +93,9 @@ public class MagnetPower : PowerUp
 		bool result = true;
 		//Check Distance
 		if (user.Rank < target.Rank) {
-			// The value is the plain absolute x gap, not a squared distance. For example, a gap of
-			// 5 is in range and 4.9 is not.
-			float distSqr = Mathf.Abs (user.objectTransform.position.x - target.objectTransform.position.x);
-			if (distSqr >= _impactDistance) {
+			// For example, a gap of 5 is in range and 4.9 is not.
+			float distanceX = Mathf.Abs (user.objectTransform.position.x - target.objectTransform.position.x);
+			if (distanceX >= _impactDistance) {
 				result = true;
 			} else {
 				result = false;
