@@ -39,10 +39,10 @@ public class MinePower : PowerUp {
 			GenerateMine();
 		}
 		
-		GameObject bazooka = _minePool[_minePool.Count - 1];
-		_minePool.Remove(bazooka);
+		GameObject mine = _minePool[_minePool.Count - 1];
+		_minePool.Remove(mine);
 		
-		return bazooka;
+		return mine;
 	}
 	
 	public void AddMineToPool(GameObject mine)
