@@ -27,7 +27,7 @@ public class MinePower : PowerUp {
 	
 	void GenerateMine ()
 	{
-		GameObject mineObj = ((GameObject)Instantiate (MinePrefab));
+		GameObject mineObj = Instantiate (MinePrefab);
 		mineObj.SetActive (false);
 		_minePool.Add(mineObj);
 	}
