@@ -760,12 +760,12 @@ public class Player : BasePlayer
                 break;
             case PowerUpType.RunMagnet:
                 object[] args = new object[]{ powerupUserID };
-                Player hitPlayer = FunRaceGameController.Instance.GetPlayerWithID(powerupUserID) as Player;
+                Player powerUpUser = FunRaceGameController.Instance.GetPlayerWithID(powerupUserID) as Player;
                 bool magnetCanApply = true;
                 // A magnet from a player ranked ahead applies only when the two are at least 5
                 // units apart on x. A magnet from a player ranked behind always applies.
-                if (hitPlayer.Rank < Rank) {
-                    float posDiff = Mathf.Abs(hitPlayer.objectTransform.position.x - objectTransform.position.x);
+                if (powerUpUser.Rank < Rank) {
+                    float posDiff = Mathf.Abs(powerUpUser.objectTransform.position.x - objectTransform.position.x);
                     if (posDiff >= 5f) { 
                         magnetCanApply = true;
                     }
