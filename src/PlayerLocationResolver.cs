@@ -15,12 +15,12 @@ public class PlayerLocationResolver
     public float GetDistanceWithFrontPlayer(int playerId)
     {
         float distanceWithNextPlayer = float.MaxValue;
-        BasePlayer controller = FunRaceGameController.Instance.GetPlayerWithID(playerId);
+        BasePlayer player = FunRaceGameController.Instance.GetPlayerWithID(playerId);
         for (int i = 0; i < dataResolver.RacingPlayers.Count; i++)
         {
-            if (controller.objectTransform.position.x < dataResolver.RacingPlayers[i].objectTransform.position.x)
+            if (player.objectTransform.position.x < dataResolver.RacingPlayers[i].objectTransform.position.x)
             {
-                float distance = dataResolver.RacingPlayers[i].objectTransform.position.x - controller.objectTransform.position.x;
+                float distance = dataResolver.RacingPlayers[i].objectTransform.position.x - player.objectTransform.position.x;
                 if (distance < distanceWithNextPlayer)
                 {
                     distanceWithNextPlayer = distance;
@@ -39,12 +39,12 @@ public class PlayerLocationResolver
     {
         float distanceWithBackPlayer = float.MinValue;
 
-        BasePlayer controller = FunRaceGameController.Instance.GetPlayerWithID(playerId);
+        BasePlayer player = FunRaceGameController.Instance.GetPlayerWithID(playerId);
         for (int i = 0; i < dataResolver.RacingPlayers.Count; i++)
         {
-            if (controller.objectTransform.position.x > dataResolver.RacingPlayers[i].objectTransform.position.x)
+            if (player.objectTransform.position.x > dataResolver.RacingPlayers[i].objectTransform.position.x)
             {
-                float distance = controller.objectTransform.position.x - dataResolver.RacingPlayers[i].objectTransform.position.x;
+                float distance = player.objectTransform.position.x - dataResolver.RacingPlayers[i].objectTransform.position.x;
                 if (distance > distanceWithBackPlayer)
                 {
                     distanceWithBackPlayer = distance;

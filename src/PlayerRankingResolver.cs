@@ -17,12 +17,12 @@ public class PlayerRankingResolver
     {
         int ranking = 1;
 
-        BasePlayer controller = FunRaceGameController.Instance.GetPlayerWithID(playerId);
+        BasePlayer player = FunRaceGameController.Instance.GetPlayerWithID(playerId);
         for (int i = 0; i < dataResolver.RacingPlayers.Count; i++)
         {
-            if (controller.playerID != dataResolver.RacingPlayers[i].playerID)
+            if (player.playerID != dataResolver.RacingPlayers[i].playerID)
             {
-                if (controller.objectTransform.position.x < dataResolver.RacingPlayers[i].objectTransform.position.x)
+                if (player.objectTransform.position.x < dataResolver.RacingPlayers[i].objectTransform.position.x)
                 {
                     ranking += 1;
                 }
