@@ -54,8 +54,8 @@ public class RankingManager
         {
             var funRacePlayers = FunRaceGameController.Instance.players;
             funRacePlayers.Sort(ComparePlayersByFinishTime);
-            int playerPosition = FunRaceGameController.Instance.players.Count;
-            for (int i = 0; i < playerPosition; ++i)
+            int playerCount = FunRaceGameController.Instance.players.Count;
+            for (int i = 0; i < playerCount; ++i)
             {
                 // Rank is one based; finish time is stored in milliseconds and passed on in
                 // seconds.
@@ -69,9 +69,9 @@ public class RankingManager
         {
             var funRacePlayers = FunRaceGameController.Instance.players;
             funRacePlayers.Sort(ComparePlayersByPosition);
-            int playerPosition = FunRaceGameController.Instance.players.Count;
+            int playerCount = FunRaceGameController.Instance.players.Count;
 
-            for (int i = 0; i < playerPosition; ++i)
+            for (int i = 0; i < playerCount; ++i)
             {
                 // Ranks are reassigned every update from the freshly sorted order.
                 funRacePlayers[i].SetRank(i + 1);
