@@ -19,7 +19,7 @@ public abstract class RandomPowerUpLogic
 
         protected List<PowerUpWeightContainer> powerUpWeightContainers;
 
-        protected Dictionary<int, List<PowerUpType>> NameToPowerUpsDictionary;
+        protected Dictionary<int, List<PowerUpType>> PlayerIdToPowerUpsDictionary;
 
         public RandomPowerUpLogic()
         {
@@ -38,22 +38,22 @@ public abstract class RandomPowerUpLogic
 
         private void SetupBotPowerUpDictionary()
         {
-            NameToPowerUpsDictionary = new Dictionary<int, List<PowerUpType>>();
+            PlayerIdToPowerUpsDictionary = new Dictionary<int, List<PowerUpType>>();
 
             var lobbyPlayers = Singleton<SocketTCP>.Instance.playersInLobby;
             var characterList = CharacterManager.Instance.GetAllCharactersFromConfig();
             
             foreach (var lobbyPlayer in lobbyPlayers)
             {
-                if (!NameToPowerUpsDictionary.ContainsKey(lobbyPlayer.GetPlayerID()))
+                if (!PlayerIdToPowerUpsDictionary.ContainsKey(lobbyPlayer.GetPlayerID()))
                 {
-                    NameToPowerUpsDictionary.Add(lobbyPlayer.GetPlayerID(), 
+                    PlayerIdToPowerUpsDictionary.Add(lobbyPlayer.GetPlayerID(), 
                         ParsePlayerPowerUpData(characterList, lobbyPlayer.GetCharacterID(), lobbyPlayer.GetCharacterLevel()));    
                 }
             }
         }
         
-        private List<PowerUpType> ParsePlayerPowerUpData(List<CharacterInfo> characterList, int playerID, int playerLevel)
+        private List<PowerUpType> ParsePlayerPowerUpData(List<CharacterInfo> characterList, int characterID, int characterLevel)
         {
             GameType gameType = Singleton<SocketTCP>.Instance.gameType;
             List<PowerUpType> powerUpList = new List<PowerUpType>();
@@ -64,18 +64,18 @@ public abstract class RandomPowerUpLogic
             
             for (int i = 0; i < characterList.Count; i++)
             {
-                if (characterList[i].id == playerID)
+                if (characterList[i].id == characterID)
                 {
                     characterInfo = characterList[i];
                 }
             }
 
             CharacterInfoPowerUpParser characterInfoParser =  new CharacterInfoPowerUpParser(characterInfo, gameType);
-            List<IconInfo> powerUplist = characterInfoParser.GetPowerUpIds(playerLevel);
+            List<IconInfo> iconInfos = characterInfoParser.GetPowerUpIds(characterLevel);
 
-            for (int j = 0; j < powerUplist.Count; j++)
+            for (int j = 0; j < iconInfos.Count; j++)
             {
-                powerUpList.Add((PowerUpType)powerUplist[j].Id);
+                powerUpList.Add((PowerUpType)iconInfos[j].Id);
             }
 
             return powerUpList;
@@ -160,7 +160,7 @@ public abstract class RandomPowerUpLogic
 
             for (int i = 0; i < 100; i++)
             {
-                List<PowerUpType> sPowerUps = NameToPowerUpsDictionary[(playerId)];
+                List<PowerUpType> sPowerUps = PlayerIdToPowerUpsDictionary[(playerId)];
                 int randomIndexForGeneral = Random.Range(0, sPowerUps.Count);
                 var result = sPowerUps[randomIndexForGeneral];
                 number++;
@@ -169,7 +169,7 @@ public abstract class RandomPowerUpLogic
         
         public PowerUpType GetRandomPowerupForGeneral(int playerId, int rank, bool isFirstHalf)
         {
-            List<PowerUpType> availablePowerups = NameToPowerUpsDictionary[(playerId)];
+            List<PowerUpType> availablePowerups = PlayerIdToPowerUpsDictionary[(playerId)];
 
             int randomIndexForGeneral = Random.Range(0, availablePowerups.Count);
             PowerUpType randomPowerUpForGeneral = availablePowerups[randomIndexForGeneral];
