@@ -156,14 +156,14 @@ public class RoomManager : MonoBehaviour
                 // Wait time for analytics, e.g. a search started 12.4 s before this response
                 // reports 12.4.
                 double matchingSeconds = (currentTime - matchingStartTime).TotalSeconds;
-                Dictionary<string, object> valuePairs2 =
+                Dictionary<string, object> roomParams =
                     JsonConvert.DeserializeObject<Dictionary<string, object>>(valuePairs["params"].ToString());
                 gameConnectionInfo = new GameConnectionInfo
                 {
-                    iid = valuePairs["iid"].ToString(), gametype = int.Parse(valuePairs2["gametype"].ToString()),
-                    roomsize = int.Parse(valuePairs2["roomsize"].ToString()),
-                    roomtype = int.Parse(valuePairs2["roomtype"].ToString()),
-                    gamemap = valuePairs2["gamemap"].ToString()
+                    iid = valuePairs["iid"].ToString(), gametype = int.Parse(roomParams["gametype"].ToString()),
+                    roomsize = int.Parse(roomParams["roomsize"].ToString()),
+                    roomtype = int.Parse(roomParams["roomtype"].ToString()),
+                    gamemap = roomParams["gamemap"].ToString()
                 };
 
                 // roomtype 1 is a real match, 2 an open room, anything else a robot match; only
@@ -185,9 +185,9 @@ public class RoomManager : MonoBehaviour
                         new DataEventArgs {IntegerValue = 3});
                 }
 
-                Dictionary<string, string> valuePairs3 =
+                Dictionary<string, string> serverInfo =
                     JsonConvert.DeserializeObject<Dictionary<string, string>>(valuePairs["server"].ToString());
-                string serverIp = valuePairs3["ip"];
+                string serverIp = serverInfo["ip"];
                 bool needsChange = true;
                 if (serverIp == SocketTCP.Instance.server)
                 {
