@@ -168,12 +168,12 @@ public class RoomManager : MonoBehaviour
 
                 // roomtype 1 is a real match, 2 an open room, anything else a robot match; only
                 // type 1 reports success with the wait time.
-                if (gameConnectionInfo.roomtype == 1) //real friend
+                if (gameConnectionInfo.roomtype == (int) MultiplayerRoomType.REAL_ROOM) //real friend
                 {
                     DataEventManager.Instance.SetDataEvent(DataEventType.MATCH_MAKING_SUCCEED_REAL,
                         new DataEventArgs {extraInfo=matchingSeconds});
                 }
-                else if (gameConnectionInfo.roomtype == 2) // open room
+                else if (gameConnectionInfo.roomtype == (int) MultiplayerRoomType.OPEN_ROOM) // open room
                 {
                     DataEventManager.Instance.SetDataEvent(DataEventType.MATCH_MAKING_FAILED_REAL,
                         new DataEventArgs {IntegerValue = 1});
@@ -276,7 +276,7 @@ public class RoomManager : MonoBehaviour
         gameConnectionInfo.iid = id.ToString();
         gameConnectionInfo.gametype = (int) type;
         gameConnectionInfo.roomsize = roomSize;
-        gameConnectionInfo.roomtype = isBotGame ? 3 : 1;
+        gameConnectionInfo.roomtype = isBotGame ? (int) MultiplayerRoomType.ROBOT_ROOM : (int) MultiplayerRoomType.REAL_ROOM;
         // Map and room ID are both taken as the last digit of id, e.g. id 1234 gives map 4.
         gameConnectionInfo.gamemap = (id % 10).ToString();
         SocketTCP.Instance.currentRoomID = id % 10;
@@ -299,7 +299,7 @@ public class RoomManager : MonoBehaviour
         gameConnectionInfo.iid = id.ToString();
         gameConnectionInfo.gametype = (int) type;
         gameConnectionInfo.roomsize = 1;
-        gameConnectionInfo.roomtype = 3;
+        gameConnectionInfo.roomtype = (int) MultiplayerRoomType.ROBOT_ROOM;
         gameConnectionInfo.gamemap = (id % 10).ToString();
         SocketTCP.Instance.currentRoomID = id % 10;
         SocketUDP.Instance.playerCountInRoom = gameConnectionInfo.roomsize;
@@ -362,7 +362,7 @@ public class RoomManager : MonoBehaviour
             new DataEventArgs {extraInfo = gameConnectionInfo});
         DataEventManager.Instance.SetDataEvent(DataEventType.MATCH_COMPLETED, null);
 
-        SocketTCP.Instance.isBotGame = gameConnectionInfo.roomtype == 3;
+        SocketTCP.Instance.isBotGame = gameConnectionInfo.roomtype == (int) MultiplayerRoomType.ROBOT_ROOM;
 
         playersInLobby.Clear();
         // Array size assumes the local player appears exactly once in playerlist; an empty list
