@@ -94,8 +94,8 @@ public class RopeAI : AIBase
     {
         // Both probes must run before CalculateMovementArea, which reads the two hit points to
         // compute the ratios.
-        _upHitPoint = CalculateDistancePlayerToCeil();
-        _downHitPoint = CalculateDistancePlayerToGround();
+        _upHitPoint = CalculateCeilingHitPoint();
+        _downHitPoint = CalculateGroundHitPoint();
 
         SetPlayerMovementArea(CalculateMovementArea());
         CheckHaveAnObstacle();
@@ -122,46 +122,46 @@ public class RopeAI : AIBase
            _owner.PowerupButtonClicked(true);
     }
 
-    private Vector2 CalculateDistancePlayerToCeil()
+    private Vector2 CalculateCeilingHitPoint()
     {
         // The ray starts at the foot point, half the collider height below the transform, matching
         // GetPlayerY.
         Vector3 rayPosition = (_owner.transform.position) - new Vector3(0, _owner.colliderHeight / 2, 0);
         RaycastHit2D upHitInfo = Physics2D.Raycast(rayPosition, Vector2.up, _rayLength, _owner.lm);
 
-        Vector2 _upHitPoint = new Vector2(0, 0);
+        Vector2 hitPoint = new Vector2(0, 0);
         if (upHitInfo.collider != null)
         {
-            _upHitPoint = upHitInfo.point;
+            hitPoint = upHitInfo.point;
         }
         else
         {
             // No hit within 7.5 units: pretend the ceiling sits exactly one ray length above the
             // foot point.
-            _upHitPoint = GetPlayerPosition() + new Vector2(0, _rayLength);
+            hitPoint = GetPlayerPosition() + new Vector2(0, _rayLength);
         }
 
-        return _upHitPoint;
+        return hitPoint;
     }
 
-    private Vector2 CalculateDistancePlayerToGround()
+    private Vector2 CalculateGroundHitPoint()
     {
         Vector3 rayPosition = (_owner.transform.position) - new Vector3(0, _owner.colliderHeight / 2, 0);
-        RaycastHit2D _downHitInfo = Physics2D.Raycast(rayPosition, Vector2.down, _rayLength, _owner.lm);
+        RaycastHit2D downHitInfo = Physics2D.Raycast(rayPosition, Vector2.down, _rayLength, _owner.lm);
 
-        Vector2 _downHitPoint = new Vector2(0, 0);
-        if (_downHitInfo.collider != null)
+        Vector2 hitPoint = new Vector2(0, 0);
+        if (downHitInfo.collider != null)
         {
-            _downHitPoint = _downHitInfo.point;
+            hitPoint = downHitInfo.point;
         }
         else
         {
             // No hit: the floor is assumed one ray length below, so an open area measures 15
             // units.
-            _downHitPoint = GetPlayerPosition() - new Vector2(0, _rayLength); 
+            hitPoint = GetPlayerPosition() - new Vector2(0, _rayLength); 
 
         }
-        return _downHitPoint;
+        return hitPoint;
     }
 
     private ERopePlayerMovementArea CalculateMovementArea()
@@ -215,10 +215,10 @@ public class RopeAI : AIBase
         {
             if (_owner.GetIsRopeAttached())
             {
-                Vector2 desicionToMake = GetPlayerPosition() - new Vector2(_owner.swingAbility.CurrentAnchor.GetTransform().position.x, _owner.swingAbility.CurrentAnchor.GetTransform().position.y);
+                Vector2 anchorToPlayer = GetPlayerPosition() - new Vector2(_owner.swingAbility.CurrentAnchor.GetTransform().position.x, _owner.swingAbility.CurrentAnchor.GetTransform().position.y);
                 
                 // Angle of the anchor-to-player vector from straight up, signed by swing side.
-                _currentDropRopeCheckAngle = Vector2.SignedAngle(desicionToMake, Vector2.up);
+                _currentDropRopeCheckAngle = Vector2.SignedAngle(anchorToPlayer, Vector2.up);
 
                 CalculateRopeDropMaxAngMinAngles();
 
@@ -325,11 +325,10 @@ public class RopeAI : AIBase
     private bool IsPlayerOnSafeRouteWhenFalling()
     {
         bool result = false;
-        float _distancePlayerToCeil = GetOptimumFallingSafetyChecker();
+        float safetyThreshold = GetOptimumFallingSafetyChecker();
 
-        // this. refers to the field; the local holds the threshold, 2 to 5 units depending on
-        // ceiling distance.
-        if (this._distancePlayerToCeil > _distancePlayerToCeil)
+        // The threshold is 2 to 5 units depending on ceiling distance.
+        if (this._distancePlayerToCeil > safetyThreshold)
         {
             result = true;
         }
@@ -340,9 +339,9 @@ public class RopeAI : AIBase
     private bool IsPlayerOnSafeRouteWhenFlying()
     {
         bool result = false;
-        float _distancePlayerToGround = GetOptimumFlyingSafetyChecker();
+        float safetyThreshold = GetOptimumFlyingSafetyChecker();
 
-        if (this._distancePlayerToGround > _distancePlayerToGround)
+        if (this._distancePlayerToGround > safetyThreshold)
         {
             result = true;
         }
@@ -484,12 +483,12 @@ public class RopeAI : AIBase
     private bool IsFalling()
     {
         bool result = false;
-        float changeValXMin = -3f;
+        float minFallVelocityY = -3f;
         // Compares positions from previous calls, so the result lags a call; the position update
         // happens on every call, including ones that return false.
         if (_currentPosition.y < _lastPosition.y)
         {
-            if(_owner.ObjectRigidbody.velocity.y < changeValXMin)
+            if(_owner.ObjectRigidbody.velocity.y < minFallVelocityY)
             {
                 result = true;
             }
