@@ -43,9 +43,9 @@ public class RopeBehaviourBuilder : BehaviourBuilder
                 InitBehaviour(level4, new RopeAILevel(0f, 0.8f, 0.25f, 162f, 1f));
                 break;
             case 5:
-                RopeGodBotBehaviour level4GodBot = new RopeGodBotBehaviour(player);
+                RopeGodBotBehaviour godBot = new RopeGodBotBehaviour(player);
                 // Same tuning as level 4 apart from the last value, 1.3 instead of 1.
-                InitBehaviour(level4GodBot, new RopeAILevel(0f, 0.8f, 0.25f, 162f, 1.3f));
+                InitBehaviour(godBot, new RopeAILevel(0f, 0.8f, 0.25f, 162f, 1.3f));
                 break;
         }
     }
