@@ -86,7 +86,7 @@ public class RopeAI : AIBase
     private void EventManager_OnControlledPlayerFinish()
     {
         // When the controlled player finishes, switch to level 5 and resume normal decisions.
-        ChangeAILevel(5);
+        ChangeAILevel((int)BotLevel.GodBot);
         WaitForControlledPlayer(false);
     }
 
