@@ -45,7 +45,7 @@ public class RopeFogPowerUp : PowerUp {
         SetupFog(ownerID, effectTime);
     }
 
-    void SetupFog(int ownerID, float reactionTime) {
+    void SetupFog(int ownerID, float effectTime) {
         GameObject fogObject = GetFogFromPool();
         _currentFogObject = fogObject;
         fogObject.SetActive(true);
@@ -55,7 +55,7 @@ public class RopeFogPowerUp : PowerUp {
         fogPowerUp.Init();
         fogPowerUp.OwnerID = ownerID;
         fogPowerUp.OwnerPowerup = GetPowerUp();
-        fogPowerUp.Execute(ownerID, reactionTime);
+        fogPowerUp.Execute(ownerID, effectTime);
     }
 
     public override void Deactivate() {
