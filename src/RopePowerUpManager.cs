@@ -47,7 +47,7 @@ public class RopePowerUpManager : BasePowerupManager
 
         // One instance per type is built up front and reused on each use, so a type fired twice in
         // a row drives the same object.
-        Dictionary<PowerUpType, GameObject> modifyCoinValueDictionary = new Dictionary<PowerUpType, GameObject>
+        Dictionary<PowerUpType, GameObject> powerupPool = new Dictionary<PowerUpType, GameObject>
         {
             {PowerUpType.RopeSpeeder, GeneratePowerup(PowerUpType.RopeSpeeder)},
             {PowerUpType.RopeMine, GeneratePowerup(PowerUpType.RopeMine)},
@@ -60,7 +60,7 @@ public class RopePowerUpManager : BasePowerupManager
             {PowerUpType.RopeFog, GeneratePowerup(PowerUpType.RopeFog)},
             {PowerUpType.RopeMissile, GeneratePowerup(PowerUpType.RopeMissile)}
         };
-        powerUpManager._powerupPool = modifyCoinValueDictionary;
+        powerUpManager._powerupPool = powerupPool;
 
     }
 
@@ -164,8 +164,8 @@ public class RopePowerUpManager : BasePowerupManager
     /// </summary>
     public override void UsePowerUp(PowerUpType powerupEnum, int playerId, int powerupID = 0)
     {
-        int current = FunRaceGameController.Instance.ControllingPlayerId;
-        if (current == playerId) {
+        int controlledPlayerID = FunRaceGameController.Instance.ControllingPlayerId;
+        if (controlledPlayerID == playerId) {
             if (_powerupPool != null && _powerupPool[powerupEnum] != null) {
                 GameObject powerupGO = _powerupPool[powerupEnum];
                 powerupGO.SetActive (true);
@@ -208,7 +208,7 @@ public class RopePowerUpManager : BasePowerupManager
     /// </summary>
     public override void UsePowerUp(PowerUpType powerupEnum, int playerId, int powerupID, Vector3 position)
     {
-        int current = FunRaceGameController.Instance.ControllingPlayerId;
+        int controlledPlayerID = FunRaceGameController.Instance.ControllingPlayerId;
         
         if (_powerupPool != null && _powerupPool[powerupEnum] != null && !_currentUsedByAIPowerupIdList.Contains(powerupID)) {
             _currentUsedByAIPowerupIdList.Add(powerupID);
