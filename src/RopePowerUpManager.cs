@@ -43,8 +43,6 @@ public class RopePowerUpManager : BasePowerupManager
     public override void InitPowerupPool()
     {
 
-        RopePowerUpManager powerUpManager = this;
-
         // One instance per type is built up front and reused on each use, so a type fired twice in
         // a row drives the same object.
         Dictionary<PowerUpType, GameObject> powerupPool = new Dictionary<PowerUpType, GameObject>
@@ -60,15 +58,13 @@ public class RopePowerUpManager : BasePowerupManager
             {PowerUpType.RopeFog, GeneratePowerup(PowerUpType.RopeFog)},
             {PowerUpType.RopeMissile, GeneratePowerup(PowerUpType.RopeMissile)}
         };
-        powerUpManager._powerupPool = powerupPool;
+        _powerupPool = powerupPool;
 
     }
 
     public override void InitPowerupReactionThresholds()
     {
      
-        RopePowerUpManager powerUpManager = this;
-
         // Values per type are passed to Execute as the reaction time; types left at 0 take effect
         // at once.
         Dictionary<PowerUpType, float> powerUpReactionThreshold = new Dictionary<PowerUpType, float>
@@ -85,13 +81,11 @@ public class RopePowerUpManager : BasePowerupManager
             {PowerUpType.RopeMissile, 2f},
         };
 
-        powerUpManager._powerupReactionThreshold = powerUpReactionThreshold;
+        _powerupReactionThreshold = powerUpReactionThreshold;
     }
 
     public override void InitPowerupEffectTimes()
     {
-        RopePowerUpManager powerUpManager = this;
-
         // Effect duration per type, for example a shield lasts 5 and size growth lasts 3.
         Dictionary<PowerUpType, float> powerUpEffectTime = new Dictionary<PowerUpType, float>
         {
@@ -107,7 +101,7 @@ public class RopePowerUpManager : BasePowerupManager
             {PowerUpType.RopeMissile, 0.7f},
         };
 
-        powerUpManager._powerUpEffectTime = powerUpEffectTime;
+        _powerUpEffectTime = powerUpEffectTime;
     }
 
     /// <summary>
