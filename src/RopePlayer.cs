@@ -132,25 +132,25 @@ public class RopePlayer : BasePlayer {
     }
 
     public override void Init(object[] initializerList) {
-        int pos = (int)initializerList[0];
-        LobbyPlayer p;
+        int playerIndex = (int)initializerList[0];
+        LobbyPlayer lobbyPlayer;
 
         int isEditorMode;
         // In editor mode lobby slot 1 is always used, whatever position was passed in.
         isEditorMode = PlayerPrefs.GetInt("IsEditorMode");
         if (isEditorMode <= 0)
         {
-           p = SocketTCP.Instance.playersInLobby[pos];
+           lobbyPlayer = SocketTCP.Instance.playersInLobby[playerIndex];
         }
         else {
-           p = SocketTCP.Instance.playersInLobby[1];
+           lobbyPlayer = SocketTCP.Instance.playersInLobby[1];
         }
-        controlling = p.IsMyPlayer();
-        playerID = p.GetPlayerID();
-        Nickname = p.GetPlayerName();
-        userID = p.GetUserID();
-        PlayerLevel = (byte)p.GetCharacterLevel();
-        SkinID = p.GetCharacterID();
+        controlling = lobbyPlayer.IsMyPlayer();
+        playerID = lobbyPlayer.GetPlayerID();
+        Nickname = lobbyPlayer.GetPlayerName();
+        userID = lobbyPlayer.GetUserID();
+        PlayerLevel = (byte)lobbyPlayer.GetCharacterLevel();
+        SkinID = lobbyPlayer.GetCharacterID();
         AnimController.ChangeSkin(SkinID, PlayerLevel);
         playerRulerImageName = AnimController.GetSkinName(SkinID);
         arrow = transform.GetChild(transform.childCount - 1).gameObject;
@@ -166,16 +166,16 @@ public class RopePlayer : BasePlayer {
             NicknameContainer.color = Color.white;
             // Remote runners are drawn on layers 2, 5, 8 and so on by position, and the local
             // runner is drawn on layer 20.
-            AnimController.SetOrder(pos * 3 + 2);
+            AnimController.SetOrder(playerIndex * 3 + 2);
             if (SocketTCP.Instance.IsBotGame()) {
                 isAIPlayer = true;
             }
             if (!SocketTCP.Instance.IsBotGame()) {
-                if(p.IsBotPlayer()) {
+                if(lobbyPlayer.IsBotPlayer()) {
                     // In a real match, only the client whose player owns a bot runs that bot's AI,
                     // so each bot is driven by one client.
-                    if(p.BotOwnerID() == FunRaceGameController.Instance.ControllingPlayerId) {
-                        FunRaceGameController.Instance.ControllingBotId = p.GetPlayerID();
+                    if(lobbyPlayer.BotOwnerID() == FunRaceGameController.Instance.ControllingPlayerId) {
+                        FunRaceGameController.Instance.ControllingBotId = lobbyPlayer.GetPlayerID();
                         isAIPlayer = true;
                     }
                 }
@@ -183,7 +183,7 @@ public class RopePlayer : BasePlayer {
         }
         
         if (isAIPlayer) {
-            botLevel = (byte)p.GetBotLevel();
+            botLevel = (byte)lobbyPlayer.GetBotLevel();
 
         }
         ObjectStart();
@@ -1017,24 +1017,24 @@ public class RopePlayer : BasePlayer {
     /// 15 gives 105 and speed 25 gives 25.
     /// </summary>
     float CalculateForce(Vector2 velocity) {
-        float a = 0;
+        float force = 0;
         if (velocity.x < 0.5f) {
-            a = 0;
+            force = 0;
         }
         else {
             float x = velocity.x;
             float y = velocity.y;
-            a = Mathf.Sqrt(x * x + y * y);
+            force = Mathf.Sqrt(x * x + y * y);
 
-            if (a < 12f) {
-                a *= 10f;
+            if (force < 12f) {
+                force *= 10f;
             }
-            else if (a >= 12 && a < 20) {
-                a *= 7f;
+            else if (force >= 12 && force < 20) {
+                force *= 7f;
             }
         }
 
-        return a;
+        return force;
     }
 
     void OnTriggerStay2D(Collider2D collision) {
