@@ -740,7 +740,7 @@ public class RopePlayer : BasePlayer {
             // BitConverter.
             byte[] data = new byte[19];
 
-            data[0] = 0x01;
+            data[0] = (byte)GameClientMessageType.ControlButton3Down;
             // The sequence counter is cast to a byte, so after 255 it wraps to 0. For example the
             // 256th throw is sent as 0, which the receiver's "greater than the last" check in
             // CheckForButtonClickDownAction then rejects.
@@ -836,7 +836,7 @@ public class RopePlayer : BasePlayer {
             // floats to offsets 4, 8, 12 and 16.
             byte[] data = new byte[20];
 
-            data[0] = (byte)GameServerMessageType.ControlButton1Down;
+            data[0] = (byte)GameClientMessageType.ControlButton1Down;
             data[1] = (byte)powerupUseActionNo++;
             data[2] = (byte)playerID;
             data[3] = (byte)type;
@@ -871,7 +871,7 @@ public class RopePlayer : BasePlayer {
             // parameter is not written into the packet.
             byte[] data = new byte[21];
 
-            data[0] = 0x06;
+            data[0] = (byte)GameClientMessageType.HitPowerUp;
             data[1] = (byte)powerupHitActionNo++;
             data[2] = (byte)playerID;
             data[3] = (byte)type;
