@@ -76,7 +76,7 @@ public class JumpAbility : PlayerAbility
         else if (CanJump())
         {
             jumpCount++;
-            float temp = 1;
+            float jumpForceMultiplier = 1;
             if (jumpCount == 1)
             {
                 _player.AnimController.ChangeAnimationState(SpineAnimationTypes.jump);
@@ -88,14 +88,14 @@ public class JumpAbility : PlayerAbility
                 _player.visualComponentController.SendVisualChanges(new VisualComponentArgs(VisualEffectType.dust, null));
                 // The second jump uses 1.25 times the base force and the third 0.75 times, e.g.
                 // 500 gives 625 and 375.
-                temp = 1.25f;
+                jumpForceMultiplier = 1.25f;
                 _player.SendJumpMessage(jumpCount);
             }
             else if(jumpCount == 3)
             {
                 _player.AnimController.ChangeAnimationState(SpineAnimationTypes.doubleJump);
                 _player.visualComponentController.SendVisualChanges(new VisualComponentArgs(VisualEffectType.dust, null));
-                temp = .75f;
+                jumpForceMultiplier = .75f;
                 _player.SendJumpMessage(jumpCount);
             }
             else
@@ -109,7 +109,7 @@ public class JumpAbility : PlayerAbility
             // Vertical speed is zeroed so each jump gets the same lift whether the player was
             // rising or falling.
             _player.ObjectRigidbody.velocity = new Vector2(_player.ObjectRigidbody.velocity.x, 0f);
-            _player.ObjectRigidbody.AddForce(new Vector2(0f, _player.GetJumpForce() * temp));
+            _player.ObjectRigidbody.AddForce(new Vector2(0f, _player.GetJumpForce() * jumpForceMultiplier));
             _player.CanExecuteGroundCheck = false;
             lastJumpTime = 0f;
             AudioController.Instance.PlaySound(SoundTypes.jump, _player.GetTransform().position);
@@ -120,7 +120,7 @@ public class JumpAbility : PlayerAbility
 
     private void RemoteJump(int jumpCount)
     {
-        float temp = 1;
+        float jumpForceMultiplier = 1;
         // jumpCount comes from the remote message; 0, sent for wall climbs, and values above 3
         // fall through to the climb check or a plain jump.
         if (jumpCount == 1)
@@ -131,13 +131,13 @@ public class JumpAbility : PlayerAbility
         {
             _player.ChangeCharacterMotionState(SpineAnimationTypes.doubleJump);
             _player.visualComponentController.SendVisualChanges(new VisualComponentArgs(VisualEffectType.dust, null));
-            temp = 1.25f;
+            jumpForceMultiplier = 1.25f;
         }
         else if (jumpCount == 3)
         {
             _player.ChangeCharacterMotionState(SpineAnimationTypes.doubleJump);
             _player.visualComponentController.SendVisualChanges(new VisualComponentArgs(VisualEffectType.dust, null));
-            temp = .75f;
+            jumpForceMultiplier = .75f;
         }
         else if (IsWallClimbing())
         {
@@ -148,7 +148,7 @@ public class JumpAbility : PlayerAbility
             _player.ChangeCharacterMotionState(SpineAnimationTypes.jump);
         }
         _player.ObjectRigidbody.velocity = new Vector2(_player.ObjectRigidbody.velocity.x, 0f);
-        _player.ObjectRigidbody.AddForce(new Vector2(0f, _player.GetJumpForce() * temp));
+        _player.ObjectRigidbody.AddForce(new Vector2(0f, _player.GetJumpForce() * jumpForceMultiplier));
         _player.CanExecuteGroundCheck = false;
         lastJumpTime = 0f;
         AudioController.Instance.PlaySound(SoundTypes.jump, _player.GetTransform().position);
