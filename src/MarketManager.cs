@@ -121,7 +121,7 @@ public class MarketManager
     {
         // Default request body for non-store purchases. It carries the iOS product name whatever
         // the device is.
-        InAppPurchaseData emptyPurchaseData = new InAppPurchaseData
+        InAppPurchaseData purchaseData = new InAppPurchaseData
         {
             BundleId = 0,
             ProductId = bundleproduct.id,
@@ -135,14 +135,14 @@ public class MarketManager
 
         if (iapPurchaseData != null)
         {
-            emptyPurchaseData = iapPurchaseData;
+            purchaseData = iapPurchaseData;
         }
 
         if (bundleproduct.purchase.purchasetype == 1)
         { // IAP PURCHASE
         }
 
-        string buyJson = JsonConvert.SerializeObject(emptyPurchaseData);
+        string buyJson = JsonConvert.SerializeObject(purchaseData);
 
         // The listener is registered before the send so the reply cannot arrive unheard. The
         // callback is marshalled to the main thread.
@@ -309,8 +309,8 @@ public class MarketManager
                     AudioController.Instance.PlayUISound(SoundTypes.inactiveButtonDown);
                     // Shortfall shown to the user, e.g. price 50 with 30 diamonds owned gives
                     // "20".
-                    string sp = (bundleproduct.purchase.price - UserManager.Instance.GetDiamondCount()).ToString();
-                    var message = "You need <color=#1BEFFF>" + sp + "<sprite=1>Diamonds</color>!";
+                    string missingDiamonds = (bundleproduct.purchase.price - UserManager.Instance.GetDiamondCount()).ToString();
+                    var message = "You need <color=#1BEFFF>" + missingDiamonds + "<sprite=1>Diamonds</color>!";
 
                             
                     /* show no diamond to buy message */
