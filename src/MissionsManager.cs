@@ -182,16 +182,16 @@ public class MissionsManager : MonoBehaviour {
     /// </summary>
     bool GetServerTime(string time, out DateTime date)
     {       
-        DateTime success = DateTime.MaxValue;
+        DateTime parsedDate = DateTime.MaxValue;
         DateTimeStyles styles = DateTimeStyles.RoundtripKind;
 
-        if (DateTime.TryParse(time, null, styles, out success))
+        if (DateTime.TryParse(time, null, styles, out parsedDate))
         {
-            date = success;
+            date = parsedDate;
             return true;
         }
 
-        date = success;
+        date = parsedDate;
         return false; 
 
     }
