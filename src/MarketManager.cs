@@ -187,7 +187,7 @@ public class MarketManager
                         // no rewards throws here.
                         switch (bundleproduct.rewards[0].type)
                         {
-                            case 1: // diamond purchased chest
+                            case (int)RewardType.Chest: // diamond purchased chest
                                 DataEventManager.Instance.SetDataEvent(DataEventType.CHEST_PURCHASE, new DataEventArgs
                                 {
                                     StringValue = bundleproduct.rewards[0].value.ToString(),
@@ -200,7 +200,7 @@ public class MarketManager
                                     extraInfo = bundleproduct.rewards[0].value
                                 });
                                 break;
-                            case 2: // purchase via diamond
+                            case (int)RewardType.Gold: // purchase via diamond
                                 DataEventManager.Instance.SetDataEvent(DataEventType.PURCHASE_VIA_DIAMOND, new DataEventArgs
                                 {
                                     // diamond / item_id
@@ -247,7 +247,7 @@ public class MarketManager
                 EventManager.Instance.ChestOpenRequestSended();
                 // A type 1 first reward is treated as a chest: its value is the chest ID used to
                 // look up the chest image.
-                if (bundleproduct.rewards[0].type == 1)
+                if (bundleproduct.rewards[0].type == (int)RewardType.Chest)
                 {
                     var reward = bundleproduct.rewards[0];
                     DataEventManager.Instance.SetDataEvent(DataEventType.REWARD_EARNED_FROM_CHEST_OPEN, new DataEventArgs

@@ -208,13 +208,13 @@ public class MissionUI : MonoBehaviour
 
         // Type 1 shows only the chest icon; every other type shows the gold icon and the amount
         // text.
-        GoldIconImage.enabled = rewardItem.itemtype != 1;
-        PriceText.enabled = rewardItem.itemtype != 1;
-        ChestIconImage.enabled = rewardItem.itemtype == 1;
+        GoldIconImage.enabled = rewardItem.itemtype != (int)RewardType.Chest;
+        PriceText.enabled = rewardItem.itemtype != (int)RewardType.Chest;
+        ChestIconImage.enabled = rewardItem.itemtype == (int)RewardType.Chest;
 
         switch (rewardItem.itemtype)
         {
-            case (1): //包
+            case ((int)RewardType.Chest): //包
                 Sprite sprite;
 
                 string chestName = ChestManager.Instance.GetChestImageName(rewardItem.itemid);
@@ -241,27 +241,27 @@ public class MissionUI : MonoBehaviour
 
             // In this and the following cases the chosen sprite is never assigned to an image;
             // only the amount text changes.
-            case (2) : //CoinGain
+            case ((int)RewardType.Gold) : //CoinGain
                 sprite = RewardIconData.GoldRewardIcon;
                 PriceText.text = rewardCount.ToString();
                 break;
 
-            case (3) : //DiaGain
+            case ((int)RewardType.Diamond) : //DiaGain
                 sprite = RewardIconData.DiamondRewardIcon;
                 PriceText.text = rewardCount.ToString();
                 break;
 
-            case (4): //竞速卡
+            case ((int)RewardType.RunToken): //竞速卡
                 sprite = RewardIconData.RunTokenRewardIcon;
                 PriceText.text = rewardCount.ToString();
                 break;
 
-            case (5): //钩索卡
+            case ((int)RewardType.RopeToken): //钩索卡
                 sprite = RewardIconData.RopeTokenRewardIcon;
                 PriceText.text = rewardCount.ToString();
                 break;
 
-            case (6): //飞车卡
+            case ((int)RewardType.CarToken): //飞车卡
                 sprite = RewardIconData.CarTokenRewardIcon;
                 PriceText.text = rewardCount.ToString();
                 break;

@@ -218,7 +218,7 @@ public class MissionsManager : MonoBehaviour {
                     {                      
                         for (int j = 0; j < missionConfig.missions[i].rewards.Count; j++)
                         {                            
-                            if(missionConfig.missions[i].rewards[j].itemtype == 1)
+                            if(missionConfig.missions[i].rewards[j].itemtype == (int)RewardType.Chest)
                             {
                                 isChestReward = true;
                                 DataEventManager.Instance.SetDataEvent(DataEventType.CHEST_EARNED_FROM_MISSION, new DataEventArgs
