@@ -32,9 +32,9 @@ public class PowerUpBoxManager : MonoBehaviour
 	/// </summary>
 	public void AddPowerUpBox (MapObject mapObject)
 	{
-		PowerupBox ppc = mapObject.GetComponent<PowerupBox>();
-		ppc.PowerupBoxID = mapObject.Data.Id;
-		PowerupBoxes.Add (ppc.PowerupBoxID, ppc);
+		PowerupBox powerupBox = mapObject.GetComponent<PowerupBox>();
+		powerupBox.PowerupBoxID = mapObject.Data.Id;
+		PowerupBoxes.Add (powerupBox.PowerupBoxID, powerupBox);
 	}
 
 	public void SetPowerupBoxCollected (int boxId)
