@@ -47,7 +47,7 @@ public class RopeRunAbility : RopeAbility
                 var xVelocity = _player.GetVelocity().x;
                 if (xVelocity > 1.7f && _player.OnGround)
                 {
-                    _player.PlayerFootStepAudioSource.pitch = SetPlayerFootStepsPitch(xVelocity);
+                    _player.PlayerFootStepAudioSource.pitch = CalculateFootStepsPitch(xVelocity);
                     _player.PlayerFootStepAudioSource.volume = Random.Range(0.5f, 1f);
                 }
                 else
@@ -74,7 +74,7 @@ public class RopeRunAbility : RopeAbility
     /// Returns velocity times (1.5 - 0.5) / (12 - 1.7); speed 10.3 gives 1.0. It adds no offset, so
     /// the result is not held to 0.5 to 1.5.
     /// </summary>
-    private float SetPlayerFootStepsPitch(float playerVelocity)
+    private float CalculateFootStepsPitch(float playerVelocity)
     {
         float playerMaxSpeed = 12;
         float playerMinSpeedForFootSteps = 1.7f;

@@ -70,7 +70,7 @@ public class RunAbility : PlayerAbility
 
 				if (velocity > 1.7f && !_player.IsSliding())
                 {
-					_player.PlayerFootStepsAudioSource.pitch = SetPlayerFootStepsPitch(velocity);
+					_player.PlayerFootStepsAudioSource.pitch = CalculateFootStepsPitch(velocity);
 					_player.PlayerFootStepsAudioSource.volume = Random.Range(0.5f, 1f);
 				}
                 else
@@ -104,7 +104,7 @@ public class RunAbility : PlayerAbility
     /// Pitch = velocity * 1.0 / 10.3; it is not clamped, so 12 gives about 1.17 and faster speeds
     /// go higher.
     /// </summary>
-    private float SetPlayerFootStepsPitch(float playerVelocity)
+    private float CalculateFootStepsPitch(float playerVelocity)
     {
 		float maxVelocity = 12f;
 		float minVelocity = 1.7f;
