@@ -15,7 +15,7 @@ public class PowerUpTest : MonoBehaviour
 
         for (int i = 0; i < players.Count; i++)
         {
-            BasePowerupManager.Instance.UsePowerUp(powerUpType,(int)(players[i].playerID),0);
+            BasePowerupManager.Instance.UsePowerUp(powerUpType,players[i].playerID,0);
         }
     }
 }
