@@ -18,8 +18,8 @@ public class LightningVisualComponent : PlayerVisualComponent
 	{
 		if (_visualEffectType == componentArgs.type)
 		{
-			bool flag = (bool)componentArgs.extraInfo[0];
-			if (flag)
+			bool active = (bool)componentArgs.extraInfo[0];
+			if (active)
 			{
 				_playingTime = (float)componentArgs.extraInfo[1];
 				base.gameObject.SetActive(true);
