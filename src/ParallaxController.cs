@@ -93,15 +93,13 @@ public class ParallaxController : MonoBehaviour
     public float GetRendererCameraUpperLimit()
     {
         float cameraSize = RenderCamera.orthographicSize;
-        float UpperYLimit = RenderCamera.transform.position.y + cameraSize;
-        return UpperYLimit;
+        return RenderCamera.transform.position.y + cameraSize;
     }
 
     public float GetRendererCameraLowerLimit()
     {
         float cameraSize = RenderCamera.orthographicSize;
-        float LowerYLimit = RenderCamera.transform.position.y - cameraSize;
-        return LowerYLimit;
+        return RenderCamera.transform.position.y - cameraSize;
     }
 
     public void ChangeModeToSpring()
