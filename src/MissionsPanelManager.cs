@@ -139,9 +139,7 @@ public class MissionsPanelManager : PanelManager {
     /// <param name="rewards">Rewards list</param>
     MissionUI GenerateDefaultMissionUI(GameType type, int missionID, string missionName, string description, string imageName, int targetCount, List<RewardItem> rewards) {
 
-        GameObject goMission = MissionPrefab;
-
-        Transform MissionTransform = Instantiate(goMission).GetComponent<Transform>();
+        Transform MissionTransform = Instantiate(MissionPrefab).GetComponent<Transform>();
         MissionUI missionUI = MissionTransform.GetComponent<MissionUI>();
         missionUI.Init(missionID, missionName, description, imageName, targetCount,rewards);
         missionUI.SetMissionState(EMissionState.Ongoing);
@@ -314,11 +312,8 @@ public class MissionsPanelManager : PanelManager {
 
     #region Helper Functions
     int GetTimeInSeconds(TimeSpan span) {
-        int readableTime = 0;
         // Fractions of a second are dropped.
-        readableTime = (int)(span.TotalSeconds);
-
-        return readableTime;
+        return (int)span.TotalSeconds;
     }
 
     /// <summary>
