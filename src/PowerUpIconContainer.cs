@@ -243,9 +243,7 @@ public class PowerUpIconContainer : IconContainer
         {
             float height = _rectTransform.rect.height;
 
-            float iconY = iconSize.y / 2 + spaceBetweenIcons / 2;
-
-            return iconY;
+            return iconSize.y / 2 + spaceBetweenIcons / 2;
         }
     }
 
