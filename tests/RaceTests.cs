@@ -157,7 +157,7 @@ public class RaceTests : GameTest
 
     /// <summary>A racer whose character owns one power-up of the mode, the one it holds, draws it again: the draw ends.</summary>
     [Fact]
-    public void ARacerOwningOnlyThePowerUpItHoldsDrawsItAgain()
+    public async System.Threading.Tasks.Task ARacerOwningOnlyThePowerUpItHoldsDrawsItAgain()
     {
         StartRace();
         List<string> owned = Me.GetCurrentCharacterInfo().GetCharacterLevelInfo(1).gameType[(int)GameType.Run].power;
@@ -166,8 +166,8 @@ public class RaceTests : GameTest
         logic.SetupLogic(Race.players.Count);
 
         var draw = System.Threading.Tasks.Task.Run(() => logic.GetRandomPowerupForGeneral(Me.playerID, 2, true));
-        Assert.True(draw.Wait(2000));
-        Assert.Equal(Me.lastPowerupType, draw.Result);
+        Assert.Same(draw, await System.Threading.Tasks.Task.WhenAny(draw, System.Threading.Tasks.Task.Delay(2000)));
+        Assert.Equal(Me.lastPowerupType, await draw);
     }
 
     [Fact]
