@@ -244,11 +244,13 @@ public class MissionsPanelManager : PanelManager {
         for (int i = 0; i < missionInfoList.Count; i++) {
             MissionsManager.MissionInfo missionInfo = missionInfoList[i];
             MissionsManager.PlayerMission playerMission = MissionsManager.Instance.GetPlayerMission(missionInfo.id);
-            // A mission that is complete but not collected counts as claimable; collected is
-            // counted only for missions not marked complete.
+            // A mission that is complete but not collected counts as claimable, and a collected
+            // one as collected.
             if (playerMission.complate) {
                 if (!playerMission.collect) {
                     claimableCount++;
+                } else {
+                    collectedCount++;
                 }
             } else {
                 if (playerMission.collect) {

@@ -24,7 +24,7 @@ public class MissionTests : GameTest
 
         Assert.True(Asked("-> 191 {\"missionid\":2}"));
         Assert.DoesNotContain(Requests, line => line.Contains("-> 191 {\"missionid\":1}"));
-        Assert.True(RunUntil(() => Shown("DiamondValue") == "55" && Shown("MissionsCount") == "0/2"));
+        Assert.True(RunUntil(() => Shown("DiamondValue") == "55" && Shown("MissionsCount") == "1/2"));
         Assert.Equal("Collected", Object.FindObjectsOfType<MissionUI>()[1].CaseText.text);
     }
 }
