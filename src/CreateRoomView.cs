@@ -102,11 +102,12 @@ public class CreateRoomView : PanelManager
         lastRoomName = string.Empty;
 
         // On select the field is cleared for fresh typing, but the previous text is kept in
-        // lastRoomName so it can be restored.
+        // lastRoomName so it can be restored; it is kept after the clearing, which raises
+        // onValueChanged with an empty string.
         RoomNameField.onSelect.AddListener((arg0) =>
         {
-            lastRoomName = arg0;
             RoomNameField.text = string.Empty;
+            lastRoomName = arg0;
         });
         // Every keystroke updates lastRoomName, so once the user types anything the saved value is
         // overwritten, including with an empty string.

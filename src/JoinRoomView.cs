@@ -36,10 +36,12 @@ public class JoinRoomView : PanelManager
         JoinRoomButton.onClick.AddListener(StartSendingInfoToServer);
         lastRoomName = string.Empty;
 
+        // The text before selection is kept after the clearing, which raises onValueChanged with
+        // an empty string.
         RoomNameField.onSelect.AddListener((arg0) =>
         {
-            lastRoomName = arg0;
             RoomNameField.text = string.Empty;
+            lastRoomName = arg0;
         });
         RoomNameField.onValueChanged.AddListener((arg0) =>
         {

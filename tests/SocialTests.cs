@@ -23,6 +23,7 @@ public class SocialTests : GameTest
         Assert.True(RunUntil(() => PopupMessage() == "Please Enter a Room Name."));
         Do("tap Button1");
         Do("type CreateRoomName party");
+        Do("type CreateRoomName");
         Do("tap CreateRoom");
         Assert.True(RunUntil(() => BaseUIManager.Instance.CurrentMenu == EMenu.socialWaiting));
         Do("tap Share");
