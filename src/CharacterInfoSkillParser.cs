@@ -87,8 +87,7 @@ public class CharacterInfoSkillParser : CharacterInfoParser
     }
 
     /// <summary>
-    /// Covers all three game types, replacing levelSkillList as it goes; afterwards the parser
-    /// holds game type 2's lists, not its own mode's.
+    /// Covers all three game types, in a list of its own; the parser keeps its own mode's lists.
     /// </summary>
     public List<IconInfo> GetAllSkillIconInfos()
     {
@@ -97,7 +96,7 @@ public class CharacterInfoSkillParser : CharacterInfoParser
         int percent = -1;
         for (int i = 0; i < 3; i++)
         {
-            levelSkillList = new List<CharacterLevelInfo.Skills>[3];
+            List<CharacterLevelInfo.Skills>[] levelSkillList = new List<CharacterLevelInfo.Skills>[3];
             levelSkillList[0] = _currentCharacterInfo.GetCharacterLevelInfo(1).gameType[i].skills; //skill from character
             levelSkillList[1] = _currentCharacterInfo.GetCharacterLevelInfo(2).gameType[i].skills; //skill from character
             levelSkillList[2] = _currentCharacterInfo.GetCharacterLevelInfo(3).gameType[i].skills; //skill from character
@@ -117,8 +116,7 @@ public class CharacterInfoSkillParser : CharacterInfoParser
     }
 
     /// <summary>
-    /// Like GetAllSkillIconInfos but keeps only levels up to targetLevel, with the same side effect
-    /// on levelSkillList.
+    /// Like GetAllSkillIconInfos but keeps only levels up to targetLevel.
     /// </summary>
     public List<IconInfo> GetAllSkillInfosOnTargetedLevel(int targetLevel)
     {
@@ -127,7 +125,7 @@ public class CharacterInfoSkillParser : CharacterInfoParser
         int percent = -1;
         for (int i = 0; i < 3; i++)
         {
-            levelSkillList = new List<CharacterLevelInfo.Skills>[3];
+            List<CharacterLevelInfo.Skills>[] levelSkillList = new List<CharacterLevelInfo.Skills>[3];
             levelSkillList[0] = _currentCharacterInfo.GetCharacterLevelInfo(1).gameType[i].skills; //skill from character
             levelSkillList[1] = _currentCharacterInfo.GetCharacterLevelInfo(2).gameType[i].skills; //skill from character
             levelSkillList[2] = _currentCharacterInfo.GetCharacterLevelInfo(3).gameType[i].skills; //skill from character
