@@ -504,10 +504,10 @@ public class SwingAbility : RopeAbility
                 // At speed above 10 near the ground the pull scales with speed: 15 gives 7.5.
                 jointPullForce = 5 * _player.GetVelocity().x / 10;
             }
-            else
+            else if (ropeAngle > 0)
             {
                 // Scaled against the rope angle in degrees: 45 keeps the pull, 22.5 doubles it. A
-                // zero angle divides by zero.
+                // horizontal rope (zero angle) keeps the pull as it is.
                 jointPullForce = 45 * jointPullForce / ropeAngle;
             }
         }
