@@ -55,14 +55,14 @@ public class VehicleMine : VehiclePowerUpItem
 
     IEnumerator PlayExplodeAnimation(float animationTime)
     {
-        // Deactivating the object stops all its coroutines, including the ones after the first
-        // yield here. The StopCoroutine calls below only run if the object is made active again in
-        // time.
+        // Deactivating the object stops all its coroutines, this one too at its yield, so the
+        // explosion sound goes before it. The lines after the yield only run if the object is made
+        // active again in time.
         gameObject.SetActive(false);
         StopCoroutine("PlayMineSound");
+        FunRaceSounds.AudioController.Instance.PlaySound(FunRaceSounds.SoundTypes.mineExplode, transform.position);
         yield return new WaitForSeconds(animationTime);
         PlayIdleAnimation();
-        FunRaceSounds.AudioController.Instance.PlaySound(FunRaceSounds.SoundTypes.mineExplode, transform.position);
         StopCoroutine("WaitAndExplode");
     }
 
