@@ -198,10 +198,11 @@ public class GameFlowInfo : MonoBehaviour
 
     public void SetRewardText(List<string> rewards)
     {
+        RewardText.text = string.Empty;
         foreach(var reward in rewards)
         {
-            // Each reward replaces the text, so only the last one is shown.
-            RewardText.text = reward + "\n";
+            // Each reward goes on a line of its own.
+            RewardText.text += reward + "\n";
         }
     }
 
