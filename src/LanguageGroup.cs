@@ -16,8 +16,11 @@ public class LanguageGroup : TextGroup
 
     protected override void SetTextChanges()
     {
-        // Each element picks its own string from this group's array by translationID.
+        // Each element picks its own string from this group's array by translationID; a type
+        // with no array in the language file leaves the texts as they are.
         string[] translations = languageManager.GetTranslationGroup(textGroupType);
+        if (translations == null)
+            return;
 
         for (int i = 0; i < languageElements.Length; i++)
         {
