@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class MarketPanelManager : PanelManager
 {
+    // How long an open market waits for the store before its loading popup goes.
+    private const float STORE_WAIT_SECONDS = 10f;
 
     public override void Init()
     {
@@ -44,7 +46,8 @@ public class MarketPanelManager : PanelManager
         PlayActivateAnimations();
 
         // A loading popup covers the panel while the store initializes. InitializeChecker polls
-        // every 0.1 s with no time limit, then refreshes the prices.
+        // every 0.1 s for at most STORE_WAIT_SECONDS, then refreshes the prices; a store that is
+        // still not ready (offline) leaves them unpriced until OnMarketInitialized.
         if (!Purchaser.Instance.IsInitialized())
         {
             BaseUIManager.Instance.ShowLoadingPopUp();
@@ -55,9 +58,11 @@ public class MarketPanelManager : PanelManager
     private System.Collections.IEnumerator InitializeChecker()
     {
         WaitForSeconds wait = new WaitForSeconds(0.1f);
-        while (!Purchaser.Instance.IsInitialized())
+        float waited = 0f;
+        while (!Purchaser.Instance.IsInitialized() && waited < STORE_WAIT_SECONDS)
         {
             yield return wait;
+            waited += 0.1f;
         }
         _marketItemManager.RefreshBundleProductViews();
         BaseUIManager.Instance.DeactivatePanel(EMenu.loading);
