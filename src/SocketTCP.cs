@@ -117,14 +117,20 @@ public partial class SocketTCP : Singleton<SocketTCP>
             receiveThread.IsBackground = true;
             receiveThread.Start();
         }
-        catch (ArgumentNullException)
+        catch (ArgumentNullException e)
         {
+            connecting = false;
+            Fabric.Crashlytics.Crashlytics.RecordCustomException("TCPConnect", "thrown exception", e.StackTrace);
         }
-        catch (SocketException)
+        catch (SocketException e)
         {
+            connecting = false;
+            Fabric.Crashlytics.Crashlytics.RecordCustomException("TCPConnect", "thrown exception", e.StackTrace);
         }
-        catch (Exception)
+        catch (Exception e)
         {
+            connecting = false;
+            Fabric.Crashlytics.Crashlytics.RecordCustomException("TCPConnect", "thrown exception", e.StackTrace);
         } 
     }
     
