@@ -47,7 +47,7 @@ public class MenuTests : GameTest
         // The starter chest: the first tap starts it unlocking, the next asks to open it now for diamonds.
         Do("tap Slot1");
         Assert.True(RunUntil(() => Requests.Count(line => line.EndsWith("-> 171")) == 2));
-        EngineLoop.Run(0.2f);
+        Assert.True(RunUntil(() => Shown("Slot1/WaitingForOpening") != null));
         Do("tap Slot1");
         Assert.True(RunUntil(() => Shown("Message") != null));
         Do("tap Button1");
