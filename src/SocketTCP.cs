@@ -117,16 +117,6 @@ public partial class SocketTCP : Singleton<SocketTCP>
             receiveThread.IsBackground = true;
             receiveThread.Start();
         }
-        catch (ArgumentNullException e)
-        {
-            connecting = false;
-            Fabric.Crashlytics.Crashlytics.RecordCustomException("TCPConnect", "thrown exception", e.StackTrace);
-        }
-        catch (SocketException e)
-        {
-            connecting = false;
-            Fabric.Crashlytics.Crashlytics.RecordCustomException("TCPConnect", "thrown exception", e.StackTrace);
-        }
         catch (Exception e)
         {
             connecting = false;
